@@ -1,0 +1,7 @@
+/// <summary>
+/// Holds only the building id an upgrade applies to.
+/// </summary>
+public class BuildingUpgradeInfo
+{
+    public int BuildingID;
+}

@@ -1,0 +1,10 @@
+using SkyWarProto;
+
+[RegisterDrivenDataMgr((int)AccountDrivenType.Equipment)]
+public class EquipMgr :  DrivenDataMgr<UserEquipment>
+{
+    public EquipMgr() 
+    {
+        
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class FightFx{
+	/// <summary>
+	/// Holds no state.
+	/// </summary>
+	public FightFx(){
+	}
+}

@@ -1,0 +1,4 @@
+using SkyWarProto;
+
+internal class FightHeroProEditDisplay:FightBaseDisplay {
+}

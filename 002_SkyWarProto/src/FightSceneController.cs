@@ -1,0 +1,32 @@
+public class FightSceneController : SceneController
+{
+    public FightSceneController()
+    {
+
+    }
+
+    public override string SceneName
+    {
+        get
+        {
+            return "Arena01";
+        }
+    }
+
+    /// <summary>
+    /// Fight state is entered only after the scene has loaded and left on unload, bounding
+    /// FightingState to the arena scene.
+    /// </summary>
+    public override void OnSceneLoaded()
+    {
+        base.OnSceneLoaded();
+        FightingState.Instance.Enter();
+    }
+
+    public override void OnUnloadScene()
+    {
+        base.OnUnloadScene();
+        FightingState.Instance.Leave();
+    }
+
+}

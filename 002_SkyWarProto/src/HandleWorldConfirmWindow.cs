@@ -1,0 +1,7 @@
+public class HandleWorldConfirmWindow : HandleConfirmWindow, IUniqueWindow
+{
+	//唯一弹出窗口
+	public string GetUniqueWindowKey(){
+		return "WorldPopUp";
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Returns the string key that identifies this window for stacking.
+/// </summary>
+public interface IStackableWindow
+{
+    string GetStackKey();
+}

@@ -1,0 +1,99 @@
+using System;
+
+namespace SkyWarProto 
+{
+/// <summary>
+/// Reply to an attack, with the same layout as CSBMAttackReq: uiUidCity, iUidTroops, ieUnitType.
+/// </summary>
+[Serializable]
+public class CSBMAttackRsp : ProtoBase
+{
+	enum VERSION 
+	{
+		BASEVERSION				= 1,
+		CURRVERSION				= 1,
+	}
+
+	public uint uiUidCity;
+	public int iUidTroops;
+	public int ieUnitType;
+
+	public CSBMAttackRsp(){}
+
+	public DrError.ErrorType construct()	
+	{ 
+		DrError.ErrorType iRet  = DrError.ErrorType.DR_NO_ERROR;
+		return iRet;
+	}
+
+	// 打包方法A, 错误信息返回在大写的 iRet 返回值, 打包长度赋值到 usedSize.
+	// note: 应用层若不想感知 cutVer 可以不填, 默认应用矩阵最大成员版本号打包.
+	public DrError.ErrorType pack(Byte[] buffer, int size, ref int usedSize, uint cutVer = 0)
+	{ 
+		DrWriteBuf dstBuf = new DrWriteBuf(buffer, size);
+		DrError.ErrorType iRet = pack(dstBuf, cutVer);
+		usedSize = dstBuf.GetUsedSize();
+		return iRet;
+	}
+
+	//打包方法B, 错误信息返回在大写的 iRet 返回值. 
+	// note: 应用层若不想感知 cutVer 可以不填, 默认应用矩阵最大成员版本号打包.
+	public DrError.ErrorType pack(DrWriteBuf dstBuf, uint cutVer = 0)
+	{
+		// Writes stop at the first nonzero result, leaving any earlier fields in the buffer.
+		DrError.ErrorType iRet = DrError.ErrorType.DR_NO_ERROR;
+
+		// 非法保护, 取最新版打包
+		if (cutVer == 0 || cutVer >(uint)(VERSION.CURRVERSION)) {
+			// Both 0 and any value above CURRVERSION become CURRVERSION, here 1.
+			cutVer = (uint)(VERSION.CURRVERSION);
+		}
+
+		// 1_0 系列
+		
+		iRet = dstBuf.WriteUInt32(uiUidCity);
+		// The order of these writes must match the reads in unpack.
+		if(iRet != 0) { return iRet; }
+		iRet = dstBuf.WriteInt32(iUidTroops);
+		if(iRet != 0) { return iRet; }
+		iRet = dstBuf.WriteInt32(ieUnitType);
+		if(iRet != 0) { return iRet; }
+		return iRet;
+	}
+
+	// 解包方法A, 错误信息返回在大写的 iRet 返回值, 打包长度赋值到 usedSize.
+	// note: 应用层若不想感知 cutVer 可以不填, 默认应用矩阵最大成员版本号打包.
+	public DrError.ErrorType unpack(Byte[] buffer, int size, ref int usedSize, uint cutVer = 0)
+	{
+		DrReadBuf srcBuf = new DrReadBuf(buffer, size);
+		DrError.ErrorType iRet = unpack(srcBuf, cutVer);
+		// usedSize is assigned whether or not unpack succeeded.
+		usedSize = srcBuf.GetUsedSize();
+		return iRet;
+	}
+
+	//解包方法B, 错误信息返回在大写的 iRet 返回值. 
+	// note: 应用层若不想感知 cutVer 可以不填, 默认应用矩阵最大成员版本号打包.
+	public DrError.ErrorType unpack(DrReadBuf srcBuf, uint cutVer = 0)
+	{
+		DrError.ErrorType iRet = DrError.ErrorType.DR_NO_ERROR;
+
+		// 非法保护, 取最新版解包
+		if (cutVer == 0 || cutVer > (uint)(VERSION.CURRVERSION)) {
+			cutVer = (uint)(VERSION.CURRVERSION);
+		}
+		
+		// 1_0 系列
+		
+		iRet = srcBuf.ReadUInt32(ref uiUidCity);
+		// A failed read returns at once. Earlier fields keep their new values, and later ones keep
+		// their old ones.
+		if (iRet != 0) { return iRet; }
+		iRet = srcBuf.ReadInt32(ref iUidTroops);
+		if (iRet != 0) { return iRet; }
+		iRet = srcBuf.ReadInt32(ref ieUnitType);
+		if (iRet != 0) { return iRet; }
+		return iRet;
+	}
+}
+}

@@ -1,0 +1,88 @@
+using System;
+
+namespace SkyWarProto 
+{
+/// <summary>
+/// Recall request. Its whole body is the single troop id.
+/// </summary>
+[Serializable]
+public class CSBMRecallReq : ProtoBase
+{
+	enum VERSION 
+	{
+		BASEVERSION				= 1,
+		CURRVERSION				= 1,
+	}
+
+	public int iUidTroops;															// 攻打方部队
+
+	public CSBMRecallReq(){}
+
+	public DrError.ErrorType construct()	
+	{ 
+		DrError.ErrorType iRet  = DrError.ErrorType.DR_NO_ERROR;
+		return iRet;
+	}
+
+	// 打包方法A, 错误信息返回在大写的 iRet 返回值, 打包长度赋值到 usedSize.
+	// note: 应用层若不想感知 cutVer 可以不填, 默认应用矩阵最大成员版本号打包.
+	public DrError.ErrorType pack(Byte[] buffer, int size, ref int usedSize, uint cutVer = 0)
+	{ 
+		// usedSize is assigned whether or not packing succeeded.
+		DrWriteBuf dstBuf = new DrWriteBuf(buffer, size);
+		DrError.ErrorType iRet = pack(dstBuf, cutVer);
+		usedSize = dstBuf.GetUsedSize();
+		return iRet;
+	}
+
+	//打包方法B, 错误信息返回在大写的 iRet 返回值. 
+	// note: 应用层若不想感知 cutVer 可以不填, 默认应用矩阵最大成员版本号打包.
+	public DrError.ErrorType pack(DrWriteBuf dstBuf, uint cutVer = 0)
+	{
+		DrError.ErrorType iRet = DrError.ErrorType.DR_NO_ERROR;
+
+		// 非法保护, 取最新版打包
+		if (cutVer == 0 || cutVer >(uint)(VERSION.CURRVERSION)) {
+			// Both 0 and any value above CURRVERSION become CURRVERSION, here 1.
+			cutVer = (uint)(VERSION.CURRVERSION);
+		}
+
+		// 1_0 系列
+		
+		iRet = dstBuf.WriteInt32(iUidTroops);
+		// A nonzero result from the only write is returned unchanged.
+		if(iRet != 0) { return iRet; }
+		return iRet;
+	}
+
+	// 解包方法A, 错误信息返回在大写的 iRet 返回值, 打包长度赋值到 usedSize.
+	// note: 应用层若不想感知 cutVer 可以不填, 默认应用矩阵最大成员版本号打包.
+	public DrError.ErrorType unpack(Byte[] buffer, int size, ref int usedSize, uint cutVer = 0)
+	{
+		DrReadBuf srcBuf = new DrReadBuf(buffer, size);
+		DrError.ErrorType iRet = unpack(srcBuf, cutVer);
+		// usedSize is assigned even when the read fails.
+		usedSize = srcBuf.GetUsedSize();
+		return iRet;
+	}
+
+	//解包方法B, 错误信息返回在大写的 iRet 返回值. 
+	// note: 应用层若不想感知 cutVer 可以不填, 默认应用矩阵最大成员版本号打包.
+	public DrError.ErrorType unpack(DrReadBuf srcBuf, uint cutVer = 0)
+	{
+		DrError.ErrorType iRet = DrError.ErrorType.DR_NO_ERROR;
+
+		// 非法保护, 取最新版解包
+		if (cutVer == 0 || cutVer > (uint)(VERSION.CURRVERSION)) {
+			cutVer = (uint)(VERSION.CURRVERSION);
+		}
+		
+		// 1_0 系列
+		
+		iRet = srcBuf.ReadInt32(ref iUidTroops);
+		// On failure iUidTroops keeps whatever value it had before the call.
+		if (iRet != 0) { return iRet; }
+		return iRet;
+	}
+}
+}

@@ -1,0 +1,132 @@
+using System;
+
+namespace SkyWarProto
+{
+    /// <summary>
+    /// Pairs a role's unique id with its attribute list. The layout is iUidRole followed by
+    /// whatever ProList packs.
+    /// </summary>
+    [Serializable]
+    public class ProRole : ProtoBase
+    {
+        public Int32 iUidRole = 0;	//角色唯一标示
+        public ProList stProList = new ProList();	//属性
+
+        /// <summary>
+        /// 构造函数
+        /// </summary>
+        public ProRole()
+        {
+
+        }
+
+        /// <summary>
+        /// construct
+        /// </summary>
+        /// <returns>DR_ERROR</returns>
+        public DrError.ErrorType construct()
+        {
+            // construct does no work and always returns DR_NO_ERROR.
+            DrError.ErrorType RetCode_ = (int)DrError.ErrorType.DR_NO_ERROR;
+            return RetCode_;
+        }
+
+
+        /// <summary>
+        /// DR Struct pack
+        /// </summary>
+        /// <param name="buffer">to be packed buffer</param>
+        /// <param name="size">buffer size</param>
+        /// <param name="usedSize">used byte size</param>
+        /// <returns>DR_ERROR</returns>
+        public DrError.ErrorType pack(byte[] buffer, Int32 size, ref Int32 usedSize, uint cutVer = 0)
+        {
+            DrWriteBuf dstBuf_ = new DrWriteBuf(buffer, (Int32)size);
+            DrError.ErrorType packRet_ = pack(dstBuf_, (uint)cutVer);
+            // usedSize is set whether or not pack succeeded. On failure it covers only what was
+            // written before the error.
+            usedSize = (Int32)dstBuf_.GetUsedSize();
+            return packRet_;
+        }
+
+        /// <summary>
+        /// DR Struct pack
+        /// </summary>
+        /// <param name="dstBuf">to be packed buffer</param>
+        /// <param name="cutVer">cut version</param>
+        /// <returns>DR_ERROR</returns>
+        public DrError.ErrorType pack(DrWriteBuf dstBuf, uint cutVer = 0)
+        {
+            DrError.ErrorType RetCode_ = (int)DrError.ErrorType.DR_NO_ERROR;
+            // cutVer of 0 or above CURRVERSION is clamped to CURRVERSION. The clamped value is
+            // passed on to ProList.
+            if (cutVer == 0 || (uint)VERSION.CURRVERSION < cutVer)
+            {
+                cutVer = (uint)VERSION.CURRVERSION;
+            }
+            RetCode_ = dstBuf.WriteInt32(iUidRole);
+            if (RetCode_ != 0)
+            {
+                return RetCode_;
+            }
+            RetCode_ = stProList.pack(dstBuf, cutVer);
+            if (RetCode_ != 0)
+            {
+                return RetCode_;
+            }
+            return RetCode_;
+        }
+
+        /// <summary>
+        /// DR Struct unpack
+        /// </summary>
+        /// <param name="buffer">to be unpacked buffer</param>
+        /// <param name="size">buffer size</param>
+        /// <param name="usedSize">used byte size</param>
+        /// <returns>DR_ERROR</returns>
+        public DrError.ErrorType unpack(byte[] buffer, Int32 size, ref Int32 usedSize, uint cutVer = 0)
+        {
+            DrReadBuf srcBuf_ = new DrReadBuf(buffer, (Int32)size);
+            DrError.ErrorType unpackRet_ = unpack(srcBuf_, (uint)cutVer);
+            usedSize = (Int32)srcBuf_.GetUsedSize();
+            return unpackRet_;
+        }
+
+        /// <summary>
+        /// DR Struct unpack
+        /// </summary>
+        /// <param name="srcBuf">to be unpacked buffer</param>
+        /// <param name="cutVer">cut version</param>
+        /// <returns>DR_ERROR</returns>
+        public DrError.ErrorType unpack(DrReadBuf srcBuf, uint cutVer = 0)
+        {
+            DrError.ErrorType RetCode_ = (int)DrError.ErrorType.DR_NO_ERROR;
+            if (cutVer == 0 || (uint)VERSION.CURRVERSION < cutVer)
+            {
+                cutVer = (uint)VERSION.CURRVERSION;
+            }
+            RetCode_ = srcBuf.ReadInt32(ref iUidRole);
+            if (RetCode_ != 0)
+            {
+                return RetCode_;
+            }
+            // Runs only after iUidRole was read. If ProList fails, iUidRole has already been
+            // replaced from the buffer.
+            RetCode_ = stProList.unpack(srcBuf, cutVer);
+            if (RetCode_ != 0)
+            {
+                return RetCode_;
+            }
+            return RetCode_;
+        }
+
+        /// <summary>
+        /// version
+        /// </summary>
+        enum VERSION
+        {
+            BASEVERSION = 1,
+            CURRVERSION = 1
+        };
+    }
+}

@@ -1,0 +1,35 @@
+using System;
+using System.Collections.Generic;
+using ProtoBuf;
+using TortaDor;
+using TortaDor.Reader;
+
+namespace zenrelin
+{
+    /// <summary>
+    /// Buff table; rows keep data order and are filled through the getter-only list.
+    /// </summary>
+    [Serializable, ProtoContract(Name = @"ResBuffList")]
+    public class ResBuffList : IExtensible
+    {
+        //数据列表
+        private readonly List<ResBuff> _list = new List<ResBuff>();
+
+        [ProtoMember(1, Name = @"list", DataFormat = DataFormat.Default)]
+        public List<ResBuff> list
+        {
+            get { return _list; }
+        }
+
+
+        #region IExtensible
+        /// <summary>
+        /// Keeps unknown tags so newer table data still loads.
+        /// </summary>
+        private IExtension extensionObject;
+
+        IExtension IExtensible.GetExtensionObject(bool createIfMissing)
+        { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+        #endregion
+    }
+}
