@@ -74,6 +74,12 @@ namespace zenderix.unity3d
         CallBackUrl,//支付成功或失败回调接口
         VipLev,                 // 角色VIP等级
         IsSandBox,              // 是否是沙盒环境 true代表沙盒   
+        // Fields the game sends that have no name above; Pay passes every key on as JSON.
+        iCurServer,
+        iPromoteType,
+        iPayChannel,
+        iRoleFigure,
+        iDiamond,
     }
     #endregion
 

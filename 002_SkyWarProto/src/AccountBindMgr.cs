@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using SkyWarProto;
+using SGame;
 
 /// <summary>
 /// Links the game account to a platform through the SDK, records each success in PlayerPrefs, and
@@ -26,12 +27,12 @@ public class AccountBindMgr : TCoreSystem<AccountBindMgr>
 	{
 		Dictionary<zenderix.unity3d.eLoginInfo, string> dict = new Dictionary<zenderix.unity3d.eLoginInfo, string>();
 		string strParam = GetPlatformStrParams(platform);
-		dict.Add(zenderix.unity3d.eLoginInfo.m_eBootLogin, strParam);
+		dict.Add(zenderix.unity3d.eLoginInfo.Login_Type, strParam);
 		zenderix.unity3d.BELNELIOMgr.Instance.SetAccountBinding(true, dict, delegate (zenderix.unity3d.BELNELIOBindAccount data) {
-			// A null result counts as failure. Only AccountHaveBound gets its own text; every
+			// A null result counts as failure. Only Result_Account_Has_Bind gets its own text; every
 			// other failure code shares the generic one.
-			if (data == null || data.m_eErrorCode != zenderix.unity3d.eResultInfo.Success) {
-				if (data != null && data.m_eErrorCode == zenderix.unity3d.eResultInfo.AccountHaveBound) {
+			if (data == null || data.m_eErrorCode != zenderix.unity3d.eResultInfo.Result_Success) {
+				if (data != null && data.m_eErrorCode == zenderix.unity3d.eResultInfo.Result_Account_Has_Bind) {
 					UnityEngine.Debug.LogError("account has bind");
 					if (cb != null)
 						cb(false, TextData.GetText(18));
@@ -87,11 +88,11 @@ public class AccountBindMgr : TCoreSystem<AccountBindMgr>
 	{
 		Dictionary<zenderix.unity3d.eLoginInfo, string> dict = new Dictionary<zenderix.unity3d.eLoginInfo, string>();
 		string strParam = GetPlatformStrParams(platform);
-		dict.Add(zenderix.unity3d.eLoginInfo.m_eBootLogin, strParam);
+		dict.Add(zenderix.unity3d.eLoginInfo.Login_Type, strParam);
 		// The result is only logged: no callback is given and the stored bind flag is left as it
 		// is.
 		zenderix.unity3d.BELNELIOMgr.Instance.SetAccountBinding(false, dict, delegate (zenderix.unity3d.BELNELIOBindAccount data) {
-			if (data == null || data.m_eErrorCode != zenderix.unity3d.eResultInfo.Success) {
+			if (data == null || data.m_eErrorCode != zenderix.unity3d.eResultInfo.Result_Success) {
 				if (data != null)
 					UnityEngine.Debug.LogError("bind error:" + data.m_eErrorCode + "," + data.m_strErrorInfo);
 				else
@@ -143,11 +144,11 @@ public class AccountBindMgr : TCoreSystem<AccountBindMgr>
 	public void CheckBindTask()
 	{
 		// The notice goes out at most once until ResetBindTaskFlag. The flag is set even when the
-		// channel is None, so that case is not retried.
+		// channel is Visitor, so that case is not retried.
 		if (!m_hasNotifyBindTask) {
 			m_hasNotifyBindTask = true;
 			var channel = LoginMgr.Instance.GetCurrentLoginChannel();
-			if (channel != LoginChannel.None)
+			if (channel != LoginChannel.Visitor)
 				NotifyServerBindSucc();
 		}
 	}

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using GenericPool;
 
 public abstract class ActorCreateParam
 {	
@@ -11,6 +12,8 @@ public abstract class ActorCreateParam
 	public object m_ActorData;
 }
 
+// IActorFactory is declared in IActorFactory.cs; this copy stays out of the build.
+#if IACTORFACTORY_SECOND_COPY
 public interface IActorFactory
 {
 	void Initialize();
@@ -26,6 +29,7 @@ public interface IActorFactory
 	
 	void GetActorList(ref List<SceneActor> actorList);
 }
+#endif
 
 [AttributeUsage(AttributeTargets.Class)]
 public class RegisterActoryFactoryAttribute: System.Attribute
@@ -44,6 +48,28 @@ public abstract partial class ActorFactory<T>: IActorFactory
 	SceneActor IActorFactory.CreateActor(ActorCreateParam param)
 	{
 		return CreateActor(param);
+	}
+
+	/// <summary>
+	/// Takes an actor object from the pool (serial 0 gets a new client serial ID), lets the
+	/// subclass set it up, indexes it, then gives it its prefab instance and raises the create
+	/// event.
+	/// </summary>
+	public T CreateActor(ActorCreateParam param)
+	{
+		T actor = TypedActorPool.Get();
+		actor.m_SerialID = param.m_SerialID != 0 ? param.m_SerialID : ActorManager.GenerateSerialID();
+		actor.m_CurrentPrefabID = param.m_PrefabID;
+		OnCreateActor(actor, param);
+		AddActor(actor);
+
+		var extraParam = new ActorInstanceCallbackParamEx();
+		extraParam.m_ActorSerialID = actor.m_SerialID;
+		extraParam.m_AcotrData = param.m_ActorData;
+		m_ActorInstancePool.CreateInstance(actor.GetSceneActorPrefabInfo(param.m_PrefabID).m_ResourcePath, _CreateActorInstanceCallback, extraParam);
+
+		OnActorCreateEvent.Invoke(actor);
+		return actor;
 	}
 	
 	public static ActorFactory<T> Instance {

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Reflection;
 using System;
 
+// ActorType is declared in ActorType.cs (the members the code uses); this copy stays out of the build.
+#if ACTORTYPE_SECOND_COPY
 /// <summary>
 /// Values are cast to int as factory keys, so only one factory may exist per type.
 /// </summary>
@@ -24,6 +26,7 @@ public enum ActorType
     NumberOfActor,
     EndOfNullActor
 }
+#endif
 
 [RegisterSystem(typeof(ActorManager))]
 public class ActorManager: TCoreSystem<ActorManager>, IInitializeable, IUpdateable

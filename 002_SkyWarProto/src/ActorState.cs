@@ -97,3 +97,10 @@ public enum HeroActorEvent
     /// </summary>
     GetKilled,
 }
+
+/// <summary>
+/// A state of an actor's state machine, handed to the transit delegates of BaseState.cs.
+/// </summary>
+public class ActorState
+{
+}

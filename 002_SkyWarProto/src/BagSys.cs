@@ -110,6 +110,24 @@ public class BagItem : BaseDrivenDataModel
 public class BagSys : TCoreSystem<BagSys>, IInitializeable
 {
     /// <summary>
+    /// Config IDs of the resource items; 10001-10004 are the top bar's crystals, iron, oil, alufer.
+    /// </summary>
+    public enum ITEM_ID
+    {
+        SilicaOre = 10001,
+        Mineral = 10002,
+        Oil = 10003,
+        Aerogel = 10004,
+        Carbon = 10005,
+        Superalloy = 10006,
+        AmorphousMetal = 10007,
+        PlasmaSphere = 10008,
+        PowerCore = 10009,
+        IonicLiquid = 10010,
+        Superconductor = 10011,
+    }
+
+    /// <summary>
     /// 数据管理
     /// </summary>
     private BagChangeMgr m_bag_data_mgr;
@@ -235,7 +253,7 @@ public class BagSys : TCoreSystem<BagSys>, IInitializeable
     /// <returns></returns>
     private BagItem CreateItem()
     {
-        return m_bag_data_mgr.Create();
+        return m_bag_data_mgr.Create(0);
     }
 
     /// <summary>

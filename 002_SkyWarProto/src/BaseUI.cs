@@ -289,6 +289,11 @@ public abstract class BaseUI : MonoBehaviour
         return UIUtility.GetComponentFromChild<T>(this.transform, relativePath);
     }
 
+    protected T GetComponentFromChild<T>(Transform trans, string relativePath) where T : Component
+    {
+        return UIUtility.GetComponentFromChild<T>(trans, relativePath);
+    }
+
     /// <summary>
     /// Only the Button and UITrigger components are switched, so the button stays visible but stops
     /// reacting. state false greys every Image on trans and its children.

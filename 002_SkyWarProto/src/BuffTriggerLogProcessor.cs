@@ -1,14 +1,9 @@
 using System;
 using System.Collections.Generic;
 using EZFun;
-using EZFunLibs;
 using zenrelin;
-using ProtoDef;
 using SkyWarProto;
 using UnityEngine;
-using X.Common;
-using ZhuXianLogic;
-using CustomLog;
 
 /// <summary>
 /// Builds the text for one buff trigger and, recursively, for every trigger it causes. m_lines

@@ -197,7 +197,7 @@ public class BuildingEditorViewComponent:MonoBehaviour
 
     private bool IsForbiddenAt(Vector3 isoPos)
     {
-        IntVector2 logicPos = GameUtils.IsoPositionToLogicPosition(isoPos);
+        IntVector2 logicPos = GameUtils.IsoPositionToLogicPosition(isoPos, 1, 1);
         return TCoreSystem<MainLandMapMgr>.Instance.HasFlag(logicPos.x, logicPos.y);
     }
 

@@ -1,3 +1,5 @@
+using SGame;
+
 /// <summary>
 /// Drives a building through Idle, Working and Upgrading, fired by BuildingFsmEvent components and
 /// exposed as four enter/exit events.

@@ -1,3 +1,5 @@
+using SGame;
+
 /// <summary>
 /// Component event that carries one BuildingEvent into the building's state machine.
 /// </summary>

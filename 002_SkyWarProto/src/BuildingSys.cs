@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using SkyWarProto;
 using zenrelin;
+using SGame;
 
 // 这是一个建筑管理系统
 // 它包含了基地的建筑信息

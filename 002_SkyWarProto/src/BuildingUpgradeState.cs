@@ -1,4 +1,5 @@
 using UnityEngine;
+using zenrelin;
 
 /// <summary>
 /// Upgrading state: runs the upgrade countdown, its HUD bar and effects, and publishes start and

@@ -363,7 +363,7 @@ public class BuildingViewComponent : ActorViewComponent
     /// </summary>
     private void OnIntValueChanged(int key, int oldVal, int newVal)
     {
-        if (key == (int)eRoleAttr.Level)
+        if (key == (int)BuildingPropNames.uLevel)
         {
             SetLevelText(newVal);
         }

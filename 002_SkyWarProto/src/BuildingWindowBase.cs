@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using SkyWarProto;
 using zenrelin;
+using SGame;
 
 /// <summary>
 /// 建筑界面

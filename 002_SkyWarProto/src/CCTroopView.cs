@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using TEngine.DataStruct;
 
 /// <summary>
 /// One cell in the command centre list, drawn in one of three modes: locked slot, unlocked but

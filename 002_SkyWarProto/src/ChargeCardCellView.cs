@@ -3,6 +3,7 @@ using UnityEngine;
 using EnhancedUI.EnhancedScroller;
 using SkyWarProto;
 using UnityEngine.UI;
+using zenrelin;
 
 public class ChargeCardCellView : EnhancedScrollerCellView
 {

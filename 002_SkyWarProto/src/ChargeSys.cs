@@ -1,14 +1,8 @@
-using EZFun.PayCore.Data;
-using EZFun.PayCore.Interface;
-using EZFun.SDKCore.Data;
-using EZFun.SDKCore.Interface;
 using zenrelin;
-using IOS.Interface;
 using ProtoBuf;
 using SkyWarProto;
 using System;
 using System.Collections.Generic;
-using Ultility;
 using UnityEngine;
 
 /// <summary>

@@ -1,3 +1,4 @@
+using SkyWarProto;
 using EnhancedUI.EnhancedScroller;
 
 public class ChatMsgCellView : EnhancedScrollerCellView

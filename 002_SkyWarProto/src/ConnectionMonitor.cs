@@ -1,4 +1,3 @@
-using GameResource;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using zenrelin;
-using EZFun_Lib;
 
 // 常量表
 public class ConstantData {

@@ -1,12 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using EZFunLibs;
-using MessageID;
-using X.Common;
-using MsgPacket;
 using EZFun;
-using ZhuXianLogic;
 using zenrelin;
 
 /// <summary>

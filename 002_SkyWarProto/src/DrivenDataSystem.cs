@@ -61,7 +61,7 @@ public class DrivenDataSystem : TCoreSystem<DrivenDataSystem>, IInitializeable
         
     }
 
-    void OnUpdateObjectMsgReceived(SkyWarProto.CSMsgResult result, CSMsg msg)
+    void OnUpdateObjectMsgReceived(CSMsgResult result, CSMsg msg)
     {
         ProcessDataUpdate(msg);
     }

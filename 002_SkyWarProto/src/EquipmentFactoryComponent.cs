@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using SkyWarProto;
 using zenrelin;
+using SGame;
 
 /// <summary>
 /// Equipment factory building component.

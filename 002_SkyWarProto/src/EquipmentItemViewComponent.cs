@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Extensions;
 using EnhancedUI.EnhancedScroller;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Extensions;
 using EnhancedUI.EnhancedScroller;
 using UnityEngine;
 using UnityEngine.UI;

@@ -2,6 +2,7 @@ using SkyWarProto;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using zenrelin;
 
 /// <summary>
 /// One step of a battle replay; each Display call starts the next node itself, so the chain runs as

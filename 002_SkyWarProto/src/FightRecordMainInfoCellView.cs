@@ -1,14 +1,10 @@
 using System;
 using EZFun;
-using ProtoDef;
-using ResData;
 using zenrelin;
 using SkyWarProto;
 using UnityEngine;
 using UnityEngine.UI;
 using EnhancedUI.EnhancedScroller;
-using MsgPacket;
-using ZhuXianLogic;
 
 /// <summary>
 /// Header cell showing both troops' HP, the result, and hero icons. Team 0 is the attacker and team

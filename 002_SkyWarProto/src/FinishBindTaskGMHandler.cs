@@ -1,5 +1,4 @@
 using UnityEngine;
-using Utils;
 using SkyWarProto;
 using zenrelin;
 public class FinishBindTaskGMHandler : IClientGMHandler

@@ -70,8 +70,7 @@ public partial class GameDataMgr:TCoreSystem<GameDataMgr>{
         TCoreSystem<NetworkSys>.Instance.UnRegisterMsgHandler((uint)MSG.MSG_LOGIN_ENTER_GAME_RSP, OnLoginEnterGameResponse, NetConnectionType.GameServer);
         TCoreSystem<NetworkSys>.Instance.UnRegisterMsgHandler((uint)MSG.MSG_LOGIN_HERO_INFO, OnLoginHeroInfo, NetConnectionType.GameServer);
         TCoreSystem<NetworkSys>.Instance.UnRegisterMsgHandler((uint)MSG.MSG_LOGIN_TROOPS_MGR_RSP, OnLoginTroopsMgrResponse, NetConnectionType.GameServer);
-        // The order list handler is registered in Init but never removed here, so it stays
-        // registered after UnInit and a later Init adds it again.
+        TCoreSystem<NetworkSys>.Instance.UnRegisterMsgHandler((uint)MSG.MSG_LOGIN_ORDERLIST_RSP, OnLoginOrderListResponse, NetConnectionType.GameServer);
         TCoreSystem<NetworkSys>.Instance.UnRegisterMsgHandler((uint)MSG.MSG_LOGIN_DEMANDS_RSP, OnLoginDemandsListResponse, NetConnectionType.GameServer);
         TCoreSystem<NetworkSys>.Instance.UnRegisterMsgHandler((uint)MSG.MSG_LOGIN_RSP, OnLoginRsp, NetConnectionType.GameServer);
     }
@@ -416,6 +415,20 @@ partial class GameDataMgr
             });
     }
 
+
+    /// <summary>
+    /// Rows keyed by their ID.
+    /// </summary>
+    private static Dictionary<int, T> GetFilledDict<T>(List<T> list)
+    {
+        var dict = new Dictionary<int, T>();
+        var idProperty = typeof(T).GetProperty("ID");
+        foreach (var row in list)
+        {
+            dict[(int)idProperty.GetValue(row, null)] = row;
+        }
+        return dict;
+    }
 
     public List<ResEquipment> cfg_equipList;
     public Dictionary<int, ResEquipment> cfg_equipDict;

@@ -1,4 +1,3 @@
-using TEngine.DataStruct;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -58,9 +58,9 @@ public class HandleAccountBindWindow : BaseWindow, IExecuteLastWindowFunc
 
         var loginChannel = TCoreSystem<LoginMgr>.Instance.GetCurrentLoginChannel();
 
-        // Binding buttons appear only for a guest login (None); a platform login shows a text
+        // Binding buttons appear only for a guest login (Visitor); a platform login shows a text
         // naming its platform instead.
-        if (loginChannel == LoginChannel.None)
+        if (loginChannel == LoginChannel.Visitor)
         {
             m_bindPanelObj.SetActive(true);
             m_bindTxt.gameObject.SetActive(false);

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using ezfun_role;
 
 /// <summary>
 /// Command centre panel that builds one CCTroopView per unlocked troop slot and opens the troop

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using TEngine.DataStruct;
 using UnityEngine.UI;
 using SkyWarProto;
 using zenrelin;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using zenrelin;
+using SGame;
 
 /// <summary>
 /// Window where a hero asks for one piece of equipment; the player can hand it over, refuse, wait,

@@ -1,7 +1,7 @@
-using Extensions;
 using UnityEngine;
 using UnityEngine.UI;
 using zenrelin;
+using SGame;
 
 /// <summary>
 /// Tip for one queued or building item: shows the remaining time, the cost to finish now, and

@@ -371,7 +371,7 @@ public class HandleEquipmentFactoryWindow : BuildingWindowBase,IEnhancedScroller
 		//第一排是已经完成了的，取走了后才释放位置给buildInfos
 		for(int i=0; i<maxQueue; i++){
 			EquipmentQueueItemViewComponent itemComp = m_queueItemReusePool.Reuse();
-			itemComp.FactoryInfo = TCoreSystem<EquipmentFactorySys>.Instance.GetFactoryInfo(m_currentBuilding.m_SerialID);
+			itemComp.FactoryInfo = TCoreSystem<EquipmentFactorySys>.Instance.GetFactoryInfo(m_currentBuilding.m_SerialID, true);
 			itemComp.name = "QueueItem_" + i;
 
 			itemComp.onCancel += OnBuildCancel;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using SDK.Lib;
 using UnityEngine;
 using UnityEngine.UI;
 using zenrelin;

@@ -1,13 +1,9 @@
 using System;
 using EnhancedUI.EnhancedScroller;
 using EZFun;
-using EZFunLibs;
-using ProtoDef;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using X.Common;
-using MsgPacket;
 
 public class HandleFightRecordWindow : BaseWindow
 {

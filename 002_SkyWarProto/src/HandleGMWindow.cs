@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using System.Text;
-using Utils;
 using SkyWarProto;
 using zenrelin;
 using System.Collections.Generic;

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using zenrelin;
-using Games.GlobeDefine;
-using Utility;
 using EZFun;
 using Spine.Unity;
 using Spine;

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using EnhancedUI;
 using EnhancedUI.EnhancedScroller;
 using zenrelin;
+using SGame;
 
 /// <summary>
 /// Campaign level list plus the queue of patrolling troops. Refreshes triggered by events are

@@ -6,12 +6,12 @@ using LitJson;
 
 using DG.Tweening;
 
-using TNetSdk;
 using SkyWarProto;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
+using SGame;
 
 
 /// <summary>

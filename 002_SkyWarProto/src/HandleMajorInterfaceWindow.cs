@@ -1,6 +1,7 @@
 using SkyWarProto;
 using UnityEngine;
 using UnityEngine.UI;
+using SGame;
 
 /// <summary>
 /// Main overlay window. It also acts as the collect target for role experience, so it registers

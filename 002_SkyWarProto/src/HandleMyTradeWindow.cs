@@ -4,10 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using zenrelin;
 using System.Linq;
-using UISystem;
 using UnityEngine.Events;
-using cn.sharesdk.unity3d;
-using tortador;
 
 /// <summary>
 /// 交易行中，我的交易界面（包括匹配网侧数据为每一个出售商品创建对应的UI元素）

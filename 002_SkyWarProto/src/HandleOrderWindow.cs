@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using System;
+using SGame;
 
 /// <summary>
 /// Order window: lists current orders plus, when there is room, one countdown cell for the next

@@ -1,9 +1,4 @@
-using Battle.Calculator;
-using CBaseUtility;
-using RenmevioSdkBase;
 using EnhancedUI.EnhancedScroller;
-using Framework;
-using Lib.SerializationMethod;
 using SkyWarProto;
 using System;
 using System.Collections.Generic;

@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using zenrelin;
+using SGame;
 
 public class HandleRecruitBuildingWindow : BuildingWindowBase
 {

@@ -1,5 +1,4 @@
 using zenrelin;
-using EZFunLusis.Base;
 using UnityEngine;
 
 /// <summary>

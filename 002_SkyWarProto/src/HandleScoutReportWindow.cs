@@ -1,7 +1,6 @@
 using UnityEngine.UI;
 using System.Collections.Generic;
 using UnityEngine;
-using Renvoro;
 /// <summary>
 /// Popup listing the goods a scout report found at a map coordinate; goods with a zero count are
 /// not shown.

@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UISystem;
 using zenrelin;
-using tortador;
 
 /// <summary>
 /// Sell settings popup. The quantity runs from 1 up to the smaller of the stock and a configured

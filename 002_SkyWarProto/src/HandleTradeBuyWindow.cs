@@ -1,10 +1,7 @@
-using tortador;
 using zenrelin;
-using sdkUtil;
 using UnityEngine;
 using UnityEngine.UI;
-using UISystem;
-using Event_ = CEvent.Event;
+using SGame;
 
 /// <summary>
 /// 购买交易行商品的弹窗

@@ -1,8 +1,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using UISystem;
-using Event_ = CEvent.Event;
+using zenrelin;
 
 /// <summary>
 /// Popup for one of the player's own listings. Its only action is withdrawing the listing.

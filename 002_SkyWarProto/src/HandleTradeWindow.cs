@@ -1,10 +1,8 @@
 using System;
 using EnhancedUI.EnhancedScroller;
 using UnityEngine;
-using XPlan;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using XGame.UI;
 
 /// <summary>
 /// Trade market window. Listings are fetched per major type (weapon, equip, decoration), cached and

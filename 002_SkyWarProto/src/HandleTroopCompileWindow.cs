@@ -386,7 +386,7 @@ public class HandleTroopCompileWindow : BaseWindow, EnhancedUI.EnhancedScroller.
         // state and in the STAY state.
         if (m_curTroop != null) {
             var troop = m_curTroop;
-            if (troop.MapState != TroopMapState.Normal) {
+            if (troop.MapState != MapTroopState.Free) {
                 if (showTip) {
                     TCoreSystem<UISys>.Instance.ShowTip(TextData.GetText(202033));
                 }
@@ -430,7 +430,7 @@ public class HandleTroopCompileWindow : BaseWindow, EnhancedUI.EnhancedScroller.
         // A hero taken from another troop requires that troop to be editable as well, since the
         // move changes both troops.
         if (troopBelongsTo != null) {
-            if (troopBelongsTo.MapState != TroopMapState.Normal) {
+            if (troopBelongsTo.MapState != MapTroopState.Free) {
                 TCoreSystem<UISys>.Instance.ShowTip(TextData.GetText(202033));
                 return;
             } 

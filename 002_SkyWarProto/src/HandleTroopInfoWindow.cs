@@ -1,6 +1,5 @@
 using UnityEngine.UI;
 using UnityEngine;
-using Renvoro;
 /// <summary>
 /// Popup for one world troop showing its destination and arrival countdown, with a recall button
 /// only for the player's own outbound troops.

@@ -1,5 +1,3 @@
-using CBaseUtility;
-using Framework;
 using SkyWarProto;
 using System;
 using UnityEngine;

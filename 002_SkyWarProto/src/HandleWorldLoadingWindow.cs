@@ -1,5 +1,4 @@
 using UnityEngine;
-using Renvoro;
 /// <summary>
 /// Loading window with no behaviour beyond the base window.
 /// </summary>

@@ -1,7 +1,6 @@
 using UnityEngine.UI;
 using System.Collections.Generic;
 using UnityEngine;
-using Renvoro;
 /// <summary>
 /// Troop picker for a world action: shows the distance to the delegate's target, then speed, load,
 /// march time and stamina cost for the chosen troop, and hands the choice back to the delegate.
@@ -75,7 +74,7 @@ public class HandleWorldTroopSelectWindow : BaseWindow
 
         // Distance runs from the player's city to the target and is reused for every troop's march
         // time.
-        m_distance = Renvoro.GameUtils.GetMapDistance(src, dest);
+        m_distance = GameUtils.GetMapDistance(src, dest);
         distanceTxt.text = GameUtils.FormatMapDistance(m_distance); 
 
         // Resets the labels to "???" before the list is built; m_selectedTroop keeps any earlier
@@ -118,10 +117,10 @@ public class HandleWorldTroopSelectWindow : BaseWindow
         {
             // March time in seconds is distance over speed, e.g. 300 / 20 = 15.
             int secs = Mathf.RoundToInt(m_distance / speed);
-            marchTimeTxt.text = Renvoro.GameUtils.FormatLeftTimeStr(secs, 2);
+            marchTimeTxt.text = GameUtils.FormatLeftTimeStr(secs, 2);
         }
 
-        loadTxt.text = Renvoro.GameUtils.FormatTroopLoad(tp.GetLoads(false));
+        loadTxt.text = GameUtils.FormatTroopLoad(tp.GetLoads(false));
     }
 
     void ReloadTroops()

@@ -1,9 +1,7 @@
 using System.Linq.Expressions;
 using UnityEngine;
 using System;
-using ezfun_message;
 using zenrelin;
-using TCore;
 
 /// <summary>
 /// Scene actor for a hero: walks to and from the counter, shows talk and demand bubbles, and in
@@ -285,7 +283,7 @@ public class HeroActor : SceneActor
     /// <summary>
     /// Plays the hit reaction; from Hited the state machine can go on to Dead or Rushing.
     /// </summary>
-    public void GetKickedAssOff(Action callback)
+    public void GetKickedAssOff(Action callback = null)
     {
         HeroActorFsmEvent evt = HeroActorFsmEvent.Create;
         evt.Event = HeroActorEvent.GetHit;
@@ -322,7 +320,7 @@ public class HeroActor : SceneActor
     /// An empty or null name calls the callback at once; "walk" needs a Vector3 in param[0]; any
     /// other name does nothing and the callback is never called.
     /// </summary>
-    public void PlayAnim(string anim, Action callback, params System.Object[] param)
+    public void PlayAnim(string anim, Action callback = null, params System.Object[] param)
     {
         if (anim == null || anim.Length <= 0)
         {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using ezfun_message;
 
 public class HeroActorStateBase : BaseActorState
 {

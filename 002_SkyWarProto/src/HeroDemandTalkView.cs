@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using SDK.Lib;
 
 /// <summary>
 /// Bubble above a hero showing the wanted item, with a tick while the player owns at least one.

@@ -134,7 +134,7 @@ public class HeroSkillDisplay
         int list_len = chain_list.Count;
         for (int i = 0; i < list_len; i++)
         {
-            chain_list[i].Display();
+            chain_list[i].Display(null);
         }
     }
 
@@ -246,7 +246,7 @@ public class HeroSkillDisplay
                 // once, which marks the hero for the hit reaction.
                 if (hero_pro_edit.ivalue <= 0)
                 {
-                    hero_actor.Dead();
+                    hero_actor.Dead(null);
                 }
                 else if(damage_value > 0)
                 {
@@ -296,7 +296,7 @@ public class HeroSkillDisplay
         if (limit_fx != null)
         {
             limit_fx.SetFxPosition(hero, pos);
-            limit_fx.ActiveFx();
+            limit_fx.ActiveFx(null);
         }
     }
 

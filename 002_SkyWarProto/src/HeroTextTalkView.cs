@@ -18,9 +18,9 @@ public class HeroTextTalkView : MonoBehaviour
         // Cancels the earlier timer so a new line gets its full display time.
         if (this.delaySeq >= 0)
         {
-            TCoreSystem<SDK.Lib.TimerSys>.Instance.RemoveTimerEvt(this.delaySeq);
+            TCoreSystem<TimerSys>.Instance.RemoveTimerEvt(this.delaySeq);
         }
-        this.delaySeq = TCoreSystem<SDK.Lib.TimerSys>.Instance.AddTimerEventByLeftTime(() =>
+        this.delaySeq = TCoreSystem<TimerSys>.Instance.AddTimerEventByLeftTime(() =>
         {
             this.gameObject.SetActive(false);
         }, ConstantData.GetValue(10428) * 0.001f);
@@ -28,7 +28,7 @@ public class HeroTextTalkView : MonoBehaviour
 
     void OnDestroy()
     {
-        TCoreSystem<SDK.Lib.TimerSys>.Instance.RemoveTimerEvt(this.delaySeq);
+        TCoreSystem<TimerSys>.Instance.RemoveTimerEvt(this.delaySeq);
     }
 
 }

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using zenrelin;
+using SGame;
 
 public class HomeBaseBuilding : BuildingComponent
 {

@@ -57,6 +57,8 @@ public static class NetworkConstant
     public const short LogicResultSuccess = 0;
 }
 
+// Duplicate of LoginChannel in LoginMgr.cs (that copy builds); SKYWAR_DUPLICATE is never defined.
+#if SKYWAR_DUPLICATE
 public enum LoginChannel
 {
     Visitor = 0,
@@ -64,6 +66,7 @@ public enum LoginChannel
     Google = 2,
     Facebook = 3
 }
+#endif
 
 public enum Platform
 {

@@ -22,3 +22,12 @@ public delegate void RecycleInstanceCallback(InstanceObject instanceObject, obje
 /// 实例对象重用的回调函数，通知外部模块instanceObject对象被重用的情况
 /// </summary>
 public delegate void ReuseInstanceCallback(InstanceObject instanceObject, string error, string resourcePath, object param);
+
+/// <summary>
+/// A GameObject made by an InstancePool, with the resource path it was made from.
+/// </summary>
+public class InstanceObject
+{
+    public GameObject m_GameObject;
+    public string m_ResourcePath;
+}

@@ -68,7 +68,7 @@ public class LoginMgr : TCoreSystem<LoginMgr>, IInitializeable {
     private LoginChannel m_channel;
     private CountDown m_loginCD;
     private uint m_uid;
-    private EZFunTokenData m_tokenData;
+    private TortaDorTokenData m_tokenData;
     /// <summary>
     /// 登陆成功event.
     /// </summary>
@@ -127,7 +127,7 @@ public class LoginMgr : TCoreSystem<LoginMgr>, IInitializeable {
 
     public void Initialize () {
         var devInit = !Constants.RELEASE;
-        BELNELIOMgr.Instance.InitBELNELIO (devInit);
+        BELNELIOMgr.Instance.InitBELNELIO (devInit, !devInit);
         SetupFSM ();
     }
 
@@ -158,7 +158,7 @@ public class LoginMgr : TCoreSystem<LoginMgr>, IInitializeable {
         return m_port;
     }
 
-    public EZFunTokenData GetLoginToken () {
+    public TortaDorTokenData GetLoginToken () {
         return m_tokenData;
     }
 
@@ -342,13 +342,13 @@ public class LoginMgr : TCoreSystem<LoginMgr>, IInitializeable {
     /// the message header instead. The 5 second countdown starts only after the request is sent, so
     /// it covers the login reply and not the connect.
     /// </summary>
-    private void _RequestLogin (EZFunTokenData data) {
+    private void _RequestLogin (TortaDorTokenData data) {
         var msg = TCoreSystem<NetworkSys>.Instance.BuildCSMsg (1);
         var body = msg.stBody.stLoginReq;
 
         if (m_loginType == LoginType.BELNELIO) {
-            body.szToken = data.m_strEZFunToken;
-            body.szOpenID = data.m_strEZFunOpenID;
+            body.szToken = data.m_strTortaDorToken;
+            body.szOpenID = data.m_strTortaDorOpenID;
             // int.Parse throws if the key index is not numeric, and the exception escapes the
             // state machine callback.
             body.iOpenIDIndex = (int) int.Parse (data.m_strKeyIndex);
@@ -447,16 +447,16 @@ public class LoginMgr : TCoreSystem<LoginMgr>, IInitializeable {
 
         switch (m_channel) {
             case LoginChannel.Facebook:
-                dic.Add (eLoginInfo.Login_Channel, BELNELIOParam.m_strLoginFaceBook);
+                dic.Add (eLoginInfo.Login_Type, BELNELIOParam.m_strLoginFaceBook);
                 break;
             case LoginChannel.GameCenter:
-                dic.Add (eLoginInfo.Login_Channel, BELNELIOParam.m_strLoginGameCenter);
+                dic.Add (eLoginInfo.Login_Type, BELNELIOParam.m_strLoginGameCenter);
                 break;
             case LoginChannel.Google:
-                dic.Add (eLoginInfo.Login_Channel, BELNELIOParam.m_strLoginGoogle);
+                dic.Add (eLoginInfo.Login_Type, BELNELIOParam.m_strLoginGoogle);
                 break;
             case LoginChannel.Visitor:
-                dic.Add (eLoginInfo.Login_Channel, BELNELIOParam.m_strLoginGuest);
+                dic.Add (eLoginInfo.Login_Type, BELNELIOParam.m_strLoginGuest);
                 break;
         }
 
@@ -516,7 +516,7 @@ public class LoginMgr : TCoreSystem<LoginMgr>, IInitializeable {
         msg.stBody.stCreateReq.szName = m_uid.ToString ();
 
         if (m_tokenData != null) {
-            msg.stBody.stCreateReq.szToken = m_tokenData.m_strEZFunToken;
+            msg.stBody.stCreateReq.szToken = m_tokenData.m_strTortaDorToken;
             msg.stBody.stCreateReq.iType = 0;
             msg.stBody.stCreateReq.iOpenIDIndex = (int) int.Parse (m_tokenData.m_strKeyIndex);
         }
@@ -531,8 +531,8 @@ public class LoginMgr : TCoreSystem<LoginMgr>, IInitializeable {
     /// A null result and an error code are handled alike; "null" is reported when there is no data
     /// object.
     /// </summary>
-    private void OnLoginCallback (EZFunTokenData data) {
-        if (data == null || data.m_eErrorCode != eResultInfo.Success) {
+    private void OnLoginCallback (TortaDorTokenData data) {
+        if (data == null || data.m_eErrorCode != eResultInfo.Result_Success) {
             string errorCode = data != null ? data.m_eErrorCode.ToString () : "null";
             Debug.LogError ("SDK_Login OnLogin get err code = " + errorCode);
             m_fsm.Fire (LoginEvent.SdkReturnFail);
@@ -553,15 +553,15 @@ public class LoginMgr : TCoreSystem<LoginMgr>, IInitializeable {
 
                 // Open ids below 100000 are offset by 100000 before the request, so 42 is sent as
                 // "100042" and 100042 is sent unchanged.
-                if (int.Parse (m_tokenData.m_strEZFunOpenID) < 100000) {
-                    openId = (int.Parse (m_tokenData.m_strEZFunOpenID) + 100000).ToString ();
+                if (int.Parse (m_tokenData.m_strTortaDorOpenID) < 100000) {
+                    openId = (int.Parse (m_tokenData.m_strTortaDorOpenID) + 100000).ToString ();
                 } else {
-                    openId = m_tokenData.m_strEZFunOpenID;
+                    openId = m_tokenData.m_strTortaDorOpenID;
                 }
 
                 int type = Constants.IS_RELEASE_EXP ? 0 : 1;
                 var postDataStr = EZFunTools.LinkStr ("openid=", openId, "&servertype=", type, "&token=",
-                    m_tokenData.m_strEZFunToken);
+                    m_tokenData.m_strTortaDorToken);
 
                 // The reply must hold data.ip and data.port. A missing field or an unparsable port
                 // throws inside the callback, and SdkReturnSucc is then never fired.

@@ -9,7 +9,7 @@ public class LoginTest : MonoBehaviour
 	{
 		var ns = TCoreSystem<NetworkSys>.Instance;
 		// The handler is registered before sending so the response has a receiver.
-		ns.RegisterMsgHandler((uint)CSMsgCmd.CMD_LOGIN, OnLoginRsp, NetConnectionType.GameServer);
+		ns.RegisterMsgHandler((uint)MSG.MSG_LOGIN_RSP, OnLoginRsp, NetConnectionType.GameServer);
 		UInt32 uid = 963963;
 		// UID is stored before the request goes out. MessageInfo.IsSelf compares senders against
 		// this value.

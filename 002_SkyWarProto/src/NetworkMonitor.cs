@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using GameResource;
 using UnityEngine;
 
 [RegisterSystem(typeof(NetworkMonitor))]

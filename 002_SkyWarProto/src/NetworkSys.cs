@@ -248,7 +248,7 @@ public class NetworkSys : TCoreSystem<NetworkSys>, IInitializeable, IUpdateable,
     {
         if(m_OnPrepareReconnectEvent != null)
         {
-            m_OnPrepareReconnectEvent.Invoke(type);
+            m_OnPrepareReconnectEvent.Invoke(type.connectorType);
         }
     }
 
@@ -256,7 +256,7 @@ public class NetworkSys : TCoreSystem<NetworkSys>, IInitializeable, IUpdateable,
     {
         if(m_OnReConnectedSucessEvent != null)
         {
-            m_OnReConnectedSucessEvent.Invoke(type);
+            m_OnReConnectedSucessEvent.Invoke(type.connectorType);
         }
     }
 
@@ -273,14 +273,14 @@ public class NetworkSys : TCoreSystem<NetworkSys>, IInitializeable, IUpdateable,
     /// The head is stamped with GameDataMgr's UID at the time the message is built. Length and flag
     /// start at 0. The body is constructed for the same ID as the head.
     /// </summary>
-    public CSMsg BuildCSMsg(ushort uiSendMsgID)
+    public CSMsg BuildCSMsg(uint uiSendMsgID)
     {
         CSMsg stSendCSMsg = new CSMsg();
-        stSendCSMsg.stHead.unMsgID = uiSendMsgID;
+        stSendCSMsg.stHead.unMsgID = (ushort)uiSendMsgID;
         stSendCSMsg.stHead.uiLen = 0;
         stSendCSMsg.stHead.bFlag = 0;
         stSendCSMsg.stHead.uiUid = GameDataMgr.Instance.UID;
-        stSendCSMsg.stBody.construct(uiSendMsgID);
+        stSendCSMsg.stBody.construct((int)uiSendMsgID);
         return stSendCSMsg;
     }
 

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 using SkyWarProto;
+using SGame;
 
 public class OrderBuildingComponent : BuildingComponent
 {

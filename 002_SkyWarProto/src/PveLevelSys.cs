@@ -1,3 +1,4 @@
+using SkyWarProto;
 using zenrelin;
 using System;
 using System.Collections.Generic;

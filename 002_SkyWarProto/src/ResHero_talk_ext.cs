@@ -1,5 +1,4 @@
 using UnityEngine;
-using ezfun_message;
 using System.Collections.Generic;
 using System;
 using zenrelin;

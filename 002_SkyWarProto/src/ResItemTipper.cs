@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
+using zenrelin;
 
 /// <summary>
 /// Shows the resource tip while pressed and hides it on release.

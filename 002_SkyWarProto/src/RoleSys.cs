@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using SGame;
 
 [RegisterSystem (typeof(RoleSys))]
 public class RoleSys : TCoreSystem<RoleSys>, IInitializeable

@@ -58,25 +58,25 @@ public class SGameSDKMgr
             return;
 
         Dictionary<zenderix.unity3d.ePayInfo, string> pay_ary = new Dictionary<zenderix.unity3d.ePayInfo, string>();
-        pay_ary.Add(zenderix.unity3d.ePayInfo.iProductPortrait, "Hero Force");
-        pay_ary.Add(zenderix.unity3d.ePayInfo.iRoleID, TCoreSystem<LoginMgr>.Instance.GetOpenID());
-        pay_ary.Add(zenderix.unity3d.ePayInfo.iAmount, diamond_cfg.RMB.ToString());
-        pay_ary.Add(zenderix.unity3d.ePayInfo.iServerID, TCoreSystem<GameDataMgr>.Instance.UID.ToString());
+        pay_ary.Add(zenderix.unity3d.ePayInfo.GameName, "Hero Force");
+        pay_ary.Add(zenderix.unity3d.ePayInfo.RoleID, TCoreSystem<LoginMgr>.Instance.GetOpenID());
+        pay_ary.Add(zenderix.unity3d.ePayInfo.MoneyAmount, diamond_cfg.RMB.ToString());
+        pay_ary.Add(zenderix.unity3d.ePayInfo.ServerID, TCoreSystem<GameDataMgr>.Instance.UID.ToString());
         pay_ary.Add(zenderix.unity3d.ePayInfo.iCurServer, TCoreSystem<GameDataMgr>.Instance.Name);
-        pay_ary.Add(zenderix.unity3d.ePayInfo.iRoleLevel, TCoreSystem<RoleSys>.Instance.RoleLevel.ToString());
+        pay_ary.Add(zenderix.unity3d.ePayInfo.RoleLev, TCoreSystem<RoleSys>.Instance.RoleLevel.ToString());
         pay_ary.Add(zenderix.unity3d.ePayInfo.iPromoteType, string.Empty);
         pay_ary.Add(zenderix.unity3d.ePayInfo.iPayChannel, "1");
         pay_ary.Add(zenderix.unity3d.ePayInfo.iRoleFigure, string.Empty);
-        pay_ary.Add(zenderix.unity3d.ePayInfo.iRoleMoney, TCoreSystem<BagSys>.Instance.GetItemNumByID(10020).ToString());
-        pay_ary.Add(zenderix.unity3d.ePayInfo.iProductName, diamond_cfg.name);
-        pay_ary.Add(zenderix.unity3d.ePayInfo.iProductID, diamond_cfg.ProductID);
+        pay_ary.Add(zenderix.unity3d.ePayInfo.Balance, TCoreSystem<BagSys>.Instance.GetItemNumByID(10020).ToString());
+        pay_ary.Add(zenderix.unity3d.ePayInfo.ProductName, diamond_cfg.name);
+        pay_ary.Add(zenderix.unity3d.ePayInfo.ProductID, diamond_cfg.ProductID);
         // The callback URL comes from a template with the server IP put in for the "{ip}"
         // placeholder.
-        pay_ary.Add(zenderix.unity3d.ePayInfo.iPayCallback, this.GetPayCallbackUrl());
+        pay_ary.Add(zenderix.unity3d.ePayInfo.CallBackUrl, this.GetPayCallbackUrl());
         pay_ary.Add(zenderix.unity3d.ePayInfo.iDiamond, diamond_cfg.diamond.ToString());
-        pay_ary.Add(zenderix.unity3d.ePayInfo.iOtherInfo, diamond_cfg.ID.ToString());
+        pay_ary.Add(zenderix.unity3d.ePayInfo.TableProductID, diamond_cfg.ID.ToString());
         // The test flag is the text form of a bool.
-        pay_ary.Add(zenderix.unity3d.ePayInfo.iIsTest, (!Constants.RELEASE).ToString());
+        pay_ary.Add(zenderix.unity3d.ePayInfo.IsSandBox, (!Constants.RELEASE).ToString());
         Debug.Log("call sdk pay");
         BELNELIOMgr.Instance.Pay(diamond_cfg.ID.ToString(), pay_ary, (TortaDorPayData data) =>
         {
@@ -88,7 +88,7 @@ public class SGameSDKMgr
 
                 // The purchase event is sent only on a success code; other results are just
                 // logged.
-                if(data.m_eErrorCode == eResultInfo.SUCC)
+                if(data.m_eErrorCode == eResultInfo.Result_Success)
                 {
                     AppsFlyerMgr.AFPurchaseEvent(diamond_cfg.RMB.ToString(), "1");
                 }

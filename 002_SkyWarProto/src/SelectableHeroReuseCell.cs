@@ -160,7 +160,7 @@ public class SelectableHeroReuseCell : BaseEnhancedSelectableCellView<Hero>,
 		// list. Clearing isSelfDrag makes the later drag events fall through to the scroll view.
 		if(theTroop!=null && isSelfDrag){
 			//检查是否存在正在鞭尸的状态，如果是则不可编辑战队，也不可拖拽
-			if(theTroop.MapState != TroopMapState.Normal){
+			if(theTroop.MapState != MapTroopState.Free){
 				isSelfDrag = false;//发生拖动的时候会造成战队变动，所以阻止拖动
 				TCoreSystem<UISys>.Instance.ShowTip(TextData.GetText(202033));
 				return;//禁止编辑
@@ -294,7 +294,7 @@ public class SelectableHeroReuseCell : BaseEnhancedSelectableCellView<Hero>,
 		if(m_CurrentTroopDelegate != null){
 			Troop theTroop = m_CurrentTroopDelegate();
 			//检查是否存在正在鞭尸的状态，如果是则不可编辑战队
-			if(theTroop.MapState != TroopMapState.Normal){
+			if(theTroop.MapState != MapTroopState.Free){
 				if(showTip){
 					TCoreSystem<UISys>.Instance.ShowTip(TextData.GetText(202033));
 				}

@@ -1,6 +1,6 @@
 using System.Collections;
-using EZFun_Lib;
 using UnityEngine;
+using SGame;
 
 /// <summary>
 /// 开场动画播放主脚本

@@ -26,11 +26,11 @@ public class TableUpdateExecutor : BaseUpdateExecutor
 
     protected override string GetDownloadPath(UpdateConfig.ResInfo info, GameUpdateSys.UpdateContext context)
     {
-        return EZFunTools.AvailablePath + info.type + ".zip";
+        return EZFunTools.AvailablePath + "/" + info.type + ".zip";
     }
 
     protected override string GetUnzipDir()
     {
-		return EZFunTools.AvailablePath + GetUpdateType();
+		return EZFunTools.AvailablePath + "/" + GetUpdateType();
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using EZFun_Lib;
 using zenrelin;
 
 //对场景中文本标签翻译前用的

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Renvoro;
 
 /// <summary>
 /// One row in the tracked-troop list; tapping it moves the camera to the troop's current position.

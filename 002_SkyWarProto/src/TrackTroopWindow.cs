@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Renvoro;
 
 /// <summary>
 /// Lists tracked troops from pooled rows and rebuilds the whole list on every track state event

@@ -1,3 +1,4 @@
+using SkyWarProto;
 using UnityEngine;
 using System;
 using System.Collections.Generic;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using zenrelin;
 using SkyWarProto;
 using UnityEngine;
-using tortador_lib;
 /// <summary>
 /// 玩家队伍
 /// </summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using EnhancedUI.EnhancedScroller;
-using tortador_lib;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using System.Collections.Generic;

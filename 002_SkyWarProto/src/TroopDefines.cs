@@ -5,7 +5,11 @@ public enum TroopState
     Free = 0,
     Challenge = 1,
     Patrol = 2,
-    PatrolComplete = 3
+    PatrolComplete = 3,
+    // The free state under the names the windows use.
+    None = Free,
+    Idle = Free,
+    STAY = Free
 }
 
 public enum TroopEvent
@@ -25,7 +29,10 @@ public enum TroopMemberState
 public enum TroopPositionType
 {
     Front = 0,
-    Backend = 1
+    Backend = 1,
+    front = Front,
+    back = Backend,
+    Defence = Front
 }
 
 /// <summary>
@@ -40,7 +47,11 @@ public enum MapTroopState
     Recall = 4,
     Destroy = 5,
     RecallMine = 6,
-    Mineing = 7
+    Mineing = 7,
+    // The names the windows use: no map duty, and on the way to a target.
+    None = Free,
+    Idle = Free,
+    Marching = Attack
 }
 
 public enum WorldTroopState
@@ -75,7 +86,8 @@ public enum LevelResult
     ChallengeVictory = 0,
     PatrolVictory = 1,
     PickMail = 2,
-    Failure = 3
+    Failure = 3,
+    Victory = ChallengeVictory
 }
 
 /// <summary>

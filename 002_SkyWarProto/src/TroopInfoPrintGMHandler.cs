@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Text;
 
-using Utils;
 using SkyWarProto;
 using zenrelin;
 

@@ -366,7 +366,7 @@ public class TroopPositionItemView : MonoBehaviour, IDragHandler, IEventSystemHa
 	bool CheckCanEdit(bool showTip = true){
 		
 		//检查是否存在正在鞭尸的状态，如果是则不可编辑战队
-		if(CurrTroop.MapState != TroopMapState.Normal){
+		if(CurrTroop.MapState != MapTroopState.Free){
 			if(showTip){
 				TCoreSystem<UISys>.Instance.ShowTip(TextData.GetText(202033));
 			}

@@ -3,11 +3,9 @@ using System.IO;
 using System.Collections.Generic;
 
 using GenericPool;
-using GameMessage;
 using SkyWarProto;
 using zenrelin;
 
-using EZFun.Log;
 
 /// <summary>
 /// 部队系统：

@@ -1,4 +1,3 @@
-using XUtliPoolLib;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -487,14 +486,14 @@ public class UISys : TCoreSystem<UISys>, IInitializeable
 	}
 
 	/// <summary>
-	/// Moves trans to the start pose of Position animators so nothing flashes at the final pose
+	/// Moves trans to the start pose of moving animators so nothing flashes at the final pose
 	/// before playback.
 	/// </summary>
 	private void InitTransByAniInfo(Transform trans, GeneralUIAnimator[] animators)
 	{
 		for (int i = 0; i < animators.Length; i++)
 		{
-			if (animators[i].type == GeneralUIAnimatorType.Position)
+			if (animators[i].enableMove)
 			{
 				trans.localPosition = animators[i].fromPosition;
 				trans.localScale = animators[i].fromScale;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UltimateIsometricToolkit.Utility;
 using UltimateIsometricToolkit.physics;
 using UnityEngine.UI;
 

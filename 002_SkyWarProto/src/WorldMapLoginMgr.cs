@@ -1,5 +1,6 @@
 using UnityEngine;
 using zenderix.unity3d;
+using SGame;
 
 [RegisterSystem(typeof(WorldMapLoginMgr))]
 public class WorldMapLoginMgr : TCoreSystem<WorldMapLoginMgr>, IInitializeable
@@ -41,7 +42,7 @@ public class WorldMapLoginMgr : TCoreSystem<WorldMapLoginMgr>, IInitializeable
     uint m_uid;
     string m_ip;
     int m_port;
-    EZFunTokenData m_tokenData;
+    TortaDorTokenData m_tokenData;
     StateMachine<LoginState, LoginEvent> m_fsm;
     CountDown m_loginCD;
 
@@ -123,7 +124,7 @@ public class WorldMapLoginMgr : TCoreSystem<WorldMapLoginMgr>, IInitializeable
         _RequestLogin(m_tokenData);
     }
 
-    void _RequestLogin(EZFunTokenData data)
+    void _RequestLogin(TortaDorTokenData data)
     {
         SkyWarProto.CSMsg reqMsg = NetworkSys.Instance.BuildCSMsg((int)SkyWarProto.ECSMsgType.CS_MSG_LOGIN);
 
@@ -135,8 +136,8 @@ public class WorldMapLoginMgr : TCoreSystem<WorldMapLoginMgr>, IInitializeable
         // send only the uid in the header. int.Parse throws if m_strKeyIndex is not an integer.
         if (type == LoginMgr.LoginType.BELNELIO)
         {
-            reqBody.szToken = data.m_strEZFunToken;
-            reqBody.szOpenID = data.m_strEZFunOpenID;
+            reqBody.szToken = data.m_strTortaDorToken;
+            reqBody.szOpenID = data.m_strTortaDorOpenID;
             reqBody.iOpenIDIndex = int.Parse(data.m_strKeyIndex);
             reqBody.iType = (int)SkyWarProto.ELoginType.LOGIN_TYPE_BELNELIO;
         }
@@ -193,7 +194,7 @@ public class WorldMapLoginMgr : TCoreSystem<WorldMapLoginMgr>, IInitializeable
         m_fsm.Fire(LoginEvent.GotoIdle);
     }
 
-    public void Login(uint uid, string ip, int port, EZFunTokenData tokenData)
+    public void Login(uint uid, string ip, int port, TortaDorTokenData tokenData)
     {
         // Drops the previous attempt's timer and listeners, so handlers are not registered twice.
         Reset();

@@ -2,8 +2,6 @@ using System;
 using UnityEngine;
 using SkyWarProto;
 using zenrelin;
-using UltimateIsometricToolkit.Scripts.Utils;
-using UltimateIsometricToolkit.Utils;
 
 
 public class WorldMine : WorldEntity

@@ -5,7 +5,6 @@ using SkyWarProto;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using TinyTeam.UI;
 using UnityEngine;
 using HedgehogTeam.EasyTouch;
 using Gesture = HedgehogTeam.EasyTouch.Gesture;

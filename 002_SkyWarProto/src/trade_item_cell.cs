@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UISystem;
 using zenrelin;
-using tortador;
 
 /// <summary>
 /// 交易行中，我的交易界面下，用来表现每一个正在交易的物品的格子

@@ -1,7 +1,6 @@
 namespace SkyWarProto
 {
 using System;
-using DrProtocol;
 
 /// <summary>
 /// Response to expanding a role's auction slots. Fields go on the wire in declaration order, and

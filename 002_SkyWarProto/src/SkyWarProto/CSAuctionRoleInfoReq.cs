@@ -1,7 +1,6 @@
 namespace SkyWarProto
 {
 using System;
-using DrProtocol;
 
 /// <summary>
 /// Request with an empty body. pack writes no bytes and unpack reads none.

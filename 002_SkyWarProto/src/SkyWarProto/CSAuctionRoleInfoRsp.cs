@@ -1,7 +1,6 @@
 namespace SkyWarProto
 {
 using System;
-using DrProtocol;
 
 /// <summary>
 /// Auction slot info response. The order is iStatus, then iLeftCapacity, then the expansion cost.

@@ -1,7 +1,6 @@
 namespace SkyWarProto
 {
 using System;
-using DrProtocol;
 
 /// <summary>
 /// Request carrying one AuctionInfo for the modify operation. The layout is identical to the

@@ -1,7 +1,6 @@
 namespace SkyWarProto
 {
 using System;
-using DrProtocol;
 
 /// <summary>
 /// Modify response. It is a 32-bit iStatus followed by the AuctionInfo, in that order on both pack

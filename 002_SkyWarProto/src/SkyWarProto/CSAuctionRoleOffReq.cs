@@ -1,7 +1,6 @@
 namespace SkyWarProto
 {
 using System;
-using DrProtocol;
 
 /// <summary>
 /// Request to withdraw an item from a role's auction slots. It has the same one-field layout as the

@@ -1,7 +1,6 @@
 namespace SkyWarProto
 {
 using System;
-using DrProtocol;
 
 /// <summary>
 /// Withdraw response. iStatus comes first, followed by the AuctionInfo. unpack must read them in

@@ -1,7 +1,6 @@
 namespace SkyWarProto
 {
 using System;
-using DrProtocol;
 
 /// <summary>
 /// Request to list an item in a role's auction slots. Its whole body is one AuctionInfo.

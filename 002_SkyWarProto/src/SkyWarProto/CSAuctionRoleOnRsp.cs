@@ -1,7 +1,6 @@
 namespace SkyWarProto
 {
 using System;
-using DrProtocol;
 
 /// <summary>
 /// Listing response. iStatus is always the first 32-bit field, and the AuctionInfo follows it.

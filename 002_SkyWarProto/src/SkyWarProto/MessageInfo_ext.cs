@@ -1,5 +1,3 @@
-using ProtoEnum;
-
 namespace SkyWarProto
 {
 	public static class MessageInfo_ext

@@ -1,7 +1,6 @@
 #pragma warning disable 0162
 using System;
 using System.Collections.Generic;
-using DrProto;
 using SkyWarProto;
 namespace SkyWarProto
 {

@@ -407,13 +407,13 @@ namespace SkyWarProto
 		/// Deep copy made by a round trip through BinaryFormatter. Every type reachable from the
 		/// object must be [Serializable] or Serialize throws.
 		/// </summary>
-		public Object Clone()
+		public object Clone()
 		{ 
 			MemoryStream memStream = new MemoryStream();
 			BinaryFormatter binaryFormatter = new BinaryFormatter(); 
 			binaryFormatter.Serialize(memStream, this); 
 			memStream.Seek(0, SeekOrigin.Begin); 
-			Object clonedObj = binaryFormatter.Deserialize(memStream); 
+			object clonedObj = binaryFormatter.Deserialize(memStream); 
 			memStream.Close(); 
 			return clonedObj; 
 		}

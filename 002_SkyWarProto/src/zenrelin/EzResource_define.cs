@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using tortador_net_message;
 using ProtoBuf;
 using ProtoBuf.Meta;
 using System.ComponentModel;
@@ -327,7 +326,7 @@ namespace zenrelin
 		/// Replaced in the getter rather than filled in place, so this field cannot be readonly
 		/// like the raw list beside it.
 		/// </summary>
-		private zenrelin.EvalueListInt _building_type_limitEvalue = new zenrelin.EvalueListInt ();
+		private EvalueListInt _building_type_limitEvalue = new EvalueListInt ();
 		[ProtoMember(4, Name=@"building_type_limit", DataFormat = DataFormat.TwosComplement)]
 		public List<int> building_type_limit
 		{

@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
 using ProtoBuf;
-using TortaDor;
-using TortaDor.Reader;
-using TortaDor.Utility;
-using tortador_game.buff;
 
 namespace zenrelin
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using ProtoBuf;
-using TortaDor;
-using TortaDor.Reader;
 
 namespace zenrelin
 {

@@ -1,7 +1,5 @@
 using System;
 using ProtoBuf;
-using TortaDor;
-using TortaDor.Reader;
 
 namespace zenrelin
 {

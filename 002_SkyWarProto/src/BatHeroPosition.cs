@@ -1,0 +1,7 @@
+/// <summary>
+/// Hero places in a battle formation.
+/// </summary>
+public enum BatHeroPosition
+{
+    HeroPosLimit = 5,
+}

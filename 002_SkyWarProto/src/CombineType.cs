@@ -1,0 +1,9 @@
+/// <summary>
+/// Kinds of hero combination.
+/// </summary>
+public enum CombineType
+{
+    SameRace,
+    SameHome,
+    Relationship,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Driven-data manager id of bag goods (ieGameObjType in object updates).
+/// </summary>
+public enum DrivenDataManagers
+{
+    Good = 2,
+}

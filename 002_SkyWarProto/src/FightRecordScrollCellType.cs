@@ -1,0 +1,10 @@
+/// <summary>
+/// Cell kinds of the battle report list.
+/// </summary>
+public enum FightRecordScrollCellType
+{
+    Main_Info,
+    Prepare,
+    Attack,
+    Round,
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Events of the main land's game-mode machine.
+/// </summary>
+public enum GameModeEvent
+{
+    StartBuild,
+    StartEdit,
+    Finish,
+}

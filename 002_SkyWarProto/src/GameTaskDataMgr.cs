@@ -1,0 +1,11 @@
+/// <summary>
+/// Holds the task series under GameTaskType.NotView; its events tell the task windows of changes.
+/// </summary>
+[RegisterDrivenDataMgr((int)GameTaskType.NotView)]
+public class GameTaskDataMgr : DrivenDataMgr<GameTaskSeries>
+{
+    public GameTaskDataMgr()
+    {
+
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Driven-data manager ids of the task data.
+/// </summary>
+public enum GameTaskType
+{
+    NotView = -104,
+}

@@ -1,0 +1,20 @@
+/// <summary>
+/// Outcome handed to a message callback with the reply. Success is spelt many ways by the callers;
+/// every spelling is the same value, 0. Global, because most callers do not import SkyWarProto.
+/// </summary>
+public enum CSMsgResult
+{
+    Success = 0,
+    SUCCESS = Success,
+    SUCC = Success,
+    Succeed = Success,
+    kSucceed = Success,
+    ECR_OK = Success,
+    RESULT_OK = Success,
+    MSG_RESULT_SUCCESS = Success,
+    Ok = Success,
+    ECode_Success = Success,
+    TimeOut = 1,        // no reply came in time
+    Disconnected = 2,   // the connection closed before the reply came
+    Error = 3           // the message could not be packed or sent
+}

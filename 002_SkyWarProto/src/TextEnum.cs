@@ -1,0 +1,7 @@
+/// <summary>
+/// ResText ids of hero messages.
+/// </summary>
+public enum TextEnum
+{
+    TXT_HERO_CONDITION_ERROR = 100002,
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Accuracy argument of GameUtils.FormatLeftTimeStr: 1 day, 2 hour, 3 minute, 4 second.
+/// </summary>
+public static class TimeFormat
+{
+    public const int DAY = 1;
+    public const int HOUR = 2;
+    public const int HOUR_MIN = 3;
+    public const int HOUR_MIN_SEC = 4;
+}

@@ -1,0 +1,94 @@
+// Stand-in for Unity's UnityEngine.UI.Toggle (isOn, group, onValueChanged; a click flips it): not the engine.
+using System;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public class Toggle : Selectable, IPointerClickHandler, ISubmitHandler
+    {
+        [Serializable]
+        public class ToggleEvent : UnityEvent<bool> { }
+
+        [SerializeField] bool m_IsOn;
+        [SerializeField] ToggleGroup m_Group;
+        [SerializeField] ToggleEvent m_OnValueChanged = new ToggleEvent();
+
+        public ToggleEvent onValueChanged
+        {
+            get { return m_OnValueChanged ?? (m_OnValueChanged = new ToggleEvent()); }
+            set { m_OnValueChanged = value; }
+        }
+
+        public ToggleGroup group
+        {
+            get { return m_Group; }
+            set { SetToggleGroup(value, true); }
+        }
+
+        public bool isOn
+        {
+            get { return m_IsOn; }
+            set { Set(value, true); }
+        }
+
+        void SetToggleGroup(ToggleGroup newGroup, bool setMemberValue)
+        {
+            var oldGroup = m_Group;
+            if (m_Group != null)
+                m_Group.UnregisterToggle(this);
+            if (setMemberValue)
+                m_Group = newGroup;
+            if (newGroup != null && IsActive())
+                newGroup.RegisterToggle(this);
+            if (newGroup != null && newGroup != oldGroup && isOn && IsActive())
+                newGroup.NotifyToggleOn(this);
+        }
+
+        /// <summary>In a group that may not be all off, the last toggle on stays on.</summary>
+        void Set(bool value, bool sendCallback)
+        {
+            if (m_IsOn == value)
+                return;
+            m_IsOn = value;
+            if (m_Group != null && IsActive())
+            {
+                if (m_IsOn || (!m_Group.AnyTogglesOn() && !m_Group.allowSwitchOff))
+                {
+                    m_IsOn = true;
+                    m_Group.NotifyToggleOn(this);
+                }
+            }
+            if (sendCallback)
+                onValueChanged.Invoke(m_IsOn);
+        }
+
+        void InternalToggle()
+        {
+            if (!IsActive() || !IsInteractable())
+                return;
+            isOn = !isOn;
+        }
+
+        public virtual void OnPointerClick(PointerEventData eventData)
+        {
+            if (eventData.button != PointerEventData.InputButton.Left)
+                return;
+            InternalToggle();
+        }
+
+        public virtual void OnSubmit(BaseEventData eventData) { InternalToggle(); }
+
+        protected override void OnEnable()
+        {
+            base.OnEnable();
+            SetToggleGroup(m_Group, false);
+        }
+
+        protected override void OnDisable()
+        {
+            SetToggleGroup(null, false);
+            base.OnDisable();
+        }
+    }
+}

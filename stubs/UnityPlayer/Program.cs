@@ -1,0 +1,218 @@
+// Stand-in for the Unity player (the host), not the engine: it builds the boot scene's object
+// "_GameRoot" with the game's GameRoot, runs frames, and carries out the player's commands read
+// from stdin (or from the file named as the first argument), one per line:
+//   click PATH        pointer down, up and click on the active object at PATH
+//   type PATH TEXT    sets the InputField at PATH to TEXT and ends the edit ("PATH" if it has spaces)
+//   wait SECONDS      runs frames for that long
+//   tree [PATH]       prints the active objects under UIRoot (or PATH) with their texts
+//   quit              quits; so does the end of the input
+// PATH is looked up under UIRoot first, then from the scene roots. Frames keep running while
+// the player waits for input.
+using System;
+using System.Collections.Concurrent;
+using System.Globalization;
+using System.IO;
+using System.Threading;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+internal static class Program
+{
+    private static readonly ConcurrentQueue<string> s_commands = new ConcurrentQueue<string>();
+    private static volatile bool s_inputEnded;
+
+    private static int Main(string[] args)
+    {
+        TextReader input = args.Length > 0 ? File.OpenText(args[0]) : Console.In;
+        Thread reader = new Thread(() =>
+        {
+            string line;
+            while ((line = input.ReadLine()) != null)
+            {
+                s_commands.Enqueue(line);
+            }
+            s_inputEnded = true;
+        });
+        reader.IsBackground = true;
+        reader.Start();
+
+        CreateBootScene();
+        // The first frame (GameRoot.Start loads the Login scene) runs before any command.
+        EngineLoop.Frame();
+
+        while (!EngineLoop.QuitRequested)
+        {
+            string command;
+            if (s_commands.TryDequeue(out command))
+            {
+                if (!Run(command.Trim()))
+                {
+                    break;
+                }
+                continue;
+            }
+            if (s_inputEnded)
+            {
+                break;
+            }
+            EngineLoop.RunUntil(() => !s_commands.IsEmpty || s_inputEnded, 0.1f);
+        }
+        EngineLoop.Quit();
+        return 0;
+    }
+
+    /// <summary>
+    /// The boot scene: "_GameRoot" with the audio sources AudioSystem looks up, and GameRoot added
+    /// last, as the scene holds it.
+    /// </summary>
+    private static void CreateBootScene()
+    {
+        GameObject root = new GameObject("_GameRoot");
+        GameObject audioMaker = new GameObject("AudioMaker");
+        audioMaker.transform.SetParent(root.transform);
+        foreach (string name in new[] { "BGMMaker", "SoundEffectMaker" })
+        {
+            GameObject maker = new GameObject(name);
+            maker.transform.SetParent(audioMaker.transform);
+            maker.AddComponent<AudioSource>();
+        }
+        root.AddComponent<GameRoot>();
+    }
+
+    /// <summary>
+    /// Runs one command; false means quit.
+    /// </summary>
+    private static bool Run(string command)
+    {
+        if (command.Length == 0 || command.StartsWith("#"))
+        {
+            return true;
+        }
+        string[] parts = command.Split(new[] { ' ' }, 2);
+        string verb = parts[0];
+        string rest = parts.Length > 1 ? parts[1].Trim() : "";
+        switch (verb)
+        {
+            case "quit":
+                return false;
+            case "wait":
+                float seconds;
+                if (!float.TryParse(rest, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
+                {
+                    Console.WriteLine("[player] wait needs a number of seconds: " + command);
+                    return true;
+                }
+                EngineLoop.RunFor(seconds);
+                return true;
+            case "click":
+                Click(rest);
+                return true;
+            case "type":
+                Type(rest);
+                return true;
+            case "tree":
+                Tree(rest);
+                return true;
+            default:
+                Console.WriteLine("[player] unknown command: " + command);
+                return true;
+        }
+    }
+
+    private static GameObject FindActive(string path)
+    {
+        GameObject uiRoot = GameObject.Find("UIRoot");
+        if (uiRoot != null && path.Length > 0)
+        {
+            Transform child = uiRoot.transform.Find(path);
+            if (child != null && child.gameObject.activeInHierarchy)
+            {
+                return child.gameObject;
+            }
+        }
+        if (path.Length == 0)
+        {
+            return uiRoot;
+        }
+        return GameObject.Find(path);
+    }
+
+    /// <summary>
+    /// As a finger would: down and up go to the handlers above the object, and the click to the
+    /// object that took the press.
+    /// </summary>
+    private static void Click(string path)
+    {
+        GameObject target = FindActive(path);
+        if (target == null)
+        {
+            Console.WriteLine("[player] click: no active object at " + path);
+            return;
+        }
+        PointerEventData eventData = new PointerEventData(EventSystem.current);
+        eventData.button = PointerEventData.InputButton.Left;
+        eventData.eligibleForClick = true;
+        GameObject pressed = ExecuteEvents.ExecuteHierarchy(target, eventData, ExecuteEvents.pointerDownHandler);
+        GameObject clickHandler = ExecuteEvents.GetEventHandler<IPointerClickHandler>(target);
+        eventData.pointerPress = pressed ?? clickHandler;
+        ExecuteEvents.Execute(eventData.pointerPress ?? target, eventData, ExecuteEvents.pointerUpHandler);
+        if (clickHandler != null)
+        {
+            ExecuteEvents.Execute(clickHandler, eventData, ExecuteEvents.pointerClickHandler);
+        }
+        Console.WriteLine("[player] clicked " + path);
+    }
+
+    /// <summary>
+    /// A PATH with spaces is written in double quotes.
+    /// </summary>
+    private static void Type(string rest)
+    {
+        string[] parts;
+        if (rest.StartsWith("\"") && rest.IndexOf('"', 1) > 0)
+        {
+            int end = rest.IndexOf('"', 1);
+            parts = new[] { rest.Substring(1, end - 1), rest.Substring(end + 1).Trim() };
+        }
+        else
+        {
+            parts = rest.Split(new[] { ' ' }, 2);
+        }
+        GameObject target = FindActive(parts[0]);
+        InputField field = target == null ? null : target.GetComponent<InputField>();
+        if (field == null)
+        {
+            Console.WriteLine("[player] type: no active InputField at " + parts[0]);
+            return;
+        }
+        field.text = parts.Length > 1 ? parts[1] : "";
+        field.onEndEdit.Invoke(field.text);
+        Console.WriteLine("[player] typed into " + parts[0]);
+    }
+
+    private static void Tree(string path)
+    {
+        GameObject target = FindActive(path);
+        if (target == null)
+        {
+            Console.WriteLine("[player] tree: no active object at " + (path.Length == 0 ? "UIRoot" : path));
+            return;
+        }
+        Print(target.transform, 0);
+    }
+
+    private static void Print(Transform node, int depth)
+    {
+        if (!node.gameObject.activeInHierarchy)
+        {
+            return;
+        }
+        Text text = node.GetComponent<Text>();
+        Console.WriteLine(new string(' ', depth * 2) + node.name + (text != null ? " \"" + text.text + "\"" : ""));
+        for (int i = 0; i < node.childCount; i++)
+        {
+            Print(node.GetChild(i), depth + 1);
+        }
+    }
+}

@@ -1,0 +1,38 @@
+using UnityEngine;
+using Xunit;
+
+// Hot update (GameUpdateSys and its table executor), as the login window drives it.
+public class UpdateTests : IUpdateSysDelegate
+{
+    private GameUpdateSys.ErrorCode? m_updateError;
+    private bool m_updated;
+
+    public void OnCheckUpdateError(GameUpdateSys.ErrorCode c) { }
+    public void OnCheckUpdateSuccess(UpdateCheckResult result) { }
+    public void OnUpdateProgress(UpdateProgressInfo info) { }
+    public void OnUpdateError(GameUpdateSys.ErrorCode c) { m_updateError = c; }
+    public void OnUpdateSuccessed(GameUpdateSys.UpdateResult result) { m_updated = true; }
+
+    [Fact]
+    public void FailedPackageDownloadIsReportedAsUpdateErrorAndKeepsTheResourceVersion()
+    {
+        if (GameRoot.Instance == null)
+        {
+            new GameObject("_GameRoot").AddComponent<GameRoot>();
+        }
+        string resVersion = Version.Instance.GetVersion(VersionType.Resource);
+        var check = new UpdateCheckResult();
+        // No update server publishes this version: the CDN answers 404, or nothing listens.
+        check.ResInfos.Add(new UpdateConfig.ResInfo
+        {
+            type = "Table",
+            versionInfo = new UpdateConfig.VersionInfo { resVersion = "99.0.0" }
+        });
+
+        TCoreSystem<GameUpdateSys>.Instance.StartResourceUpdate(check, this);
+
+        Assert.True(EngineLoop.RunUntil(() => m_updateError != null || m_updated, 40));
+        Assert.Equal(GameUpdateSys.ErrorCode.DownloadFailed, m_updateError);
+        Assert.Equal(resVersion, Version.Instance.GetVersion(VersionType.Resource));
+    }
+}
