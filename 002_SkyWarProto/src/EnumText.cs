@@ -3,5 +3,5 @@
 /// </summary>
 public enum EnumText
 {
-    ET_CE = 100003,
+    ET_CE = 100012,
 }

@@ -3,5 +3,5 @@
 /// </summary>
 public enum TextEnum
 {
-    TXT_HERO_CONDITION_ERROR = 100002,
+    TXT_HERO_CONDITION_ERROR = 202820,
 }

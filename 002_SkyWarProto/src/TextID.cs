@@ -3,5 +3,5 @@
 /// </summary>
 public enum TextID
 {
-    TEXT_NETWORK_TIMEOUT_RECONNECT = 100001,
+    TEXT_NETWORK_TIMEOUT_RECONNECT = 16,
 }

@@ -176,6 +176,8 @@ public partial class GameServer
         demands.uiNextUpdateTime = role.NextDemandUpdateTime;
         session.Send(msg);
 
+        PushTaskList(session, role);
+
         session.Send(NewMsg((int)MSG.MSG_LOGIN_ENTER_GAME_RSP, uid));
     }
 }

@@ -18,12 +18,15 @@ namespace UnityEngine
         public float normalizedTime => m_Length > 0 ? m_Time / m_Length : 1f;
     }
 
-    /// <summary>Tracks the state last played; a state lasts StateLength seconds (no clip data here) scaled by speed.</summary>
+    /// <summary>Tracks the state last played; a state lasts StateLength seconds (no clip data here) scaled by speed. The
+    /// clips' animation events are given in the view as events=State:Method,...: when a played state reaches its end
+    /// (still current, object active), Method is sent to the object's behaviours, as Unity's animation events do.</summary>
     public sealed class Animator : Behaviour
     {
         public const float StateLength = 1f;
-        int m_State;
+        int m_State, m_Plays;
         float m_StartTime;
+        [SerializeField] string[] events = new string[0];
         readonly List<int> m_Triggers = new List<int>();
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
         public float speed { get; set; } = 1f;
@@ -37,6 +40,17 @@ namespace UnityEngine
         {
             m_State = StringToHash(stateName);
             m_StartTime = Time.time - (float.IsInfinity(normalizedTime) ? 0 : normalizedTime) * StateLength / Math.Max(speed, 1e-6f);
+            int play = ++m_Plays;
+            foreach (var e in events)
+            {
+                int colon = e.IndexOf(':');
+                if (colon < 0 || e.Substring(0, colon) != stateName) continue;
+                string method = e.Substring(colon + 1);
+                EngineLoop.At(m_StartTime + StateLength / Math.Max(speed, 1e-6f), () =>
+                {
+                    if (this != null && play == m_Plays && isActiveAndEnabled) gameObject.SendMessage(method, null, SendMessageOptions.DontRequireReceiver);
+                });
+            }
         }
         // The controller asset holds no state list here: any state of an assigned controller counts as present.
         public bool HasState(int layerIndex, int stateID) => runtimeAnimatorController != null;

@@ -1,6 +1,9 @@
 // Stand-in for the Unity engine (not the engine): the asset loader. Reads plain prefab/scene view files (one line per
 // GameObject: path from the root ('.' = root) and component type names; 'Type.field=value' lines set serialized fields)
 // from the folder the code's asset paths name, under 002_SkyWarProto/. Art with no file loads as a blank placeholder.
+// A space in an object name is written %20; a value of a [Serializable] class (a field or a list element) is
+// {field=value ...} (';' between elements); an event field set to @path:Type.Method gets a persistent listener (as wired
+// in the editor).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -8,6 +11,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using UnityEngine.Events;
 
 namespace UnityEngine
 {
@@ -107,7 +111,7 @@ namespace UnityEngine
             return root;
         }
 
-        static string Norm(string p) { p = p.Trim('/'); return p.Length == 0 || p == "." ? "." : p.StartsWith("./") ? p.Substring(2) : p; }
+        static string Norm(string p) { p = p.Replace("%20", " ").Trim('/'); return p.Length == 0 || p == "." ? "." : p.StartsWith("./") ? p.Substring(2) : p; }
 
         static GameObject GetOrCreate(Dictionary<string, GameObject> objects, string path, HashSet<string> rectPaths)
         {
@@ -128,18 +132,53 @@ namespace UnityEngine
             string typeName = lhs.Substring(0, dot), member = lhs.Substring(dot + 1);
             Type type = ResolveType(typeName) ?? throw new Exception("unknown type " + typeName);
             object target = typeName == "GameObject" ? go : (object)go.GetComponent(type) ?? throw new Exception("no " + typeName + " on the object");
+            SetMember(target, member, value, root);
+        }
+
+        static void SetMember(object target, string member, string value, GameObject root)
+        {
             for (Type t = target.GetType(); t != null; t = t.BaseType)
             {
                 var f = t.GetField(member, BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                 if (f != null)
                 {
-                    if (!Cloner.ShouldCopy(f)) Debug.LogWarning($"{typeName}.{member} is not a serialized field: copies will not keep it");
+                    if (!Cloner.ShouldCopy(f)) Debug.LogWarning($"{t.Name}.{member} is not a serialized field: copies will not keep it");
+                    if (typeof(UnityEventBase).IsAssignableFrom(f.FieldType)) { AddListener((UnityEventBase)f.GetValue(target), value, root); return; }
                     f.SetValue(target, Convert(value, f.FieldType, root)); return;
                 }
                 var p = t.GetProperty(member, BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                if (p != null && typeof(UnityEventBase).IsAssignableFrom(p.PropertyType)) { AddListener((UnityEventBase)p.GetValue(target), value, root); return; }
                 if (p != null && p.CanWrite) { p.SetValue(target, Convert(value, p.PropertyType, root)); return; }
             }
             throw new Exception("no member " + member);
+        }
+
+        // @path:Type.Method: a persistent call to that component's method (serialized, so Instantiate re-points it to the copy).
+        static void AddListener(UnityEventBase ev, string v, GameObject root)
+        {
+            int dot = v.LastIndexOf('.');
+            if (!v.StartsWith("@") || v.IndexOf(':') < 0 || dot < v.IndexOf(':')) throw new Exception("a listener is written @path:Type.Method");
+            var target = Convert(v.Substring(0, dot), typeof(Object), root) as Object ?? throw new Exception("no " + v.Substring(0, dot));
+            ev.AddPersistentCall(target, v.Substring(dot + 1));
+        }
+
+        // Splits at sep outside {...}.
+        static List<string> SplitTop(string s, char sep)
+        {
+            var parts = new List<string>();
+            int depth = 0, start = 0;
+            for (int i = 0; i <= s.Length; i++)
+            {
+                if (i < s.Length && s[i] == '{') depth++;
+                else if (i < s.Length && s[i] == '}') depth--;
+                else if (i == s.Length || (s[i] == sep && depth == 0))
+                {
+                    string part = s.Substring(start, i - start).Trim();
+                    if (part.Length > 0) parts.Add(part);
+                    start = i + 1;
+                }
+            }
+            return parts;
         }
 
         static object Convert(string v, Type t, GameObject root)
@@ -152,13 +191,24 @@ namespace UnityEngine
             if (t.IsArray || (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)))
             {
                 Type et = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
-                var parts = v.Length == 0 ? new string[0] : v.Split(v.Contains(';') ? ';' : ',');
+                var parts = v.StartsWith("{") ? SplitTop(v, ';').ToArray() : v.Length == 0 ? new string[0] : v.Split(v.Contains(';') ? ';' : ',');
                 var list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(et));
                 foreach (var p in parts) list.Add(Convert(p.Trim(), et, root));
                 if (!t.IsArray) return list;
                 var arr = Array.CreateInstance(et, list.Count);
                 list.CopyTo(arr, 0);
                 return arr;
+            }
+            if (v.StartsWith("{") && v.EndsWith("}") && !typeof(Object).IsAssignableFrom(t))
+            {
+                object o = Activator.CreateInstance(t, true);
+                foreach (var pair in SplitTop(v.Substring(1, v.Length - 2), ' '))
+                {
+                    int eq = pair.IndexOf('=');
+                    if (eq <= 0) throw new Exception("an element field is written name=value: '" + pair + "'");
+                    SetMember(o, pair.Substring(0, eq), pair.Substring(eq + 1), root);
+                }
+                return o;
             }
             if (v.StartsWith("@"))
             {

@@ -18,6 +18,7 @@ namespace UnityEngine
         static readonly List<Coroutine> Coroutines = new List<Coroutine>();
         static readonly List<Object> DestroyQueue = new List<Object>();
         static readonly List<KeyValuePair<float, Object>> DelayedDestroys = new List<KeyValuePair<float, Object>>();
+        static readonly List<KeyValuePair<float, Action>> Timed = new List<KeyValuePair<float, Action>>();
         internal static readonly List<AsyncOperation> Operations = new List<AsyncOperation>();
         static bool s_InFrame;
         static float s_FixedTime;
@@ -43,6 +44,8 @@ namespace UnityEngine
                 foreach (var mb in Behaviours.ToArray())
                     if (!mb.m_Destroyed && mb.m_Started && mb.isActiveAndEnabled) Messages.Send(mb, "Update");
                 ResumeCoroutines(false);
+                foreach (var a in Timed.ToArray())
+                    if (a.Key <= Time.time) { Timed.Remove(a); a.Value(); }
                 foreach (var mb in Behaviours.ToArray())
                     if (!mb.m_Destroyed && mb.m_Started && mb.isActiveAndEnabled) Messages.Send(mb, "LateUpdate");
                 foreach (var d in DelayedDestroys.ToArray())
@@ -83,6 +86,9 @@ namespace UnityEngine
             foreach (var go in Roots.ToArray()) DestroyNow(go);
             Coroutines.Clear();
         }
+
+        /// <summary>Runs an engine action (an animation event) in the first frame at or after the given Time.time, after the coroutines.</summary>
+        internal static void At(float time, Action action) => Timed.Add(new KeyValuePair<float, Action>(time, action));
 
         // ---- activation -------------------------------------------------------------------------------------------
         internal static void Activate(MonoBehaviour mb)

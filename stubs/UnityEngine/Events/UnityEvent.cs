@@ -1,6 +1,9 @@
-// Stand-in for Unity's UnityEngine.Events (UnityAction delegates and UnityEvent with runtime listeners): not the engine.
+// Stand-in for Unity's UnityEngine.Events (UnityAction delegates and UnityEvent with persistent and runtime listeners):
+// not the engine.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
 
 namespace UnityEngine.Events
 {
@@ -8,11 +11,37 @@ namespace UnityEngine.Events
     public delegate void UnityAction<T0>(T0 arg0);
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
-    /// <summary>Holds the runtime listeners. They are not serialized, so a copied object starts with none.</summary>
+    /// <summary>A listener wired in the editor (a view file): serialized, so a copy calls the copied target.</summary>
+    [Serializable]
+    internal class PersistentCall
+    {
+        public Object m_Target;
+        public string m_MethodName;
+    }
+
+    /// <summary>Holds the persistent listeners (serialized) and the runtime ones (not serialized, so a copied object starts with none).</summary>
     [Serializable]
     public abstract class UnityEventBase
     {
+        [SerializeField] private List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
         [NonSerialized] private List<Delegate> m_Calls;
+
+        internal void AddPersistentCall(Object target, string methodName) { m_PersistentCalls.Add(new PersistentCall { m_Target = target, m_MethodName = methodName }); }
+
+        /// <summary>Persistent calls run first, as in Unity: the public method taking the event's arguments, else one taking none. A destroyed target is skipped.</summary>
+        protected void InvokePersistent(Type[] types, object[] args)
+        {
+            foreach (var c in m_PersistentCalls.ToArray())
+            {
+                if (c.m_Target == null) continue;
+                var t = c.m_Target.GetType();
+                var m = t.GetMethod(c.m_MethodName, BindingFlags.Instance | BindingFlags.Public, null, types, null);
+                var m0 = m ?? t.GetMethod(c.m_MethodName, BindingFlags.Instance | BindingFlags.Public, null, Type.EmptyTypes, null);
+                if (m0 == null) { Debug.LogError("UnityEvent: no method " + t.Name + "." + c.m_MethodName); continue; }
+                try { m0.Invoke(c.m_Target, m != null ? args : null); }
+                catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException ?? e).Throw(); }
+            }
+        }
 
         List<Delegate> Calls { get { return m_Calls ?? (m_Calls = new List<Delegate>()); } }
 
@@ -31,7 +60,7 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction call) { AddCall(call); }
         public void RemoveListener(UnityAction call) { RemoveCall(call); }
-        public void Invoke() { foreach (var d in Snapshot()) ((UnityAction)d)(); }
+        public void Invoke() { InvokePersistent(Type.EmptyTypes, null); foreach (var d in Snapshot()) ((UnityAction)d)(); }
     }
 
     [Serializable]
@@ -39,7 +68,7 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction<T0> call) { AddCall(call); }
         public void RemoveListener(UnityAction<T0> call) { RemoveCall(call); }
-        public void Invoke(T0 arg0) { foreach (var d in Snapshot()) ((UnityAction<T0>)d)(arg0); }
+        public void Invoke(T0 arg0) { InvokePersistent(new[] { typeof(T0) }, new object[] { arg0 }); foreach (var d in Snapshot()) ((UnityAction<T0>)d)(arg0); }
     }
 
     [Serializable]
@@ -47,6 +76,6 @@ namespace UnityEngine.Events
     {
         public void AddListener(UnityAction<T0, T1> call) { AddCall(call); }
         public void RemoveListener(UnityAction<T0, T1> call) { RemoveCall(call); }
-        public void Invoke(T0 arg0, T1 arg1) { foreach (var d in Snapshot()) ((UnityAction<T0, T1>)d)(arg0, arg1); }
+        public void Invoke(T0 arg0, T1 arg1) { InvokePersistent(new[] { typeof(T0), typeof(T1) }, new object[] { arg0, arg1 }); foreach (var d in Snapshot()) ((UnityAction<T0, T1>)d)(arg0, arg1); }
     }
 }

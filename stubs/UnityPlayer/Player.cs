@@ -17,7 +17,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-internal static class Program
+public static class Player
 {
     private static readonly ConcurrentQueue<string> s_commands = new ConcurrentQueue<string>();
     private static volatile bool s_inputEnded;
@@ -66,7 +66,7 @@ internal static class Program
     /// The boot scene: "_GameRoot" with the audio sources AudioSystem looks up, and GameRoot added
     /// last, as the scene holds it.
     /// </summary>
-    private static void CreateBootScene()
+    public static void CreateBootScene()
     {
         GameObject root = new GameObject("_GameRoot");
         GameObject audioMaker = new GameObject("AudioMaker");
@@ -83,7 +83,7 @@ internal static class Program
     /// <summary>
     /// Runs one command; false means quit.
     /// </summary>
-    private static bool Run(string command)
+    public static bool Run(string command)
     {
         if (command.Length == 0 || command.StartsWith("#"))
         {

@@ -1,0 +1,110 @@
+// Stand-in for the game server (not the server): the task job. The role's task chains, one per
+// ResTaskList series, start at the series' first row; a task's progress is read off the role's
+// state (Type 1: role level, Type 2: buildings owned). The task list (22, CSLoginTaskListRsp) is
+// pushed at login and after each claim; a claim (501 -> 502) is refused unless that task of that
+// chain is complete, and pays the task's coin reward.
+using System.Collections.Generic;
+using SkyWarProto;
+using zenrelin;
+
+public partial class GameServer
+{
+    private const int TaskSystem = 1;
+    private const short ResultTaskNotComplete = 1;
+
+    private readonly Dictionary<uint, List<TaskLink>> m_tasks = new Dictionary<uint, List<TaskLink>>();
+
+    private static List<ResTask> TaskRows()
+    {
+        return TableLoader.Instance.GetTableList<ResTaskList>() as List<ResTask> ?? new List<ResTask>();
+    }
+
+    private List<TaskLink> TasksOf(RoleState role)
+    {
+        List<TaskLink> links;
+        if (!m_tasks.TryGetValue(role.Uid, out links))
+        {
+            links = new List<TaskLink>();
+            foreach (ResTask row in TaskRows())
+            {
+                if (row.PreTasks.Count == 0)
+                {
+                    TaskLink link = new TaskLink();
+                    link.itaskLinkID = row.Series;
+                    link.sttaskObj.icfgID = row.ID;
+                    links.Add(link);
+                }
+            }
+            m_tasks.Add(role.Uid, links);
+        }
+        foreach (TaskLink link in links)
+        {
+            Task task = link.sttaskObj;
+            ResTask row = TableLoader.Instance.GetEntry<ResTaskList>(task.icfgID) as ResTask;
+            if (row == null || task.ieState == (int)GameTask.GameTaskState.SerieCompleted)
+            {
+                continue;
+            }
+            int value = row.Type == 1 ? role.Level : role.Buildings.Count;
+            task.iprogressCount = value < row.count ? value : row.count;
+            task.ieState = (int)(value >= row.count ? GameTask.GameTaskState.Completed : GameTask.GameTaskState.Activated);
+        }
+        return links;
+    }
+
+    private void PushTaskList(ClientSession session, RoleState role)
+    {
+        CSMsg msg = NewMsg(GameTaskSys.MSG_LOGIN_TASK_LIST_RSP, role.Uid);
+        TaskMgr mgr = msg.stBody.stLoginTaskListRsp.sttaskMgr;
+        TaskLinkMgr links = new TaskLinkMgr();
+        links.asttaskList = TasksOf(role);
+        links.itaskListRef = links.asttaskList.Count;
+        mgr.aisystemCount.Add(TaskSystem);
+        mgr.isystemCountRef = 1;
+        mgr.asttaskLinkMgr.Add(links);
+        mgr.itaskLinkMgrRef = 1;
+        session.Send(msg);
+    }
+
+    [MsgHandler(GameTaskSys.MSG_TASK_GET_REWARD_REQ)]
+    private void OnTaskGetReward(ClientSession session, CSMsg req)
+    {
+        CSTaskGetRewardReq body = req.stBody.stTaskGetRewardReq;
+        CSMsg rsp = NewReply(req);
+        CSTaskGetRewardRsp rspBody = rsp.stBody.stTaskGetRewardRsp;
+        rspBody.ieTaskLinkType = body.ieTaskLinkType;
+        rspBody.itaskLinkID = body.itaskLinkID;
+        rspBody.itaskID = body.itaskID;
+
+        RoleState role = session.Role;
+        TaskLink link = role == null ? null : TasksOf(role).Find(l => l.itaskLinkID == body.itaskLinkID);
+        if (link == null || link.sttaskObj.icfgID != body.itaskID || link.sttaskObj.ieState != (int)GameTask.GameTaskState.Completed)
+        {
+            rspBody.nResult = ResultTaskNotComplete;
+            Log("task " + body.itaskID + " of chain " + body.itaskLinkID + ": not complete, refused");
+            session.Send(rsp);
+            return;
+        }
+
+        ResTask row = TableLoader.Instance.GetEntry<ResTaskList>(body.itaskID) as ResTask;
+        foreach (ResTaskReward reward in row.TaskReward)
+        {
+            if (reward.ID == (int)Goods.ResourceType.Coin)
+            {
+                role.Money[0] += reward.Num;
+            }
+        }
+        ResTask next = TaskRows().Find(r => r.Series == row.Series && r.PreTasks.Contains(row.ID));
+        if (next == null)
+        {
+            link.sttaskObj.ieState = (int)GameTask.GameTaskState.SerieCompleted;
+        }
+        else
+        {
+            link.sttaskObj.icfgID = next.ID;
+        }
+        Log("task " + row.ID + " of chain " + link.itaskLinkID + " claimed, coins " + role.Money[0] + ", next " + (next == null ? 0 : next.ID));
+        session.Send(rsp);
+        PushTaskList(session, role);
+    }
+}
