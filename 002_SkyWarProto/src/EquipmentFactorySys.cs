@@ -211,7 +211,6 @@ public class EquipmentFactorySys : TCoreSystem<EquipmentFactorySys>, IInitialize
                         int id = cancelRsp.iUidBuilding;
 
                         var buildQueue = facInfo.BuildQueue;
-                        facInfo.RemoveBuildInfo(bi);
 
                         var equipmentMakeCanceledEvent = GameEvents.Get<EquipmentMakeCanceledEvent>();
                         equipmentMakeCanceledEvent.BuildingID = id;

@@ -10,11 +10,12 @@ public class FastEvent<TDelegate> where TDelegate : Delegate
     private readonly List<TDelegate> m_handlers = new List<TDelegate>();
 
     /// <summary>
-    /// A handler already registered is not added twice.
+    /// A handler already registered is not added twice; null (MapObjectsLoader registers it for
+    /// mines) adds nothing.
     /// </summary>
     public void RegisterHandler(TDelegate handler)
     {
-        if (!m_handlers.Contains(handler))
+        if (handler != null && !m_handlers.Contains(handler))
         {
             m_handlers.Add(handler);
         }

@@ -20,6 +20,7 @@ public class FightSceneController : SceneController
     public override void OnSceneLoaded()
     {
         base.OnSceneLoaded();
+        TCoreSystem<HudDisplaySys>.Instance.Init(TCoreSystem<UISys>.Instance.UICamera, UnityEngine.GameObject.Find("HudPanel"));
         FightingState.Instance.Enter();
     }
 
@@ -27,6 +28,7 @@ public class FightSceneController : SceneController
     {
         base.OnUnloadScene();
         FightingState.Instance.Leave();
+        TCoreSystem<HudDisplaySys>.Instance.UnInit();
     }
 
 }

@@ -237,6 +237,7 @@ public class HandleLoginWindow : BaseWindow, INeedCloseWhenSceneTransition, IUpd
         Debug.Log("Enter LoadResource");
         m_progressDisplayer.SetTarget(0.6f);
 
+        TCoreSystem<GameDataMgr>.Instance.PreLoadConfigData();
         GameRoot.StartMonoCoroutine(_LoadConfigCoroutine());
     }
 
@@ -496,6 +497,7 @@ public class HandleLoginWindow : BaseWindow, INeedCloseWhenSceneTransition, IUpd
         TCoreSystem<LoginMgr>.Instance.OnLoginTimeOut -= OnLoginTimeOut;
 
         m_fsm.Stop();
+        base.OnCloseWindow();
     }
 
     private void OnClickLogin()

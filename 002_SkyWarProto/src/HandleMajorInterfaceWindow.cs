@@ -64,10 +64,11 @@ public class HandleMajorInterfaceWindow : BaseWindow, IResourceCollectTarget
     {
         TCoreSystem<AudioSystem>.Instance.PlayClickSoundExceptWindowClose();
 
-        // Entering the world needs the city info. Without it, the info is fetched first and the
-        // scene loads only if the request succeeds. On failure the server message is shown and the
-        // scene stays as it is.
-        if (TCoreSystem<WorldSys>.Instance.MyCityInfo == null)
+        // Entering the world needs the city info and the world map login. Without them (first
+        // entry, or after a logout), the info is fetched first, its push logs in to the world map,
+        // and the scene loads only if the request succeeds. On failure the server message is
+        // shown and the scene stays as it is.
+        if (TCoreSystem<WorldSys>.Instance.MyCityInfo == null || !TCoreSystem<WorldSys>.Instance.IsLoginSuccessed)
         {
             TCoreSystem<WorldSys>.Instance.RequestCityInfo((bool succ, string errmsg) =>
             {

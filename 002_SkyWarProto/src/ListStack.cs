@@ -19,8 +19,9 @@ public class ListStack<T> : List<T>
         Add(item);
     }
 
+    /// <summary>The top, or default(T) (null) when empty: BuildingComponent hides its last bubble on that.</summary>
     public T Peek()
     {
-        return this[Count - 1];
+        return Count > 0 ? this[Count - 1] : default(T);
     }
 }

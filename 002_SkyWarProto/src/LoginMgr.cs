@@ -363,6 +363,8 @@ public class LoginMgr : TCoreSystem<LoginMgr>, IInitializeable {
 
         TCoreSystem<NetworkSys>.Instance.SendCSMsgWithCallback (msg, OnLoginRsp, this, NetConnectionType.GameServer);
 
+        // A login sent again after creating the role replaces the first request's countdown.
+        TCoreSystem<CountdownSys>.Instance.UnRegister (m_loginCD);
         m_loginCD = TCoreSystem<CountdownSys>.Instance.Register (LOGIN_TIME_OUT, 1);
         m_loginCD.onComplete += _LoginCountDownCompleted;
     }
@@ -664,6 +666,8 @@ public class LoginMgr : TCoreSystem<LoginMgr>, IInitializeable {
     public void Logout () {
         Clear ();
         TCoreSystem<GameDataMgr>.Instance.Reset ();
+        TCoreSystem<AnnouncementSys>.Instance.Reset ();
+        TCoreSystem<MailSys>.Instance.Reset ();
         TCoreSystem<AccountBindMgr>.Instance.ResetBindTaskFlag ();
         TCoreSystem<NetworkMonitor>.Instance.StopAllMonitor ();
         TCoreSystem<WorldMapLoginMgr>.Instance.Clear ();

@@ -40,6 +40,10 @@ public class MailSys : TCoreSystem<MailSys>, IInitializeable
         m_report_mails.Clear();
         m_report_unread_num = 0;
         m_system_unread_num = 0;
+        // The next role's lists and counts are asked again from the start.
+        m_mailIndexs.Clear();
+        m_system_start_index = m_report_start_index = 0;
+        m_requested_unread_num = false;
     }
 
     public List<SkyWarProto.CSMailBriefInfo> GetMails(int mail_type)
@@ -285,6 +289,8 @@ public class MailSys : TCoreSystem<MailSys>, IInitializeable
                     }
                 }
 
+                // The counts changed on the server: the next unread count request asks it again.
+                m_requested_unread_num = false;
                 if (callback != null) callback();
             }
         },this , NetConnectionType.GameServer);

@@ -66,9 +66,7 @@ public class MainLandMapMgr : TCoreSystem<MainLandMapMgr>, IInitializeable
 			for (int j = 0; j < sizeY; j++) {
 				int logicY=y+j+_HalfMapSizeY;
 				if(logicX >=0 && logicX < _MapSizeX && logicY >=0 && logicY<_MapSizeY){
-                    // This passes grid indices to the region test, while HasFlag passes logic
-                    // coordinates.
-                    if (m_allowRegion.Contains(logicX, logicY))
+                    if (m_allowRegion.Contains(x + i, y + j))
                     {
                         if (m_Bitmap[logicX][logicY] != 0)
                             return true;

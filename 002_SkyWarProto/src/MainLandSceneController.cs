@@ -72,6 +72,7 @@ public class MainLandSceneController: SceneController
     public override void OnSceneLoaded()
     {
         base.OnSceneLoaded();
+        TCoreSystem<HudDisplaySys>.Instance.Init(TCoreSystem<UISys>.Instance.UICamera, GameObject.Find("HudPanel"));
         TCoreSystem<MainLandSys>.Instance.OnEnterGame();
         EnterMainLandSceneEvent evt = GameEvents.Get<EnterMainLandSceneEvent>();
         TCoreSystem<EventSys>.Instance.Publish(evt);
@@ -118,6 +119,7 @@ public class MainLandSceneController: SceneController
     {
         base.OnUnloadScene();
         TCoreSystem<MainLandSys>.Instance.OnLeaveGame();
+        TCoreSystem<HudDisplaySys>.Instance.UnInit();
         // Actors are cleared after the MainLand system has been told we are leaving.
         ActorFactory<Building>.Instance.ClearAll(false);
         ActorFactory<HeroActor>.Instance.ClearAll(false);

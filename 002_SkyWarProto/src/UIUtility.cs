@@ -16,7 +16,7 @@ public static class UIUtility
     /// <summary>
     /// First text id of the attribute labels; they follow in the order of s_attrNames.
     /// </summary>
-    private const int ATTR_TEXT_ID_BEGIN = 202901;
+    private const int ATTR_TEXT_ID_BEGIN = 100070;
 
     public static T GetComponentFromChild<T>(this Transform trans, string path) where T : Component
     {

@@ -602,11 +602,13 @@ public partial class WorldSys : TCoreSystem<WorldSys>,
     private void RegisterNetworkHandler()
     {
         TCoreSystem<NetworkSys>.Instance.RegisterMsgHandler(454, Server_OnCityMoved, NetConnectionType.WorldMapServer);
+        TCoreSystem<NetworkSys>.Instance.RegisterMsgHandler(458, Server_OnSpyFinished, NetConnectionType.WorldMapServer);
     }
 
     private void UnRegisterNetworkHandler()
     {
         TCoreSystem<NetworkSys>.Instance.UnRegisterMsgHandler(454, Server_OnCityMoved, NetConnectionType.WorldMapServer);
+        TCoreSystem<NetworkSys>.Instance.UnRegisterMsgHandler(458, Server_OnSpyFinished, NetConnectionType.WorldMapServer);
     }
 
     public enum WorldOpStateEnum

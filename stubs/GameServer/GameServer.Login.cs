@@ -62,6 +62,7 @@ public partial class GameServer
         if (!IsWorldMap)
         {
             PushLoginData(session, role);
+            TrackChargeLink(session, role);
         }
     }
 
@@ -75,7 +76,7 @@ public partial class GameServer
         {
             // An SDK account gets the uid its login was answered with; the open id is bound to it.
             string openID = uid == session.PendingUid ? session.PendingOpenID : null;
-            Roles.Create(uid, name, openID);
+            AddWelcomeMail(Roles.Create(uid, name, openID));
             Log("created role " + uid + " (" + name + ")");
         }
         else
@@ -160,6 +161,7 @@ public partial class GameServer
         troops.iTroopsListRef = role.Troops.Count;
         session.Send(msg);
 
+        FillOrders(role);
         msg = NewMsg((int)MSG.MSG_LOGIN_ORDERLIST_RSP, uid);
         CSLoginOrderListRsp orders = msg.stBody.stLoginOrderListRsp;
         orders.astOrderList = role.Orders;
@@ -178,6 +180,7 @@ public partial class GameServer
 
         PushTaskList(session, role);
 
+        PushAnnouncement(session, role);
         session.Send(NewMsg((int)MSG.MSG_LOGIN_ENTER_GAME_RSP, uid));
     }
 }

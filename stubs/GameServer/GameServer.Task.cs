@@ -2,7 +2,7 @@
 // ResTaskList series, start at the series' first row; a task's progress is read off the role's
 // state (Type 1: role level, Type 2: buildings owned). The task list (22, CSLoginTaskListRsp) is
 // pushed at login and after each claim; a claim (501 -> 502) is refused unless that task of that
-// chain is complete, and pays the task's coin reward.
+// chain is complete, and pays the task's rewards (items pushed; role exp levels the role up, pushed).
 using System.Collections.Generic;
 using SkyWarProto;
 using zenrelin;
@@ -66,6 +66,19 @@ public partial class GameServer
         session.Send(msg);
     }
 
+    /// <summary>The exp is counted within the level (RoleSys.GetExpOfLevel); the last row's level is the top.</summary>
+    private static void AddRoleExp(RoleState role, int exp)
+    {
+        role.Exp += exp;
+        ResLevel row;
+        while ((row = TableLoader.Instance.GetEntry<ResLevelList>(role.Level) as ResLevel) != null
+            && role.Exp >= row.Experience && TableLoader.Instance.GetEntry<ResLevelList>(role.Level + 1) != null)
+        {
+            role.Exp -= row.Experience;
+            role.Level++;
+        }
+    }
+
     [MsgHandler(GameTaskSys.MSG_TASK_GET_REWARD_REQ)]
     private void OnTaskGetReward(ClientSession session, CSMsg req)
     {
@@ -87,13 +100,21 @@ public partial class GameServer
         }
 
         ResTask row = TableLoader.Instance.GetEntry<ResTaskList>(body.itaskID) as ResTask;
+        List<int> paid = new List<int>();
         foreach (ResTaskReward reward in row.TaskReward)
         {
-            if (reward.ID == (int)Goods.ResourceType.Coin)
+            if (reward.ID == (int)Goods.ResourceType.RoleExp)
             {
-                role.Money[0] += reward.Num;
+                AddRoleExp(role, reward.Num);
+                PushRoleLevel(session, role);
+            }
+            else
+            {
+                AddItem(role, reward.ID, reward.Num);
+                paid.Add(reward.ID);
             }
         }
+        PushGoods(session, role, paid);
         ResTask next = TaskRows().Find(r => r.Series == row.Series && r.PreTasks.Contains(row.ID));
         if (next == null)
         {
@@ -103,7 +124,7 @@ public partial class GameServer
         {
             link.sttaskObj.icfgID = next.ID;
         }
-        Log("task " + row.ID + " of chain " + link.itaskLinkID + " claimed, coins " + role.Money[0] + ", next " + (next == null ? 0 : next.ID));
+        Log("task " + row.ID + " of chain " + link.itaskLinkID + " claimed, coins " + role.Money[0] + ", level " + role.Level + ", next " + (next == null ? 0 : next.ID));
         session.Send(rsp);
         PushTaskList(session, role);
     }

@@ -25,10 +25,26 @@ public class RoleState
     public readonly List<TroopsInfo> Troops = new List<TroopsInfo>();
     public readonly List<OrderUnit> Orders = new List<OrderUnit>();
     public readonly List<DemandUnit> Demands = new List<DemandUnit>();
+    /// <summary>The role's mails in the order they came (GameServer.Mail).</summary>
+    public readonly List<CSMailContent> Mails = new List<CSMailContent>();
+    /// <summary>The hero recruit draws by type (HeroRecruitSys.RecruitType), filled at the first info request.</summary>
+    public readonly List<RecruitInfo> Recruits = new List<RecruitInfo>();
+    /// <summary>How many orders were made for the role (GameServer.Order); the next one is made from this count.</summary>
+    public int MadeOrders;
+    /// <summary>How many hero demands were made for the role (GameServer.Order).</summary>
+    public int MadeDemands;
+    /// <summary>One entry per diamond package bought: its ResDiamond ID and how often.</summary>
+    public readonly List<Charge> Charges = new List<Charge>();
+    /// <summary>The trade job: the role's stalls at the auction and how many stalls it bought.</summary>
+    public readonly List<AuctionInfo> Stalls = new List<AuctionInfo>();
+    public int BoughtStalls;
+    /// <summary>The role's city on the world map; placed on its first city-info request.</summary>
+    public BMCityBase City;
     public uint NextNewOrderTime;
     public uint NextOrderSubmitTime;
     public uint NextOrderRefreshTime;
-    public uint NextDemandUpdateTime;
+    /// <summary>A new role's hero demands are due at once: the client asks for them (441) after login.</summary>
+    public uint NextDemandUpdateTime = 1;
 
     private readonly HashSet<DateTime> m_loginDays = new HashSet<DateTime>();
     private int m_lastBuildingSerial;
@@ -39,6 +55,29 @@ public class RoleState
         Uid = uid;
         Name = name;
         AddBuilding((int)BuildingID.HomeBase, 0, 0);
+        // The troop jobs: a level 2 command centre (two troops, ResBuildingCAOCList), four heroes
+        // outside the recruit pools (ResHeroList 104-107), two of them in the first troop.
+        AddBuilding((int)BuildingID.CommandCenter, 12, 0).iLevel = 2;
+        for (int i = 0; i < 4; i++)
+        {
+            Heroes.Add(new HeroInfo { iUidHero = i + 1, iCfgID = 104 + i, iLevel = 1, iStarLevel = 1, iHP = 1000, iHPMax = 1000, iVIT = 100 });
+        }
+        Troops.Add(new TroopsInfo { iUidTroops = 0, aiUidHero = new List<int> { 1, 2, 0, 0, 0, 0 }, iUidHeroRef = 6 });
+        Troops.Add(new TroopsInfo { iUidTroops = 1, aiUidHero = new List<int> { 0, 0, 0, 0, 0, 0 }, iUidHeroRef = 6 });
+        // The equipment jobs: a weapon factory, an equipment store, a warehouse, steel plates for two makes and a rifle.
+        BuildingMakeInfos.Add(new BuildingMakeInfo { iUidBuilding = AddBuilding(2, 4, 0).iUidBuilding });
+        AddBuilding((int)BuildingID.Gongzuowu, 8, 0);
+        AddBuilding(16, 24, 0);
+        Goods.Add(new GoodInfo { iUidGood = 20002, iCfgID = 20002, iCount = 4 });
+        Goods.Add(new GoodInfo { iUidGood = 100101, iCfgID = 100101, iCount = 1 });
+        // The hero and order jobs: a recruit office, an order office and hero souls for two star-ups.
+        AddBuilding((int)BuildingID.zhaomuchu, 16, 0);
+        AddBuilding((int)BuildingID.zhihuichu, 20, 0);
+        Goods.Add(new GoodInfo { iUidGood = 20003, iCfgID = 20003, iCount = 20 });
+        // The item job: a wounded hero outside the troops and potions for it (ResItemList 10030-10033).
+        Heroes[3].iHP = 40;
+        Goods.Add(new GoodInfo { iUidGood = 10030, iCfgID = 10030, iCount = 2 });
+        Goods.Add(new GoodInfo { iUidGood = 10031, iCfgID = 10031, iCount = 1 });
     }
 
     /// <summary>A building uid ends in its config id (MapBuilding_Ext.GetBuildingCfgID): serial * 1000 + cfgID.</summary>

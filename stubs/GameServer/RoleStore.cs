@@ -8,6 +8,12 @@ public class RoleStore
     private readonly Dictionary<string, uint> m_uidByOpenID = new Dictionary<string, uint>();
     private uint m_lastUid = 200000;
 
+    /// <summary>Every role, in no set order.</summary>
+    public IEnumerable<RoleState> All
+    {
+        get { return m_byUid.Values; }
+    }
+
     public RoleState Find(uint uid)
     {
         RoleState role;

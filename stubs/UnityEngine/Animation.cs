@@ -20,13 +20,16 @@ namespace UnityEngine
 
     /// <summary>Tracks the state last played; a state lasts StateLength seconds (no clip data here) scaled by speed. The
     /// clips' animation events are given in the view as events=State:Method,...: when a played state reaches its end
-    /// (still current, object active), Method is sent to the object's behaviours, as Unity's animation events do.</summary>
+    /// (still current, object active), Method is sent to the object's behaviours, as Unity's animation events do.
+    /// An event may carry a parameter and a time into the state, State:Method(arg)@seconds (an int arg is sent as int).
+    /// The view's entry=State is the default state, played when the object first becomes active.</summary>
     public sealed class Animator : Behaviour
     {
         public const float StateLength = 1f;
         int m_State, m_Plays;
         float m_StartTime;
         [SerializeField] string[] events = new string[0];
+        [SerializeField] string entry = "";
         readonly List<int> m_Triggers = new List<int>();
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
         public float speed { get; set; } = 1f;
@@ -46,12 +49,24 @@ namespace UnityEngine
                 int colon = e.IndexOf(':');
                 if (colon < 0 || e.Substring(0, colon) != stateName) continue;
                 string method = e.Substring(colon + 1);
-                EngineLoop.At(m_StartTime + StateLength / Math.Max(speed, 1e-6f), () =>
+                float at = StateLength;
+                int timed = method.LastIndexOf('@');
+                if (timed > 0) { at = float.Parse(method.Substring(timed + 1), System.Globalization.CultureInfo.InvariantCulture); method = method.Substring(0, timed); }
+                object arg = null;
+                int open = method.IndexOf('(');
+                if (open > 0)
                 {
-                    if (this != null && play == m_Plays && isActiveAndEnabled) gameObject.SendMessage(method, null, SendMessageOptions.DontRequireReceiver);
+                    string text = method.Substring(open + 1).TrimEnd(')');
+                    arg = int.TryParse(text, out int number) ? (object)number : text;
+                    method = method.Substring(0, open);
+                }
+                EngineLoop.At(m_StartTime + at / Math.Max(speed, 1e-6f), () =>
+                {
+                    if (this != null && play == m_Plays && isActiveAndEnabled) gameObject.SendMessage(method, arg, SendMessageOptions.DontRequireReceiver);
                 });
             }
         }
+        internal void PlayEntry() { if (entry.Length > 0) Play(entry); }
         // The controller asset holds no state list here: any state of an assigned controller counts as present.
         public bool HasState(int layerIndex, int stateID) => runtimeAnimatorController != null;
         public void SetTrigger(string name) => m_Triggers.Add(StringToHash(name));

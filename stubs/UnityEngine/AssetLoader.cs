@@ -2,8 +2,8 @@
 // GameObject: path from the root ('.' = root) and component type names; 'Type.field=value' lines set serialized fields)
 // from the folder the code's asset paths name, under 002_SkyWarProto/. Art with no file loads as a blank placeholder.
 // A space in an object name is written %20; a value of a [Serializable] class (a field or a list element) is
-// {field=value ...} (';' between elements); an event field set to @path:Type.Method gets a persistent listener (as wired
-// in the editor).
+// {field=value ...} (';' between elements); an event field set to @path:Type.Method (or Type.Method(value), with the
+// argument set in the editor) gets a persistent listener (as wired in the editor).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -143,6 +143,8 @@ namespace UnityEngine
                 if (f != null)
                 {
                     if (!Cloner.ShouldCopy(f)) Debug.LogWarning($"{t.Name}.{member} is not a serialized field: copies will not keep it");
+                    // A serialized event field the code leaves null is made by the serializer, as in Unity.
+                    if (typeof(UnityEventBase).IsAssignableFrom(f.FieldType) && f.GetValue(target) == null) f.SetValue(target, Activator.CreateInstance(f.FieldType));
                     if (typeof(UnityEventBase).IsAssignableFrom(f.FieldType)) { AddListener((UnityEventBase)f.GetValue(target), value, root); return; }
                     f.SetValue(target, Convert(value, f.FieldType, root)); return;
                 }

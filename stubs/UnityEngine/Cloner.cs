@@ -81,6 +81,7 @@ namespace UnityEngine
             foreach (var go in new List<GameObject>(root.Walk(false)))
                 foreach (var c in go.m_Components.ToArray())
                     if (c is MonoBehaviour mb && !mb.m_Destroyed && go.activeInHierarchy) EngineLoop.Activate(mb);
+                    else if (c is Animator animator && go.activeInHierarchy) animator.PlayEntry();
         }
 
         // Engine-side types (this stand-in and the plug-in stand-ins) keep all their state; game types follow Unity's rules:

@@ -1,12 +1,14 @@
 // Stand-in for the Unity player (the host), not the engine: it builds the boot scene's object
 // "_GameRoot" with the game's GameRoot, runs frames, and carries out the player's commands read
 // from stdin (or from the file named as the first argument), one per line:
-//   click PATH        pointer down, up and click on the active object at PATH
+//   click PATH        pointer down, up and click on the active object at PATH (a tap on the
+//                     screen where a scene object outside the UI is seen)
 //   type PATH TEXT    sets the InputField at PATH to TEXT and ends the edit ("PATH" if it has spaces)
 //   wait SECONDS      runs frames for that long
 //   tree [PATH]       prints the active objects under UIRoot (or PATH) with their texts
 //   quit              quits; so does the end of the input
-// PATH is looked up under UIRoot first, then from the scene roots. Frames keep running while
+// PATH is looked up under UIRoot first, then from the scene roots; "name#N" in a PATH picks the
+// N-th active sibling of that name (list cells share names). Frames keep running while
 // the player waits for input.
 using System;
 using System.Collections.Concurrent;
@@ -125,8 +127,8 @@ public static class Player
         GameObject uiRoot = GameObject.Find("UIRoot");
         if (uiRoot != null && path.Length > 0)
         {
-            Transform child = uiRoot.transform.Find(path);
-            if (child != null && child.gameObject.activeInHierarchy)
+            Transform child = FindActive(uiRoot.transform, path.Split('/'), 0);
+            if (child != null)
             {
                 return child.gameObject;
             }
@@ -136,6 +138,39 @@ public static class Player
             return uiRoot;
         }
         return GameObject.Find(path);
+    }
+
+    /// <summary>
+    /// Siblings may share a name (the cells of a list): the path goes through the active ones, the
+    /// first that leads to an active object; "name#N" takes the N-th active one of that name (from 1).
+    /// </summary>
+    private static Transform FindActive(Transform node, string[] names, int index)
+    {
+        if (index == names.Length)
+        {
+            return node;
+        }
+        string name = names[index];
+        int nth = 0;
+        int hash = name.LastIndexOf('#');
+        if (hash > 0 && int.TryParse(name.Substring(hash + 1), out nth))
+        {
+            name = name.Substring(0, hash);
+        }
+        for (int i = 0; i < node.childCount; i++)
+        {
+            Transform child = node.GetChild(i);
+            if (child.name != name || !child.gameObject.activeInHierarchy || (nth > 0 && --nth > 0))
+            {
+                continue;
+            }
+            Transform found = FindActive(child, names, index + 1);
+            if (found != null || nth == 0 && hash > 0)
+            {
+                return found;
+            }
+        }
+        return null;
     }
 
     /// <summary>
@@ -155,6 +190,13 @@ public static class Player
         eventData.eligibleForClick = true;
         GameObject pressed = ExecuteEvents.ExecuteHierarchy(target, eventData, ExecuteEvents.pointerDownHandler);
         GameObject clickHandler = ExecuteEvents.GetEventHandler<IPointerClickHandler>(target);
+        if (clickHandler == null && pressed == null && Camera.main != null && target.GetComponentInParent<Canvas>() == null)
+        {
+            // An object of the scene, not of the UI: the finger taps the screen where it is seen.
+            HedgehogTeam.EasyTouch.EasyTouch.RaiseSimpleTap(Camera.main.WorldToScreenPoint(target.transform.position));
+            Console.WriteLine("[player] tapped " + path);
+            return;
+        }
         eventData.pointerPress = pressed ?? clickHandler;
         ExecuteEvents.Execute(eventData.pointerPress ?? target, eventData, ExecuteEvents.pointerUpHandler);
         if (clickHandler != null)

@@ -14,7 +14,7 @@ public class ActorTests
     {
         // ActorManager registers the factories of the game's assembly when GameRoot starts it.
         if (GameRoot.Instance == null)
-            new GameObject("_GameRoot").AddComponent<GameRoot>();
+            Player.CreateBootScene();
         if (Camera.main == null)
         {
             var cam = new GameObject("Main Camera");

@@ -13,18 +13,14 @@ public class GameBoot
 
     public GameBoot()
     {
-        var root = new GameObject("_GameRoot");
-        var audio = new GameObject("AudioMaker");
-        audio.transform.SetParent(root.transform);
-        foreach (var name in new[] { "BGMMaker", "SoundEffectMaker" })
+        // One boot per test run: another class may have booted the game already.
+        if (GameRoot.Instance == null)
         {
-            var maker = new GameObject(name);
-            maker.transform.SetParent(audio.transform);
-            maker.AddComponent<AudioSource>();
+            Player.CreateBootScene();
+            // Start loads the Login scene; it is in place before any test runs.
+            EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Login", 10);
         }
-        Root = root.AddComponent<GameRoot>();
-        // Start loads the Login scene; it is in place before any test runs.
-        EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Login", 10);
+        Root = GameRoot.Instance;
     }
 }
 

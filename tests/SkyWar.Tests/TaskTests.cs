@@ -1,88 +1,57 @@
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Tasks: the task list the server pushes at login, and claiming a task's reward through GameTaskSys,
-// against the game server stand-in started in-process on a free loopback port.
-public class TaskTests : System.IDisposable
+// Tasks: the task list the server pushes at login, claimed through the task guide and the task
+// window as a user clicks them, against the in-process game server (GameSession).
+public class TaskTests
 {
-    readonly GameServer server = new GameServer(0, false, new RoleStore());
+    const string Receive = "Task_ui_window(Clone)/panel/Scroll View/TaskItem(Clone)/completed/btn_Receive";
 
-    public TaskTests()
+    // ResTaskList: series 1 starts at 1001 "reach level 1" (500 coins, 500 role exp), then 1002
+    // "own 8 buildings" (jumps to the home base); series 2 is 2001 "reach level 3" (800 coins).
+    [Fact]
+    public void ClaimingTasksPaysTheirRewardsLevelsUpAndRefusesASecondClaim()
     {
-        server.Start();
-    }
+        GameSession.Login(100771);
+        RoleState role = GameSession.Roles.Find(100771);
+        int coins = role.Money[0];
+        Assert.Contains("\"Reach commander level 1\"", GameSession.Run("tree Task_guide_window(Clone)/guide/finish"));
 
-    public void Dispose()
-    {
-        server.Stop();
-    }
+        GameSession.Run("click Task_guide_window(Clone)/guide/finish");
+        Assert.True(EngineLoop.RunUntil(() => GameSession.Run("tree role_levelup_window(Clone)").Contains("level_num \"3\""), 5));
+        Assert.Equal(coins + 500, role.Money[0]);
+        Assert.Contains("Own 8 buildings " + role.Buildings.Count + "/8", GameSession.Run("tree Task_guide_window(Clone)/guide/normal"));
+        GameSession.Run("click Task_guide_window(Clone)/guide/normal");
+        Assert.IsType<BuildingJumpWorker>(TaskGuideSys.Instance.CurrentGuide);
 
-    // Boots the game, logs a new role in and waits for its task series (ResTaskList: series 1
-    // starts at 1001, "reach level 1", series 2 at 2001, "reach level 3").
-    GameTaskSeries LoginAndGetSeries(uint uid, int seriesId)
-    {
-        if (GameRoot.Instance == null)
-            new GameObject("_GameRoot").AddComponent<GameRoot>();
-        var net = TCoreSystem<NetworkSys>.Instance;
-        bool connected = false;
-        net.m_OnConnectedEvent.RegisterHandler((t, r) => connected |= t == NetConnectionType.GameServer);
-        net.CreateNetConnection(NetConnectionType.GameServer, "127.0.0.1", server.Port);
-        Assert.True(EngineLoop.RunUntil(() => connected, 5));
-        var create = net.BuildCSMsg(3);
-        create.stHead.uiUid = uid;
-        create.stBody.stCreateReq.szName = "pilot";
-        net.SendCSMsg(create);
-        var login = net.BuildCSMsg(1);
-        login.stHead.uiUid = uid;
-        bool pushed = false;
-        System.Action<TaskUpdatedEvent> onPush = e => pushed = true;
-        EventSys.Instance.AddListener(onPush);
-        net.SendCSMsg(login);
-        Assert.True(EngineLoop.RunUntil(() => pushed, 5));
-        EventSys.Instance.RemoveListener(onPush);
-        return GameTaskSys.Instance.GetActiveTaskSeriesList().Find(s => s.Id == seriesId);
+        // Level 3 opens the Tasks entry; a double click on Receive sends the claim twice, and the
+        // server refuses the second, as the series is done.
+        GameSession.Run("click role_levelup_window(Clone)/WindowMask(Clone)");
+        GameSession.Run("click major_interface_window(Clone)/panelButtom/game_sys/container/panel/task");
+        EngineLoop.RunFor(0.5f);
+        Assert.Contains("label_num \"3/3\"", GameSession.Run("tree Task_ui_window(Clone)"));
+        GameSession.Run("click " + Receive);
+        GameSession.Run("click " + Receive);
+        Assert.True(EngineLoop.RunUntil(() => !GameSession.Run("tree Task_ui_window(Clone)").Contains("Reach commander level 3"), 5));
+        EngineLoop.RunFor(0.5f);
+        Assert.Equal(coins + 1300, role.Money[0]);
+        GameSession.Run("click Task_ui_window(Clone)/panel/btn_close");
     }
 
     [Fact]
-    public void ClaimingACompletedTaskSendsTheRequestAndMovesItsSeriesOn()
+    public void ClaimingATaskThatIsNotCompleteIsRefusedWithoutARequest()
     {
-        var series = LoginAndGetSeries(100771, 1);
-        var task = series.CurrentTask;
-        Assert.Equal(GameTask.GameTaskState.Completed, task.State);
-        Assert.Same(series, GameTaskSys.Instance.GetSuggestTaskSeries());
-        Assert.True(GameTaskSys.Instance.HasCompletedTask());
-        int updates = 0;
-        DrivenDataSystem.Instance.GetMgr<GameTaskDataMgr>((int)GameTaskType.NotView).onUpdateData += s => updates++;
-        bool? succ = null;
-        List<Goods> goods = null;
-
-        GameTaskSys.Instance.RequestGetTaskReward(task, (ok, err, list) => { succ = ok; goods = list; });
-        Assert.True(EngineLoop.RunUntil(() => succ != null, 5));
-
-        Assert.True(succ);
-        Assert.Equal(500, goods[0].Count);
-        // The series goes on to the task that lists 1001 as its pre-task: own 2 buildings, 1 so far.
-        Assert.Equal(1002, series.CurrentTask.Data.ID);
+        GameSession.Login(100772);
+        int coins = GameSession.Roles.Find(100772).Money[0];
+        var series = GameTaskSys.Instance.GetActiveTaskSeriesList().Find(s => s.Id == 2);
         Assert.Equal(GameTask.GameTaskState.Activated, series.CurrentTask.State);
-        Assert.True(updates > 0);
-        Assert.False(GameTaskSys.Instance.HasCompletedTask());
-        Assert.True(EngineLoop.RunUntil(() => series.GetCurrentTaskProgress() == 1, 5));
-    }
-
-    [Fact]
-    public void ClaimingATaskThatIsNotCompleteIsRefused()
-    {
-        var series = LoginAndGetSeries(100772, 2);
-        var task = series.CurrentTask;
-        Assert.Equal(GameTask.GameTaskState.Activated, task.State);
         bool? succ = null;
 
-        GameTaskSys.Instance.RequestGetTaskReward(task, (ok, err, list) => succ = ok);
+        GameTaskSys.Instance.RequestGetTaskReward(series.CurrentTask, (ok, err, list) => succ = ok);
         EngineLoop.RunFor(0.3f);
 
         Assert.False(succ);
         Assert.Equal(2001, series.CurrentTask.Data.ID);
-        Assert.Equal(GameTask.GameTaskState.Activated, series.CurrentTask.State);
+        Assert.Equal(coins, GameSession.Roles.Find(100772).Money[0]);
     }
 }

@@ -18,7 +18,7 @@ public class UpdateTests : IUpdateSysDelegate
     {
         if (GameRoot.Instance == null)
         {
-            new GameObject("_GameRoot").AddComponent<GameRoot>();
+            Player.CreateBootScene();
         }
         string resVersion = Version.Instance.GetVersion(VersionType.Resource);
         var check = new UpdateCheckResult();

@@ -10,6 +10,9 @@ public static class BillingStandIn
     /// <summary>Only tests set this; with it false, no order is ever paid.</summary>
     public static bool PaidForTest;
 
+    /// <summary>Raised once per order when it is verified as paid: the account's ez_openid and the product id.</summary>
+    public static event System.Action<string, string> OrderPaid;
+
     class Order
     {
         public string Id, EzOpenId, ProductId;
@@ -37,6 +40,8 @@ public static class BillingStandIn
         if (!PaidForTest)
             return HttpStandIn.Json("result", "unpaid", "order_id", order.Id);
         order.Paid = true;
+        if (OrderPaid != null)
+            OrderPaid(order.EzOpenId, order.ProductId);
         return HttpStandIn.Json("result", "success", "order_id", order.Id);
     }
 

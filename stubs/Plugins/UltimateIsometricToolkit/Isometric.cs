@@ -24,9 +24,10 @@ namespace Assets.UltimateIsometricToolkit.Scripts.Utils
             return new Vector3((world.x + sum) * 0.5f, isoY, (sum - world.x) * 0.5f);
         }
 
+        /// <summary>The Unity world point (x, y) at which an iso point shows: callers place transforms and the camera there.</summary>
         public static Vector2 IsoToScreen(Vector3 isoPosition)
         {
-            return Camera.main.WorldToScreenPoint(IsoToUnitySpace(isoPosition));
+            return IsoToUnitySpace(isoPosition);
         }
 
         public static Vector3 ScreenToIsoPoint(Vector2 screenPoint, float isoY)
@@ -34,9 +35,10 @@ namespace Assets.UltimateIsometricToolkit.Scripts.Utils
             return UnityToIso(Camera.main.ScreenToWorldPoint(screenPoint), isoY);
         }
 
+        /// <summary>The ground iso point that shows at a Unity world point (x, y), the inverse of IsoToScreen.</summary>
         public static Vector3 ScreenToIso(Vector2 screenPoint)
         {
-            return ScreenToIsoPoint(screenPoint, 0f);
+            return UnityToIso(screenPoint, 0f);
         }
 
         /// <summary>The iso-space ray of all points that show at a screen point, from high above into the scene.</summary>

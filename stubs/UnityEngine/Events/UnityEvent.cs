@@ -35,6 +35,17 @@ namespace UnityEngine.Events
             {
                 if (c.m_Target == null) continue;
                 var t = c.m_Target.GetType();
+                // Method(value): a call with the argument set in the editor (a number or a text).
+                int open = c.m_MethodName.IndexOf('(');
+                if (open > 0)
+                {
+                    string name = c.m_MethodName.Substring(0, open), arg = c.m_MethodName.Substring(open + 1).TrimEnd(')');
+                    var m1 = Array.Find(t.GetMethods(BindingFlags.Instance | BindingFlags.Public), x => x.Name == name && x.GetParameters().Length == 1);
+                    if (m1 == null) { Debug.LogError("UnityEvent: no method " + t.Name + "." + c.m_MethodName); continue; }
+                    try { m1.Invoke(c.m_Target, new[] { Convert.ChangeType(arg, m1.GetParameters()[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture) }); }
+                    catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException ?? e).Throw(); }
+                    continue;
+                }
                 var m = t.GetMethod(c.m_MethodName, BindingFlags.Instance | BindingFlags.Public, null, types, null);
                 var m0 = m ?? t.GetMethod(c.m_MethodName, BindingFlags.Instance | BindingFlags.Public, null, Type.EmptyTypes, null);
                 if (m0 == null) { Debug.LogError("UnityEvent: no method " + t.Name + "." + c.m_MethodName); continue; }

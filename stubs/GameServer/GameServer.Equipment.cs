@@ -1,0 +1,278 @@
+// Stand-in for the game server (not the server): the equipment factory job. Make (251 -> 252) takes
+// the equipment's materials from the bag into the building's queue; the head of the queue is done
+// after its createTime, and a refresh (255) or an instant make (253 -> 254) moves it to the completed
+// list, pushed as the building's make info (264). Cancel (257 -> 258) gives the materials back, pick
+// (259 -> 260) puts the equipment in the bag, unlock (261 -> 262) buys a queue slot with diamonds.
+// Bag and currency changes are pushed as object updates (170). A refused request gets the error push
+// (8) with the text id of the reason.
+using System.Collections.Generic;
+using SkyWarProto;
+using zenrelin;
+
+public partial class GameServer
+{
+    /// <summary>Texts of the refusals: the queue is full, not enough of something.</summary>
+    private const int TextQueueFull = 201102, TextNoMaterial = 201130, TextNotEnough = 100040;
+    /// <summary>Driven data managers: bag goods (BagSys) and equipment (EquipMgr).</summary>
+    private const int ObjGood = (int)DrivenDataManagers.Good, ObjEquipment = (int)AccountDrivenType.Equipment;
+
+    [MsgHandler((int)CSMsgBodyChoice._CSEQUIPMAKEREQ)]
+    private void OnEquipMake(ClientSession session, CSMsg req)
+    {
+        CSEquipMakeReq body = req.stBody.stEquipMakeReq;
+        RoleState role = session.Role;
+        BuildingMakeInfo make = FindMakeInfo(role, body.iUidBuilding);
+        if (make == null)
+        {
+            return;
+        }
+        ResEquipment equip = TableLoader.Instance.GetEntry<ResEquipmentList>(body.iCfgIDEquip * 100 + EquipQuality(role, body.iCfgIDEquip)) as ResEquipment;
+        if (make.astMakeQueue.Count + make.astCompleteQueue.Count >= ConstantData.GetValue(10011) + make.iLevelUnlockGrid)
+        {
+            Refuse(session, role, TextQueueFull, "make " + body.iCfgIDEquip + ": queue full");
+            return;
+        }
+        int[,] materials = { { equip.materialID1, equip.material1Num }, { equip.materialID2, equip.material2Num }, { equip.materialID3, equip.material3Num }, { equip.materialID4, equip.material4Num } };
+        for (int i = 0; i < 4; i++)
+        {
+            if (materials[i, 1] > 0 && GoodCount(role, materials[i, 0]) < materials[i, 1])
+            {
+                Refuse(session, role, TextNoMaterial, "make " + equip.name + ": needs " + materials[i, 1] + " of item " + materials[i, 0] + ", has " + GoodCount(role, materials[i, 0]));
+                return;
+            }
+        }
+        for (int i = 0; i < 4; i++)
+        {
+            if (materials[i, 1] > 0)
+            {
+                AddGood(session, role, materials[i, 0], -materials[i, 1]);
+            }
+        }
+        if (make.astMakeQueue.Count == 0)
+        {
+            make.uiTimeMakeStart = Now();
+        }
+        make.astMakeQueue.Add(new EquipQueueInfo { iCfgIDEquip = body.iCfgIDEquip });
+        CSMsg rsp = NewReply(req);
+        rsp.stBody.stEquipMakeRsp.iUidBuilding = body.iUidBuilding;
+        rsp.stBody.stEquipMakeRsp.iCfgIDEquip = equip.ID;
+        Log("make " + equip.name + " in " + body.iUidBuilding + ": queue " + make.astMakeQueue.Count);
+        session.Send(rsp);
+    }
+
+    [MsgHandler((int)CSMsgBodyChoice._CSREFRESHMAKERREQ)]
+    private void OnRefreshMake(ClientSession session, CSMsg req)
+    {
+        BuildingMakeInfo make = FindMakeInfo(session.Role, req.stBody.stRefreshMakeInfoReq.iUidBuilding);
+        if (make != null)
+        {
+            CompleteMakes(session.Role, make, Now());
+            PushMakeInfo(session, make);
+        }
+    }
+
+    /// <summary>Finishes the head of the queue now: free in its last GetFreeMakeTime seconds, else for diamonds.</summary>
+    [MsgHandler((int)CSMsgBodyChoice._CSIMMAKEREQ)]
+    private void OnImMake(ClientSession session, CSMsg req)
+    {
+        RoleState role = session.Role;
+        BuildingMakeInfo make = FindMakeInfo(role, req.stBody.stImMakeReq.iUidBuilding);
+        if (make == null || make.astMakeQueue.Count == 0)
+        {
+            return;
+        }
+        ResEquipment head = TableLoader.Instance.GetEntry<ResEquipmentList>(make.astMakeQueue[0].iCfgIDEquip * 100 + EquipQuality(role, make.astMakeQueue[0].iCfgIDEquip)) as ResEquipment;
+        int left = (int)(make.uiTimeMakeStart + head.createTime - Now());
+        int cost = left <= GameUtils.GetFreeMakeTime() ? 0 : GameUtils.CalculateFinishCost(left);
+        if (GoodCount(role, DiamondItem) < cost)
+        {
+            Refuse(session, role, TextNotEnough, "instant make: needs " + cost + " diamonds");
+            return;
+        }
+        AddGood(session, role, DiamondItem, -cost);
+        // The head counts as made now; the next one starts now.
+        make.uiTimeMakeStart = Now() - (uint)head.createTime;
+        CompleteMakes(role, make, Now());
+        session.Send(NewReply(req));
+        PushMakeInfo(session, make);
+    }
+
+    [MsgHandler((int)CSMsgBodyChoice._CSCANCELMAKEREQ)]
+    private void OnCancelMake(ClientSession session, CSMsg req)
+    {
+        CSCancelMakeReq body = req.stBody.stCancelMakeReq;
+        RoleState role = session.Role;
+        BuildingMakeInfo make = FindMakeInfo(role, body.iUidBuilding);
+        if (make == null || body.iIdx < 0 || body.iIdx >= make.astMakeQueue.Count || make.astMakeQueue[body.iIdx].iCfgIDEquip != body.iCfgIDEquip)
+        {
+            return;
+        }
+        make.astMakeQueue.RemoveAt(body.iIdx);
+        if (body.iIdx == 0)
+        {
+            make.uiTimeMakeStart = Now();
+        }
+        ResEquipment equip = TableLoader.Instance.GetEntry<ResEquipmentList>(body.iCfgIDEquip * 100 + EquipQuality(role, body.iCfgIDEquip)) as ResEquipment;
+        AddGood(session, role, equip.materialID1, equip.material1Num);
+        AddGood(session, role, equip.materialID2, equip.material2Num);
+        AddGood(session, role, equip.materialID3, equip.material3Num);
+        AddGood(session, role, equip.materialID4, equip.material4Num);
+        CSMsg rsp = NewReply(req);
+        rsp.stBody.stCancelMakeRsp.iUidBuilding = body.iUidBuilding;
+        rsp.stBody.stCancelMakeRsp.iIdx = body.iIdx;
+        rsp.stBody.stCancelMakeRsp.uiTimeMakeStart = make.uiTimeMakeStart;
+        Log("cancel " + equip.name + " in " + body.iUidBuilding + ": queue " + make.astMakeQueue.Count);
+        session.Send(rsp);
+    }
+
+    [MsgHandler((int)CSMsgBodyChoice._CSEQUIPGETCOMPLETEREQ)]
+    private void OnPickEquip(ClientSession session, CSMsg req)
+    {
+        CSEquipGetCompleteReq body = req.stBody.stEquipGetCompleteReq;
+        RoleState role = session.Role;
+        BuildingMakeInfo make = FindMakeInfo(role, body.iUidBuilding);
+        int index = make == null ? -1 : make.astCompleteQueue.FindIndex(s => s.iCfgID == body.iUidGood);
+        if (index < 0)
+        {
+            return;
+        }
+        make.astCompleteQueue.RemoveAt(index);
+        AddGood(session, role, body.iUidGood, 1);
+        CSMsg rsp = NewReply(req);
+        rsp.stBody.stEquipGetCompleteRsp.iUidBuilding = body.iUidBuilding;
+        rsp.stBody.stEquipGetCompleteRsp.iUidGood = body.iUidGood;
+        Log("picked equipment " + body.iUidGood + ": " + GoodCount(role, body.iUidGood) + " in the bag");
+        session.Send(rsp);
+    }
+
+    /// <summary>The slot after ioldlevel bought ones costs constant 10012 + ioldlevel (none past the third).</summary>
+    [MsgHandler((int)CSMsgBodyChoice._CSEQUIPMAKEUNLOCKREQ)]
+    private void OnUnlockMakeSlot(ClientSession session, CSMsg req)
+    {
+        CSEquipMakeUnlockReq body = req.stBody.stEquipMakeUnlockReq;
+        RoleState role = session.Role;
+        BuildingMakeInfo make = FindMakeInfo(role, body.iUidBuilding);
+        CSMsg rsp = NewReply(req);
+        CSEquipMakeUnlockRsp rspBody = rsp.stBody.stEquipMakeUnlockRsp;
+        rspBody.iUidBuilding = body.iUidBuilding;
+        int cost = body.ioldlevel < 3 ? ConstantData.GetValue(10012 + body.ioldlevel) : 0;
+        if (make != null && make.iLevelUnlockGrid == body.ioldlevel && body.ioldlevel < 3 && GoodCount(role, DiamondItem) >= cost)
+        {
+            AddGood(session, role, DiamondItem, -cost);
+            make.iLevelUnlockGrid++;
+            rspBody.iIsSuccess = 1;
+        }
+        rspBody.iNewlevel = make == null ? 0 : make.iLevelUnlockGrid;
+        Log("unlock make slot in " + body.iUidBuilding + ": " + (rspBody.iIsSuccess == 1 ? "bought for " + cost : "refused"));
+        session.Send(rsp);
+    }
+
+    /// <summary>The make info of one of the role's factories, made on first use.</summary>
+    private static BuildingMakeInfo FindMakeInfo(RoleState role, int buildingUid)
+    {
+        if (role == null || !role.Buildings.Exists(b => b.iUidBuilding == buildingUid))
+        {
+            return null;
+        }
+        BuildingMakeInfo make = role.BuildingMakeInfos.Find(m => m.iUidBuilding == buildingUid);
+        if (make == null)
+        {
+            make = new BuildingMakeInfo { iUidBuilding = buildingUid };
+            role.BuildingMakeInfos.Add(make);
+        }
+        return make;
+    }
+
+    private static int EquipQuality(RoleState role, int serie)
+    {
+        EquipMakeInfo info = role.EquipMakeInfos.Find(e => e.iCfgIDEquip == serie);
+        return info == null ? 1 : info.iQuality;
+    }
+
+    /// <summary>Moves every make whose createTime has passed by the time now to the completed list; the next starts where it ended.</summary>
+    private static void CompleteMakes(RoleState role, BuildingMakeInfo make, uint now)
+    {
+        while (make.astMakeQueue.Count > 0)
+        {
+            int id = make.astMakeQueue[0].iCfgIDEquip * 100 + EquipQuality(role, make.astMakeQueue[0].iCfgIDEquip);
+            ResEquipment equip = TableLoader.Instance.GetEntry<ResEquipmentList>(id) as ResEquipment;
+            if (make.uiTimeMakeStart + equip.createTime > now)
+            {
+                return;
+            }
+            make.uiTimeMakeStart += (uint)equip.createTime;
+            make.astMakeQueue.RemoveAt(0);
+            make.astCompleteQueue.Add(new GoodMakeInfoSnapshot { iCfgID = id });
+        }
+    }
+
+    private void PushMakeInfo(ClientSession session, BuildingMakeInfo make)
+    {
+        CSMsg msg = NewMsg((int)CSMsgBodyChoice._CSUPDATABUILDINGRSP, session.Role.Uid);
+        CSUpDataBuildingRsp body = msg.stBody.stUpDataBuildingRsp;
+        body.stBuildingMakeInfoMgr.astBuildingMakeInfoList.Add(make);
+        body.stBuildingMakeInfoMgr.iBuildingMakeInfoListRef = 1;
+        body.stEquipMakeInfoMgr.astEquipMakeInfoList = session.Role.EquipMakeInfos;
+        Log("make info of " + make.iUidBuilding + ": " + make.astMakeQueue.Count + " making, " + make.astCompleteQueue.Count + " done");
+        session.Send(msg);
+    }
+
+    private void Refuse(ClientSession session, RoleState role, int textID, string why)
+    {
+        CSMsg msg = NewMsg(8, role.Uid);
+        msg.stBody.stNotifyRsp.iResult = textID;
+        Log(why + ": refused");
+        session.Send(msg);
+    }
+
+    /// <summary>Currencies (10000 + index) are in Money, other goods in Goods; the uid of a good is its config id.</summary>
+    private static int GoodCount(RoleState role, int cfgID)
+    {
+        if (cfgID >= 10000 && cfgID < 10000 + role.Money.Count)
+        {
+            return role.Money[cfgID - 10000];
+        }
+        GoodInfo good = role.Goods.Find(g => g.iCfgID == cfgID);
+        return good == null ? 0 : good.iCount - good.iRefCount;
+    }
+
+    /// <summary>Adds (or with a negative count takes) goods and pushes the new count (and the count on sale): an item to BagSys, equipment to EquipMgr.</summary>
+    private void AddGood(ClientSession session, RoleState role, int cfgID, int count)
+    {
+        if (cfgID <= 0)
+        {
+            return;
+        }
+        GoodInfo good = role.Goods.Find(g => g.iCfgID == cfgID);
+        int total;
+        if (cfgID >= 10000 && cfgID < 10100)
+        {
+            while (role.Money.Count <= cfgID - 10000)
+            {
+                role.Money.Add(0);
+            }
+            total = role.Money[cfgID - 10000] += count;
+        }
+        else
+        {
+            if (good == null)
+            {
+                good = new GoodInfo { iUidGood = cfgID, iCfgID = cfgID };
+                role.Goods.Add(good);
+            }
+            total = good.iCount += count;
+        }
+        bool isEquip = good != null && good.GetGoodType() == GoodInfo_Ext.GoodType.Equipment;
+        CSMsg msg = NewMsg(170, role.Uid);
+        GameObjInfo obj = new GameObjInfo { ieGameObjType = isEquip ? ObjEquipment : ObjGood, iUidObject = cfgID };
+        obj.stProList.astProInt.Add(new ProInt { iIDPro = isEquip ? EquipmentAttributes.ConfigId : GamePropertyNames.CfgId, iValInt = cfgID });
+        obj.stProList.astProInt.Add(new ProInt { iIDPro = isEquip ? EquipmentAttributes.Count : GamePropertyNames.CurrentCount, iValInt = total });
+        if (isEquip)
+        {
+            obj.stProList.astProInt.Add(new ProInt { iIDPro = EquipmentAttributes.RefCount, iValInt = good.iRefCount });
+        }
+        obj.stProList.iProIntRef = obj.stProList.astProInt.Count;
+        msg.stBody.stUpdateGameObjeRsp.astobjUpdate.Add(obj);
+        session.Send(msg);
+    }
+}

@@ -1,0 +1,468 @@
+// Stand-in for the game server (not the server): the world map job. The map (100 x 100 tiles,
+// ResConstant 10701) holds a few cities of other lords, the mines and each role's own city, which
+// gets the first free tile on its first city-info request (451 -> 452, game port). On the
+// world-map port: entering or looking at a point (465) pushes the cities and mines around it as
+// objects (170: type 14 city, 18 mine); moving the city (453) onto a free tile pays its cost and is
+// told with 454, onto a taken or outside tile it is refused (8); spying (457 -> 458) answers the
+// city's snapshot (a mine query: the mine's stock); the army info (469 -> 470) lists the role's
+// troops on the map. A troop sent out (459 -> 460: to a city or a mine) marches over time at
+// MarchSpeed from the role's city, shown as a troop object (15) with its troop's map state (7, attr
+// 7008) and a track entry (20); at a city it turns back, at a free mine it digs (the mine becomes
+// the city's) until recalled (461 -> 462), and back home the dug amount is added to the role.
+using System.Collections.Generic;
+using System.Threading;
+using SkyWarProto;
+
+public partial class GameServer
+{
+    private const int ObjCity = 14, ObjMine = 18;
+    private const int TextInvalidCoordinate = 202032;
+
+    /// <summary>A city on the map: another lord's (Role null, with its own name and stock) or a role's.</summary>
+    private class MapCity
+    {
+        public BMCityBase Base;
+        public string Name;
+        public RoleState Role;
+        public List<int> Money;
+    }
+
+    private class MapMine
+    {
+        public int Id, CfgID, X, Y, OwnerCity;
+    }
+
+    private static readonly List<MapCity> s_cities = new List<MapCity>
+    {
+        OtherLord(900001, "Iron Lord", 50, 50, 3200, new List<int> { 2400, 800, 0, 300 }),
+        OtherLord(900002, "Sky Baron", 46, 53, 1800, new List<int> { 900, 120, 40, 0 }),
+    };
+
+    private static readonly List<MapMine> s_mines = new List<MapMine>
+    {
+        new MapMine { Id = 800001, CfgID = 1, X = 53, Y = 52 },
+        new MapMine { Id = 800002, CfgID = 1, X = 47, Y = 47 },
+    };
+
+    private static MapCity OtherLord(int id, string name, int x, int y, int power, List<int> money)
+    {
+        MapCity city = new MapCity { Base = new BMCityBase(), Name = name, Money = money };
+        city.Base.iUidCity = id;
+        city.Base.iTotalPower = power;
+        city.Base.stPos.ix = x;
+        city.Base.stPos.iy = y;
+        return city;
+    }
+
+    private static int WorldSize()
+    {
+        return ConstantData.GetValue(10701);
+    }
+
+    private static bool IsTaken(int x, int y)
+    {
+        return s_cities.Exists(c => c.Base.stPos.ix == x && c.Base.stPos.iy == y) || s_mines.Exists(m => m.X == x && m.Y == y);
+    }
+
+    private static MapCity CityOf(RoleState role)
+    {
+        if (role.City == null)
+        {
+            role.City = new BMCityBase();
+            role.City.iUidCity = (int)role.Uid;
+            int x = WorldSize() / 2, y = WorldSize() / 2;
+            while (IsTaken(x, y))
+            {
+                x++;
+            }
+            role.City.stPos.ix = x;
+            role.City.stPos.iy = y;
+            s_cities.Add(new MapCity { Base = role.City, Role = role });
+        }
+        return s_cities.Find(c => c.Role == role);
+    }
+
+    [MsgHandler(451)]
+    private void OnCityInfo(ClientSession session, CSMsg req)
+    {
+        if (session.Role == null)
+        {
+            return;
+        }
+        BMCityBase city = CityOf(session.Role).Base;
+        CSMsg rsp = NewReply(req);
+        rsp.stBody.stBMGetCityInfoRsp.stCityBase = city;
+        Log("city of " + session.Role.Uid + " at (" + city.stPos.ix + "," + city.stPos.iy + ")");
+        session.Send(rsp);
+    }
+
+    [MsgHandler(465)]
+    private void OnEnterBigMap(ClientSession session, CSMsg req)
+    {
+        CSEnterBigMapNC2S body = req.stBody.stEnterBigMapNC2S;
+        if (session.Role == null || body.iBEnter != 1)
+        {
+            Log("left the map: " + req.stHead.uiUid);
+            return;
+        }
+        // The client keeps the objects within 50 tiles of its view (MapObjectsLoader.ExtraLoadExtend).
+        int x = body.stPoint.ix, y = body.stPoint.iy, extent = 50;
+        CityOf(session.Role);
+        CSMsg msg = NewMsg(170, session.Role.Uid);
+        List<GameObjInfo> objs = msg.stBody.stUpdateGameObjeRsp.astobjUpdate;
+        foreach (MapCity city in s_cities)
+        {
+            if (System.Math.Abs(city.Base.stPos.ix - x) <= extent && System.Math.Abs(city.Base.stPos.iy - y) <= extent)
+            {
+                objs.Add(CityObject(city));
+            }
+        }
+        foreach (MapMine mine in s_mines)
+        {
+            if (System.Math.Abs(mine.X - x) <= extent && System.Math.Abs(mine.Y - y) <= extent)
+            {
+                objs.Add(MineObject(mine));
+            }
+        }
+        Log("map view of " + session.Role.Uid + " at (" + x + "," + y + "): " + objs.Count + " object(s)");
+        session.Send(msg);
+    }
+
+    [MsgHandler(453)]
+    private void OnMoveCity(ClientSession session, CSMsg req)
+    {
+        RoleState role = session.Role;
+        if (role == null)
+        {
+            return;
+        }
+        BMPoint to = req.stBody.stBMMoveCityNC2S.stPoint;
+        BMCityBase city = CityOf(role).Base;
+        int costItem = ConstantData.GetValue(10705);
+        int cost = System.Math.Min(ConstantData.GetValue(10706) + ConstantData.GetValue(10707) * city.iMoveCityCount, ConstantData.GetValue(10720));
+        if (to.ix < 0 || to.iy < 0 || to.ix > WorldSize() || to.iy > WorldSize() || IsTaken(to.ix, to.iy))
+        {
+            Refuse(session, role, TextInvalidCoordinate, "move city of " + role.Uid + " to (" + to.ix + "," + to.iy + "): tile taken or off the map");
+            return;
+        }
+        if (GoodCount(role, costItem) < cost)
+        {
+            Refuse(session, role, TextInvalidCoordinate, "move city of " + role.Uid + ": " + cost + " of " + costItem + " needed");
+            return;
+        }
+        AddGood(session, role, costItem, -cost);
+        city.stPos.ix = to.ix;
+        city.stPos.iy = to.iy;
+        city.iMoveCityCount++;
+        city.uiTimeLastMoveCity = Now();
+
+        CSMsg msg = NewMsg(454, role.Uid);
+        CSBMMoveCityNS2C body = msg.stBody.stBMMoveCityNS2C;
+        body.stPoint.ix = to.ix;
+        body.stPoint.iy = to.iy;
+        body.uiTimeLastMoveCity = city.uiTimeLastMoveCity;
+        body.iMoveCityCount = city.iMoveCityCount;
+        Log("moved city of " + role.Uid + " to (" + to.ix + "," + to.iy + ") for " + cost);
+        session.Send(msg);
+    }
+
+    /// <summary>A city spy answers the city's snapshot (unit type: city); a mine query its mine.</summary>
+    [MsgHandler(457)]
+    private void OnSpy(ClientSession session, CSMsg req)
+    {
+        CSBMSpyOnNC2S body = req.stBody.stBMSpyOnNC2S;
+        CSMsg rsp = NewReply(req);
+        CSBMSpyOnNS2C rspBody = rsp.stBody.stBMSpyOnNS2C;
+        MapMine mine = s_mines.Find(m => m.Id == body.iUidCity);
+        if (body.ieUnitType == (int)CommandParamType.CPTMineDistpatch && mine != null)
+        {
+            rspBody.ieUnitType = body.ieUnitType;
+            Army digger = s_armies.Find(x => x.Mine == mine && x.State == 7);
+            rspBody.stMineSnapshoot.iCount = MineRow(mine).Number;
+            if (digger != null)
+            {
+                rspBody.stMineSnapshoot.uiTimeCurStateStart = digger.Start;
+                rspBody.stMineSnapshoot.stArmySnapshoot = new BMArmySnapshoot { iUidTroop = digger.Troop.iUidTroops, iUidArmy = digger.Id, szName = digger.Role.Name };
+            }
+            Log("mine " + mine.Id + " looked at");
+            session.Send(rsp);
+            return;
+        }
+        MapCity city = s_cities.Find(c => c.Base.iUidCity == body.iUidCity);
+        if (city == null)
+        {
+            Refuse(session, session.Role, TextInvalidCoordinate, "spy on " + body.iUidCity + ": no such city");
+            return;
+        }
+        rspBody.ieUnitType = (int)CommandParamType.CPTCity;
+        BMCitySnapshoot snapshot = rspBody.stCitySnapshoot;
+        snapshot.szName = city.Role != null ? city.Role.Name : city.Name;
+        snapshot.stCityBase = city.Base;
+        snapshot.stRoleBase.aiMoneyList = city.Role != null ? city.Role.Money : city.Money;
+        snapshot.stRoleBase.iMoneyListRef = snapshot.stRoleBase.aiMoneyList.Count;
+        Log("spy on " + snapshot.szName + " by " + req.stHead.uiUid);
+        session.Send(rsp);
+    }
+
+    /// <summary>Map tiles a marching troop covers per second, times 10 (ResConstant 10702, GameUtils.GetTroopSpeedInIsoCoordinate).</summary>
+    private const int MarchSpeed = 10;
+    private const int ObjTroop = 15, ObjTroopData = 7, ObjTrack = 20, TroopMapStateAttr = 7008;
+    private const int TextTroopBusy = 202033;
+
+    /// <summary>A troop out on the map. State is its ExpeditionState (1 to a mine, 2 to a city, 4/6 back) or 7 while digging.</summary>
+    private class Army
+    {
+        public int Id, State;
+        public RoleState Role;
+        public ClientSession Link;
+        public TroopsInfo Troop;
+        public MapMine Mine;
+        public int FromX, FromY, ToX, ToY;
+        public uint Start;
+        public Timer Timer;
+    }
+
+    private static readonly List<Army> s_armies = new List<Army>();
+    private static int s_lastArmyId = 700000;
+
+    [MsgHandler(469)]
+    private void OnArmyInfo(ClientSession session, CSMsg req)
+    {
+        CSMsg rsp = NewReply(req);
+        List<BMArmy> list = rsp.stBody.stBMGetArmyInfoRsp.astBMArmyList;
+        foreach (Army army in s_armies.FindAll(a => a.Role == session.Role))
+        {
+            BMArmy info = new BMArmy { uiUidArmy = (uint)army.Id, uiUidRole = army.Role.Uid, iUidTroop = army.Troop.iUidTroops, iEArmyObjective = Objective(army), iSpeed = MarchSpeed };
+            info.stPointTarget.ix = army.ToX;
+            info.stPointTarget.iy = army.ToY;
+            list.Add(info);
+        }
+        rsp.stBody.stBMGetArmyInfoRsp.iBMArmyListRef = list.Count;
+        session.Send(rsp);
+    }
+
+    [MsgHandler(459)]
+    private void OnAttack(ClientSession session, CSMsg req)
+    {
+        CSBMAttackReq body = req.stBody.stBMAttackReq;
+        RoleState role = session.Role;
+        if (role == null)
+        {
+            return;
+        }
+        TroopsInfo troop = role.Troops.Find(t => t.iUidTroops == body.iUidTroops);
+        bool toMine = body.ieUnitType == (int)CommandParamType.CPTMineDistpatch;
+        MapMine mine = s_mines.Find(m => m.Id == (int)body.uiUidCity);
+        MapCity city = s_cities.Find(c => c.Base.iUidCity == (int)body.uiUidCity);
+        if (troop == null || !troop.aiUidHero.Exists(h => h > 0) || s_armies.Exists(a => a.Troop == troop))
+        {
+            Refuse(session, role, TextTroopBusy, "troop " + body.iUidTroops + " of " + req.stHead.uiUid + ": none, empty or out");
+            return;
+        }
+        if (toMine ? mine == null : city == null || city.Role == role)
+        {
+            Refuse(session, role, TextInvalidCoordinate, "march to " + body.uiUidCity + ": no such target");
+            return;
+        }
+        BMPoint home = CityOf(role).Base.stPos;
+        Army army = new Army { Id = ++s_lastArmyId, Role = role, Link = session, Troop = troop, Mine = toMine ? mine : null };
+        session.Send(NewReply(req));
+        March(army, toMine ? 1 : 2, home.ix, home.iy, toMine ? mine.X : city.Base.stPos.ix, toMine ? mine.Y : city.Base.stPos.iy, null);
+        s_armies.Add(army);
+        Log("troop " + troop.iUidTroops + " of " + role.Uid + " marches to " + (toMine ? "mine " + mine.Id : city.Name ?? city.Role.Name));
+    }
+
+    [MsgHandler(461)]
+    private void OnRecall(ClientSession session, CSMsg req)
+    {
+        Army army = s_armies.Find(a => a.Id == req.stBody.stBMRecallReq.iUidTroops && a.Role == session.Role);
+        if (session.Role == null)
+        {
+            return;
+        }
+        if (army == null || army.State == 4 || army.State == 6)
+        {
+            Refuse(session, session.Role, TextTroopBusy, "recall " + req.stBody.stBMRecallReq.iUidTroops + ": not out or already coming back");
+            return;
+        }
+        army.Link = session;
+        session.Send(NewReply(req));
+        ComeBack(army);
+    }
+
+    /// <summary>Sets the army on its way and pushes it (with one more object if given); its arrival is timed from the distance.</summary>
+    private void March(Army army, int state, int fromX, int fromY, int toX, int toY, GameObjInfo also)
+    {
+        army.State = state;
+        army.FromX = fromX;
+        army.FromY = fromY;
+        army.ToX = toX;
+        army.ToY = toY;
+        army.Start = Now();
+        PushArmy(army, also);
+        if (army.Timer != null)
+        {
+            army.Timer.Dispose();
+        }
+        army.Timer = new Timer(_ =>
+        {
+            lock (Roles)
+            {
+                try
+                {
+                    Arrive(army);
+                }
+                catch (System.Exception e)
+                {
+                    Log("troop " + army.Id + ": " + e.Message);
+                }
+            }
+        }, null, (int)(ArriveTime(army) - army.Start) * 1000, Timeout.Infinite);
+    }
+
+    private void Arrive(Army army)
+    {
+        if (!s_armies.Contains(army))
+        {
+            return;
+        }
+        if (army.State == 1 && army.Mine.OwnerCity == 0)
+        {
+            // The mine is taken: the troop digs there until recalled.
+            army.State = 7;
+            army.Start = Now();
+            army.Mine.OwnerCity = (int)army.Role.Uid;
+            MapMine mine = army.Mine;
+            PushArmy(army, MineObject(mine));
+            Log("troop " + army.Troop.iUidTroops + " of " + army.Role.Uid + " digs mine " + mine.Id);
+        }
+        else if (army.State == 1 || army.State == 2)
+        {
+            Log("troop " + army.Troop.iUidTroops + " of " + army.Role.Uid + " reached (" + army.ToX + "," + army.ToY + "), turns back");
+            ComeBack(army);
+        }
+        else
+        {
+            // Home: the troop is free again, with what it dug.
+            s_armies.Remove(army);
+            army.State = 5;
+            PushArmy(army, null);
+            Log("troop " + army.Troop.iUidTroops + " of " + army.Role.Uid + " is back");
+        }
+    }
+
+    /// <summary>From where it stands (a marching troop: its point on the way), back to the city.</summary>
+    private void ComeBack(Army army)
+    {
+        BMPoint home = CityOf(army.Role).Base.stPos;
+        int x = army.ToX, y = army.ToY;
+        GameObjInfo mineObj = null;
+        if (army.State == 1 || army.State == 2)
+        {
+            float done = System.Math.Min(1f, (Now() - army.Start) / (float)System.Math.Max(1u, ArriveTime(army) - army.Start));
+            x = (int)System.Math.Round(army.FromX + (army.ToX - army.FromX) * done);
+            y = (int)System.Math.Round(army.FromY + (army.ToY - army.FromY) * done);
+        }
+        if (army.State == 7)
+        {
+            // Dug at the mine's speed (per hour) since the troop got there, up to the mine's stock.
+            zenrelin.ResMapMine row = MineRow(army.Mine);
+            int dug = (int)System.Math.Min(row.Number, (long)row.Speed * (Now() - army.Start) / 3600);
+            army.Mine.OwnerCity = 0;
+            mineObj = MineObject(army.Mine);
+            AddGood(army.Link, army.Role, row.Item, dug);
+            Log("troop " + army.Troop.iUidTroops + " of " + army.Role.Uid + " leaves mine " + army.Mine.Id + " with " + dug + " of " + row.Item);
+        }
+        March(army, army.Mine != null ? 6 : 4, x, y, home.ix, home.iy, mineObj);
+    }
+
+    private static uint ArriveTime(Army army)
+    {
+        double distance = System.Math.Sqrt((army.ToX - army.FromX) * (army.ToX - army.FromX) + (army.ToY - army.FromY) * (army.ToY - army.FromY));
+        return army.Start + (uint)System.Math.Max(1, (int)(distance / (MarchSpeed / (float)ConstantData.GetValue(10702))));
+    }
+
+    private static int Objective(Army army)
+    {
+        switch (army.State)
+        {
+            case 1: return (int)ENUMARMYOBJECTIVE.EARMYOBJECTIVE_ATTACKMINING;
+            case 2: return (int)ENUMARMYOBJECTIVE.EARMYOBJECTIVE_ATTACK;
+            case 6: return (int)ENUMARMYOBJECTIVE.EARMYOBJECTIVE_RECALLMINE;
+            case 7: return (int)ENUMARMYOBJECTIVE.EARMYOBJECTIVE_MINEING;
+            default: return (int)ENUMARMYOBJECTIVE.EARMYOBJECTIVE_RECALL;
+        }
+    }
+
+    /// <summary>The army's troop object, its troop's map state and its track entry (removed once home), with one more object if given.</summary>
+    private void PushArmy(Army army, GameObjInfo also)
+    {
+        CSMsg msg = NewMsg(170, army.Role.Uid);
+        CSUpdateGameObjeRsp body = msg.stBody.stUpdateGameObjeRsp;
+        bool home = army.State == 5;
+        GameObjInfo troop = MapObject(ObjTroop, army.Id, new[] { 15003, (int)army.Role.Uid, 15007, army.State, 15008, MarchSpeed,
+            15010, army.FromX, 15011, army.FromY, 15012, army.ToX, 15013, army.ToY, 15016, (int)army.Start });
+        troop.stProList.astProString.Add(new ProString { iIDPro = 15005, szValStr = army.Role.Name });
+        troop.stProList.iProStringRef = 1;
+        body.astobjUpdate.Add(troop);
+        MapTroopState mapState = home ? MapTroopState.Free : army.State == 7 ? MapTroopState.Mineing
+            : army.State == 1 ? MapTroopState.AttackMine : army.State == 2 ? MapTroopState.Attack : army.State == 6 ? MapTroopState.RecallMine : MapTroopState.Recall;
+        army.Troop.ieBMState = (int)mapState;
+        body.astobjUpdate.Add(MapObject(ObjTroopData, army.Troop.iUidTroops, new[] { TroopMapStateAttr, (int)mapState }));
+        if (home)
+        {
+            body.astobjRemove.Add(new GameObjRemoveInfo { ieGameObjType = ObjTrack, iUidObject = army.Troop.iUidTroops });
+        }
+        else
+        {
+            body.astobjUpdate.Add(MapObject(ObjTrack, army.Troop.iUidTroops, new[] { (int)RoleAttribute.ROLE_ATTR_ARMY_OBJECTIVE, Objective(army),
+                (int)RoleAttribute.ROLE_ATTR_BEGIN_TIME, (int)army.Start, (int)RoleAttribute.ROLE_ATTR_END_TIME, (int)ArriveTime(army),
+                (int)RoleAttribute.ROLE_ATTR_SRC_POS_X, army.FromX, (int)RoleAttribute.ROLE_ATTR_SRC_POS_Y, army.FromY,
+                (int)RoleAttribute.ROLE_ATTR_DST_POS_X, army.ToX, (int)RoleAttribute.ROLE_ATTR_DST_POS_Y, army.ToY }));
+        }
+        if (also != null)
+        {
+            body.astobjUpdate.Add(also);
+        }
+        try
+        {
+            army.Link.Send(msg);
+        }
+        catch (System.Exception e)
+        {
+            Log("troop " + army.Id + ": link closed, " + e.Message);
+        }
+    }
+
+    private static zenrelin.ResMapMine MineRow(MapMine mine)
+    {
+        return TableLoader.Instance.GetEntry<zenrelin.ResMapMineList>(mine.CfgID) as zenrelin.ResMapMine;
+    }
+
+    private static GameObjInfo CityObject(MapCity city)
+    {
+        BMCityBase b = city.Base;
+        GameObjInfo obj = MapObject(ObjCity, b.iUidCity, new[] { 15014, b.stPos.ix, 15015, b.stPos.iy, 14012, b.iTotalPower,
+            14006, (int)b.uiABStartTime, 14007, (int)b.uiABTime });
+        obj.stProList.astProString.Add(new ProString { iIDPro = 15005, szValStr = city.Role != null ? city.Role.Name : city.Name });
+        obj.stProList.iProStringRef = 1;
+        return obj;
+    }
+
+    private static GameObjInfo MineObject(MapMine mine)
+    {
+        return MapObject(ObjMine, mine.Id, new[] { 18003, mine.CfgID, 18009, mine.X, 18010, mine.Y, 18007, mine.OwnerCity });
+    }
+
+    /// <summary>An object update with int properties given as id, value pairs.</summary>
+    private static GameObjInfo MapObject(int type, int uid, int[] props)
+    {
+        GameObjInfo obj = new GameObjInfo { ieGameObjType = type, iUidObject = uid };
+        for (int i = 0; i < props.Length; i += 2)
+        {
+            obj.stProList.astProInt.Add(new ProInt { iIDPro = props[i], iValInt = props[i + 1] });
+        }
+        obj.stProList.iProIntRef = obj.stProList.astProInt.Count;
+        return obj;
+    }
+}

@@ -1,0 +1,96 @@
+using UnityEngine;
+using Xunit;
+
+// Building on the main land: shop -> placement (MainLandSys build mode) -> build request (211) ->
+// the new building on the land, the price off the top bar; a taken place is refused by the client;
+// then moved (edit mode, 213).
+public class BuildingTests
+{
+    [Fact]
+    public void BuildingFromTheShopPaysItsPriceAndATakenPlaceIsRefused()
+    {
+        GameSession.Login(100931);
+        var bag = TCoreSystem<BagSys>.Instance;
+        int gold = bag.GetItemNumByID(10000);
+        const string shop = "major_interface_window(Clone)/panelButtom/game_sys/container/panel/shop";
+
+        // The oil well (resource tab) placed on the home base: refused, nothing sent.
+        GameSession.Run("click " + shop);
+        GameSession.Run("click shopping_ui_window(Clone)/menu/menu_2");
+        GameSession.Run("click shopping_ui_window(Clone)/m_scroller/BuildingShopItem(Clone)");
+        Assert.Contains("tapped", GameSession.Run("click Building/homebase(Clone)"));
+        GameSession.Run("click build_window(Clone)/confirm");
+        Assert.Contains("This place is taken.", GameSession.Run("tree general_tip_window(Clone)"));
+        GameSession.Run("click build_window(Clone)/cancel");
+        Assert.Null(GameObject.Find("Building/oilwell(Clone)"));
+
+        // At its own cell the server builds it and takes its price.
+        GameSession.Run("click " + shop);
+        GameSession.Run("click shopping_ui_window(Clone)/menu/menu_2");
+        GameSession.Run("click shopping_ui_window(Clone)/m_scroller/BuildingShopItem(Clone)");
+        GameSession.Run("click build_window(Clone)/confirm");
+        Assert.True(EngineLoop.RunUntil(() => bag.GetItemNumByID(10000) == gold - 1000, 5));
+        Assert.NotNull(GameObject.Find("Building/oilwell(Clone)"));
+        GameSession.Run("wait 2");
+        Assert.Contains("num \"" + (gold - 1000) + "\"", GameSession.Run("tree TopBarWindow(Clone)/gold"));
+
+        // Moved (the building window's move button) to a free cell by the road: the server keeps the new place.
+        GameSession.Run("click Building/oilwell(Clone)");
+        GameSession.Run("click ResBuilding_ui_window(Clone)/panelLeft/left/building_window_base/move_btn");
+        GameSession.Run("click RoadPoint/Corner3");
+        GameSession.Run("click move_building_window(Clone)/ok");
+        Assert.True(EngineLoop.RunUntil(() => GameSession.Roles.Find(100931).Buildings.Exists(b => b.iUidBuilding % 1000 == 10 && b.iX == 4 && b.iY == -4), 5));
+    }
+
+    // Upgrade from the building window: the server takes the cost, cancel refunds it, the free
+    // finish (within the free time) raises the level at once; too few coins is refused by the client.
+    [Fact]
+    public void UpgradeIsPaidRefundedOnCancelFinishedFreeAndRefusedWithoutCoins()
+    {
+        GameSession.Roles.Create(100933, "builder", null).Money[0] = 300;
+        GameSession.Login(100933);
+        var bag = TCoreSystem<BagSys>.Instance;
+        BuildingInfo homebase = TCoreSystem<BuildingSys>.Instance.GetHomeBase().Info;
+        const string info = "HomeBaseInfo_ui_window(Clone)/panelLeft/left/building_window_base/";
+        GameSession.Run("click Building/homebase(Clone)");
+        GameSession.Run("click " + info + "upgrade_btn");
+        GameSession.Run("click HomeBaseUpgrade_ui_window(Clone)/panel/upgrade_btn");
+        Assert.True(EngineLoop.RunUntil(() => homebase.IsUpgrading && bag.GetItemNumByID(10000) == 100, 5));
+        GameSession.Run("click Building/homebase(Clone)");
+        GameSession.Run("click " + info + "cancle_btn");
+        GameSession.Run("click confirm_ui_window(Clone)/panel/confirm");
+        Assert.True(EngineLoop.RunUntil(() => !homebase.IsUpgrading && bag.GetItemNumByID(10000) == 300, 5));
+
+        GameSession.Run("click " + info + "upgrade_btn");
+        GameSession.Run("click HomeBaseUpgrade_ui_window(Clone)/panel/upgrade_btn");
+        Assert.True(EngineLoop.RunUntil(() => homebase.IsUpgrading, 5));
+        GameSession.Run("click Building/homebase(Clone)");
+        GameSession.Run("click " + info + "free_btn");
+        Assert.True(EngineLoop.RunUntil(() => homebase.Level == 2, 5));
+        GameSession.Run("click Building/homebase(Clone)");
+        Assert.Contains("level \"Lv2\"", GameSession.Run("tree " + info + "building_name"));
+
+        // Level 2 costs 400 coins: refused, nothing sent.
+        GameSession.Run("click " + info + "upgrade_btn");
+        GameSession.Run("click HomeBaseUpgrade_ui_window(Clone)/panel/upgrade_btn");
+        Assert.Contains("Not enough", GameSession.Run("tree general_tip_window(Clone)"));
+        GameSession.Run("wait 1");
+        Assert.False(homebase.IsUpgrading);
+    }
+
+    // An oil well that has produced for three hours (60 an hour) is collected through its bubble:
+    // the server's amount goes to the bag; right after, below the minimum, the bubble is gone.
+    [Fact]
+    public void CollectingAnOilWellAddsWhatItProducedAndNotBelowTheMinimum()
+    {
+        RoleState role = GameSession.Roles.Create(100934, "miner", null);
+        int well = role.AddBuilding(10, 18, 10).iUidBuilding;
+        role.BuildingMakeInfos.Add(new SkyWarProto.BuildingMakeInfo { iUidBuilding = well, uiTimeMakeStart = (uint)System.DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 3 * 3600 });
+        GameSession.Login(100934);
+        var bag = TCoreSystem<BagSys>.Instance;
+        int oil = bag.GetItemNumByID(10001);
+        Assert.Contains("clicked", GameSession.Run("click HudPanel/buildingOutput/building_output(Clone)/icon"));
+        Assert.True(EngineLoop.RunUntil(() => bag.GetItemNumByID(10001) == oil + 180, 5));
+        Assert.Null(GameObject.Find("HudPanel/buildingOutput/building_output(Clone)"));
+    }
+}

@@ -1,0 +1,127 @@
+using System.Collections.Generic;
+using UnityEngine;
+using zenrelin;
+using Xunit;
+
+// The equipment jobs through their windows and TradeSys against the in-process server: the factory
+// makes two equipments from the bag's steel plates, refuses a full queue and a make without material,
+// finishes and hands over a make; the store lists the bag by tab and race and puts equipment on
+// sale at a price the sell window keeps in range; the market sells and refuses a price out of range.
+public class EquipmentTests
+{
+    static string Tip()
+    {
+        return GameSession.Run("tree general_tip_window(Clone)");
+    }
+
+    // Selects the role's building of that config as a tap on it does, and waits for its window.
+    static Building Open(int cfgID, string window)
+    {
+        Building building = BuildingSys.Instance.GetExistingBuildingsByCfgId(cfgID)[0];
+        building.GetActorComponent<BuildingComponent>().OnSelect(building);
+        Assert.True(EngineLoop.RunUntil(() => UISys.Instance.GetWindow(window) != null && UISys.Instance.GetWindow(window).m_open, 5));
+        return building;
+    }
+
+    static void Make()
+    {
+        GameSession.Run("click zhizao_window(Clone)/panelRight/right/Scroll View/EquipmentItem(Clone)");
+        GameSession.Run("wait 0.3");
+    }
+
+    [Fact]
+    public void TheFactoryMakesFromMaterialsAndRefusesAFullQueueAndMissingMaterial()
+    {
+        GameSession.Login(100505);
+        Building factory = Open(2, "zhizao/zhizao_window");
+        Make();
+        // The second tab (Armour) holds the vest.
+        GameObject.Find("UIRoot").transform.Find("zhizao_window(Clone)/tabsParentTr").GetChild(1).GetComponent<EquipmentFactoryTabViewComponent>().OnClick();
+        Make();
+        EquipmentFactoryInfo info = EquipmentFactorySys.Instance.GetFactoryInfo(factory.m_SerialID, false);
+        Assert.True(EngineLoop.RunUntil(() => info.BuildQueue.Count == 2, 5));
+        Assert.Equal(0, BagSys.Instance.GetItemNumByID(20002));
+        Make();
+        Assert.Contains("The production queue is full.", Tip());
+
+        GameSession.Run("click zhizao_window(Clone)/queueParentTr/QueueItem_0/box/build_frame/icon");
+        GameSession.Run("click zhizao_tip_window(Clone)/panel/consume");
+        Assert.True(EngineLoop.RunUntil(() => info.ProducedEquips.Count == 1 && info.BuildQueue.Count == 1, 5));
+        GameSession.Run("click zhizao_window(Clone)/queueParentTr/QueueItem_0/box/complete_frame/model");
+        Assert.True(EngineLoop.RunUntil(() => EquipmentSys.Instance.m_equip2UserEquipMap[100101].Count == 2, 5));
+        Make();
+        GameSession.Run("wait 0.2");
+        Assert.Contains("Not enough materials.", Tip());
+        Assert.Single(info.BuildQueue);
+    }
+
+    [Fact]
+    public void BuyingFromTheMarketPutsTheEquipmentInTheBagAndABadPriceIsRefused()
+    {
+        GameSession.Login(100502);
+        var trade = TradeSys.Instance;
+        List<TradeInfo> offers = null;
+        trade.RequestTradeItems((int)EquipMajorType.Equip, (ok, err, list) => offers = list);
+        Assert.True(EngineLoop.RunUntil(() => offers != null, 5));
+        TradeInfo vest = offers.Find(t => t.GoodsInfo.Equip.Equip.ID == 100201);
+        Assert.Equal(100, vest.Price);
+
+        int gold = BagSys.Instance.GetCoin();
+        bool? bought = null;
+        trade.RequestBuyTradeItem(vest, 1, (ok, err) => bought = ok);
+        Assert.True(EngineLoop.RunUntil(() => bought != null && EquipmentSys.Instance.GetNumberOfEquip(vest.GoodsInfo.Equip.Equip) == 1, 5));
+        Assert.True(bought.Value);
+        Assert.Equal(gold - 100, BagSys.Instance.GetCoin());
+
+        UserEquipment bagVest = EquipmentSys.Instance.m_equip2UserEquipMap[100201];
+        bool? onSale = null;
+        trade.RequestTradeOn(bagVest, 1, vest.GoodsInfo.Equip.Equip.maxPrice + 1, (ok, err, info) => onSale = ok);
+        Assert.True(EngineLoop.RunUntil(() => onSale != null, 5));
+        Assert.False(onSale.Value);
+        Assert.Equal(1, bagVest.AvailableCount);
+    }
+
+    [Fact]
+    public void TheStoreListsTheBagByTabAndRaceAndPutsAnInspectedEquipmentOnSale()
+    {
+        GameSession.Login(100506);
+        Open((int)BuildingID.Gongzuowu, "cangku/equipment_cangku_ui_window");
+        const string list = "tree equipment_cangku_ui_window(Clone)/panelRight/right/Scroll View";
+        Assert.Contains("Rifle", GameSession.Run(list));
+        GameSession.Run("click equipment_cangku_ui_window(Clone)/panelRight/right/menu/equipment");
+        Assert.DoesNotContain("EquipStoreItem", GameSession.Run(list));
+        GameSession.Run("click equipment_cangku_ui_window(Clone)/panelRight/right/menu/weapon");
+        GameSession.Run("click equipment_cangku_ui_window(Clone)/panelRight/right/choose/Terran");
+        Assert.DoesNotContain("EquipStoreItem", GameSession.Run(list));
+        GameSession.Run("click equipment_cangku_ui_window(Clone)/panelRight/right/choose/Terran");
+
+        GameSession.Run("click equipment_cangku_ui_window(Clone)/panelRight/right/Scroll View/content/EquipStoreItem(Clone)/item0");
+        Assert.Contains("Power 20", GameSession.Run("tree cangku_equipment_tips_window(Clone)"));
+        GameSession.Run("click cangku_equipment_tips_window(Clone)/panel/btns/auction_btn");
+        Assert.True(EngineLoop.RunUntil(() => UISys.Instance.GetWindow("trade/trade_shangjia_ui_window") != null, 5));
+        for (int i = 0; i < 9; i++)
+            GameSession.Run("click trade_shangjia_ui_window(Clone)/increasePriceBtn");
+        Assert.Contains("priceTxt \"200\"", GameSession.Run("tree trade_shangjia_ui_window(Clone)"));
+        GameSession.Run("click trade_shangjia_ui_window(Clone)/okBtn");
+        UserEquipment rifle = EquipmentSys.Instance.m_equip2UserEquipMap[100101];
+        Assert.True(EngineLoop.RunUntil(() => rifle.AvailableCount == 0, 5));
+        GameSession.Run("wait 0.3");
+        Assert.DoesNotContain("Rifle", GameSession.Run(list));
+    }
+
+    [Fact]
+    public void CancellingTheHeadOfTwoMakesKeepsTheOtherAndReturnsTheMaterial()
+    {
+        GameSession.Login(100507);
+        Building factory = Open(2, "zhizao/zhizao_window");
+        EquipmentFactoryInfo info = EquipmentFactorySys.Instance.GetFactoryInfo(factory.m_SerialID, false);
+        Make();
+        Make();
+        Assert.True(EngineLoop.RunUntil(() => info.BuildQueue.Count == 2, 5));
+        GameSession.Run("click zhizao_window(Clone)/queueParentTr/QueueItem_0/box/build_frame/icon");
+        GameSession.Run("click zhizao_tip_window(Clone)/panel/cancel");
+        Assert.True(EngineLoop.RunUntil(() => BagSys.Instance.GetItemNumByID(20002) == 2, 5));
+        GameSession.Run("wait 0.3");
+        Assert.Single(info.BuildQueue);
+    }
+}

@@ -1,0 +1,59 @@
+using UnityEngine;
+using Xunit;
+
+// Heroes: recruiting through HeroRecruitSys, star-up and the equipment slots through the hero
+// windows, against the in-process game server (GameSession).
+public class HeroTests
+{
+    [Fact]
+    public void GoldRecruitsGiveTheMissingHeroesThenSoulsUntilNoDrawIsLeft()
+    {
+        GameSession.Login(100911);
+        var recruit = TCoreSystem<HeroRecruitSys>.Instance;
+        var bag = TCoreSystem<BagSys>.Instance;
+        bool opened = false;
+        recruit.SafeOpenRecruitWindow(() => opened = true);
+        Assert.True(EngineLoop.RunUntil(() => opened, 5));
+        int coins = bag.GetItemNumByID(10000), souls = bag.GetItemNumByID(20003);
+
+        // Gold draws: 5 a day (the role's recruit info), 500 coins each at office level 1.
+        for (int i = 0; i < 5; i++)
+        {
+            bool done = false;
+            recruit.SendRecruit(HeroRecruitSys.RecruitType.GoldRecruit, () => done = true);
+            Assert.True(EngineLoop.RunUntil(() => done, 5));
+        }
+        Assert.True(EngineLoop.RunUntil(() => bag.GetItemNumByID(10000) == coins - 2500, 5));
+        // The pool (ResRatedropList 1) gives Ada (101), then Brutus (102), then Ada's souls.
+        Assert.NotNull(TCoreSystem<HeroSys>.Instance.GetHeroWithCfgID(101));
+        Assert.NotNull(TCoreSystem<HeroSys>.Instance.GetHeroWithCfgID(102));
+        Assert.Equal(souls + 30, bag.GetItemNumByID(20003));
+
+        // A sixth draw is refused by the client: no request, no cost.
+        recruit.SendRecruit(HeroRecruitSys.RecruitType.GoldRecruit, null);
+        Assert.Contains("No recruits left.", GameSession.Run("tree general_tip_window(Clone)"));
+        GameSession.Run("wait 1");
+        Assert.Equal(coins - 2500, bag.GetItemNumByID(10000));
+    }
+
+    [Fact]
+    public void StarUpPaysTheSoulsAndALockedSlotIsRefused()
+    {
+        GameSession.Login(100912);
+        GameSession.Run("click major_interface_window(Clone)/panelButtom/game_sys/container/panel/hero");
+        GameSession.Run("click hero_ui_window(Clone)/scroll_view/hero_0");
+        var info = (HandleHeroInfoWindow)TCoreSystem<UISys>.Instance.GetWindow("hero/hero_info_ui_window");
+        Assert.NotNull(info);
+        Hero hero = TCoreSystem<HeroSys>.Instance.GetHeroList()[0];
+        Assert.Equal(1, hero.m_star_level);
+        GameSession.Run("click hero_info_ui_window(Clone)/panel/right/star_info/star_up_btn");
+        GameSession.Run("click confirm_ui_window(Clone)/panel/confirm");
+        Assert.True(EngineLoop.RunUntil(() => hero.m_star_level == 2, 5));
+        Assert.True(EngineLoop.RunUntil(() => TCoreSystem<BagSys>.Instance.GetItemNumByID(20003) == 10, 5));
+
+        // The second slot opens at hero level 2 (ResEquipSlotList); the level 1 hero gets the tip.
+        GameSession.Run("wait 1");
+        GameSession.Run("click hero_info_ui_window(Clone)/panel/left/equipment/equipment1/equip_slot");
+        Assert.Contains("Unlocks at hero Lv 2", GameSession.Run("tree general_tip_window(Clone)"));
+    }
+}

@@ -1,0 +1,46 @@
+using System.Linq;
+using SkyWarProto;
+using UnityEngine;
+using Xunit;
+
+// Ranking: on the world map (its link carries 851/853) the leaderboard, shown from role level 5,
+// ranks every role the server knows by prosperity or power; a row opens that player's info.
+public class RankingTests
+{
+    [Fact]
+    public void RolesAreRankedByPowerAndARowShowsThatPlayer()
+    {
+        lock (GameSession.Roles)
+        {
+            if (GameSession.Roles.Find(100903) == null)
+            {
+                GameSession.Roles.Create(100903, "ranker", null).Level = 5;
+                // A far stronger rival: one more hero of score 1000 at level 30 (power = score x level).
+                GameSession.Roles.Create(100913, "rival", null).Heroes.Add(new HeroInfo { iUidHero = 101, iCfgID = 101, iLevel = 30 });
+            }
+        }
+        GameSession.Login(100903);
+        GameSession.Run("click major_interface_window(Clone)/enterWorldBtn");
+        // The world map's main interface shows the leaderboard once the map link is logged in.
+        System.Func<bool> board = () => { var b = GameObject.Find("UIRoot").transform.Find("major_interface_window(Clone)/information/Leaderboard"); return b != null && b.gameObject.activeInHierarchy; };
+        Assert.True(EngineLoop.RunUntil(() => TCoreSystem<WorldMapLoginMgr>.Instance.IsLogin && UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "World" && board(), 15), "no world map");
+        GameSession.Run("wait 1");
+        GameSession.Run("click major_interface_window(Clone)/information/Leaderboard");
+        GameSession.Run("wait 1");
+        GameSession.Run("click ranking_ui_window(Clone)/TabCtrl/tab1");
+        GameSession.Run("wait 1");
+        string tree = GameSession.Run("tree ranking_ui_window(Clone)");
+        int rivalPower = GameSession.Roles.Find(100913).Heroes.Sum(h => 1000 * h.iLevel);
+        Assert.Contains("combat \"" + rivalPower + "\"", tree);
+        Assert.True(tree.IndexOf("name \"rival\"") < tree.IndexOf("name \"ranker\"") || !tree.Contains("name \"ranker\""), tree);
+        Assert.True(int.Parse(((HandleRankingWindow)TCoreSystem<UISys>.Instance.GetWindow("Ranking/ranking_ui_window")).MyRank.text) > 1);
+
+        GameSession.Run("click ranking_ui_window(Clone)/panel/scroll_view/cellViewPrefab(Clone)");
+        GameSession.Run("wait 1");
+        tree = GameSession.Run("tree view_other_window(Clone)");
+        Assert.Contains("Name \"rival\"", tree);
+        Assert.Contains("Power \"" + rivalPower + "\"", tree);
+        GameSession.Run("click view_other_window(Clone)/close");
+        GameSession.Run("click ranking_ui_window(Clone)/panel/btn_close");
+    }
+}

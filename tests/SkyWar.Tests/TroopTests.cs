@@ -1,0 +1,41 @@
+using Xunit;
+
+// The command centre job (issue 17), driven as the player does: hero window -> command centre ->
+// troop editor -> rename window, against the in-process server of GameSession.
+public class TroopTests
+{
+    static string Run(string command) => GameSession.Run(command);
+
+    [Fact]
+    public void CompileAndRenameTroop()
+    {
+        GameSession.Login(100171);
+        RoleState role = GameSession.Roles.Find(100171);
+        Run("click major_interface_window(Clone)/panelButtom/game_sys/container/panel/hero");
+        Run("click hero_ui_window(Clone)/adjust_troop");
+        Run("click fight_ui_window(Clone)/m_troopScrollView/content/CCTroopView(Clone)");
+        const string hero = "click troops_compile_window(Clone)/m_heroesScrollView/SelectableHeroReuseCell(Clone)";
+
+        // The first free hero (Gale, uid 4) fills the third slot of the first troop, on the server too.
+        Run(hero);
+        Run("wait 1");
+        Assert.Equal(new[] { 1, 2, 4, 0, 0, 0 }, role.Troops[0].aiUidHero);
+        Assert.Contains("\"666\"", Run("tree troops_compile_window(Clone)/panel/property/zdl"));
+
+        // A fourth hero is beyond ResConstant 10204 (3): refused, nothing sent.
+        Run(hero);
+        Assert.Contains("Troop is full", Run("tree general_tip_window(Clone)"));
+        Run("wait 1");
+        Assert.Equal(new[] { 1, 2, 4, 0, 0, 0 }, role.Troops[0].aiUidHero);
+
+        Run("click troops_compile_window(Clone)/panel/edit_btn");
+        Run("type team_name_window(Clone)/nameInputField");
+        Run("click team_name_window(Clone)/panel/confirm_btn");
+        Assert.Contains("Name should not be empty", Run("tree general_tip_window(Clone)"));
+        Run("type team_name_window(Clone)/nameInputField Vanguard");
+        Run("click team_name_window(Clone)/panel/confirm_btn");
+        Run("wait 1");
+        Assert.Equal("Vanguard", role.Troops[0].szName);
+        Assert.Contains("Vanguard", Run("tree troops_compile_window(Clone)/panel/edit_btn"));
+    }
+}

@@ -1,0 +1,141 @@
+using System.Net.Sockets;
+using Assets.UltimateIsometricToolkit.Scripts.Utils;
+using HedgehogTeam.EasyTouch;
+using SkyWarProto;
+using UnityEngine;
+using Xunit;
+
+// World map: from the main interface the World scene loads with the server's cities and mines;
+// tapping a city shows its info and spies on it; tapping an empty tile moves the city there, unless
+// another lord took that tile meanwhile (the server refuses it).
+public class WorldTests
+{
+    static bool Open(string path)
+    {
+        var w = TCoreSystem<UISys>.Instance.GetWindow(path);
+        return w != null && w.m_open;
+    }
+
+    // A finger tap on the map tile (x, y).
+    static void Tap(int x, int y)
+    {
+        EasyTouch.RaiseSimpleTap(Camera.main.WorldToScreenPoint(Isometric.IsoToUnitySpace(new Vector3(x, 0, y))));
+        EngineLoop.RunFor(0.5f);
+    }
+
+    static void MoveCityTo(int x, int y)
+    {
+        Tap(x, y);
+        Assert.True(Open("world/qianyi_ui_window"));
+        GameSession.Run("click qianyi_ui_window(Clone)/panel/migrate");
+        GameSession.Run("click qianyi_ui_window(Clone)/panel/confirm/ok");
+        EngineLoop.RunFor(1.5f);
+    }
+
+    const uint Uid = 100828, RivalUid = 100829;
+
+    // Logs the role in (both lords can pay a move: 100 diamonds, ResConstant 10705-10706) and enters the map.
+    static WorldSys EnterWorld()
+    {
+        lock (GameSession.Roles)
+        {
+            foreach (var id in new[] { Uid, RivalUid })
+            {
+                if (GameSession.Roles.Find(id) != null) continue;
+                var role = GameSession.Roles.Create(id, "lord" + id, null);
+                while (role.Money.Count <= 20) role.Money.Add(0);
+                role.Money[20] = 150;
+            }
+        }
+        GameSession.Login(Uid);
+        var world = TCoreSystem<WorldSys>.Instance;
+        GameSession.Run("click major_interface_window(Clone)/enterWorldBtn");
+        Assert.True(EngineLoop.RunUntil(() => world.IsLoginSuccessed && TCoreSystem<ActorManager>.Instance.GetActorByID<WorldMine>(800001) != null, 10), "no world map");
+        EngineLoop.RunFor(0.5f);
+        return world;
+    }
+
+    // Back to the island, where GameSession leaves the role for the next test.
+    static void LeaveWorld()
+    {
+        GameSession.Run("click major_interface_window(Clone)/enterMainLandBtn");
+        Assert.True(EngineLoop.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "MainLand" && !Open("loading_ui_window"), 10));
+    }
+
+    [Fact]
+    public void CityInfoSpyAndMoveCityOnTheWorldMap()
+    {
+        var world = EnterWorld();
+        var home = world.MyCityInfo.WorldPosition;
+
+        Tap(50, 50);
+        string city = GameSession.Run("tree city_ui_window(Clone)");
+        Assert.Contains("nameTxt \"Iron Lord\"", city);
+        Assert.Contains("powerTxt \"3200\"", city);
+        GameSession.Run("click city_ui_window(Clone)/othersInfoObj/spyBtn");
+        Assert.True(EngineLoop.RunUntil(() => Open("world/scout_report_window"), 5), "no scout report");
+        Assert.Contains("x \"50\"", GameSession.Run("tree scout_report_window(Clone)/panel/zuobiao"));
+        GameSession.Run("click scout_report_window(Clone)/panel/close");
+
+        // Another lord takes the tile (as a second client on the world map port) before the role does.
+        var rival = new ClientSession(new TcpClient("127.0.0.1", GameSession.World.Port));
+        var msg = new CSMsg();
+        msg.stHead.unMsgID = 1;
+        msg.stHead.uiUid = RivalUid;
+        msg.stBody.construct(1);
+        rival.Send(msg);
+        rival.Read();
+        msg = new CSMsg();
+        msg.stHead.unMsgID = 453;
+        msg.stHead.uiUid = RivalUid;
+        msg.stBody.construct(453);
+        msg.stBody.stBMMoveCityNC2S.stPoint = new BMPoint { ix = home.x + 1, iy = home.y + 1 };
+        rival.Send(msg);
+        while (msg.stHead.unMsgID != 454)
+            msg = rival.Read();
+        rival.Close();
+
+        MoveCityTo(home.x + 1, home.y + 1);
+        Assert.Contains("Invalid coordinates.", GameSession.Run("tree general_tip_window(Clone)"));
+        Assert.Equal(home, world.MyCityInfo.WorldPosition);
+
+        MoveCityTo(home.x - 1, home.y + 1);
+        Assert.Equal(new IntVector2(home.x - 1, home.y + 1), world.MyCityInfo.WorldPosition);
+        Assert.Equal(50, TCoreSystem<BagSys>.Instance.GetItemNumByID(10020));
+        LeaveWorld();
+    }
+
+    [Fact]
+    public void ATroopHoldsAMineUntilRecalledCannotAttackMeanwhileThenMarchesOnACity()
+    {
+        EnterWorld();
+        var mine = TCoreSystem<ActorManager>.Instance.GetActorByID<WorldMine>(800001);
+        System.Func<MapTroopState> troop = () => TCoreSystem<TroopSys>.Instance.GetNotEmptyTroops()[0].MapState;
+
+        Tap(53, 52);
+        GameSession.Run("click mine_ui_window(Clone)/panel/Collect");
+        GameSession.Run("click world_troops_window(Clone)/attackBtn");
+        Assert.True(EngineLoop.RunUntil(() => mine.IsOwnToMe(), 8), "the mine was not taken");
+        Assert.Equal(MapTroopState.Mineing, troop());
+
+        // The digging troop cannot also attack a city.
+        Tap(50, 50);
+        GameSession.Run("click city_ui_window(Clone)/othersInfoObj/attackBtn");
+        GameSession.Run("click world_troops_window(Clone)/attackBtn");
+        Assert.Contains("This troop has been sent to a planet.", GameSession.Run("tree general_tip_window(Clone)"));
+
+        Tap(53, 52);
+        EngineLoop.RunFor(0.5f);
+        GameSession.Run("click mine_collect_ui_window(Clone)/panel/Stop");
+        Assert.True(EngineLoop.RunUntil(() => troop() == MapTroopState.Free, 8), "the troop did not come back");
+        Assert.False(mine.HasOwner());
+
+        // Free again, it marches on the city and comes back.
+        Tap(50, 50);
+        GameSession.Run("click city_ui_window(Clone)/othersInfoObj/attackBtn");
+        GameSession.Run("click world_troops_window(Clone)/attackBtn");
+        Assert.True(EngineLoop.RunUntil(() => troop() == MapTroopState.Attack, 3), "the troop did not march");
+        Assert.True(EngineLoop.RunUntil(() => troop() == MapTroopState.Free, 8), "the troop did not come back from the city");
+        LeaveWorld();
+    }
+}
