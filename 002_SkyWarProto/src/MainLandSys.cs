@@ -55,6 +55,10 @@ public class MainLandSys : TCoreSystem<MainLandSys>
         events.AddListener<EditBuildingEvent>(OnEditBuilding);
         events.AddListener<ConfirmEditEvent>(OnConfirmEdit);
         events.AddListener<CancelEditEvent>(OnCancelEdit);
+        events.AddListener<NewDemandCreatedEvent>(OnNewDemandCreated);
+        events.AddListener<SelectHeroDemandEvent>(OnSelectHeroDemand);
+        foreach (Demand demand in TCoreSystem<DemandSystem>.Instance.GetAllDemands())
+            ShowDemandHero(demand);
         // The main interface, the currency bar and the task guide stay up while on the land (the recruit and move windows reopen them the same way).
         TCoreSystem<UISys>.Instance.OpenWindow("zhuchangjing/major_interface_window", true, UILayer.Background);
         TCoreSystem<UISys>.Instance.OpenWindow("zhuchangjing/TopBarWindow", true, UILayer.FrontDynamic);
@@ -83,6 +87,8 @@ public class MainLandSys : TCoreSystem<MainLandSys>
         events.RemoveListener<EditBuildingEvent>(OnEditBuilding);
         events.RemoveListener<ConfirmEditEvent>(OnConfirmEdit);
         events.RemoveListener<CancelEditEvent>(OnCancelEdit);
+        events.RemoveListener<NewDemandCreatedEvent>(OnNewDemandCreated);
+        events.RemoveListener<SelectHeroDemandEvent>(OnSelectHeroDemand);
         MainCamera = null;
     }
 
@@ -261,5 +267,31 @@ public class MainLandSys : TCoreSystem<MainLandSys>
         TCoreSystem<UISys>.Instance.CloseWindow(MoveWindow, WindowFlag.None);
         m_Fsm.Fire(GameModeEvent.Finish);
         TCoreSystem<EventSys>.Instance.Publish(GameEvents.Get<EnterNormalStateEvent>());
+    }
+
+    private const string DemandWindow = "Task/demand_ui_window";
+
+    /// <summary>
+    /// A hero with a demand (its serial is the demand's hero uid) walks up the road and shows the
+    /// wanted item in a bubble (from the road's entry); a tap on the bubble opens the demand window.
+    /// </summary>
+    private void ShowDemandHero(Demand demand)
+    {
+        HeroActorCreateParam param = new HeroActorCreateParam();
+        param.HeroId = param.m_PrefabID = param.m_SerialID = demand.Id;
+        HeroActor hero = ActorFactory<HeroActor>.Instance.CreateActor(param);
+        hero.HeroViewComponent.SetIsoPos(TCoreSystem<RoadSys>.Instance.GetEntryPos());
+        hero.WalkToDemandPosition(() => hero.ShowDemand(demand));
+    }
+
+    private void OnNewDemandCreated(NewDemandCreatedEvent evt)
+    {
+        foreach (Demand demand in evt.Demands)
+            ShowDemandHero(demand);
+    }
+
+    private void OnSelectHeroDemand(SelectHeroDemandEvent evt)
+    {
+        TCoreSystem<UISys>.Instance.OpenWindow(DemandWindow, true, UILayer.Dynamic, evt.TheDemand);
     }
 }

@@ -63,6 +63,7 @@ public partial class GameServer
         {
             PushLoginData(session, role);
             TrackChargeLink(session, role);
+            role.GameLink = session;
         }
     }
 

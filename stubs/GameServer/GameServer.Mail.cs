@@ -1,7 +1,7 @@
 // Stand-in for the game server (not the server): the mail job. Each role keeps its mails
 // (RoleState.Mails, CSMailContent: brief + attachments/battle log); list (422 -> 423), extract the
 // attachments (424 -> 425), unread count (426 -> 427), detail (428 -> 429) and read all (430 -> 431).
-// A new role gets two system mails. An extract of a mail with nothing (left) attached is refused
+// A new role gets two system mails; an attack on a city (GameServer.World) its battle report, pushed (421). An extract of a mail with nothing (left) attached is refused
 // with the error push (8) and left unanswered.
 using System.Collections.Generic;
 using SkyWarProto;
@@ -48,6 +48,28 @@ public partial class GameServer
         mail.stbrief.uisendtime = Now();
         role.Mails.Add(mail);
         return mail;
+    }
+
+    /// <summary>A battle report of the role's attack, its fight record packed in: kept and told to the role's game link (421).</summary>
+    private static void AddBattleReport(RoleState role, BattleLogSnapshoot log, string enemy, int enemyHead)
+    {
+        CSMailContent mail = NewMail(role, MailReport);
+        mail.stextra.acdata = Compress(log);
+        CSMailBriefInfo brief = mail.stbrief;
+        brief.ibattype = 1;
+        brief.szenemy = enemy;
+        brief.ienmyHeadID = enemyHead;
+        brief.iresult = log.stbattleData.cwinCampUid == 0 ? 1 : 0;
+        CSMsg msg = NewMsg(421, role.Uid);
+        msg.stBody.stMailNewRsp.stbrief = brief;
+        try
+        {
+            role.GameLink.Send(msg);
+        }
+        catch (System.Exception)
+        {
+            // Not online: the report is listed at the next login.
+        }
     }
 
     [MsgHandler(422)]

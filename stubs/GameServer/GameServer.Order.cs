@@ -5,10 +5,11 @@
 // remakes one order; submit (405 -> 406) takes the goods from the bag (or, paying diamonds, the
 // missing ones at their value a piece), pays the rewards (push 170) and is refused (status 1) when
 // the role lacks them; the order list push (410) follows.
-// Hero demands: each hero of the role asks for one equipment (the role's n-th demand takes row n,
+// Hero demands: each hero of the role (named by its config id, which the client looks up) asks for one equipment (the role's n-th demand takes row n,
 // sent as its series, cfg / 100) and pays twice its basePrice in coins and its score in exp. The new
-// list (441 -> 442) gives the heroes without a demand one; submit (443 -> 444) takes the goods and
-// pays (nothing when the role lacks them), refuse drops the demand; then the server tells the client
+// list (441 -> 442) gives the heroes without a demand one (a hero just met or refused is back
+// after DemandHeroAwaySeconds, the next update time); submit (443 -> 444) takes the goods and
+// pays (push 170 first, then the reply) (nothing when the role lacks them), refuse drops the demand; then the server tells the client
 // its next demand is ready (RPC push 180, GenerateDemandCompleted).
 using System.Collections.Generic;
 using SkyWarProto;
@@ -18,6 +19,8 @@ public partial class GameServer
 {
     private const int OrderRefreshSeconds = 600;
     private const int OrderSubmitByDiamonds = 1;
+    /// <summary>A hero whose demand was met or refused walks off the land and is back with a new one after this.</summary>
+    private const int DemandHeroAwaySeconds = 20;
 
     private static OrderUnit MakeOrder(RoleState role, int id)
     {
@@ -156,7 +159,7 @@ public partial class GameServer
     {
         List<ResEquipment> equips = TableLoader.Instance.GetTableList<ResEquipmentList>() as List<ResEquipment>;
         ResEquipment equip = equips[role.MadeDemands++ % equips.Count];
-        DemandUnit demand = new DemandUnit { iUidHero = hero.iUidHero };
+        DemandUnit demand = new DemandUnit { iUidHero = hero.iCfgID };
         demand.stDemandGood.iUidGood = equip.ID / 100;
         demand.stDemandGood.iCfgID = equip.ID;
         demand.stDemandGood.iCount = 1;
@@ -172,9 +175,15 @@ public partial class GameServer
         RoleState role = session.Role;
         CSMsg rsp = NewReply(req);
         CSDemandNewListRsp body = rsp.stBody.stDemandNewListRsp;
+        role.NextDemandUpdateTime = 0;
         foreach (HeroInfo hero in role.Heroes)
         {
-            if (role.Demands.Find(d => d.iUidHero == hero.iUidHero) == null)
+            uint back;
+            if (role.DemandHeroBackTime.TryGetValue(hero.iCfgID, out back) && back > Now())
+            {
+                role.NextDemandUpdateTime = role.NextDemandUpdateTime == 0 ? back : System.Math.Min(back, role.NextDemandUpdateTime);
+            }
+            else if (role.Demands.Find(d => d.iUidHero == hero.iCfgID) == null)
             {
                 DemandUnit demand = MakeDemand(role, hero);
                 role.Demands.Add(demand);
@@ -182,7 +191,7 @@ public partial class GameServer
             }
         }
         body.iDemandListRef = body.astDemandList.Count;
-        role.NextDemandUpdateTime = 0;
+        body.uiNextUpdateTime = role.NextDemandUpdateTime;
         Log("demands of " + role.Uid + ": " + body.astDemandList.Count + " new, " + role.Demands.Count + " in all");
         session.Send(rsp);
     }
@@ -203,6 +212,7 @@ public partial class GameServer
             return;
         }
         role.Demands.Remove(demand);
+        role.DemandHeroBackTime[demand.iUidHero] = Now() + DemandHeroAwaySeconds;
         List<int> changed = new List<int>();
         if (ask.iSubmitType == (int)DemandSubmitType.Submit)
         {
@@ -221,8 +231,8 @@ public partial class GameServer
             body.stDemandList.astObjGoodList = demand.astDemandRewards;
         }
         Log("demand of hero " + ask.iUidHero + (ask.iSubmitType == (int)DemandSubmitType.Submit ? " met: +" + demand.astDemandRewards[0].iCount + " coins" : " refused by the player"));
-        session.Send(rsp);
         PushGoods(session, role, changed);
+        session.Send(rsp);
         CSMsg rpc = NewMsg(CSMsgID.CSMsgID_RpcNotify, role.Uid);
         rpc.stBody.stRpcNotifyRsp.iKey = (int)RpcCallID.GenerateDemandCompleted;
         session.Send(rpc);

@@ -1,5 +1,6 @@
 // Stand-in for the game server (not the server): the PVE levels. Challenge (351 -> 352) fights the
-// troop's heroes against the level's monsters (ResHeroPveLevelList) in a plain battle: each round
+// troop's heroes against the level's monsters (ResHeroPveLevelList) in a plain battle (the one a
+// troop's attack on a city fights too, GameServer.World): each round
 // every living hero, fastest first, strikes the first living enemy for its attack less half the
 // target's defence (ResHeroLevelList at its level), until one side falls or 20 rounds pass; the
 // battle is logged in the codec's battle log form (BattleLogSnapshoot, zlib-compressed) and a win
@@ -63,16 +64,8 @@ public partial class GameServer
             return;
         }
 
-        BattleLogSnapshoot log = new BattleLogSnapshoot();
         List<Fighter> fighters = new List<Fighter>();
-        for (int slot = 0; slot < troop.aiUidHero.Count; slot++)
-        {
-            HeroInfo hero = role.Heroes.Find(h => h.iUidHero == troop.aiUidHero[slot]);
-            if (hero != null)
-            {
-                fighters.Add(NewFighter(fighters.Count + 1, hero.iCfgID, hero.iLevel, 0, slot, hero.iHP));
-            }
-        }
+        AddTroopFighters(fighters, role, troop, 0);
         int slotOfMonster = 0;
         foreach (ResPveIdNum monster in level.Monster)
         {
@@ -81,6 +74,30 @@ public partial class GameServer
                 fighters.Add(NewFighter(fighters.Count + 1, monster.Id, level.MonsterLevel, 1, slotOfMonster, int.MaxValue));
             }
         }
+        BattleLogSnapshoot log = Battle(fighters);
+        bool won = log.stbattleData.cwinCampUid == 0;
+
+        CSMsg rsp = NewReply(req);
+        CSDungeonsChallengeRsp rspBody = rsp.stBody.stDungeonsChallengeRsp;
+        rspBody.ibSuccess = won ? 1 : 0;
+        rspBody.acdata = Compress(log);
+        Log("challenge of level " + level.ID + " by troop " + troop.iUidTroops + ": " + (won ? "won" : "lost") + " in " + log.astround.Count + " rounds, " + log.astbuffTigger.Count + " strikes");
+        if (won)
+        {
+            GiveDrops(session, level, rspBody.stRewardGoods);
+            if (level.ID > role.CompleteGateID)
+            {
+                role.CompleteGateID = level.ID;
+                PushCompleteGate(session, role);
+            }
+        }
+        session.Send(rsp);
+    }
+
+    /// <summary>The plain battle: camp 0 wins if it stands alone at the end; logged in order as the client replays it.</summary>
+    private static BattleLogSnapshoot Battle(List<Fighter> fighters)
+    {
+        BattleLogSnapshoot log = new BattleLogSnapshoot();
         BattleMgrSnapshoot data = log.stbattleData;
         foreach (Fighter f in fighters)
         {
@@ -118,24 +135,21 @@ public partial class GameServer
                 log.astbuffTigger.Add(strike);
             }
         }
-        bool won = alive(0) && !alive(1);
-        data.cwinCampUid = (sbyte)(won ? 0 : 1);
+        data.cwinCampUid = (sbyte)(alive(0) && !alive(1) ? 0 : 1);
+        return log;
+    }
 
-        CSMsg rsp = NewReply(req);
-        CSDungeonsChallengeRsp rspBody = rsp.stBody.stDungeonsChallengeRsp;
-        rspBody.ibSuccess = won ? 1 : 0;
-        rspBody.acdata = Compress(log);
-        Log("challenge of level " + level.ID + " by troop " + troop.iUidTroops + ": " + (won ? "won" : "lost") + " in " + log.astround.Count + " rounds, " + log.astbuffTigger.Count + " strikes");
-        if (won)
+    private static void AddTroopFighters(List<Fighter> fighters, RoleState role, TroopsInfo troop, int camp)
+    {
+        for (int slot = 0; slot < troop.aiUidHero.Count; slot++)
         {
-            GiveDrops(session, level, rspBody.stRewardGoods);
-            if (level.ID > role.CompleteGateID)
+            HeroInfo hero = role.Heroes.Find(h => h.iUidHero == troop.aiUidHero[slot]);
+            if (hero != null)
             {
-                role.CompleteGateID = level.ID;
-                PushCompleteGate(session, role);
+                fighters.Add(NewFighter(fighters.Count + 1, hero.iCfgID, hero.iLevel, camp, slot, hero.iHP));
+                fighters[fighters.Count - 1].Snap.imasterUid = (int)role.Uid;
             }
         }
-        session.Send(rsp);
     }
 
     [MsgHandler(353)]

@@ -7,7 +7,8 @@
 // city's snapshot (a mine query: the mine's stock); the army info (469 -> 470) lists the role's
 // troops on the map. A troop sent out (459 -> 460: to a city or a mine) marches over time at
 // MarchSpeed from the role's city, shown as a troop object (15) with its troop's map state (7, attr
-// 7008) and a track entry (20); at a city it turns back, at a free mine it digs (the mine becomes
+// 7008) and a track entry (20); at a city it fights the guards (GameServer.Pve's battle; the report
+// mailed, GameServer.Mail) and turns back, at a free mine it digs (the mine becomes
 // the city's) until recalled (461 -> 462), and back home the dug amount is added to the role.
 using System.Collections.Generic;
 using System.Threading;
@@ -25,6 +26,9 @@ public partial class GameServer
         public string Name;
         public RoleState Role;
         public List<int> Money;
+        /// <summary>Another lord's guards: ResHeroList heroes at GuardLevel.</summary>
+        public int[] Guards;
+        public int GuardLevel;
     }
 
     private class MapMine
@@ -34,8 +38,8 @@ public partial class GameServer
 
     private static readonly List<MapCity> s_cities = new List<MapCity>
     {
-        OtherLord(900001, "Iron Lord", 50, 50, 3200, new List<int> { 2400, 800, 0, 300 }),
-        OtherLord(900002, "Sky Baron", 46, 53, 1800, new List<int> { 900, 120, 40, 0 }),
+        OtherLord(900001, "Iron Lord", 50, 50, 3200, new List<int> { 2400, 800, 0, 300 }, new[] { 101, 102, 103 }, 2),
+        OtherLord(900002, "Sky Baron", 46, 53, 1800, new List<int> { 900, 120, 40, 0 }, new[] { 106 }, 1),
     };
 
     private static readonly List<MapMine> s_mines = new List<MapMine>
@@ -44,9 +48,9 @@ public partial class GameServer
         new MapMine { Id = 800002, CfgID = 1, X = 47, Y = 47 },
     };
 
-    private static MapCity OtherLord(int id, string name, int x, int y, int power, List<int> money)
+    private static MapCity OtherLord(int id, string name, int x, int y, int power, List<int> money, int[] guards, int guardLevel)
     {
-        MapCity city = new MapCity { Base = new BMCityBase(), Name = name, Money = money };
+        MapCity city = new MapCity { Base = new BMCityBase(), Name = name, Money = money, Guards = guards, GuardLevel = guardLevel };
         city.Base.iUidCity = id;
         city.Base.iTotalPower = power;
         city.Base.stPos.ix = x;
@@ -217,6 +221,7 @@ public partial class GameServer
         public ClientSession Link;
         public TroopsInfo Troop;
         public MapMine Mine;
+        public MapCity City;
         public int FromX, FromY, ToX, ToY;
         public uint Start;
         public Timer Timer;
@@ -265,7 +270,7 @@ public partial class GameServer
             return;
         }
         BMPoint home = CityOf(role).Base.stPos;
-        Army army = new Army { Id = ++s_lastArmyId, Role = role, Link = session, Troop = troop, Mine = toMine ? mine : null };
+        Army army = new Army { Id = ++s_lastArmyId, Role = role, Link = session, Troop = troop, Mine = toMine ? mine : null, City = toMine ? null : city };
         session.Send(NewReply(req));
         March(army, toMine ? 1 : 2, home.ix, home.iy, toMine ? mine.X : city.Base.stPos.ix, toMine ? mine.Y : city.Base.stPos.iy, null);
         s_armies.Add(army);
@@ -339,6 +344,10 @@ public partial class GameServer
         else if (army.State == 1 || army.State == 2)
         {
             Log("troop " + army.Troop.iUidTroops + " of " + army.Role.Uid + " reached (" + army.ToX + "," + army.ToY + "), turns back");
+            if (army.State == 2)
+            {
+                Fight(army);
+            }
             ComeBack(army);
         }
         else
@@ -349,6 +358,49 @@ public partial class GameServer
             PushArmy(army, null);
             Log("troop " + army.Troop.iUidTroops + " of " + army.Role.Uid + " is back");
         }
+    }
+
+    /// <summary>The troop against the city's guards (a role's city: its first troop at home) in the PVE's plain battle;
+    /// the attacker gets the battle report, with both sides' lords, heroes and hp left for the fight record's head.</summary>
+    private void Fight(Army army)
+    {
+        MapCity city = army.City;
+        string name = city.Role != null ? city.Role.Name : city.Name;
+        List<Fighter> fighters = new List<Fighter>();
+        AddTroopFighters(fighters, army.Role, army.Troop, 0);
+        TroopsInfo guard = city.Role == null ? null : city.Role.Troops.Find(t => t.aiUidHero.Exists(h => h > 0) && !s_armies.Exists(a => a.Troop == t));
+        if (guard != null)
+        {
+            AddTroopFighters(fighters, city.Role, guard, 1);
+        }
+        for (int i = 0; city.Guards != null && i < city.Guards.Length; i++)
+        {
+            fighters.Add(NewFighter(fighters.Count + 1, city.Guards[i], city.GuardLevel, 1, i, int.MaxValue));
+        }
+        BattleLogSnapshoot log = Battle(fighters);
+        BattleMgrSnapshoot data = log.stbattleData;
+        for (int camp = 0; camp < 2; camp++)
+        {
+            BatPlayer lord = new BatPlayer { szname = camp == 0 ? army.Role.Name : name, iuidRole = (int)(camp == 0 ? army.Role.Uid : city.Role != null ? city.Role.Uid : 0) };
+            BatEndTroops end = new BatEndTroops();
+            foreach (Fighter f in fighters.FindAll(f => f.Snap.ccampUid == camp))
+            {
+                BatHeroSnapshoot left = (BatHeroSnapshoot)f.Snap.Clone();
+                left.iCurHP = f.Hp;
+                data.astBatEndHeros.Add(left);
+                lord.aibatHeroList.Add(f.Snap.iuidBatHero);
+                end.ihp += f.Hp;
+                end.ihpMax += f.Snap.iMaxHP;
+            }
+            lord.ibatHeroListRef = lord.aibatHeroList.Count;
+            data.asttroops.Add(new BatTroops { astplayers = { lord }, iplayersRef = 1 });
+            data.astBatEndTroops.Add(end);
+        }
+        data.itroopsRef = data.iBatEndTroopsRef = 2;
+        data.iBatEndHerosRef = data.astBatEndHeros.Count;
+        Fighter head = fighters.Find(f => f.Snap.ccampUid == 1);
+        AddBattleReport(army.Role, log, name, head != null ? head.Snap.icfgID : 0);
+        Log("troop " + army.Troop.iUidTroops + " of " + army.Role.Uid + " fought " + name + ": " + (data.cwinCampUid == 0 ? "won" : "lost") + " in " + log.astround.Count + " rounds");
     }
 
     /// <summary>From where it stands (a marching troop: its point on the way), back to the city.</summary>

@@ -40,11 +40,15 @@ public class RoleState
     public int BoughtStalls;
     /// <summary>The role's city on the world map; placed on its first city-info request.</summary>
     public BMCityBase City;
+    /// <summary>The role's latest link on the game port (set at login): the world map's news (a battle report) is pushed there.</summary>
+    public ClientSession GameLink;
     public uint NextNewOrderTime;
     public uint NextOrderSubmitTime;
     public uint NextOrderRefreshTime;
     /// <summary>A new role's hero demands are due at once: the client asks for them (441) after login.</summary>
     public uint NextDemandUpdateTime = 1;
+    /// <summary>When each hero (by config id) whose demand was met or refused comes back with a new one.</summary>
+    public readonly Dictionary<int, uint> DemandHeroBackTime = new Dictionary<int, uint>();
 
     private readonly HashSet<DateTime> m_loginDays = new HashSet<DateTime>();
     private int m_lastBuildingSerial;

@@ -5,7 +5,7 @@
 //                     screen where a scene object outside the UI is seen)
 //   type PATH TEXT    sets the InputField at PATH to TEXT and ends the edit ("PATH" if it has spaces)
 //   wait SECONDS      runs frames for that long
-//   tree [PATH]       prints the active objects under UIRoot (or PATH) with their texts
+//   tree [PATH]       prints the active objects under UIRoot (or PATH) with their texts (TextMesh too)
 //   quit              quits; so does the end of the input
 // PATH is looked up under UIRoot first, then from the scene roots; "name#N" in a PATH picks the
 // N-th active sibling of that name (list cells share names). Frames keep running while
@@ -137,6 +137,14 @@ public static class Player
         {
             return uiRoot;
         }
+        // A scene object: its root by name, then the path below it as under UIRoot.
+        string[] names = path.Split('/');
+        GameObject sceneRoot = GameObject.Find(names[0]);
+        if (sceneRoot != null && names.Length > 1)
+        {
+            Transform below = FindActive(sceneRoot.transform, names, 1);
+            return below != null ? below.gameObject : null;
+        }
         return GameObject.Find(path);
     }
 
@@ -251,7 +259,9 @@ public static class Player
             return;
         }
         Text text = node.GetComponent<Text>();
-        Console.WriteLine(new string(' ', depth * 2) + node.name + (text != null ? " \"" + text.text + "\"" : ""));
+        TextMesh mesh = node.GetComponent<TextMesh>();
+        string shown = text != null ? text.text : mesh != null ? mesh.text : null;
+        Console.WriteLine(new string(' ', depth * 2) + node.name + (shown != null ? " \"" + shown + "\"" : ""));
         for (int i = 0; i < node.childCount; i++)
         {
             Print(node.GetChild(i), depth + 1);

@@ -1,11 +1,10 @@
-using System.IO;
-using System.IO.Compression;
-using SkyWarProto;
+using UnityEngine;
 using Xunit;
 
 // Mail: the menu's mail button lists the role's mails (422), a mail's detail (428) shows its
 // attachments and claiming them (424) adds them to the bag; then the claim button is gone, and the
-// server refuses another claim (error push 8). A battle report's detail opens its fight record.
+// server refuses another claim (error push 8). A troop's attack on a city mails its battle report (421),
+// whose detail opens the fight record.
 public class MailTests
 {
     [Fact]
@@ -39,58 +38,30 @@ public class MailTests
     }
 
     [Fact]
-    public void ABattleReportOpensItsFightRecord()
+    public void AnAttackOnACityMailsItsBattleReportWithTheFightRecord()
     {
-        // A won attack, as the server logs a battle: hero 1 strikes hero 2 once in round 1.
-        var log = new BattleLogSnapshoot();
-        log.stbattleData.astheros.Add(new BatHeroSnapshoot { iuidBatHero = 1, icfgID = 101, clevel = 1, iCurHP = 100, iMaxHP = 100 });
-        log.stbattleData.astheros.Add(new BatHeroSnapshoot { iuidBatHero = 2, icfgID = 102, clevel = 1, iCurHP = 100, iMaxHP = 100, ccampUid = 1 });
-        log.stbattleData.iherosRef = 2;
-        log.astbatOrder.Add(new BatOrder { ceLogType = (sbyte)ENUMBATLOGTYPE.EBATLOGTYPE_ROUND });
-        log.astround.Add(new BatLogRound { cid = 1 });
-        var hit = new BatLogAffected { cuidHero = 2, iheroProEditRef = 1 };
-        hit.astheroProEdit.Add(new BatLogHeroProEdit { cuidHero = 2, ivalue = 40 });
-        var strike = new BatLogBuffTigger { unuidBuff = 1, icfgID = 1, cfatherHero = 1, ccarrierHero = 1, ctriggerHero = 1, cround = 1, iaffectedListRef = 1 };
-        strike.astaffectedList.Add(hit);
-        log.astbatOrder.Add(new BatOrder { ceLogType = (sbyte)ENUMBATLOGTYPE.EBATLOGTYPE_BuffTigger });
-        log.astbuffTigger.Add(strike);
-        var data = log.stbattleData;
-        for (int camp = 0; camp < 2; camp++)
-        {
-            var troop = new BatTroops { iplayersRef = 1 };
-            troop.astplayers.Add(new BatPlayer { szname = camp == 0 ? "reporter" : "Raider", iuidRole = camp == 0 ? 100905 : 0, aibatHeroList = { camp + 1 }, ibatHeroListRef = 1 });
-            data.asttroops.Add(troop);
-            data.astBatEndTroops.Add(new BatEndTroops { ihp = camp == 0 ? 100 : 40, ihpMax = 100 });
-        }
-        data.itroopsRef = data.iBatEndTroopsRef = 2;
-        data.astBatEndHeros.AddRange(data.astheros);
-        data.iBatEndHerosRef = 2;
-        var buffer = new byte[1 << 16];
-        var writer = new DrWriteBuf(buffer, buffer.Length);
-        log.pack(writer);
-        var packed = new MemoryStream();
-        using (var zlib = new ZLibStream(packed, CompressionLevel.Optimal))
-            zlib.Write(buffer, 0, writer.GetUsedSize());
-        var report = new CSMailContent();
-        report.stbrief = new CSMailBriefInfo { uimail_id = 1, uitype = 2, ibattype = 1, szenemy = "Raider", iresult = 1, ienmyHeadID = 102, uisendtime = (uint)System.DateTimeOffset.UtcNow.ToUnixTimeSeconds() };
-        foreach (byte b in packed.ToArray())
-            report.stextra.acdata.Add((sbyte)b);
-        lock (GameSession.Roles)
-            if (GameSession.Roles.Find(100905) == null)
-                GameSession.Roles.Create(100905, "reporter", null).Mails.Add(report);
+        // The role's two level 1 heroes (100 hp, 20 attack, 10 defence) strike Sky Baron's one guard
+        // for 15 each a round, it strikes back for 15: it falls in round 4, the heroes keep 155 of 200 hp.
+        WorldTests.EnterWorld(100905);
+        WorldTests.Tap(46, 53);
+        GameSession.Run("click city_ui_window(Clone)/othersInfoObj/attackBtn");
+        GameSession.Run("click world_troops_window(Clone)/attackBtn");
+        Assert.True(EngineLoop.RunUntil(() => TCoreSystem<MailSys>.Instance.m_report_unread_num > 0, 15), "no battle report");
 
-        GameSession.Login(100905);
         GameSession.Run("click major_interface_window(Clone)/panelButtom/game_sys/container/panel/mail");
+        GameSession.Run("wait 1");
         GameSession.Run("click mail_ui_window(Clone)/TabCtrl/tab2");
         GameSession.Run("wait 1");
         string list = GameSession.Run("tree mail_ui_window(Clone)/panel/scroll_view");
-        Assert.Contains("text_theme \"You attacked Raider\"", list);
+        Assert.Contains("text_theme \"You attacked Sky Baron\"", list);
         Assert.Contains("victory", list);
         GameSession.Run("click mail_ui_window(Clone)/panel/scroll_view/Cell_0");
         GameSession.Run("wait 1");
         string record = GameSession.Run("tree fight_record_window(Clone)");
-        Assert.Contains("hp \"40/100\"", record);
-        Assert.Contains("Round 1", record);
+        Assert.Contains("hp \"155/200\"", record);
+        Assert.Contains("hp \"0/100\"", record);
+        Assert.Contains("Defender: Fenn loses 15 HP (85 left).", record);
+        Assert.Contains("Round 4", record);
         GameSession.Run("click fight_record_window(Clone)/panel/btn_close");
         GameSession.Run("click mail_ui_window(Clone)/panel/btn_close");
     }

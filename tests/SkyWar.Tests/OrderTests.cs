@@ -58,7 +58,30 @@ public class OrderTests
         Assert.Equal(wanted.basePrice * 2, got.Find(g => g.IsCoin).Count);
         Assert.True(EngineLoop.RunUntil(() => TCoreSystem<BagSys>.Instance.GetItemNumByID(10000) == coins + wanted.basePrice * 2, 5));
         Assert.Equal(0, equips.GetNumberOfEquip(wanted));
-        // The freed hero gets its next demand (the fifth made: a rifle again).
-        Assert.True(EngineLoop.RunUntil(() => demands.GetDemand(hero) != null, 5));
+        // The freed hero is away for the server's time, then gets its next demand (the fifth made: a rifle again).
+        EngineLoop.RunFor(3);
+        Assert.Null(demands.GetDemand(hero));
+        Assert.True(EngineLoop.RunUntil(() => demands.GetDemand(hero) != null, 25));
+    }
+
+    [Fact]
+    public void TheHerosOnTheLandShowTheirDemandsAndHandingOverTheOwnedOneSendsItsHeroAway()
+    {
+        GameSession.Login(100923);
+        Transform bubbles = GameObject.Find("HudPanel").transform.Find("heroDemand");
+        Assert.True(EngineLoop.RunUntil(() => bubbles.childCount == 4, 30), "the heroes did not reach the counter");
+        // The role has one rifle: the bubbles of rifle demands show the tick.
+        int n = 1;
+        while (!bubbles.GetChild(n - 1).Find("okObj").gameObject.activeSelf)
+            n++;
+        GameSession.Run("click HudPanel/heroDemand/demand_talk_view(Clone)#" + n + "/icon");
+        var window = TCoreSystem<UISys>.Instance.GetWindow("Task/demand_ui_window") as HandleDemandWindow;
+        Assert.Contains("Rifle", window.equipNameTxt.text);
+        int coins = TCoreSystem<BagSys>.Instance.GetItemNumByID(10000) + int.Parse(window.coinTxt.text);
+        GameSession.Run("click demand_ui_window(Clone)/right/exist/submit");
+        Assert.True(EngineLoop.RunUntil(() => bubbles.childCount == 3 && TCoreSystem<BagSys>.Instance.GetItemNumByID(10000) == coins, 5));
+        // No rifle is left: no bubble shows the tick any more.
+        for (int i = 0; i < 3; i++)
+            Assert.False(bubbles.GetChild(i).Find("okObj").gameObject.activeSelf);
     }
 }

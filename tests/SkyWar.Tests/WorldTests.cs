@@ -17,7 +17,7 @@ public class WorldTests
     }
 
     // A finger tap on the map tile (x, y).
-    static void Tap(int x, int y)
+    internal static void Tap(int x, int y)
     {
         EasyTouch.RaiseSimpleTap(Camera.main.WorldToScreenPoint(Isometric.IsoToUnitySpace(new Vector3(x, 0, y))));
         EngineLoop.RunFor(0.5f);
@@ -35,11 +35,11 @@ public class WorldTests
     const uint Uid = 100828, RivalUid = 100829;
 
     // Logs the role in (both lords can pay a move: 100 diamonds, ResConstant 10705-10706) and enters the map.
-    static WorldSys EnterWorld()
+    internal static WorldSys EnterWorld(uint uid = Uid)
     {
         lock (GameSession.Roles)
         {
-            foreach (var id in new[] { Uid, RivalUid })
+            foreach (var id in new[] { uid, RivalUid })
             {
                 if (GameSession.Roles.Find(id) != null) continue;
                 var role = GameSession.Roles.Create(id, "lord" + id, null);
@@ -47,7 +47,7 @@ public class WorldTests
                 role.Money[20] = 150;
             }
         }
-        GameSession.Login(Uid);
+        GameSession.Login(uid);
         var world = TCoreSystem<WorldSys>.Instance;
         GameSession.Run("click major_interface_window(Clone)/enterWorldBtn");
         Assert.True(EngineLoop.RunUntil(() => world.IsLoginSuccessed && TCoreSystem<ActorManager>.Instance.GetActorByID<WorldMine>(800001) != null, 10), "no world map");

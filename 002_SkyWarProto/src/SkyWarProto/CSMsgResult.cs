@@ -13,8 +13,5 @@ public enum CSMsgResult
     RESULT_OK = Success,
     MSG_RESULT_SUCCESS = Success,
     Ok = Success,
-    ECode_Success = Success,
-    TimeOut = 1,        // no reply came in time
-    Disconnected = 2,   // the connection closed before the reply came
-    Error = 3           // the message could not be packed or sent
+    ECode_Success = Success
 }
