@@ -115,6 +115,8 @@ public class ActorController : MonoBehaviour
 	public virtual void DetachActor()
 	{
 		m_SceneActor = null;
+		// The callbacks went on the detached actor's models; a pooled instance registers anew on its next actor.
+		m_add_call_back_flag = false;
 	}
 	
 	public SceneActor GetSceneActor()

@@ -58,6 +58,8 @@ public abstract partial class ActorFactory<T>: IActorFactory
 	public T CreateActor(ActorCreateParam param)
 	{
 		T actor = TypedActorPool.Get();
+		// A pooled actor still holds the attributes of the one it was; the new one's are filled after it is made.
+		actor.mActorAttribute.Clear();
 		actor.m_SerialID = param.m_SerialID != 0 ? param.m_SerialID : ActorManager.GenerateSerialID();
 		actor.m_CurrentPrefabID = param.m_PrefabID;
 		OnCreateActor(actor, param);

@@ -292,6 +292,7 @@ public partial class GameServer
         }
         army.Link = session;
         session.Send(NewReply(req));
+        Log("troop " + army.Troop.iUidTroops + " of " + session.Role.Uid + " recalled");
         ComeBack(army);
     }
 

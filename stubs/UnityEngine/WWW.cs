@@ -16,6 +16,7 @@ namespace UnityEngine
         static readonly HttpClient Http = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
         readonly CancellationTokenSource m_Cancel = new CancellationTokenSource();
         volatile bool m_Done;
+        int m_DoneFrame;
         byte[] m_Bytes = new byte[0];
         string m_Error;
 
@@ -57,14 +58,15 @@ namespace UnityEngine
             }
             catch (TaskCanceledException) { m_Error = m_Cancel.IsCancellationRequested ? "Request aborted" : "Request timeout"; }
             catch (Exception e) { m_Error = e.InnerException?.Message ?? e.Message; }
-            finally { m_Done = true; }
+            finally { m_DoneFrame = Time.frameCount; m_Done = true; }
         }
 
-        public bool isDone => m_Done;
+        // As in Unity, a finished request is seen done from the next frame on, never inside the call that started it.
+        public bool isDone => m_Done && Time.frameCount > m_DoneFrame;
         public string error => m_Done ? m_Error : null;
         public byte[] bytes => m_Done ? m_Bytes : new byte[0];
         public string text => m_Done ? Encoding.UTF8.GetString(m_Bytes) : "";
-        public override bool keepWaiting => !m_Done;
+        public override bool keepWaiting => !isDone;
         public void Dispose() { if (!m_Done) m_Cancel.Cancel(); }
 
         /// <summary>URL-escapes as Unity does (a space becomes '+').</summary>

@@ -48,6 +48,8 @@ public class AccountTests
         SignInStandIn.Bind(other);
         try
         {
+            // The SDK button signs in with the channel of the last session: a guest's, whatever channel an earlier login left.
+            TCoreSystem<LoginMgr>.Instance.PreviousLoginChannel = LoginChannel.Visitor;
             GameSession.OpenLogin();
             GameSession.Run("click login_ui_window(Clone)/DebugSwitch");
             GameSession.Run("click login_ui_window(Clone)/DebugPanel/SDK_Login");

@@ -98,7 +98,7 @@ public class EquipmentTests
         GameSession.Run("click equipment_cangku_ui_window(Clone)/panelRight/right/Scroll View/content/EquipStoreItem(Clone)/item0");
         Assert.Contains("Power 20", GameSession.Run("tree cangku_equipment_tips_window(Clone)"));
         GameSession.Run("click cangku_equipment_tips_window(Clone)/panel/btns/auction_btn");
-        Assert.True(EngineLoop.RunUntil(() => UISys.Instance.GetWindow("trade/trade_shangjia_ui_window") != null, 5));
+        Assert.True(EngineLoop.RunUntil(() => UISys.Instance.GetWindow("trade/trade_shangjia_ui_window")?.m_open == true, 5));
         for (int i = 0; i < 9; i++)
             GameSession.Run("click trade_shangjia_ui_window(Clone)/increasePriceBtn");
         Assert.Contains("priceTxt \"200\"", GameSession.Run("tree trade_shangjia_ui_window(Clone)"));

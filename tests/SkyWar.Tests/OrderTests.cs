@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 // Orders and hero demands: the orders pushed at login, submitting one through
-// OrderSystem and an order whose goods the role lacks; meeting a hero's demand through DemandSystem,
+// OrderSystem and an order whose goods the role lacks; meeting a hero's demand through DemandSystem and through its bubble and the demand window,
 // against the in-process game server (GameSession).
 public class OrderTests
 {

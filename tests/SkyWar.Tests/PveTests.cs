@@ -16,8 +16,14 @@ public class PveTests
         Run("click fuben_window(Clone)/scroller/PveLevelItem(Clone)");
         Run("click fuben_troops_window(Clone)/challengeButton");
         string replay = "";
-        for (int i = 0; i < 120 && !replay.Contains("open window:fuben/jiesuan_window"); i++)
-            replay += Run("wait 1");
+        // Played fast-forward, as the fight window's speed button sets Time.timeScale; the replay's end puts 1 back.
+        UnityEngine.Time.timeScale = 4;
+        try
+        {
+            for (int i = 0; i < 120 && !replay.Contains("open window:fuben/jiesuan_window"); i++)
+                replay += Run("wait 1");
+        }
+        finally { UnityEngine.Time.timeScale = 1; }
         // The replay played the server's strikes: the last one leaves the boss (uid 3 or 4) at 0 HP.
         Assert.Contains("修改后血量=0", replay);
         Assert.Contains("\"Victory\"", Run("tree jiesuan_window(Clone)"));
