@@ -8,8 +8,13 @@ using zenrelin;
 
 // Actors: factories registered by ActorManager, components, component events and state machines.
 // The prefabs the actors load are built here and handed to the game's resource cache.
-public class ActorTests
+public class ActorTests : System.IDisposable
 {
+    static GameObject s_camera;
+
+    // The camera made for a run with no scene goes after the test: a scene loaded later has its own main camera.
+    public void Dispose() { if (s_camera != null) Object.DestroyImmediate(s_camera); }
+
     static void Boot()
     {
         // ActorManager registers the factories of the game's assembly when GameRoot starts it.
@@ -17,7 +22,7 @@ public class ActorTests
             Player.CreateBootScene();
         if (Camera.main == null)
         {
-            var cam = new GameObject("Main Camera");
+            var cam = s_camera = new GameObject("Main Camera");
             cam.tag = "MainCamera";
             cam.AddComponent<Camera>();
             Object.DontDestroyOnLoad(cam);
