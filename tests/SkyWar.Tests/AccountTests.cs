@@ -51,6 +51,8 @@ public class AccountTests
             // The SDK button signs in with the channel of the last session: a guest's, whatever channel an earlier login left.
             TCoreSystem<LoginMgr>.Instance.PreviousLoginChannel = LoginChannel.Visitor;
             GameSession.OpenLogin();
+            // This device has seen the opening story (a first login plays it before the main land).
+            TCoreSystem<LoginMgr>.Instance.ShouldPlayOpenAni = false;
             GameSession.Run("click login_ui_window(Clone)/DebugSwitch");
             GameSession.Run("click login_ui_window(Clone)/DebugPanel/SDK_Login");
             Assert.True(EngineLoop.RunUntil(() => TCoreSystem<GameDataMgr>.Instance.IsDataReady && GameSession.LoginWindow() == null, 15), "no SDK login");
@@ -66,7 +68,7 @@ public class AccountTests
             GameSession.Run("click " + Window + "bind/btn_googleplay");
             BELNELIOMgr.Instance.SendMessage("LoginCallBack", "1;1;gp-free");
             Assert.True(Tip("Bound."));
-            Assert.Contains("btn_googleplay_binded", GameSession.Run("tree " + Window + "bind"));
+            GameSession.Shows("btn_googleplay_binded", Window + "bind");
 
             GameSession.Run("click " + Window + "player/Logout");
             GameSession.Run("click confirm_ui_window(Clone)/panel/confirm");

@@ -103,6 +103,8 @@ public class ActorTests : System.IDisposable
         foreach (var side in new[] { "_front", "_back" })
             Prefab("Assets/XGame/Resources/Prefab/Model/Characters/" + res.Model + side + ".prefab", false, "spine");
         var factory = (HeroActorFactory)TCoreSystem<ActorManager>.Instance.GetActorFactory(ActorType.Hero);
+        // A new instance, as a scene's first hero gets: a kept one has had its Start with an earlier hero.
+        factory.ClearAll(true);
         var hero = factory.CreateActor(new HeroActorCreateParam { HeroId = res.ID, m_PrefabID = res.ID, m_SerialID = 7001 });
         string playing = null;
         hero.HeroViewComponent.m_anim.state.Start += e => playing = e.animation.Name;

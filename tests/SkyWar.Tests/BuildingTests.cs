@@ -20,7 +20,7 @@ public class BuildingTests
         GameSession.Run("click shopping_ui_window(Clone)/m_scroller/BuildingShopItem(Clone)");
         Assert.Contains("tapped", GameSession.Run("click Building/homebase(Clone)"));
         GameSession.Run("click build_window(Clone)/confirm");
-        Assert.Contains("This place is taken.", GameSession.Run("tree general_tip_window(Clone)"));
+        GameSession.Shows("This place is taken.", "general_tip_window(Clone)");
         GameSession.Run("click build_window(Clone)/cancel");
         Assert.Null(GameObject.Find("Building/oilwell(Clone)"));
 
@@ -32,7 +32,7 @@ public class BuildingTests
         Assert.True(EngineLoop.RunUntil(() => bag.GetItemNumByID(10000) == gold - 1000, 5));
         Assert.NotNull(GameObject.Find("Building/oilwell(Clone)"));
         GameSession.Run("wait 2");
-        Assert.Contains("num \"" + (gold - 1000) + "\"", GameSession.Run("tree TopBarWindow(Clone)/gold"));
+        GameSession.Shows("num \"" + (gold - 1000) + "\"", "TopBarWindow(Clone)/gold");
 
         // Moved (the building window's move button) to a free cell by the road: the server keeps the new place.
         GameSession.Run("click Building/oilwell(Clone)");
@@ -68,18 +68,18 @@ public class BuildingTests
         GameSession.Run("click " + info + "free_btn");
         Assert.True(EngineLoop.RunUntil(() => homebase.Level == 2, 5));
         GameSession.Run("click Building/homebase(Clone)");
-        Assert.Contains("level \"Lv2\"", GameSession.Run("tree " + info + "building_name"));
+        GameSession.Shows("level \"Lv2\"", info + "building_name");
 
         // Level 2 costs 400 coins: refused, nothing sent.
         GameSession.Run("click " + info + "upgrade_btn");
         GameSession.Run("click HomeBaseUpgrade_ui_window(Clone)/panel/upgrade_btn");
-        Assert.Contains("Not enough", GameSession.Run("tree general_tip_window(Clone)"));
+        GameSession.Shows("Not enough", "general_tip_window(Clone)");
         GameSession.Run("wait 1");
         Assert.False(homebase.IsUpgrading);
     }
 
-    // An oil well that has produced for three hours (60 an hour) is collected through its bubble:
-    // the server's amount goes to the bag; right after, below the minimum, the bubble is gone.
+    // An oil well that has produced for three hours (6000 an hour) is collected through its bubble:
+    // the server's amount, capped at the capacity, goes to the bag; right after, below the minimum, the bubble is gone.
     [Fact]
     public void CollectingAnOilWellAddsWhatItProducedAndNotBelowTheMinimum()
     {
@@ -90,7 +90,7 @@ public class BuildingTests
         var bag = TCoreSystem<BagSys>.Instance;
         int oil = bag.GetItemNumByID(10001);
         Assert.Contains("clicked", GameSession.Run("click HudPanel/buildingOutput/building_output(Clone)/icon"));
-        Assert.True(EngineLoop.RunUntil(() => bag.GetItemNumByID(10001) == oil + 180, 5));
+        Assert.True(EngineLoop.RunUntil(() => bag.GetItemNumByID(10001) == oil + 1000, 5));
         Assert.Null(GameObject.Find("HudPanel/buildingOutput/building_output(Clone)"));
     }
 }

@@ -68,6 +68,6 @@ public class ChargeTests
 
         Assert.Equal(new[] { eResultInfo.Result_Pay_Server_Fail, eResultInfo.Result_Success }, codes);
         // 60 diamonds and, for a first purchase of the package, its 60 bonus.
-        Assert.Contains("num \"120\"", GameSession.Run("tree charge_result_ui_window(Clone)"));
+        GameSession.Shows("num \"120\"", "charge_result_ui_window(Clone)");
     }
 }

@@ -16,7 +16,7 @@ public class ChatTests
         var last = TCoreSystem<ChatSys>.Instance.GetLastMsg();
         Assert.Equal("Hold the line", last.szContent);
         Assert.Equal(100902u, last.stSenderInfo.uiUid);
-        Assert.Contains("Text \"Hold the line\"", GameSession.Run("tree chat_ui_window(Clone)/panel/scroll_view"));
+        GameSession.Shows("Text \"Hold the line\"", "chat_ui_window(Clone)/panel/scroll_view");
 
         GameSession.Run("type chat_ui_window(Clone)/panel/bottom/input");
         Assert.DoesNotContain("chat from", GameSession.Run("click chat_ui_window(Clone)/panel/bottom/btn_send") + GameSession.Run("wait 1"));

@@ -9,11 +9,6 @@ using Xunit;
 // sale at a price the sell window keeps in range; the market sells and refuses a price out of range.
 public class EquipmentTests
 {
-    static string Tip()
-    {
-        return GameSession.Run("tree general_tip_window(Clone)");
-    }
-
     // Selects the role's building of that config as a tap on it does, and waits for its window.
     static Building Open(int cfgID, string window)
     {
@@ -42,16 +37,15 @@ public class EquipmentTests
         Assert.True(EngineLoop.RunUntil(() => info.BuildQueue.Count == 2, 5));
         Assert.Equal(0, BagSys.Instance.GetItemNumByID(20002));
         Make();
-        Assert.Contains("The production queue is full.", Tip());
+        GameSession.Shows("The production queue is full.", "general_tip_window(Clone)");
 
         GameSession.Run("click zhizao_window(Clone)/queueParentTr/QueueItem_0/box/build_frame/icon");
         GameSession.Run("click zhizao_tip_window(Clone)/panel/consume");
         Assert.True(EngineLoop.RunUntil(() => info.ProducedEquips.Count == 1 && info.BuildQueue.Count == 1, 5));
         GameSession.Run("click zhizao_window(Clone)/queueParentTr/QueueItem_0/box/complete_frame/model");
-        Assert.True(EngineLoop.RunUntil(() => EquipmentSys.Instance.m_equip2UserEquipMap[100101].Count == 2, 5));
+        Assert.True(EngineLoop.RunUntil(() => EquipmentSys.Instance.m_equip2UserEquipMap[100101].Count == 2 && info.ProducedEquips.Count == 0, 5));
         Make();
-        GameSession.Run("wait 0.2");
-        Assert.Contains("Not enough materials.", Tip());
+        GameSession.Shows("Not enough materials.", "general_tip_window(Clone)");
         Assert.Single(info.BuildQueue);
     }
 
@@ -96,12 +90,12 @@ public class EquipmentTests
         GameSession.Run("click equipment_cangku_ui_window(Clone)/panelRight/right/choose/Terran");
 
         GameSession.Run("click equipment_cangku_ui_window(Clone)/panelRight/right/Scroll View/content/EquipStoreItem(Clone)/item0");
-        Assert.Contains("Power 20", GameSession.Run("tree cangku_equipment_tips_window(Clone)"));
+        GameSession.Shows("Power 20", "cangku_equipment_tips_window(Clone)");
         GameSession.Run("click cangku_equipment_tips_window(Clone)/panel/btns/auction_btn");
         Assert.True(EngineLoop.RunUntil(() => UISys.Instance.GetWindow("trade/trade_shangjia_ui_window")?.m_open == true, 5));
         for (int i = 0; i < 9; i++)
             GameSession.Run("click trade_shangjia_ui_window(Clone)/increasePriceBtn");
-        Assert.Contains("priceTxt \"200\"", GameSession.Run("tree trade_shangjia_ui_window(Clone)"));
+        GameSession.Shows("priceTxt \"200\"", "trade_shangjia_ui_window(Clone)");
         GameSession.Run("click trade_shangjia_ui_window(Clone)/okBtn");
         UserEquipment rifle = EquipmentSys.Instance.m_equip2UserEquipMap[100101];
         Assert.True(EngineLoop.RunUntil(() => rifle.AvailableCount == 0, 5));

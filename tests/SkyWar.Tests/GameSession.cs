@@ -78,15 +78,25 @@ public static class GameSession
     }
 
     /// <summary>Runs a player command (click, type, wait, tree) and returns what it printed: the tree, or the logs of the frames it ran.</summary>
-    public static string Run(string command)
+    public static string Run(string command, bool echo = true)
     {
         var old = Console.Out;
         var log = new StringWriter();
         Console.SetOut(log);
         try { Player.Run(command); }
         finally { Console.SetOut(old); }
-        old.Write(log.ToString());
+        if (echo)
+            old.Write(log.ToString());
         return log.ToString();
+    }
+
+    /// <summary>Asserts that the tree at the path shows the text within 5 s, as a server's answer takes some frames to arrive.</summary>
+    public static void Shows(string text, string path)
+    {
+        string tree = "";
+        EngineLoop.RunUntil(() => (tree = Run("tree " + path, false)).Contains(text), 5);
+        Console.Write(tree);
+        Assert.Contains(text, tree);
     }
 
     static void StartServers()

@@ -31,7 +31,7 @@ public class HeroTests
 
         // A sixth draw is refused by the client: no request, no cost.
         recruit.SendRecruit(HeroRecruitSys.RecruitType.GoldRecruit, null);
-        Assert.Contains("No recruits left.", GameSession.Run("tree general_tip_window(Clone)"));
+        GameSession.Shows("No recruits left.", "general_tip_window(Clone)");
         GameSession.Run("wait 1");
         Assert.Equal(coins - 2500, bag.GetItemNumByID(10000));
     }
@@ -54,6 +54,6 @@ public class HeroTests
         // The second slot opens at hero level 2 (ResEquipSlotList); the level 1 hero gets the tip.
         GameSession.Run("wait 1");
         GameSession.Run("click hero_info_ui_window(Clone)/panel/left/equipment/equipment1/equip_slot");
-        Assert.Contains("Unlocks at hero Lv 2", GameSession.Run("tree general_tip_window(Clone)"));
+        GameSession.Shows("Unlocks at hero Lv 2", "general_tip_window(Clone)");
     }
 }

@@ -14,6 +14,8 @@ public class MailTests
         var bag = TCoreSystem<BagSys>.Instance;
         int gold = bag.GetItemNumByID(10000);
         GameSession.Run("click major_interface_window(Clone)/panelButtom/game_sys/container/panel/mail");
+        // The window opens on the tab it last showed: the system mails are the first.
+        GameSession.Run("click mail_ui_window(Clone)/TabCtrl/tab1");
         GameSession.Run("wait 1");
         string list = GameSession.Run("tree mail_ui_window(Clone)/panel/scroll_view");
         Assert.Contains("text_theme \"Welcome\"", list);
@@ -21,7 +23,7 @@ public class MailTests
 
         GameSession.Run("click mail_ui_window(Clone)/panel/scroll_view/Cell_0");
         GameSession.Run("wait 1");
-        Assert.Contains("content \"Welcome, commander 100901. Your supplies are attached.\"", GameSession.Run("tree mail_detail_window(Clone)"));
+        GameSession.Shows("content \"Welcome, commander 100901. Your supplies are attached.\"", "mail_detail_window(Clone)");
         GameSession.Run("click mail_detail_window(Clone)/panel/btn_pick");
         GameSession.Run("wait 1");
         Assert.Equal(gold + 1000, bag.GetItemNumByID(10000));

@@ -26,13 +26,13 @@ public class PveTests
         finally { UnityEngine.Time.timeScale = 1; }
         // The replay played the server's strikes: the last one leaves the boss (uid 3 or 4) at 0 HP.
         Assert.Contains("修改后血量=0", replay);
-        Assert.Contains("\"Victory\"", Run("tree jiesuan_window(Clone)"));
+        GameSession.Shows("\"Victory\"", "jiesuan_window(Clone)");
         Assert.Equal(1, role.CompleteGateID);
         Assert.Equal(5100, role.Money[0]);
 
         // The server refuses a troop without heroes (the window offers none): nothing is fought.
         TCoreSystem<PveLevelSys>.Instance.RequestChallenge(TCoreSystem<PveLevelSys>.Instance.GetLevel(2), TCoreSystem<TroopSys>.Instance.GetTroop(1), null);
-        Assert.Contains("Choose a troop first.", Run("wait 1") + Run("tree general_tip_window(Clone)"));
+        GameSession.Shows("Choose a troop first.", "general_tip_window(Clone)");
         Assert.Equal(1, role.CompleteGateID);
     }
 }

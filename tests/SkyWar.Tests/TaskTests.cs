@@ -15,12 +15,12 @@ public class TaskTests
         GameSession.Login(100771);
         RoleState role = GameSession.Roles.Find(100771);
         int coins = role.Money[0];
-        Assert.Contains("\"Reach commander level 1\"", GameSession.Run("tree Task_guide_window(Clone)/guide/finish"));
+        GameSession.Shows("\"Reach commander level 1\"", "Task_guide_window(Clone)/guide/finish");
 
         GameSession.Run("click Task_guide_window(Clone)/guide/finish");
         Assert.True(EngineLoop.RunUntil(() => GameSession.Run("tree role_levelup_window(Clone)").Contains("level_num \"3\""), 5));
         Assert.Equal(coins + 500, role.Money[0]);
-        Assert.Contains("Own 8 buildings " + role.Buildings.Count + "/8", GameSession.Run("tree Task_guide_window(Clone)/guide/normal"));
+        GameSession.Shows("Own 8 buildings " + role.Buildings.Count + "/8", "Task_guide_window(Clone)/guide/normal");
         GameSession.Run("click Task_guide_window(Clone)/guide/normal");
         Assert.IsType<BuildingJumpWorker>(TaskGuideSys.Instance.CurrentGuide);
 
@@ -29,7 +29,7 @@ public class TaskTests
         GameSession.Run("click role_levelup_window(Clone)/WindowMask(Clone)");
         GameSession.Run("click major_interface_window(Clone)/panelButtom/game_sys/container/panel/task");
         EngineLoop.RunFor(0.5f);
-        Assert.Contains("label_num \"3/3\"", GameSession.Run("tree Task_ui_window(Clone)"));
+        GameSession.Shows("label_num \"3/3\"", "Task_ui_window(Clone)");
         GameSession.Run("click " + Receive);
         GameSession.Run("click " + Receive);
         Assert.True(EngineLoop.RunUntil(() => !GameSession.Run("tree Task_ui_window(Clone)").Contains("Reach commander level 3"), 5));

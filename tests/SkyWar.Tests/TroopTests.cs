@@ -20,22 +20,22 @@ public class TroopTests
         Run(hero);
         Run("wait 1");
         Assert.Equal(new[] { 1, 2, 4, 0, 0, 0 }, role.Troops[0].aiUidHero);
-        Assert.Contains("\"666\"", Run("tree troops_compile_window(Clone)/panel/property/zdl"));
+        GameSession.Shows("\"666\"", "troops_compile_window(Clone)/panel/property/zdl");
 
         // A fourth hero is beyond ResConstant 10204 (3): refused, nothing sent.
         Run(hero);
-        Assert.Contains("Troop is full", Run("tree general_tip_window(Clone)"));
+        GameSession.Shows("Troop is full", "general_tip_window(Clone)");
         Run("wait 1");
         Assert.Equal(new[] { 1, 2, 4, 0, 0, 0 }, role.Troops[0].aiUidHero);
 
         Run("click troops_compile_window(Clone)/panel/edit_btn");
         Run("type team_name_window(Clone)/nameInputField");
         Run("click team_name_window(Clone)/panel/confirm_btn");
-        Assert.Contains("Name should not be empty", Run("tree general_tip_window(Clone)"));
+        GameSession.Shows("Name should not be empty", "general_tip_window(Clone)");
         Run("type team_name_window(Clone)/nameInputField Vanguard");
         Run("click team_name_window(Clone)/panel/confirm_btn");
         Run("wait 1");
         Assert.Equal("Vanguard", role.Troops[0].szName);
-        Assert.Contains("Vanguard", Run("tree troops_compile_window(Clone)/panel/edit_btn"));
+        GameSession.Shows("Vanguard", "troops_compile_window(Clone)/panel/edit_btn");
     }
 }

@@ -74,7 +74,7 @@ public class WorldTests
         Assert.Contains("powerTxt \"3200\"", city);
         GameSession.Run("click city_ui_window(Clone)/othersInfoObj/spyBtn");
         Assert.True(EngineLoop.RunUntil(() => Open("world/scout_report_window"), 5), "no scout report");
-        Assert.Contains("x \"50\"", GameSession.Run("tree scout_report_window(Clone)/panel/zuobiao"));
+        GameSession.Shows("x \"50\"", "scout_report_window(Clone)/panel/zuobiao");
         GameSession.Run("click scout_report_window(Clone)/panel/close");
 
         // Another lord takes the tile (as a second client on the world map port) before the role does.
@@ -96,7 +96,7 @@ public class WorldTests
         rival.Close();
 
         MoveCityTo(home.x + 1, home.y + 1);
-        Assert.Contains("Invalid coordinates.", GameSession.Run("tree general_tip_window(Clone)"));
+        GameSession.Shows("Invalid coordinates.", "general_tip_window(Clone)");
         Assert.Equal(home, world.MyCityInfo.WorldPosition);
 
         MoveCityTo(home.x - 1, home.y + 1);
@@ -122,7 +122,7 @@ public class WorldTests
         Tap(50, 50);
         GameSession.Run("click city_ui_window(Clone)/othersInfoObj/attackBtn");
         GameSession.Run("click world_troops_window(Clone)/attackBtn");
-        Assert.Contains("This troop has been sent to a planet.", GameSession.Run("tree general_tip_window(Clone)"));
+        GameSession.Shows("This troop has been sent to a planet.", "general_tip_window(Clone)");
 
         Tap(53, 52);
         EngineLoop.RunFor(0.5f);
