@@ -63,6 +63,7 @@ public class MainLandSys : TCoreSystem<MainLandSys>
         TCoreSystem<UISys>.Instance.OpenWindow("zhuchangjing/major_interface_window", true, UILayer.Background);
         TCoreSystem<UISys>.Instance.OpenWindow("zhuchangjing/TopBarWindow", true, UILayer.FrontDynamic);
         TCoreSystem<UISys>.Instance.OpenWindow("Task/Task_guide_window", true, UILayer.Dynamic);
+        TCoreSystem<UISys>.Instance.OpenWindow("zhuchangjing/collect_resource_window", true, UILayer.Message);
         // The login announcement shows once, over the main interface, on the first entry after login.
         TCoreSystem<AnnouncementSys>.Instance.TryPopAnnouncement();
     }
