@@ -14,7 +14,5 @@ namespace EnhancedUI
         public void Add(T item) { m_Items.Add(item); }
 
         public bool Remove(T item) { return m_Items.Remove(item); }
-
-        public void Clear() { m_Items.Clear(); }
     }
 }

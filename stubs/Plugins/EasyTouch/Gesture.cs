@@ -7,7 +7,6 @@ namespace HedgehogTeam.EasyTouch
     {
         public int touchCount;
         public Vector2 position;
-        public Vector2 deltaPosition;
         public bool isOverGui;
     }
 

@@ -3,8 +3,6 @@ namespace Spine
 {
     public class Slot
     {
-        public Slot() { R = G = B = A = 1f; }
-
         public float R { get; set; }
         public float G { get; set; }
         public float B { get; set; }

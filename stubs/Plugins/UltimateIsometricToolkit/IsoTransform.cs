@@ -1,4 +1,4 @@
-// Stand-in for the Ultimate Isometric Toolkit asset (Assets.UltimateIsometricToolkit.Scripts.Core.IsoTransform): an iso position and size that place the Transform. Not the toolkit itself.
+// Stand-in for the Ultimate Isometric Toolkit asset (Assets.UltimateIsometricToolkit.Scripts.Core.IsoTransform): an iso position that places the Transform. Not the toolkit itself.
 using Assets.UltimateIsometricToolkit.Scripts.Utils;
 using UnityEngine;
 
@@ -7,7 +7,6 @@ namespace Assets.UltimateIsometricToolkit.Scripts.Core
     public class IsoTransform : MonoBehaviour
     {
         [SerializeField] Vector3 _position;
-        [SerializeField] Vector3 _size = Vector3.one;
 
         /// <summary>Setting it moves the Transform to the projected point.</summary>
         public Vector3 Position
@@ -19,8 +18,6 @@ namespace Assets.UltimateIsometricToolkit.Scripts.Core
                 transform.position = Isometric.IsoToUnitySpace(value);
             }
         }
-
-        public Vector3 Size { get { return _size; } set { _size = value; } }
 
         void Awake()
         {

@@ -26,7 +26,6 @@ namespace UnityEngine.EventSystems
         public Vector2 delta { get; set; }
         public bool eligibleForClick { get; set; }
 
-        public GameObject pointerEnter { get; set; }
         public GameObject pointerPress { get; set; }
 
         public RaycastResult pointerCurrentRaycast { get; set; }

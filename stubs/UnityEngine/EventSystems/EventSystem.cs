@@ -25,8 +25,6 @@ namespace UnityEngine.EventSystems
         GameObject m_CurrentSelected;
         bool m_SelectionGuard;
 
-        public GameObject currentSelectedGameObject { get { return m_CurrentSelected; } }
-
         /// <summary>Moves the selection: the old object gets OnDeselect, the new one OnSelect.</summary>
         public void SetSelectedGameObject(GameObject selected, BaseEventData pointer)
         {

@@ -9,7 +9,6 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
-    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 
     /// <summary>A listener wired in the editor (a view file): serialized, so a copy calls the copied target.</summary>
     [Serializable]
@@ -60,8 +59,6 @@ namespace UnityEngine.Events
 
         protected void RemoveCall(Delegate call) { Calls.Remove(call); }
 
-        public void RemoveAllListeners() { Calls.Clear(); }
-
         /// <summary>Listeners added or removed while the event runs take effect from the next Invoke, as in Unity.</summary>
         protected Delegate[] Snapshot() { return Calls.ToArray(); }
     }
@@ -80,13 +77,5 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> call) { AddCall(call); }
         public void RemoveListener(UnityAction<T0> call) { RemoveCall(call); }
         public void Invoke(T0 arg0) { InvokePersistent(new[] { typeof(T0) }, new object[] { arg0 }); foreach (var d in Snapshot()) ((UnityAction<T0>)d)(arg0); }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0, T1> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1> call) { AddCall(call); }
-        public void RemoveListener(UnityAction<T0, T1> call) { RemoveCall(call); }
-        public void Invoke(T0 arg0, T1 arg1) { InvokePersistent(new[] { typeof(T0), typeof(T1) }, new object[] { arg0, arg1 }); foreach (var d in Snapshot()) ((UnityAction<T0, T1>)d)(arg0, arg1); }
     }
 }

@@ -20,12 +20,6 @@ namespace UnityEngine.UI
             set { m_OnValueChanged = value; }
         }
 
-        public ToggleGroup group
-        {
-            get { return m_Group; }
-            set { SetToggleGroup(value, true); }
-        }
-
         public bool isOn
         {
             get { return m_IsOn; }
