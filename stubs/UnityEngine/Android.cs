@@ -11,14 +11,10 @@ namespace UnityEngine
         protected void Note(string what, object[] args) =>
             Debug.Log("AndroidJava (no device) " + m_ClassName + "." + what + "(" + string.Join(", ", args ?? new object[0]) + ")");
 
-        public void Call(string methodName, params object[] args) => Note(methodName, args);
         public ReturnType Call<ReturnType>(string methodName, params object[] args) { Note(methodName, args); return default(ReturnType); }
         public void CallStatic(string methodName, params object[] args) => Note(methodName, args);
         public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) { Note(methodName, args); return default(ReturnType); }
-        public FieldType Get<FieldType>(string fieldName) { Note(fieldName, null); return default(FieldType); }
         public FieldType GetStatic<FieldType>(string fieldName) { Note(fieldName, null); return default(FieldType); }
-        public void Set<FieldType>(string fieldName, FieldType val) => Note(fieldName, new object[] { val });
-        public void SetStatic<FieldType>(string fieldName, FieldType val) => Note(fieldName, new object[] { val });
         public void Dispose() { }
     }
 

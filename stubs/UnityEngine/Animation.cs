@@ -6,7 +6,6 @@ namespace UnityEngine
 {
     public class RuntimeAnimatorController : Object { }
     public sealed class AnimatorOverrideController : RuntimeAnimatorController { }
-    public sealed class AnimationClip : Object { public float length { get; set; } = 1f; }
 
     public struct AnimatorStateInfo
     {

@@ -104,9 +104,7 @@ namespace UnityEngine
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
     }
 
     public enum KeyCode
@@ -114,7 +112,7 @@ namespace UnityEngine
         None = 0, Tab = 9, Return = 13, BackQuote = 96, S = 115, UpArrow = 273, DownArrow = 274
     }
 
-    /// <summary>Input state. Nothing is pressed unless a host sets it (Press/SetTouches/mousePosition); presses last one frame.</summary>
+    /// <summary>Input state. Nothing is pressed (no host sets keys, buttons or touches); a host may set mousePosition.</summary>
     public static class Input
     {
         static readonly HashSet<KeyCode> Down = new HashSet<KeyCode>(), Up = new HashSet<KeyCode>();
@@ -126,10 +124,6 @@ namespace UnityEngine
         {
             if (Time.frameCount > s_Frame && s_Frame >= 0) { Down.Clear(); Up.Clear(); MouseDown.Clear(); s_Touches = new Touch[0]; s_Frame = -1; }
         }
-        /// <summary>Host side: a key goes down and up during the next frame.</summary>
-        public static void PressKey(KeyCode key) { Expire(); s_Frame = Time.frameCount + 1; Down.Add(key); Up.Add(key); }
-        public static void PressMouse(int button) { Expire(); s_Frame = Time.frameCount + 1; MouseDown.Add(button); }
-        public static void SetTouches(params Touch[] touches) { Expire(); s_Frame = Time.frameCount + 1; s_Touches = touches ?? new Touch[0]; }
 
         public static Vector3 mousePosition { get; set; }
         public static bool GetKeyDown(KeyCode key) { Expire(); return Down.Contains(key); }

@@ -254,9 +254,6 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         readonly byte[] m_Bytes;
-        public TextAsset() : this(new byte[0]) { }
         public TextAsset(byte[] bytes) { m_Bytes = bytes; }
-        public byte[] bytes => m_Bytes;
-        public string text => System.Text.Encoding.UTF8.GetString(m_Bytes);
     }
 }

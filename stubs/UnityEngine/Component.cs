@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine (not the engine): Component, Behaviour and MonoBehaviour (messages and coroutines).
 using System;
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -11,12 +10,8 @@ namespace UnityEngine
 
         public GameObject gameObject => m_GameObject;
         public Transform transform => m_GameObject?.m_Transform;
-        public string tag { get => m_GameObject.tag; set => m_GameObject.tag = value; }
 
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
-        public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
-        public void GetComponents<T>(List<T> results) => m_GameObject.GetComponents(results);
         public T GetComponentInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => m_GameObject.GetComponentInParent<T>();

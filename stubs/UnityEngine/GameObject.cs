@@ -28,7 +28,6 @@ namespace UnityEngine
         }
 
         public Transform transform => m_Transform;
-        public GameObject gameObject => this;
         public bool activeSelf => m_ActiveSelf;
         // Active and under a scene root (a loaded template is never active in the hierarchy).
         public bool activeInHierarchy => ActiveChain && !m_Transform.root.gameObject.m_IsTemplate;

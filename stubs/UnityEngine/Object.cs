@@ -21,7 +21,6 @@ namespace UnityEngine
             set { if (this is Component c && c.m_GameObject != null) c.m_GameObject.m_Name = value; else m_Name = value; }
         }
 
-        public int GetInstanceID() => m_InstanceID;
 
         static bool IsNull(Object o) => (object)o == null || o.m_Destroyed;
         public static bool operator ==(Object x, Object y)
@@ -47,14 +46,5 @@ namespace UnityEngine
         }
 
         public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Instantiate(original, null, false);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Instantiate(original, parent, false);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => (T)Cloner.Instantiate(original, parent, worldPositionStays);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Instantiate(original, position, rotation, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            var copy = (T)Cloner.Instantiate(original, parent, false, true, position, rotation);
-            return copy;
-        }
-        public static Object Instantiate(Object original) => Cloner.Instantiate(original, null, false);
     }
 }

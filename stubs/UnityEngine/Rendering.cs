@@ -7,7 +7,6 @@ namespace UnityEngine
 {
     public sealed class Camera : Behaviour
     {
-        public bool orthographic { get; set; } = true;
         public float orthographicSize { get; set; } = 5f;
         public int pixelWidth => Screen.width;
         public int pixelHeight => Screen.height;
@@ -62,7 +61,6 @@ namespace UnityEngine
     public class Renderer : Component
     {
         Material m_Shared, m_Instance;
-        public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
         public Material sharedMaterial { get => m_Shared; set { m_Shared = value; m_Instance = null; } }
         /// <summary>As Unity: the first read gives this renderer its own copy of the shared material.</summary>
@@ -83,7 +81,6 @@ namespace UnityEngine
     public sealed class MeshFilter : Component
     {
         Mesh m_Mesh;
-        public Mesh sharedMesh { get => m_Mesh; set => m_Mesh = value; }
         public Mesh mesh { get => m_Mesh ?? (m_Mesh = new Mesh()); set => m_Mesh = value; }
     }
 
@@ -161,7 +158,6 @@ namespace UnityEngine
     {
         // Nothing is drawn in this stand-in; image effects copy nothing.
         public static void Blit(Texture source, RenderTexture dest) { }
-        public static void Blit(Texture source, RenderTexture dest, Material mat) { }
         public static void BlitMultiTap(Texture source, RenderTexture dest, Material mat, params Vector2[] offsets) { }
     }
 
@@ -180,7 +176,6 @@ namespace UnityEngine
     public sealed class TextMesh : Component
     {
         public string text { get; set; } = "";
-        public Color color { get; set; } = Color.white;
     }
 
     public sealed class ParticleSystem : Component { }

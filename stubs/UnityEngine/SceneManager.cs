@@ -10,7 +10,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public GameObject[] GetRootGameObjects() => EngineLoop.Roots.ToArray();
     }
 
     public static class SceneManager
@@ -18,9 +17,6 @@ namespace UnityEngine.SceneManagement
         static Scene s_Active = new Scene { name = "" };
 
         public static Scene GetActiveScene() => s_Active;
-
-        /// <summary>Loads the scene at the next frame, as Unity does.</summary>
-        public static void LoadScene(string sceneName) => LoadSceneAsync(sceneName).m_Frames = 1;
 
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {

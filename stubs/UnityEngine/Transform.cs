@@ -54,7 +54,6 @@ namespace UnityEngine
         static float Div(float a, float b) => b == 0 ? 0 : a / b;
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
         public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
-        public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
         public void LookAt(Vector3 worldPosition, Vector3 worldUp)
         {
             Vector3 d = worldPosition - position;

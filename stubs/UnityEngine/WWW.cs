@@ -76,8 +76,6 @@ namespace UnityEngine
     public sealed class WWWForm
     {
         readonly List<KeyValuePair<string, string>> m_Fields = new List<KeyValuePair<string, string>>();
-        public void AddField(string fieldName, string value) => m_Fields.Add(new KeyValuePair<string, string>(fieldName, value ?? ""));
-        public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
         public Dictionary<string, string> headers => new Dictionary<string, string> { ["Content-Type"] = "application/x-www-form-urlencoded" };
         public byte[] data => Encoding.UTF8.GetBytes(string.Join("&", m_Fields.Select(f => WWW.EscapeURL(f.Key) + "=" + WWW.EscapeURL(f.Value))));
     }
