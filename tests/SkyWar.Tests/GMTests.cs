@@ -1,4 +1,5 @@
 using Xunit;
+using UnityEngine;
 
 // GM console (main interface's GM button): a server command (391 -> 392) runs on the role's state
 // and its result is printed; "cli" commands run the client handlers; unknown ones say so.
@@ -13,7 +14,7 @@ public class GMTests
         GameSession.Run("click gm_ui_window(Clone)/submit");
         GameSession.Run("type gm_ui_window(Clone)/inputField addroleexp 150");
         GameSession.Run("click gm_ui_window(Clone)/submit");
-        GameSession.Run("wait 1");
+        Assert.True(EngineLoop.RunUntil(() => TCoreSystem<RoleSys>.Instance.RoleExp == 50, 5));
         Assert.Equal(4321, TCoreSystem<BagSys>.Instance.GetItemNumByID(10000));
         Assert.Equal(2, TCoreSystem<RoleSys>.Instance.RoleLevel);
         Assert.Equal(50, TCoreSystem<RoleSys>.Instance.RoleExp);
@@ -24,7 +25,7 @@ public class GMTests
         Assert.Contains("cmd not registered:fly", GameSession.Run("click gm_ui_window(Clone)/submit"));
         GameSession.Run("type gm_ui_window(Clone)/inputField fly 1");
         GameSession.Run("click gm_ui_window(Clone)/submit");
-        GameSession.Run("wait 1");
+        GameSession.Shows("unknown command: fly", "gm_ui_window(Clone)/resultText");
         string text = GameSession.Run("tree gm_ui_window(Clone)/resultText");
         Assert.Contains("item 10000 set to 4321", text);
         Assert.Contains("level 2, exp 50", text);

@@ -16,17 +16,14 @@ public class MailTests
         GameSession.Run("click major_interface_window(Clone)/panelButtom/game_sys/container/panel/mail");
         // The window opens on the tab it last showed: the system mails are the first.
         GameSession.Run("click mail_ui_window(Clone)/TabCtrl/tab1");
-        GameSession.Run("wait 1");
-        string list = GameSession.Run("tree mail_ui_window(Clone)/panel/scroll_view");
-        Assert.Contains("text_theme \"Welcome\"", list);
-        Assert.Contains("text_theme \"Mail rules\"", list);
+        GameSession.Shows("text_theme \"Welcome\"", "mail_ui_window(Clone)/panel/scroll_view");
+        GameSession.Shows("text_theme \"Mail rules\"", "mail_ui_window(Clone)/panel/scroll_view");
 
         GameSession.Run("click mail_ui_window(Clone)/panel/scroll_view/Cell_0");
         GameSession.Run("wait 1");
         GameSession.Shows("content \"Welcome, commander 100901. Your supplies are attached.\"", "mail_detail_window(Clone)");
         GameSession.Run("click mail_detail_window(Clone)/panel/btn_pick");
-        GameSession.Run("wait 1");
-        Assert.Equal(gold + 1000, bag.GetItemNumByID(10000));
+        Assert.True(EngineLoop.RunUntil(() => bag.GetItemNumByID(10000) == gold + 1000, 5));
 
         Assert.DoesNotContain("btn_pick", GameSession.Run("tree mail_detail_window(Clone)"));
         var brief = TCoreSystem<MailSys>.Instance.GetMails(1).Find(m => m.sztitle == "Welcome");
@@ -53,12 +50,10 @@ public class MailTests
         GameSession.Run("click major_interface_window(Clone)/panelButtom/game_sys/container/panel/mail");
         GameSession.Run("wait 1");
         GameSession.Run("click mail_ui_window(Clone)/TabCtrl/tab2");
-        GameSession.Run("wait 1");
-        string list = GameSession.Run("tree mail_ui_window(Clone)/panel/scroll_view");
-        Assert.Contains("text_theme \"You attacked Sky Baron\"", list);
-        Assert.Contains("victory", list);
+        GameSession.Shows("text_theme \"You attacked Sky Baron\"", "mail_ui_window(Clone)/panel/scroll_view");
+        GameSession.Shows("victory", "mail_ui_window(Clone)/panel/scroll_view");
         GameSession.Run("click mail_ui_window(Clone)/panel/scroll_view/Cell_0");
-        GameSession.Run("wait 1");
+        GameSession.Shows("Round 4", "fight_record_window(Clone)");
         string record = GameSession.Run("tree fight_record_window(Clone)");
         Assert.Contains("hp \"155/200\"", record);
         Assert.Contains("hp \"0/100\"", record);

@@ -28,18 +28,15 @@ public class RankingTests
         GameSession.Run("click major_interface_window(Clone)/information/Leaderboard");
         GameSession.Run("wait 1");
         GameSession.Run("click ranking_ui_window(Clone)/TabCtrl/tab1");
-        GameSession.Run("wait 1");
-        string tree = GameSession.Run("tree ranking_ui_window(Clone)");
         int rivalPower = GameSession.Roles.Find(100913).Heroes.Sum(h => 1000 * h.iLevel);
-        Assert.Contains("combat \"" + rivalPower + "\"", tree);
+        GameSession.Shows("combat \"" + rivalPower + "\"", "ranking_ui_window(Clone)");
+        string tree = GameSession.Run("tree ranking_ui_window(Clone)");
         Assert.True(tree.IndexOf("name \"rival\"") < tree.IndexOf("name \"ranker\"") || !tree.Contains("name \"ranker\""), tree);
         Assert.True(int.Parse(((HandleRankingWindow)TCoreSystem<UISys>.Instance.GetWindow("Ranking/ranking_ui_window")).MyRank.text) > 1);
 
         GameSession.Run("click ranking_ui_window(Clone)/panel/scroll_view/cellViewPrefab(Clone)");
-        GameSession.Run("wait 1");
-        tree = GameSession.Run("tree view_other_window(Clone)");
-        Assert.Contains("Name \"rival\"", tree);
-        Assert.Contains("Power \"" + rivalPower + "\"", tree);
+        GameSession.Shows("Name \"rival\"", "view_other_window(Clone)");
+        GameSession.Shows("Power \"" + rivalPower + "\"", "view_other_window(Clone)");
         GameSession.Run("click view_other_window(Clone)/close");
         GameSession.Run("click ranking_ui_window(Clone)/panel/btn_close");
     }

@@ -1,4 +1,5 @@
 using Xunit;
+using UnityEngine;
 
 // The command centre job (issue 17), driven as the player does: hero window -> command centre ->
 // troop editor -> rename window, against the in-process server of GameSession.
@@ -18,7 +19,7 @@ public class TroopTests
 
         // The first free hero (Gale, uid 4) fills the third slot of the first troop, on the server too.
         Run(hero);
-        Run("wait 1");
+        Assert.True(EngineLoop.RunUntil(() => role.Troops[0].aiUidHero[2] == 4, 5));
         Assert.Equal(new[] { 1, 2, 4, 0, 0, 0 }, role.Troops[0].aiUidHero);
         GameSession.Shows("\"666\"", "troops_compile_window(Clone)/panel/property/zdl");
 
@@ -34,8 +35,7 @@ public class TroopTests
         GameSession.Shows("Name should not be empty", "general_tip_window(Clone)");
         Run("type team_name_window(Clone)/nameInputField Vanguard");
         Run("click team_name_window(Clone)/panel/confirm_btn");
-        Run("wait 1");
-        Assert.Equal("Vanguard", role.Troops[0].szName);
+        Assert.True(EngineLoop.RunUntil(() => role.Troops[0].szName == "Vanguard", 5));
         GameSession.Shows("Vanguard", "troops_compile_window(Clone)/panel/edit_btn");
     }
 }
