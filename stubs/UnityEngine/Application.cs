@@ -112,26 +112,16 @@ namespace UnityEngine
         None = 0, Tab = 9, Return = 13, BackQuote = 96, S = 115, UpArrow = 273, DownArrow = 274
     }
 
-    /// <summary>Input state. Nothing is pressed (no host sets keys, buttons or touches); a host may set mousePosition.</summary>
+    /// <summary>Input state: no keyboard, mouse or touch screen here, so nothing is pressed and the pointer stays at the origin.</summary>
     public static class Input
     {
-        static readonly HashSet<KeyCode> Down = new HashSet<KeyCode>(), Up = new HashSet<KeyCode>();
-        static readonly HashSet<int> MouseDown = new HashSet<int>();
-        static Touch[] s_Touches = new Touch[0];
-        static int s_Frame = -1;
-
-        static void Expire()
-        {
-            if (Time.frameCount > s_Frame && s_Frame >= 0) { Down.Clear(); Up.Clear(); MouseDown.Clear(); s_Touches = new Touch[0]; s_Frame = -1; }
-        }
-
-        public static Vector3 mousePosition { get; set; }
-        public static bool GetKeyDown(KeyCode key) { Expire(); return Down.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { Expire(); return Up.Contains(key); }
-        public static bool GetMouseButtonDown(int button) { Expire(); return MouseDown.Contains(button); }
-        public static int touchCount { get { Expire(); return s_Touches.Length; } }
-        public static Touch[] touches { get { Expire(); return (Touch[])s_Touches.Clone(); } }
-        public static Touch GetTouch(int index) { Expire(); return s_Touches[index]; }
+        public static Vector3 mousePosition => Vector3.zero;
+        public static bool GetKeyDown(KeyCode key) => false;
+        public static bool GetKeyUp(KeyCode key) => false;
+        public static bool GetMouseButtonDown(int button) => false;
+        public static int touchCount => 0;
+        public static Touch[] touches => new Touch[0];
+        public static Touch GetTouch(int index) { throw new IndexOutOfRangeException("no touches"); }
     }
 
     public static class Social
