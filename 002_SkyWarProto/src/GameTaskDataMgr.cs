@@ -4,8 +4,4 @@
 [RegisterDrivenDataMgr((int)GameTaskType.NotView)]
 public class GameTaskDataMgr : DrivenDataMgr<GameTaskSeries>
 {
-    public GameTaskDataMgr()
-    {
-
-    }
 }

@@ -3,8 +3,5 @@
 /// </summary>
 public static class TimeFormat
 {
-    public const int DAY = 1;
-    public const int HOUR = 2;
-    public const int HOUR_MIN = 3;
     public const int HOUR_MIN_SEC = 4;
 }

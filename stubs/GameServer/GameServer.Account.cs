@@ -2,8 +2,8 @@
 // is free, each later one costs ResConstant 11103 + 11104 * renames so far of item 11102, up to
 // 11105 renames (HandleConfirmWithGoodsWindow); a name another role has, or too few diamonds, is
 // refused with the text id the client shows (istatus); the new name is pushed as a role update
-// (172). The bind notice (753, no body) marks the role's account bound; the head id (467, world
-// map) is kept for the role.
+// (172). The bind notice (753, no body) and the head id (467, world map) are only logged: no
+// answer depends on them.
 using System.Collections.Generic;
 using SkyWarProto;
 
@@ -12,9 +12,6 @@ public partial class GameServer
     private const int TextNameTaken = 203208;
     private const int TextNotEnoughDiamonds = 203209;
     private const int TextNoMoreRenames = 203202;
-
-    private readonly HashSet<uint> m_boundAccounts = new HashSet<uint>();
-    private readonly Dictionary<uint, int> m_headIds = new Dictionary<uint, int>();
 
     [MsgHandler(751)]
     private void OnChangeName(ClientSession session, CSMsg req)
@@ -69,14 +66,12 @@ public partial class GameServer
     [MsgHandler(753)]
     private void OnAccountBound(ClientSession session, CSMsg req)
     {
-        m_boundAccounts.Add(session.Role.Uid);
         Log("account of " + session.Role.Uid + " bound");
     }
 
     [MsgHandler(CSMsgID.CSMsgID_ChangeHeadID_NW_C2S)]
     private void OnChangeHead(ClientSession session, CSMsg req)
     {
-        m_headIds[session.Role.Uid] = req.stBody.stBMChangeHeadIdNC2S.iHeadID;
         Log("head of " + session.Role.Uid + " is now " + req.stBody.stBMChangeHeadIdNC2S.iHeadID);
     }
 }

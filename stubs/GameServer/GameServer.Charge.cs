@@ -10,7 +10,7 @@ using zenrelin;
 public partial class GameServer
 {
     /// <summary>The diamond item (TopBarWindow, SGameSDKMgr.Pay): currency index 20.</summary>
-    private const int DiamondItem = 10020;
+    private const int DiamondItem = (int)Goods.ResourceType.Diamonds;
 
     /// <summary>Each role's latest game link (set at login), told when one of the role's orders is paid.</summary>
     private static readonly Dictionary<uint, KeyValuePair<GameServer, ClientSession>> s_chargeLinks = new Dictionary<uint, KeyValuePair<GameServer, ClientSession>>();
@@ -75,11 +75,7 @@ public partial class GameServer
         int diamonds = package.diamond + (charge.inum == 0 ? package.fRewardnum : package.norRewardnum);
         charge.inum++;
         charge.uitimestamp = Now();
-        while (role.Money.Count <= DiamondItem - 10000)
-        {
-            role.Money.Add(0);
-        }
-        role.Money[DiamondItem - 10000] += diamonds;
+        AddItem(role, DiamondItem, diamonds);
 
         CSMsg msg = NewMsg(804, role.Uid);
         CSChargeItemRsp body = msg.stBody.stChargeItemRsp;

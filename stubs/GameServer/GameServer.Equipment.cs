@@ -13,8 +13,6 @@ public partial class GameServer
 {
     /// <summary>Texts of the refusals: the queue is full, not enough of something.</summary>
     private const int TextQueueFull = 201102, TextNoMaterial = 201130, TextNotEnough = 100040;
-    /// <summary>Driven data managers: bag goods (BagSys) and equipment (EquipMgr).</summary>
-    private const int ObjGood = (int)DrivenDataManagers.Good, ObjEquipment = (int)AccountDrivenType.Equipment;
 
     [MsgHandler((int)CSMsgBodyChoice._CSEQUIPMAKEREQ)]
     private void OnEquipMake(ClientSession session, CSMsg req)
@@ -35,9 +33,9 @@ public partial class GameServer
         int[,] materials = { { equip.materialID1, equip.material1Num }, { equip.materialID2, equip.material2Num }, { equip.materialID3, equip.material3Num }, { equip.materialID4, equip.material4Num } };
         for (int i = 0; i < 4; i++)
         {
-            if (materials[i, 1] > 0 && GoodCount(role, materials[i, 0]) < materials[i, 1])
+            if (materials[i, 1] > 0 && ItemCount(role, materials[i, 0]) < materials[i, 1])
             {
-                Refuse(session, role, TextNoMaterial, "make " + equip.name + ": needs " + materials[i, 1] + " of item " + materials[i, 0] + ", has " + GoodCount(role, materials[i, 0]));
+                Refuse(session, role, TextNoMaterial, "make " + equip.name + ": needs " + materials[i, 1] + " of item " + materials[i, 0] + ", has " + ItemCount(role, materials[i, 0]));
                 return;
             }
         }
@@ -84,7 +82,7 @@ public partial class GameServer
         ResEquipment head = TableLoader.Instance.GetEntry<ResEquipmentList>(make.astMakeQueue[0].iCfgIDEquip * 100 + EquipQuality(role, make.astMakeQueue[0].iCfgIDEquip)) as ResEquipment;
         int left = (int)(make.uiTimeMakeStart + head.createTime - Now());
         int cost = left <= GameUtils.GetFreeMakeTime() ? 0 : GameUtils.CalculateFinishCost(left);
-        if (GoodCount(role, DiamondItem) < cost)
+        if (ItemCount(role, DiamondItem) < cost)
         {
             Refuse(session, role, TextNotEnough, "instant make: needs " + cost + " diamonds");
             return;
@@ -141,7 +139,7 @@ public partial class GameServer
         CSMsg rsp = NewReply(req);
         rsp.stBody.stEquipGetCompleteRsp.iUidBuilding = body.iUidBuilding;
         rsp.stBody.stEquipGetCompleteRsp.iUidGood = body.iUidGood;
-        Log("picked equipment " + body.iUidGood + ": " + GoodCount(role, body.iUidGood) + " in the bag");
+        Log("picked equipment " + body.iUidGood + ": " + ItemCount(role, body.iUidGood) + " in the bag");
         session.Send(rsp);
     }
 
@@ -156,7 +154,7 @@ public partial class GameServer
         CSEquipMakeUnlockRsp rspBody = rsp.stBody.stEquipMakeUnlockRsp;
         rspBody.iUidBuilding = body.iUidBuilding;
         int cost = body.ioldlevel < 3 ? ConstantData.GetValue(10012 + body.ioldlevel) : 0;
-        if (make != null && make.iLevelUnlockGrid == body.ioldlevel && body.ioldlevel < 3 && GoodCount(role, DiamondItem) >= cost)
+        if (make != null && make.iLevelUnlockGrid == body.ioldlevel && body.ioldlevel < 3 && ItemCount(role, DiamondItem) >= cost)
         {
             AddGood(session, role, DiamondItem, -cost);
             make.iLevelUnlockGrid++;
@@ -222,57 +220,6 @@ public partial class GameServer
         CSMsg msg = NewMsg(8, role.Uid);
         msg.stBody.stNotifyRsp.iResult = textID;
         Log(why + ": refused");
-        session.Send(msg);
-    }
-
-    /// <summary>Currencies (10000 + index) are in Money, other goods in Goods; the uid of a good is its config id.</summary>
-    private static int GoodCount(RoleState role, int cfgID)
-    {
-        if (cfgID >= 10000 && cfgID < 10000 + role.Money.Count)
-        {
-            return role.Money[cfgID - 10000];
-        }
-        GoodInfo good = role.Goods.Find(g => g.iCfgID == cfgID);
-        return good == null ? 0 : good.iCount - good.iRefCount;
-    }
-
-    /// <summary>Adds (or with a negative count takes) goods and pushes the new count (and the count on sale): an item to BagSys, equipment to EquipMgr.</summary>
-    private void AddGood(ClientSession session, RoleState role, int cfgID, int count)
-    {
-        if (cfgID <= 0)
-        {
-            return;
-        }
-        GoodInfo good = role.Goods.Find(g => g.iCfgID == cfgID);
-        int total;
-        if (cfgID >= 10000 && cfgID < 10100)
-        {
-            while (role.Money.Count <= cfgID - 10000)
-            {
-                role.Money.Add(0);
-            }
-            total = role.Money[cfgID - 10000] += count;
-        }
-        else
-        {
-            if (good == null)
-            {
-                good = new GoodInfo { iUidGood = cfgID, iCfgID = cfgID };
-                role.Goods.Add(good);
-            }
-            total = good.iCount += count;
-        }
-        bool isEquip = good != null && good.GetGoodType() == GoodInfo_Ext.GoodType.Equipment;
-        CSMsg msg = NewMsg(170, role.Uid);
-        GameObjInfo obj = new GameObjInfo { ieGameObjType = isEquip ? ObjEquipment : ObjGood, iUidObject = cfgID };
-        obj.stProList.astProInt.Add(new ProInt { iIDPro = isEquip ? EquipmentAttributes.ConfigId : GamePropertyNames.CfgId, iValInt = cfgID });
-        obj.stProList.astProInt.Add(new ProInt { iIDPro = isEquip ? EquipmentAttributes.Count : GamePropertyNames.CurrentCount, iValInt = total });
-        if (isEquip)
-        {
-            obj.stProList.astProInt.Add(new ProInt { iIDPro = EquipmentAttributes.RefCount, iValInt = good.iRefCount });
-        }
-        obj.stProList.iProIntRef = obj.stProList.astProInt.Count;
-        msg.stBody.stUpdateGameObjeRsp.astobjUpdate.Add(obj);
         session.Send(msg);
     }
 }

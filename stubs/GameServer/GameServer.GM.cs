@@ -38,15 +38,7 @@ public partial class GameServer
                 PushGoods(session, role, new List<int> { a });
                 return "item " + a + " set to " + ItemCount(role, a);
             case "addroleexp":
-                role.Exp += a;
-                ResLevel row;
-                // The exp is counted within the level (RoleSys.GetExpOfLevel); the last row's level is the top.
-                while ((row = TableLoader.Instance.GetEntry<ResLevelList>(role.Level) as ResLevel) != null
-                    && role.Exp >= row.Experience && TableLoader.Instance.GetEntry<ResLevelList>(role.Level + 1) != null)
-                {
-                    role.Exp -= row.Experience;
-                    role.Level++;
-                }
+                AddRoleExp(role, a);
                 PushRoleLevel(session, role);
                 return "level " + role.Level + ", exp " + role.Exp;
             case "addheros":

@@ -15,7 +15,7 @@ public partial class GameServer
 {
     private const int RecruitGold = 1, RecruitDiamond = 2, RecruitDiamondHalf = 3, RecruitDiamondFree = 4;
     /// <summary>BagSys's driven data manager of the goods (DrivenDataManagers.Good).</summary>
-    private const int GoodsDataType = 2;
+    private const int GoodsDataType = (int)DrivenDataManagers.Good;
 
     private static List<RecruitInfo> RecruitsOf(RoleState role)
     {
@@ -31,7 +31,7 @@ public partial class GameServer
 
     private static ResBuildingRecruit RecruitRow(RoleState role)
     {
-        MapBuilding office = role.Buildings.Find(b => b.iUidBuilding % 1000 == (int)BuildingID.zhaomuchu);
+        MapBuilding office = role.Buildings.Find(b => b.GetBuildingCfgID() == (int)BuildingID.zhaomuchu);
         return TableLoader.Instance.GetEntry<ResBuildingRecruitList>(office == null ? 1 : office.iLevel) as ResBuildingRecruit;
     }
 
@@ -281,20 +281,27 @@ public partial class GameServer
         list.iProIntRef = list.astProInt.Count;
     }
 
-    /// <summary>A currency (BagSys.InitCurrency: item 10000 + i is Money[i]) or a good of the bag.</summary>
+    /// <summary>The currencies Money holds (BagSys.InitCurrency: item 10000 + i is Money[i]), up to the diamond; items above it,
+    /// such as the potions 10030-10033, are goods of the bag.</summary>
+    private static bool IsCurrency(int cfgID)
+    {
+        return cfgID >= (int)Goods.ResourceType.Coin && cfgID <= (int)Goods.ResourceType.Diamonds;
+    }
+
+    /// <summary>A currency or a good of the bag, less what is on sale or worn (iRefCount).</summary>
     private static int ItemCount(RoleState role, int cfgID)
     {
-        if (cfgID >= 10000 && cfgID < 10100)
+        if (IsCurrency(cfgID))
         {
             return cfgID - 10000 < role.Money.Count ? role.Money[cfgID - 10000] : 0;
         }
         GoodInfo good = role.Goods.Find(g => g.iCfgID == cfgID);
-        return good == null ? 0 : good.iCount;
+        return good == null ? 0 : good.iCount - good.iRefCount;
     }
 
     private static void AddItem(RoleState role, int cfgID, int delta)
     {
-        if (cfgID >= 10000 && cfgID < 10100)
+        if (IsCurrency(cfgID))
         {
             while (role.Money.Count <= cfgID - 10000)
             {
@@ -312,7 +319,18 @@ public partial class GameServer
         good.iCount += delta;
     }
 
-    /// <summary>The bag items of these config ids as they stand now (push 170); a used-up good leaves the bag.</summary>
+    /// <summary>Adds (or with a negative count takes) goods and pushes the new count (push 170).</summary>
+    private void AddGood(ClientSession session, RoleState role, int cfgID, int count)
+    {
+        if (cfgID <= 0)
+        {
+            return;
+        }
+        AddItem(role, cfgID, count);
+        PushGoods(session, role, new List<int> { cfgID });
+    }
+
+    /// <summary>The bag items of these config ids as they stand now (push 170): an item to BagSys, equipment (with its count on sale or worn) to EquipMgr; a used-up good leaves the bag.</summary>
     private void PushGoods(ClientSession session, RoleState role, List<int> cfgIDs)
     {
         if (cfgIDs.Count == 0)
@@ -325,7 +343,7 @@ public partial class GameServer
         {
             GoodInfo good = role.Goods.Find(g => g.iCfgID == cfgID);
             int uid = good == null ? cfgID : good.iUidGood;
-            int count = ItemCount(role, cfgID);
+            int count = good == null ? ItemCount(role, cfgID) : good.iCount;
             if (good != null && count <= 0)
             {
                 role.Goods.Remove(good);
@@ -339,6 +357,7 @@ public partial class GameServer
                 obj.ieGameObjType = (int)AccountDrivenType.Equipment;
                 AddPro(obj.stProList, EquipmentAttributes.ConfigId, cfgID);
                 AddPro(obj.stProList, EquipmentAttributes.Count, count);
+                AddPro(obj.stProList, EquipmentAttributes.RefCount, good == null ? 0 : good.iRefCount);
             }
             else
             {

@@ -32,21 +32,7 @@ public partial class GameServer
             return;
         }
 
-        good.iCount -= body.iUseCount;
-        CSMsg bag = NewMsg(170, role.Uid);
-        if (good.iCount > 0)
-        {
-            GameObjInfo obj = new GameObjInfo { ieGameObjType = GoodsDataType, iUidObject = good.iUidGood };
-            AddPro(obj.stProList, GamePropertyNames.CfgId, good.iCfgID);
-            AddPro(obj.stProList, GamePropertyNames.CurrentCount, good.iCount);
-            bag.stBody.stUpdateGameObjeRsp.astobjUpdate.Add(obj);
-        }
-        else
-        {
-            role.Goods.Remove(good);
-            bag.stBody.stUpdateGameObjeRsp.astobjRemove.Add(new GameObjRemoveInfo { ieGameObjType = GoodsDataType, iUidObject = good.iUidGood });
-        }
-        session.Send(bag);
+        AddGood(session, role, good.iCfgID, -body.iUseCount);
 
         hero.iHP = Math.Min(hero.iHPMax, hero.iHP + item.attr0 * body.iUseCount);
         CSMsg heroMsg = NewMsg((int)CSMsgCmd.CS_UPDATEOBJ_HEROINFO_RSP, role.Uid);

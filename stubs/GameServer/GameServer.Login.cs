@@ -54,7 +54,7 @@ public partial class GameServer
         rspBody.szName = role.Name;
         rspBody.iMapLevel = role.Level;
         rspBody.iMoneyGold = role.Money[0];
-        rspBody.iMoneyDiamond = role.Money[1];
+        rspBody.iMoneyDiamond = ItemCount(role, DiamondItem);
         rspBody.uiCurServerTime = Now();
         rspBody.iLoginDayCount = role.OnLogin(DateTime.Now);
         Log("login " + uid + " (" + role.Name + ")");

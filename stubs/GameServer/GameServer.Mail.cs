@@ -15,7 +15,7 @@ public partial class GameServer
     /// <summary>Error push text: the mail has nothing (left) to extract.</summary>
     private const int TextNothingToExtract = 202118;
 
-    /// <summary>A new role's first mails: the welcome, with gold and diamonds attached, and the mail rules.</summary>
+    /// <summary>A new role's first mails: the welcome, with coins and oil attached, and the mail rules.</summary>
     public static void AddWelcomeMail(RoleState role)
     {
         CSMailContent mail = NewMail(role, MailSystem);

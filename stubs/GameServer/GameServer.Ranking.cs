@@ -16,8 +16,7 @@ public partial class GameServer
         int sum = 0;
         foreach (MapBuilding building in role.Buildings)
         {
-            // The upgrade row of building id b at level l is b * 1000 + l (BuildingSys.GetUpgradeCfgID).
-            ResBuildingUpgrade row = TableLoader.Instance.GetEntry<ResBuildingUpgradeList>(building.iUidBuilding % 1000 * 1000 + building.iLevel) as ResBuildingUpgrade;
+            ResBuildingUpgrade row = UpgradeConfig(building);
             sum += row == null ? 0 : row.prosperity;
         }
         return sum;

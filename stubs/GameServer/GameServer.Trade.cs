@@ -16,7 +16,7 @@ public partial class GameServer
         public AuctionInfo Info;
     }
 
-    private const int GoldItem = 10000, StallsAtStart = 2, StallExpandDiamonds = 50, PageSize = 10;
+    private const int GoldItem = (int)Goods.ResourceType.Coin, StallsAtStart = 2, StallExpandDiamonds = 50, PageSize = 10;
     private static List<Offer> s_market;
 
     private static List<Offer> Market
@@ -98,10 +98,10 @@ public partial class GameServer
             body.stAuctionItemTotal = Total(cfgID, role);
             body.iStatus = cheapest == null ? 1 : 0;
         }
-        else if (cheapest == null || cheapest.Info.iPrice > want.iPrice || GoodCount(role, GoldItem) < cheapest.Info.iPrice)
+        else if (cheapest == null || cheapest.Info.iPrice > want.iPrice || ItemCount(role, GoldItem) < cheapest.Info.iPrice)
         {
             body.iStatus = 1;
-            Log("buy " + cfgID + ": refused (" + (cheapest == null ? "none on sale" : "price " + cheapest.Info.iPrice + ", gold " + GoodCount(role, GoldItem)) + ")");
+            Log("buy " + cfgID + ": refused (" + (cheapest == null ? "none on sale" : "price " + cheapest.Info.iPrice + ", gold " + ItemCount(role, GoldItem)) + ")");
         }
         else
         {
@@ -124,7 +124,7 @@ public partial class GameServer
                 }
             }
             body.stAuctionItem = cheapest.Info;
-            Log("bought " + cfgID + " for " + price + ": gold " + GoodCount(role, GoldItem) + ", " + GoodCount(role, cfgID) + " in the bag");
+            Log("bought " + cfgID + " for " + price + ": gold " + ItemCount(role, GoldItem) + ", " + ItemCount(role, cfgID) + " in the bag");
         }
         session.Send(rsp);
     }
@@ -149,7 +149,7 @@ public partial class GameServer
         ResEquipment e = TableLoader.Instance.GetEntry<ResEquipmentList>(info.stGood.iCfgID) as ResEquipment;
         CSMsg rsp = NewReply(req);
         CSAuctionRoleOnRsp body = rsp.stBody.stAuctionRoleOnRsp;
-        if (e == null || info.stGood.iCount <= 0 || GoodCount(role, e.ID) < info.stGood.iCount || info.iPrice < e.minPrice || info.iPrice > e.maxPrice
+        if (e == null || info.stGood.iCount <= 0 || ItemCount(role, e.ID) < info.stGood.iCount || info.iPrice < e.minPrice || info.iPrice > e.maxPrice
             || role.Stalls.Count >= StallsAtStart + role.BoughtStalls)
         {
             body.iStatus = 1;
@@ -194,7 +194,7 @@ public partial class GameServer
         RoleState role = session.Role;
         CSMsg rsp = NewReply(req);
         CSAuctionRoleExpandRsp body = rsp.stBody.stAuctionRoleExpandRsp;
-        if (GoodCount(role, DiamondItem) < StallExpandDiamonds || StallsAtStart + role.BoughtStalls >= ConstantData.GetValue(10504))
+        if (ItemCount(role, DiamondItem) < StallExpandDiamonds || StallsAtStart + role.BoughtStalls >= ConstantData.GetValue(10504))
         {
             body.iStatus = 1;
         }

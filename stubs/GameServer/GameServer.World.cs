@@ -149,7 +149,7 @@ public partial class GameServer
             Refuse(session, role, TextInvalidCoordinate, "move city of " + role.Uid + " to (" + to.ix + "," + to.iy + "): tile taken or off the map");
             return;
         }
-        if (GoodCount(role, costItem) < cost)
+        if (ItemCount(role, costItem) < cost)
         {
             Refuse(session, role, TextInvalidCoordinate, "move city of " + role.Uid + ": " + cost + " of " + costItem + " needed");
             return;

@@ -14,7 +14,7 @@ public class RoleState
     public int CompleteGateID;
     public uint ChangeNameTimes;
 
-    /// <summary>Index i is the currency item 10000 + i (BagSys.InitCurrency): 0 gold, 1 diamond.</summary>
+    /// <summary>Index i is the currency item 10000 + i (BagSys.InitCurrency): 0 coin, 1 oil, 20 diamond (GameServer.DiamondItem).</summary>
     public readonly List<int> Money = new List<int> { 5000, 100 };
     public readonly List<MapBuilding> Buildings = new List<MapBuilding>();
     public readonly List<BuildingMakeInfo> BuildingMakeInfos = new List<BuildingMakeInfo>();

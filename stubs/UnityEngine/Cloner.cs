@@ -88,8 +88,7 @@ namespace UnityEngine
         // public or [SerializeField] fields of serializable types.
         static bool IsStandIn(Type t)
         {
-            string a = t.Assembly.GetName().Name;
-            return t.Assembly == typeof(Object).Assembly || a == "Plugins" || a == "UnityEngine.UI";
+            return t.Assembly == typeof(Object).Assembly || t.Assembly.GetName().Name == "Plugins";
         }
 
         internal static bool ShouldCopy(FieldInfo f)

@@ -35,12 +35,7 @@ public class ChargeTests
 
         // An SDK account is needed to order: log in again through the login window's SDK button, as a guest.
         TCoreSystem<LoginMgr>.Instance.PreviousLoginChannel = LoginChannel.Visitor;
-        TCoreSystem<LoginMgr>.Instance.Logout();
-        GameSession.Uid = 0;
-        HandleLoginWindow login = null;
-        Assert.True(EngineLoop.RunUntil(() => (login = TCoreSystem<UISys>.Instance.GetWindow("login_ui_window") as HandleLoginWindow) != null && login.m_open, 10));
-        login.port = GameSession.Server.Port;
-        EngineLoop.RunUntil(() => !TCoreSystem<TableLoader>.Instance.IsLoadingTable, 10);
+        var login = GameSession.OpenLogin();
         GameSession.Run("click login_ui_window(Clone)/DebugSwitch");
         GameSession.Run("click login_ui_window(Clone)/DebugPanel/SDK_Login");
         Assert.True(EngineLoop.RunUntil(() => TCoreSystem<GameDataMgr>.Instance.IsDataReady && !login.m_open, 15), "no SDK login");
@@ -50,23 +45,23 @@ public class ChargeTests
         var codes = new System.Collections.Generic.List<eResultInfo>();
 
         GameSession.Run("click charge_ui_window(Clone)/Scroller/cellViewPrefab_1(Clone)");
-        GameSession.Run("wait 2");
         // The debug channel's store cancels; the store's later success report is checked with billing.
         var game = BELNELIOMgr.Instance.m_onPay;
         BELNELIOMgr.Instance.m_onPay = d => { codes.Add(d.m_eErrorCode); game(d); };
+        GameSession.Run("wait 2");
         BELNELIOMgr.Instance.SendMessage("PayCallBack", "1;1;param;1;serial1");
-        EngineLoop.RunUntil(() => codes.Count > 0, 5);
+        EngineLoop.RunUntil(() => codes.Count > 1, 5);
         Assert.DoesNotContain("charge_result_ui_window", GameSession.Run("tree"));
         BillingStandIn.PaidForTest = true;
         try
         {
             BELNELIOMgr.Instance.SendMessage("PayCallBack", "1;1;param;1;serial2");
-            EngineLoop.RunUntil(() => codes.Count > 1, 5);
+            EngineLoop.RunUntil(() => codes.Count > 2, 5);
             EngineLoop.RunFor(1);
         }
         finally { BillingStandIn.PaidForTest = false; }
 
-        Assert.Equal(new[] { eResultInfo.Result_Pay_Server_Fail, eResultInfo.Result_Success }, codes);
+        Assert.Equal(new[] { eResultInfo.Result_Pay_Cancel, eResultInfo.Result_Pay_Server_Fail, eResultInfo.Result_Success }, codes);
         // 60 diamonds and, for a first purchase of the package, its 60 bonus.
         GameSession.Shows("num \"120\"", "charge_result_ui_window(Clone)");
     }

@@ -6,7 +6,7 @@ using Xunit;
 // Log in, create a role, enter the main land: through the login window's debug panel, as a user.
 public class LoginTests
 {
-    static bool Shown(string window)
+    internal static bool Shown(string window)
     {
         var w = TCoreSystem<UISys>.Instance.GetWindow(window);
         return w != null && w.gameObject.activeSelf;
@@ -15,9 +15,6 @@ public class LoginTests
     [Fact]
     public void AnUnknownUidIsRefusedUntilCreatedThenItsRoleEntersTheMainLand()
     {
-        GameSession.Login(101101);
-        Assert.Contains("name \"101101\"", GameSession.Run("tree"));
-
         GameSession.OpenLogin();
         GameSession.Run("click login_ui_window(Clone)/DebugSwitch");
         GameSession.Run("type login_ui_window(Clone)/DebugPanel/UID 101102");

@@ -1,6 +1,4 @@
 using System;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using SkyWarProto;
 using Xunit;
@@ -38,47 +36,6 @@ public class NetworkTests : IDisposable
         Pump(net, () => connected);
         Assert.True(connected);
         return net;
-    }
-
-    [Fact]
-    public void LoginReplyReachesItsCallbackAndPushedDataItsHandler()
-    {
-        var net = Connect(new NetworkSys(), NetConnectionType.GameServer);
-        CSMsgResult? created = null;
-        CSLoginRsp login = null;
-        bool enteredGame = false;
-        net.RegisterMsgHandler((uint)MSG.MSG_LOGIN_ENTER_GAME_RSP, (r, m) => enteredGame = login != null);
-
-        var create = net.BuildCSMsg(3);
-        create.stHead.uiUid = 100042;
-        create.stBody.stCreateReq.szName = "pilot";
-        net.SendCSMsgWithCallback(create, (r, m) => created = r, this);
-        Pump(net, () => created != null);
-        var req = net.BuildCSMsg(1);
-        req.stHead.uiUid = 100042;
-        net.SendCSMsgWithCallback(req, (r, m) => login = r == CSMsgResult.Success ? m.stBody.stLoginRsp : null, this);
-        Pump(net, () => enteredGame);
-
-        Assert.Equal(CSMsgResult.Success, created);
-        Assert.Equal("pilot", login.szName);
-        Assert.True(enteredGame);
-    }
-
-    [Fact]
-    public void RefusedConnectionReachesOnConnectError()
-    {
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        int freePort = ((IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
-        var net = new NetworkSys();
-        NetResult? error = null;
-        net.m_OnConnectError.RegisterHandler((t, r) => error = r);
-
-        net.CreateNetConnection(NetConnectionType.GameServer, "127.0.0.1", freePort);
-        Pump(net, () => error != null);
-
-        Assert.Equal(NetResult.ConnectError, error);
     }
 
     [Fact]

@@ -7,29 +7,23 @@ using Xunit;
 // Tips: pressing a level's reward shows its tip with the bag's count while the finger is down.
 public class NoticeTests
 {
-    static bool Shown(string window)
-    {
-        var w = TCoreSystem<UISys>.Instance.GetWindow(window);
-        return w != null && w.gameObject.activeSelf;
-    }
-
     [Fact]
     public void TheLoginAnnouncementShowsOverTheMainLandAndNoneShowsNothing()
     {
         GameSession.OpenLogin();
         GameSession.Server.Notice = new Announcement { sztitle = "Maintenance", szbody = "Back at 14:00." };
         GameSession.Login(101111);
-        Assert.True(EngineLoop.RunUntil(() => Shown("setting/notice_ui_window"), 3));
+        Assert.True(EngineLoop.RunUntil(() => LoginTests.Shown("setting/notice_ui_window"), 3));
         var tree = GameSession.Run("tree notice_ui_window(Clone)");
         Assert.Contains("Title \"Maintenance\"", tree);
         Assert.Contains("Content \"Back at 14:00.\"", tree);
         GameSession.Run("click notice_ui_window(Clone)/panel/close_btn");
-        Assert.True(EngineLoop.RunUntil(() => !Shown("setting/notice_ui_window"), 3));
+        Assert.True(EngineLoop.RunUntil(() => !LoginTests.Shown("setting/notice_ui_window"), 3));
 
         GameSession.Server.Notice = null;
         GameSession.Login(101112);
         GameSession.Run("wait 1");
-        Assert.False(Shown("setting/notice_ui_window"));
+        Assert.False(LoginTests.Shown("setting/notice_ui_window"));
     }
 
     [Fact]

@@ -7,11 +7,11 @@ public class UpdateTests : IUpdateSysDelegate
     private GameUpdateSys.ErrorCode? m_updateError;
     private bool m_updated;
 
-    public void OnCheckUpdateError(GameUpdateSys.ErrorCode c) { }
-    public void OnCheckUpdateSuccess(UpdateCheckResult result) { }
-    public void OnUpdateProgress(UpdateProgressInfo info) { }
-    public void OnUpdateError(GameUpdateSys.ErrorCode c) { m_updateError = c; }
-    public void OnUpdateSuccessed(GameUpdateSys.UpdateResult result) { m_updated = true; }
+    void IUpdateSysDelegate.OnCheckUpdateError(GameUpdateSys.ErrorCode c) { }
+    void IUpdateSysDelegate.OnCheckUpdateSuccess(UpdateCheckResult result) { }
+    void IUpdateSysDelegate.OnUpdateProgress(UpdateProgressInfo info) { }
+    void IUpdateSysDelegate.OnUpdateError(GameUpdateSys.ErrorCode c) { m_updateError = c; }
+    void IUpdateSysDelegate.OnUpdateSuccessed(GameUpdateSys.UpdateResult result) { m_updated = true; }
 
     [Fact]
     public void FailedPackageDownloadIsReportedAsUpdateErrorAndKeepsTheResourceVersion()

@@ -14,18 +14,8 @@ public class ViewTests
 {
     static void Boot()
     {
-        if (GameRoot.Instance != null)
-            return;
-        var root = new GameObject("_GameRoot");
-        var audio = new GameObject("AudioMaker");
-        audio.transform.SetParent(root.transform);
-        foreach (var name in new[] { "BGMMaker", "SoundEffectMaker" })
-        {
-            var maker = new GameObject(name);
-            maker.AddComponent<AudioSource>();
-            maker.transform.SetParent(audio.transform);
-        }
-        root.AddComponent<GameRoot>();
+        if (GameRoot.Instance == null)
+            Player.CreateBootScene();
     }
 
     // The window paths named in the game's calls and constants.

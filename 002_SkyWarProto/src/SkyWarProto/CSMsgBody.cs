@@ -44,8 +44,6 @@ namespace SkyWarProto
         public CSBuildingBuildRsp stBuildingBuildRsp;
         public CSBuildingMoveReq stBuildingMoveReq;
         public CSBuildingMoveRsp stBuildingMoveRsp;
-        public CSBuildingRecycleReq stBuildingRecycleReq;
-        public CSBuildingRecycleRsp stBuildingRecycleRsp;
         public CSEquipMakeReq stEquipMakeReq;
         public CSEquipMakeRsp stEquipMakeRsp;
         public CSImMakeReq stImMakeReq;
@@ -170,8 +168,6 @@ namespace SkyWarProto
                 case CSMsgID.CS_MSGID_BUILDINGBUILD_REQ + 1: stBuildingBuildRsp = new CSBuildingBuildRsp(); break;
                 case CSMsgID.CS_MSGID_BUILDINGMOVE_REQ: stBuildingMoveReq = new CSBuildingMoveReq(); break;
                 case CSMsgID.CS_MSGID_BUILDINGMOVE_REQ + 1: stBuildingMoveRsp = new CSBuildingMoveRsp(); break;
-                case CSMsgID.CS_MSGID_BUILDINGRECYCLE_REQ: stBuildingRecycleReq = new CSBuildingRecycleReq(); break;
-                case CSMsgID.CS_MSGID_BUILDINGRECYCLE_REQ + 1: stBuildingRecycleRsp = new CSBuildingRecycleRsp(); break;
                 case CSMsgID.CS_MSGID_BUILDINGUPLEVEL_REQ: stBuildingUpLevelReq = new CSBuildingUpLevelReq(); break;
                 case CSMsgID.CS_MSGID_BUILDINGUPLEVEL_REQ + 1: stBuildingUpLevelRsp = new CSBuildingUpLevelRsp(); break;
                 case CSMsgID.CS_MSGID_CANCELUPLEVEL_REQ: stCancelUpLevelReq = new CSCancelUpLevelReq(); break;
@@ -304,8 +300,6 @@ namespace SkyWarProto
                 case CSMsgID.CS_MSGID_BUILDINGBUILD_REQ + 1: return stBuildingBuildRsp.pack(dstBuf, cutVer);
                 case CSMsgID.CS_MSGID_BUILDINGMOVE_REQ: return stBuildingMoveReq.pack(dstBuf, cutVer);
                 case CSMsgID.CS_MSGID_BUILDINGMOVE_REQ + 1: return stBuildingMoveRsp.pack(dstBuf, cutVer);
-                case CSMsgID.CS_MSGID_BUILDINGRECYCLE_REQ: return stBuildingRecycleReq.pack(dstBuf, cutVer);
-                case CSMsgID.CS_MSGID_BUILDINGRECYCLE_REQ + 1: return stBuildingRecycleRsp.pack(dstBuf, cutVer);
                 case CSMsgID.CS_MSGID_BUILDINGUPLEVEL_REQ: return stBuildingUpLevelReq.pack(dstBuf, cutVer);
                 case CSMsgID.CS_MSGID_BUILDINGUPLEVEL_REQ + 1: return stBuildingUpLevelRsp.pack(dstBuf, cutVer);
                 case CSMsgID.CS_MSGID_CANCELUPLEVEL_REQ: return stCancelUpLevelReq.pack(dstBuf, cutVer);
@@ -439,8 +433,6 @@ namespace SkyWarProto
                 case CSMsgID.CS_MSGID_BUILDINGBUILD_REQ + 1: return stBuildingBuildRsp.unpack(srcBuf, cutVer);
                 case CSMsgID.CS_MSGID_BUILDINGMOVE_REQ: return stBuildingMoveReq.unpack(srcBuf, cutVer);
                 case CSMsgID.CS_MSGID_BUILDINGMOVE_REQ + 1: return stBuildingMoveRsp.unpack(srcBuf, cutVer);
-                case CSMsgID.CS_MSGID_BUILDINGRECYCLE_REQ: return stBuildingRecycleReq.unpack(srcBuf, cutVer);
-                case CSMsgID.CS_MSGID_BUILDINGRECYCLE_REQ + 1: return stBuildingRecycleRsp.unpack(srcBuf, cutVer);
                 case CSMsgID.CS_MSGID_BUILDINGUPLEVEL_REQ: return stBuildingUpLevelReq.unpack(srcBuf, cutVer);
                 case CSMsgID.CS_MSGID_BUILDINGUPLEVEL_REQ + 1: return stBuildingUpLevelRsp.unpack(srcBuf, cutVer);
                 case CSMsgID.CS_MSGID_CANCELUPLEVEL_REQ: return stCancelUpLevelReq.unpack(srcBuf, cutVer);

@@ -1,5 +1,5 @@
 /// <summary>
-/// Message ids under the command names; the same messages as in SkyWarProto's id enums. Global,
+/// Message ids under the command names, numbered as in SkyWarProto's id enums. Global,
 /// as its callers do not import SkyWarProto.
 /// </summary>
 public enum CSMsgCmd

@@ -15,7 +15,6 @@ namespace SkyWarProto
         public const ushort CS_MSGID_BUILDINGUPLEVELCOMPLETE_RSP = 208;
         public const ushort CS_MSGID_BUILDINGBUILD_REQ = 211;          // MainLandSys: CSBuildingBuildReq, reply 212
         public const ushort CS_MSGID_BUILDINGMOVE_REQ = 213;           // MainLandSys: CSBuildingMoveReq, reply 214
-        public const ushort CS_MSGID_BUILDINGRECYCLE_REQ = 215;        // MainLandSys: CSBuildingRecycleReq, reply 216
         public const ushort CSMsgID_ChangeHeadID_NW_C2S = 467;         // world map: CSBMChangeHeadIdNC2S
     }
 }

@@ -1,5 +1,6 @@
 // Stand-in for the SDK's web services (sign-in and billing) that GameData.cf's Https address names;
-// not the real services. A plain HTTP server on 127.0.0.1 with one route table.
+// not the real services. A plain HTTP server on 127.0.0.1 with one route table; the update CDN's
+// paths (UpdateRoutes) are answered before it.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -10,7 +11,7 @@ using System.Threading;
 
 public static class HttpStandIn
 {
-    /// <summary>Path to handler: the handler gets the query and returns the JSON answer. Other services add their routes here.</summary>
+    /// <summary>Path to handler: the handler gets the query and returns the JSON answer.</summary>
     public static readonly Dictionary<string, Func<NameValueCollection, string>> Routes = new Dictionary<string, Func<NameValueCollection, string>>
     {
         { "/login", SignInStandIn.Login },

@@ -23,24 +23,19 @@ namespace UnityEngine.UI
         public bool isOn
         {
             get { return m_IsOn; }
-            set { Set(value, true); }
+            set { Set(value); }
         }
 
-        void SetToggleGroup(ToggleGroup newGroup, bool setMemberValue)
+        void SetToggleGroup(ToggleGroup newGroup)
         {
-            var oldGroup = m_Group;
             if (m_Group != null)
                 m_Group.UnregisterToggle(this);
-            if (setMemberValue)
-                m_Group = newGroup;
             if (newGroup != null && IsActive())
                 newGroup.RegisterToggle(this);
-            if (newGroup != null && newGroup != oldGroup && isOn && IsActive())
-                newGroup.NotifyToggleOn(this);
         }
 
         /// <summary>In a group that may not be all off, the last toggle on stays on.</summary>
-        void Set(bool value, bool sendCallback)
+        void Set(bool value)
         {
             if (m_IsOn == value)
                 return;
@@ -53,8 +48,7 @@ namespace UnityEngine.UI
                     m_Group.NotifyToggleOn(this);
                 }
             }
-            if (sendCallback)
-                onValueChanged.Invoke(m_IsOn);
+            onValueChanged.Invoke(m_IsOn);
         }
 
         void InternalToggle()
@@ -76,12 +70,12 @@ namespace UnityEngine.UI
         protected override void OnEnable()
         {
             base.OnEnable();
-            SetToggleGroup(m_Group, false);
+            SetToggleGroup(m_Group);
         }
 
         protected override void OnDisable()
         {
-            SetToggleGroup(null, false);
+            SetToggleGroup(null);
             base.OnDisable();
         }
     }
