@@ -115,7 +115,7 @@ public class ActorController : MonoBehaviour
 	public virtual void DetachActor()
 	{
 		m_SceneActor = null;
-		// The callbacks went on the detached actor's models; a pooled instance registers anew on its next actor.
+		// The callbacks went on the detached actor's models; a pooled instance registers anew in its next PlayAnimation.
 		m_add_call_back_flag = false;
 	}
 	

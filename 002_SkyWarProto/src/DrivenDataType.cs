@@ -1,5 +1,5 @@
 /// <summary>
-/// Ids of the client-side driven-data managers; they match NativeDrivenDataSystemType.
+/// Ids of the client-side driven-data managers: the order and building ones match NativeDrivenDataSystemType; Production (-103) is the next one.
 /// </summary>
 public static class DrivenDataType
 {

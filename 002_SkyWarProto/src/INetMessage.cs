@@ -57,7 +57,7 @@ public static class NetworkConstant
     public const short LogicResultSuccess = 0;
 }
 
-// Duplicate of LoginChannel in LoginMgr.cs (that copy builds); SKYWAR_DUPLICATE is never defined.
+// A second LoginChannel: the one in LoginMgr.cs builds (its numbering is the one saved in PlayerPrefs; this one swaps Google and GameCenter); SKYWAR_DUPLICATE is never defined.
 #if SKYWAR_DUPLICATE
 public enum LoginChannel
 {
