@@ -166,7 +166,7 @@ public class MailMainWindow : BaseWindow, IEnhancedScrollerDelegate, IExecuteLas
             TCoreSystem<MailSys>.Instance.SendGetUnreadMailCount(onFinishSort);
         };
 
-        TCoreSystem<MailSys>.Instance.SendTagAll((uint)m_cur_mail_type, onSucClick);
+        TCoreSystem<MailSys>.Instance.SendTagAll((uint)m_cur_rank_type, onSucClick);
     }
 
     private void AddNextPage()

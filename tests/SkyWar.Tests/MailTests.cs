@@ -4,7 +4,7 @@ using Xunit;
 // Mail: the menu's mail button lists the role's mails (422), a mail's detail (428) shows its
 // attachments and claiming them (424) adds them to the bag; then the claim button is gone, and the
 // server refuses another claim (error push 8). A troop's attack on a city mails its battle report (421),
-// whose detail opens the fight record.
+// whose detail opens the fight record; Read all (430) on the Reports tab marks the reports read.
 public class MailTests
 {
     [Fact]
@@ -52,6 +52,11 @@ public class MailTests
         GameSession.Run("click mail_ui_window(Clone)/TabCtrl/tab2");
         GameSession.Shows("text_theme \"You attacked Sky Baron\"", "mail_ui_window(Clone)/panel/scroll_view");
         GameSession.Shows("victory", "mail_ui_window(Clone)/panel/scroll_view");
+        // Read all on the Reports tab marks the reports read: their badge goes.
+        Assert.Contains("hint", GameSession.Run("tree mail_ui_window(Clone)/panel/Tab/btn_report"));
+        GameSession.Run("click mail_ui_window(Clone)/panel/btn_all_tags");
+        Assert.True(EngineLoop.RunUntil(() => TCoreSystem<MailSys>.Instance.m_report_unread_num == 0, 5), "reports still unread");
+        Assert.DoesNotContain("hint", GameSession.Run("tree mail_ui_window(Clone)/panel/Tab/btn_report"));
         GameSession.Run("click mail_ui_window(Clone)/panel/scroll_view/Cell_0");
         GameSession.Shows("Round 4", "fight_record_window(Clone)");
         string record = GameSession.Run("tree fight_record_window(Clone)");
