@@ -6,6 +6,10 @@
 //   type PATH TEXT    sets the InputField at PATH to TEXT and ends the edit ("PATH" if it has spaces)
 //   wait SECONDS      runs frames for that long
 //   tree [PATH]       prints the active objects under UIRoot (or PATH) with their texts (TextMesh too)
+//   send OBJECT METHOD MESSAGE
+//                     the device's native side (its sign-in, which this host lacks): delivers MESSAGE
+//                     to METHOD of the active object named OBJECT, as UnitySendMessage does; the
+//                     user gives the answer (e.g. "send ZendeRixRoot LoginCallBack 1;1;fb-user")
 //   quit              quits; so does the end of the input
 // PATH is looked up under UIRoot first, then from the scene roots; "name#N" in a PATH picks the
 // N-th active sibling of that name (list cells share names). Frames keep running while
@@ -115,6 +119,9 @@ public static class Player
                 return true;
             case "tree":
                 Tree(rest);
+                return true;
+            case "send":
+                Send(rest);
                 return true;
             default:
                 Console.WriteLine("[player] unknown command: " + command);
@@ -239,6 +246,19 @@ public static class Player
         field.text = parts.Length > 1 ? parts[1] : "";
         field.onEndEdit.Invoke(field.text);
         Console.WriteLine("[player] typed into " + parts[0]);
+    }
+
+    private static void Send(string rest)
+    {
+        string[] parts = rest.Split(new[] { ' ' }, 3);
+        GameObject target = parts.Length < 2 ? null : GameObject.Find(parts[0]);
+        if (target == null)
+        {
+            Console.WriteLine("[player] send: no active object " + parts[0]);
+            return;
+        }
+        Console.WriteLine("[player] sent " + parts[1] + " to " + parts[0]);
+        target.SendMessage(parts[1], parts.Length > 2 ? parts[2] : "");
     }
 
     private static void Tree(string path)

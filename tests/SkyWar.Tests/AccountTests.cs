@@ -5,7 +5,8 @@ using zenderix.unity3d;
 
 // The account window as a user drives it: rename through the name window (a taken name refused,
 // the first rename free), binding a platform account through the SDK and the sign-in stand-in (an
-// account another game account holds refused), and logging out to the login window.
+// account another game account holds refused), logging out to the login window and in again
+// through the bound account's channel.
 public class AccountTests
 {
     const string Window = "bind_ui_window(Clone)/panel/";
@@ -59,14 +60,14 @@ public class AccountTests
             EngineLoop.RunFor(0.5f);
             GameSession.Run("click major_interface_window(Clone)/information/panel/bg/btn");
 
-            // The channel SDK signs in and answers through UnitySendMessage (no device here).
+            // The channel SDK signs in and answers through UnitySendMessage: the player's send command plays the device.
             GameSession.Run("click " + Window + "bind/btn_facebook");
-            BELNELIOMgr.Instance.SendMessage("LoginCallBack", "1;1;fb-held");
+            GameSession.Run("send ZendeRixRoot LoginCallBack 1;1;fb-held");
             Assert.True(Tip("This account is already bound."));
             Assert.DoesNotContain("btn_facebook_binded", GameSession.Run("tree " + Window + "bind"));
 
             GameSession.Run("click " + Window + "bind/btn_googleplay");
-            BELNELIOMgr.Instance.SendMessage("LoginCallBack", "1;1;gp-free");
+            GameSession.Run("send ZendeRixRoot LoginCallBack 1;1;gp-free");
             Assert.True(Tip("Bound."));
             GameSession.Shows("btn_googleplay_binded", Window + "bind");
 
@@ -74,6 +75,15 @@ public class AccountTests
             GameSession.Run("click confirm_ui_window(Clone)/panel/confirm");
             Assert.True(EngineLoop.RunUntil(() => GameSession.LoginWindow() != null, 10));
             Assert.False(TCoreSystem<LoginMgr>.Instance.ShouldAutoLogin);
+
+            // Logging in again through the Google channel: its sign-in gives the bound account, the same role.
+            uint uid = TCoreSystem<GameDataMgr>.Instance.UID;
+            GameSession.Run("click login_ui_window(Clone)/Channel/Google");
+            EngineLoop.RunUntil(() => !TCoreSystem<TableLoader>.Instance.IsLoadingTable, 10);
+            GameSession.Run("click login_ui_window(Clone)/DebugPanel/SDK_Login");
+            GameSession.Run("send ZendeRixRoot LoginCallBack 1;1;gp-free");
+            Assert.True(EngineLoop.RunUntil(() => TCoreSystem<GameDataMgr>.Instance.IsDataReady && GameSession.LoginWindow() == null, 15), "no login through Google");
+            Assert.Equal(uid, TCoreSystem<GameDataMgr>.Instance.UID);
         }
         finally
         {
