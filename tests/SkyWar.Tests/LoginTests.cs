@@ -23,7 +23,7 @@ public class LoginTests
         Assert.True(EngineLoop.RunUntil(() => Shown("Common/confirm_ui_window"), 8));
         var tree = GameSession.Run("tree");
         Assert.Contains("Login timed out. Please try again.", tree);
-        Assert.Contains("Network error. Retry?", tree);
+        Assert.Contains("Could not log in. Retry?", tree);
         Assert.Null(GameSession.Roles.Find(101102));
 
         GameSession.Run("click login_ui_window(Clone)/DebugPanel/Create");

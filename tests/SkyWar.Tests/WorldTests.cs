@@ -122,7 +122,7 @@ public class WorldTests
         Tap(50, 50);
         GameSession.Run("click city_ui_window(Clone)/othersInfoObj/attackBtn");
         GameSession.Run("click world_troops_window(Clone)/attackBtn");
-        GameSession.Shows("This troop has been sent to a planet.", "general_tip_window(Clone)");
+        GameSession.Shows("This troop is collecting at a mine.", "general_tip_window(Clone)");
 
         Tap(53, 52);
         EngineLoop.RunFor(0.5f);
