@@ -25,6 +25,7 @@ public class HandleCommandCenterWindow : BuildingWindowBase, IStackableWindow
         SetActive(m_root.Find("finish_btn"), false);
         SetActive(m_root.Find("restore_btn"), false);
         SetActive(m_root.Find("cancle_btn"), false);
+        SetActive(m_root.Find("free_btn"), false);
         var moveBtn = m_root.Find("move_btn");
         // The move button takes the fixed upgrade button position, and its animation keeps only x,
         // so it slides along its own y path.

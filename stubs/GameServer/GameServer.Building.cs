@@ -1,5 +1,6 @@
 // Stand-in for the game server (not the server): the building jobs. Build (211 -> 212) pays the
-// shop price and places the building where asked if the cells are free; move (213 -> 214) likewise; upgrade (201 -> 202) pays
+// shop price and places the building where asked if the cells are free and the headquarters level
+// allows one more of the kind; move (213 -> 214) likewise; upgrade (201 -> 202) pays
 // the next level's cost and starts the timer; cancel (203 -> 204) refunds it; instant (205 -> 206)
 // pays diamonds for the time left; complete (207 -> 208) raises the level once the time is up.
 // Paid and refunded currencies are pushed as bag updates (170).
@@ -20,7 +21,7 @@ public partial class GameServer
         ResBuildingShop shop = TableLoader.Instance.GetEntry<ResBuildingShopList>(body.iUidBuilding) as ResBuildingShop;
         string refusal = shop == null ? "no such building"
             : ItemCount(role, shop.pricetype) < shop.price ? "too little " + shop.pricetype
-            : role.Buildings.FindAll(b => b.GetBuildingCfgID() == shop.ID).Count >= shop.number ? "limit reached"
+            : role.Buildings.FindAll(b => b.GetBuildingCfgID() == shop.ID).Count >= BuildingLimit(role, shop.ID) ? "limit reached"
             : Overlaps(role, null, body.iX, body.iY, shop.width, shop.length) ? "place taken" : null;
         if (refusal != null)
         {
@@ -172,6 +173,14 @@ public partial class GameServer
             ids.Add(cost.id);
         }
         PushGoods(session, role, ids);
+    }
+
+    /// <summary>How many of a kind the role's headquarters level allows, as the client reads it (HomeBaseBuilding.GetBuildingLimit: building_limit from id 2 on).</summary>
+    private static int BuildingLimit(RoleState role, int cfgID)
+    {
+        MapBuilding homeBase = role.Buildings.Find(b => b.GetBuildingCfgID() == (int)BuildingID.HomeBase);
+        ResHomeBaseUpgrade limits = TableLoader.Instance.GetEntry<ResHomeBaseUpgradeList>(homeBase.iLevel) as ResHomeBaseUpgrade;
+        return limits == null || cfgID < 2 ? 0 : limits.building_limit[cfgID - 2].num;
     }
 
     /// <summary>Whether the cells x..x+width-1, y..y+length-1 meet a building other than skip.</summary>

@@ -3,11 +3,11 @@ using Xunit;
 
 // Building on the main land: shop -> placement (MainLandSys build mode) -> build request (211) ->
 // the new building on the land, the price off the top bar; a taken place is refused by the client;
-// then moved (edit mode, 213).
+// then moved (edit mode, 213); a second kind is built, and a kind at its headquarters limit refused.
 public class BuildingTests
 {
     [Fact]
-    public void BuildingFromTheShopPaysItsPriceAndATakenPlaceIsRefused()
+    public void BuildingFromTheShopPaysItsPriceAndATakenPlaceOrAFullKindIsRefused()
     {
         GameSession.Login(100931);
         var bag = TCoreSystem<BagSys>.Instance;
@@ -40,12 +40,24 @@ public class BuildingTests
         GameSession.Run("click RoadPoint/Corner3");
         GameSession.Run("click move_building_window(Clone)/ok");
         Assert.True(EngineLoop.RunUntil(() => GameSession.Roles.Find(100931).Buildings.Exists(b => b.iUidBuilding % 1000 == 10 && b.iX == 4 && b.iY == -4), 5));
+
+        // A second weapon factory (production tab; two at headquarters Lv 1); a second oil well waits for Lv 2.
+        GameSession.Run("click " + shop);
+        GameSession.Run("click shopping_ui_window(Clone)/menu/menu_1");
+        GameSession.Run("click shopping_ui_window(Clone)/m_scroller/BuildingShopItem(Clone)");
+        GameSession.Run("click build_window(Clone)/confirm");
+        Assert.True(EngineLoop.RunUntil(() => BuildingSys.Instance.GetExistingBuildingsByCfgId(2).Count == 2 && bag.GetItemNumByID(10000) == gold - 1200, 5));
+        GameSession.Run("click " + shop);
+        GameSession.Run("click shopping_ui_window(Clone)/menu/menu_2");
+        GameSession.Run("click shopping_ui_window(Clone)/m_scroller/BuildingShopItem(Clone)");
+        GameSession.Shows("Requires Headquarters Lv 2.", "general_tip_window(Clone)");
     }
 
     // Upgrade from the building window: the server takes the cost, cancel refunds it, the free
-    // finish (within the free time) raises the level at once; too few coins is refused by the client.
+    // finish (within the free time) raises the level at once; too few coins is refused by the client;
+    // past the free time finishing costs diamonds (GM console), refused by the client without them.
     [Fact]
-    public void UpgradeIsPaidRefundedOnCancelFinishedFreeAndRefusedWithoutCoins()
+    public void UpgradeIsPaidRefundedOnCancelFinishedFreeOrForDiamondsAndRefusedWithoutCoins()
     {
         GameSession.Roles.Create(100933, "builder", null).Money[0] = 300;
         GameSession.Login(100933);
@@ -76,6 +88,23 @@ public class BuildingTests
         GameSession.Shows("Not enough", "general_tip_window(Clone)");
         GameSession.Run("wait 1");
         Assert.False(homebase.IsUpgrading);
+
+        // With 400 coins it takes 600 s: finish now costs 17 diamonds, refused with none, then paid.
+        GameSession.Run("click major_interface_window(Clone)/gm_btn");
+        GameSession.Run("type gm_ui_window(Clone)/inputField setmoney 10000 400");
+        GameSession.Run("click gm_ui_window(Clone)/submit");
+        Assert.True(EngineLoop.RunUntil(() => bag.GetItemNumByID(10000) == 400, 5));
+        GameSession.Run("click HomeBaseUpgrade_ui_window(Clone)/panel/upgrade_btn");
+        Assert.True(EngineLoop.RunUntil(() => homebase.IsUpgrading, 5));
+        GameSession.Run("click Building/homebase(Clone)");
+        GameSession.Run("click " + info + "finish_btn");
+        GameSession.Shows(TextData.GetText(100010), "general_tip_window(Clone)");
+        GameSession.Run("type gm_ui_window(Clone)/inputField setmoney 10020 100");
+        GameSession.Run("click gm_ui_window(Clone)/submit");
+        Assert.True(EngineLoop.RunUntil(() => bag.GetItemNumByID(10020) == 100, 5));
+        GameSession.Run("click " + info + "finish_btn");
+        GameSession.Run("click confirm_ui_window(Clone)/panel/confirm");
+        Assert.True(EngineLoop.RunUntil(() => homebase.Level == 3 && bag.GetItemNumByID(10020) == 83, 5));
     }
 
     // An oil well that has produced for three hours (6000 an hour) is collected through its bubble:
