@@ -1,8 +1,8 @@
 // Stand-in for the Unity player (the host), not the engine: it builds the boot scene's object
 // "_GameRoot" with the game's GameRoot, runs frames, and carries out the player's commands read
 // from stdin (or from the file named as the first argument), one per line:
-//   click PATH        pointer down, up and click on the active object at PATH (a tap on the
-//                     screen where a scene object outside the UI is seen)
+//   click PATH        pointer down, up and click on the active object at PATH, at the point where
+//                     it is seen (a tap on the screen where a scene object outside the UI is seen)
 //   type PATH TEXT    sets the InputField at PATH to TEXT and ends the edit ("PATH" if it has spaces)
 //   wait SECONDS      runs frames for that long
 //   tree [PATH]       prints the active objects under UIRoot (or PATH) with their texts (TextMesh too)
@@ -196,6 +196,9 @@ public static class Player
         PointerEventData eventData = new PointerEventData(EventSystem.current);
         eventData.button = PointerEventData.InputButton.Left;
         eventData.eligibleForClick = true;
+        // The finger is where the object is seen, through the camera of the press (none here, as
+        // no raycaster runs: the screen point is then the world point).
+        eventData.position = RectTransformUtility.WorldToScreenPoint(eventData.pressEventCamera, target.transform.position);
         GameObject pressed = ExecuteEvents.ExecuteHierarchy(target, eventData, ExecuteEvents.pointerDownHandler);
         GameObject clickHandler = ExecuteEvents.GetEventHandler<IPointerClickHandler>(target);
         if (clickHandler == null && pressed == null && Camera.main != null && target.GetComponentInParent<Canvas>() == null)

@@ -7,7 +7,7 @@ using Xunit;
 
 // World map: from the main interface the World scene loads with the server's cities and mines;
 // tapping a city shows its info and spies on it; tapping an empty tile moves the city there, unless
-// another lord took that tile meanwhile (the server refuses it).
+// another lord took that tile meanwhile (the server refuses it); a point picked on the mini map.
 public class WorldTests
 {
     static bool Open(string path)
@@ -102,6 +102,17 @@ public class WorldTests
         MoveCityTo(home.x - 1, home.y + 1);
         Assert.Equal(new IntVector2(home.x - 1, home.y + 1), world.MyCityInfo.WorldPosition);
         Assert.Equal(50, TCoreSystem<BagSys>.Instance.GetItemNumByID(10020));
+
+        // The mini map: a point picked on it (the city's mark, then the map's centre) shows its
+        // coordinates, and the jump moves the camera there.
+        GameSession.Run("click major_interface_window(Clone)/panelButtom/map");
+        GameSession.Run("click map_ui_window(Clone)/panel/map/coord/oneself");
+        GameSession.Shows("x \"" + (home.x - 1) + "\"", "map_ui_window(Clone)/panel/text_x");
+        GameSession.Run("click map_ui_window(Clone)/panel/map");
+        GameSession.Shows("y \"50\"", "map_ui_window(Clone)/panel/text_y");
+        GameSession.Run("click map_ui_window(Clone)/panel/jump_btn");
+        Assert.True((world.GetMainCameraIsoPosition() - new Vector2(50, 50)).magnitude < 0.01f);
+        Assert.False(Open("world/map_ui_window"));
         LeaveWorld();
     }
 
