@@ -12,7 +12,7 @@ using zenrelin;
 public partial class GameServer
 {
     /// <summary>Texts of the refusals: the queue is full, not enough of something.</summary>
-    private const int TextQueueFull = 201102, TextNoMaterial = 201130, TextNotEnough = 100040;
+    private const int TextQueueFull = 201102, TextNoMaterial = 201130;
 
     [MsgHandler((int)CSMsgBodyChoice._CSEQUIPMAKEREQ)]
     private void OnEquipMake(ClientSession session, CSMsg req)
@@ -84,7 +84,7 @@ public partial class GameServer
         int cost = left <= GameUtils.GetFreeMakeTime() ? 0 : GameUtils.CalculateFinishCost(left);
         if (ItemCount(role, DiamondItem) < cost)
         {
-            Refuse(session, role, TextNotEnough, "instant make: needs " + cost + " diamonds");
+            Refuse(session, role, TextNotEnoughDiamonds, "instant make: needs " + cost + " diamonds");
             return;
         }
         AddGood(session, role, DiamondItem, -cost);

@@ -41,7 +41,7 @@ public partial class GameServer
         TroopsInfo troop = session.Role.Troops.Find(t => t.iUidTroops == troopUid);
         if (troop == null || !troop.aiUidHero.Exists(uid => uid != 0))
         {
-            Refuse(session, session.Role, 201334, what + " with troop " + troopUid + " (no heroes)");
+            Refuse(session, session.Role, 201322, what + " with troop " + troopUid + " (no heroes)");
             return null;
         }
         return troop;

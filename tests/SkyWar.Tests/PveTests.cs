@@ -32,7 +32,7 @@ public class PveTests
 
         // The server refuses a troop without heroes (the window offers none): nothing is fought.
         TCoreSystem<PveLevelSys>.Instance.RequestChallenge(TCoreSystem<PveLevelSys>.Instance.GetLevel(2), TCoreSystem<TroopSys>.Instance.GetTroop(1), null);
-        GameSession.Shows("The troop has set out on patrol.", "general_tip_window(Clone)");
+        GameSession.Shows("Put a hero in a troop first.", "general_tip_window(Clone)");
         Assert.Equal(1, role.CompleteGateID);
     }
 }
