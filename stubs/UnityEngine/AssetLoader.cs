@@ -155,13 +155,21 @@ namespace UnityEngine
             throw new Exception("no member " + member);
         }
 
-        // @path:Type.Method: a persistent call to that component's method (serialized, so Instantiate re-points it to the copy).
+        // @path:Type.Method: a persistent call to that component's method (serialized, so Instantiate re-points it to the copy);
+        // Method(@path:Type) passes that object as the argument.
         static void AddListener(UnityEventBase ev, string v, GameObject root)
         {
+            Object argument = null;
+            int paren = v.IndexOf("(@");
+            if (paren > 0 && v.EndsWith(")"))
+            {
+                argument = Convert(v.Substring(paren + 1, v.Length - paren - 2), typeof(Object), root) as Object ?? throw new Exception("no " + v.Substring(paren + 1));
+                v = v.Substring(0, paren);
+            }
             int dot = v.LastIndexOf('.');
             if (!v.StartsWith("@") || v.IndexOf(':') < 0 || dot < v.IndexOf(':')) throw new Exception("a listener is written @path:Type.Method");
             var target = Convert(v.Substring(0, dot), typeof(Object), root) as Object ?? throw new Exception("no " + v.Substring(0, dot));
-            ev.AddPersistentCall(target, v.Substring(dot + 1));
+            ev.AddPersistentCall(target, v.Substring(dot + 1), argument);
         }
 
         // Splits at sep outside {...}.

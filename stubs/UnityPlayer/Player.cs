@@ -207,7 +207,7 @@ public static class Player
         }
         eventData.pointerPress = pressed ?? clickHandler;
         ExecuteEvents.Execute(eventData.pointerPress ?? target, eventData, ExecuteEvents.pointerUpHandler);
-        if (clickHandler != null)
+        if (clickHandler != null && eventData.pointerPress == clickHandler)
         {
             ExecuteEvents.Execute(clickHandler, eventData, ExecuteEvents.pointerClickHandler);
         }

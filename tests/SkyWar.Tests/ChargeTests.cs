@@ -32,6 +32,8 @@ public class ChargeTests
         Assert.Contains("call sdk pay", GameSession.Run("click charge_ui_window(Clone)/Scroller/cellViewPrefab_1(Clone)") + GameSession.Run("wait 2"));
         Assert.False(open("chongzhi/charge_result_ui_window"));
         Assert.Equal(diamonds, TCoreSystem<BagSys>.Instance.GetItemNumByID(10020));
+        GameSession.Run("click charge_ui_window(Clone)/background/btn_close");
+        Assert.False(open("chongzhi/charge_ui_window"));
 
         // An SDK account is needed to order: log in again through the login window's SDK button, as a guest.
         TCoreSystem<LoginMgr>.Instance.PreviousLoginChannel = LoginChannel.Visitor;

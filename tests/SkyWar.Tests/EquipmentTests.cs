@@ -29,6 +29,11 @@ public class EquipmentTests
     {
         GameSession.Login(100505);
         Building factory = Open(2, "zhizao/zhizao_window");
+        // An item's help button opens its make details: attributes and materials (bag/needed).
+        GameSession.Run("click zhizao_window(Clone)/panelRight/right/Scroll View/EquipmentItem(Clone)/detail/help");
+        GameSession.Shows("number \"Attack 10\"", "zhizao_resources_window(Clone)/panel/attribute");
+        GameSession.Shows("number \"4/2\"", "zhizao_resources_window(Clone)/panel/demand");
+        GameSession.Run("click zhizao_resources_window(Clone)/panel/close");
         Make();
         // The second tab (Armour) holds the vest.
         GameObject.Find("UIRoot").transform.Find("zhizao_window(Clone)/tabsParentTr").GetChild(1).GetComponent<EquipmentFactoryTabViewComponent>().OnClick();
@@ -47,6 +52,11 @@ public class EquipmentTests
         Make();
         GameSession.Shows("Not enough materials.", "general_tip_window(Clone)");
         Assert.Single(info.BuildQueue);
+
+        // The upgrade window's confirm starts the factory's upgrade.
+        GameSession.Run("click zhizao_window(Clone)/panelLeft/left/building_window_base/upgrade_btn");
+        GameSession.Run("click zhizao_upgrade_window(Clone)/panel/determine");
+        Assert.True(EngineLoop.RunUntil(() => factory.Info.IsUpgrading, 5));
     }
 
     [Fact]
@@ -91,6 +101,7 @@ public class EquipmentTests
 
         GameSession.Run("click equipment_cangku_ui_window(Clone)/panelRight/right/Scroll View/content/EquipStoreItem(Clone)/item0");
         GameSession.Shows("Power 20", "cangku_equipment_tips_window(Clone)");
+        GameSession.Shows("text \"Attack 10\"", "cangku_equipment_tips_window(Clone)/panel/attr_box");
         GameSession.Run("click cangku_equipment_tips_window(Clone)/panel/btns/auction_btn");
         Assert.True(EngineLoop.RunUntil(() => UISys.Instance.GetWindow("trade/trade_shangjia_ui_window")?.m_open == true, 5));
         for (int i = 0; i < 9; i++)

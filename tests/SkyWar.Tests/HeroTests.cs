@@ -46,6 +46,12 @@ public class HeroTests
         Assert.NotNull(info);
         Hero hero = TCoreSystem<HeroSys>.Instance.GetHeroList()[0];
         Assert.Equal(1, hero.m_star_level);
+        // The attribute tab and the second equipment set (the server keeps the choice).
+        GameSession.Run("click hero_info_ui_window(Clone)/panel/right/menu/attr_info");
+        GameSession.Shows("Text \"Health ", "hero_info_ui_window(Clone)/panel/right/scroll_view");
+        GameSession.Run("click hero_info_ui_window(Clone)/panel/left/suit_ico/suit_1");
+        Assert.True(EngineLoop.RunUntil(() => hero.m_suit == 1, 5));
+        GameSession.Run("click hero_info_ui_window(Clone)/panel/right/menu/star_info");
         GameSession.Run("click hero_info_ui_window(Clone)/panel/right/star_info/star_up_btn");
         GameSession.Run("click confirm_ui_window(Clone)/panel/confirm");
         Assert.True(EngineLoop.RunUntil(() => hero.m_star_level == 2, 5));

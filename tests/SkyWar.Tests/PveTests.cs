@@ -27,6 +27,8 @@ public class PveTests
         // The replay played the server's strikes: the last one leaves the boss (uid 3 or 4) at 0 HP.
         Assert.Contains("修改后血量=0", replay);
         GameSession.Shows("\"Victory\"", "jiesuan_window(Clone)");
+        Run("click jiesuan_window(Clone)/record_btn");
+        GameSession.Shows("Record not supported now.", "general_tip_window(Clone)");
         Assert.Equal(1, role.CompleteGateID);
         Assert.Equal(5100, role.Money[0]);
 

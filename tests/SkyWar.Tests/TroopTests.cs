@@ -22,6 +22,11 @@ public class TroopTests
         Assert.True(EngineLoop.RunUntil(() => role.Troops[0].aiUidHero[2] == 4, 5));
         Assert.Equal(new[] { 1, 2, 4, 0, 0, 0 }, role.Troops[0].aiUidHero);
         GameSession.Shows("\"666\"", "troops_compile_window(Clone)/panel/property/zdl");
+        // The buff panel, once the window's open animations are over (the panel's close animation plays with them).
+        Run("wait 1");
+        Run("click troops_compile_window(Clone)/panel/property/buff");
+        GameSession.Shows("Same race: attack +5%", "troops_compile_window(Clone)/troopBuffPanel");
+        Run("click troops_compile_window(Clone)/troopBuffPanel/close_btn");
 
         // A fourth hero is beyond ResConstant 10204 (3): refused, nothing sent.
         Run(hero);

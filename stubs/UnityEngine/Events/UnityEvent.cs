@@ -16,6 +16,7 @@ namespace UnityEngine.Events
     {
         public Object m_Target;
         public string m_MethodName;
+        public Object m_ObjectArgument;
     }
 
     /// <summary>Holds the persistent listeners (serialized) and the runtime ones (not serialized, so a copied object starts with none).</summary>
@@ -25,7 +26,7 @@ namespace UnityEngine.Events
         [SerializeField] private List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
         [NonSerialized] private List<Delegate> m_Calls;
 
-        internal void AddPersistentCall(Object target, string methodName) { m_PersistentCalls.Add(new PersistentCall { m_Target = target, m_MethodName = methodName }); }
+        internal void AddPersistentCall(Object target, string methodName, Object argument = null) { m_PersistentCalls.Add(new PersistentCall { m_Target = target, m_MethodName = methodName, m_ObjectArgument = argument }); }
 
         /// <summary>Persistent calls run first, as in Unity: the public method taking the event's arguments, else one taking none. A destroyed target is skipped.</summary>
         protected void InvokePersistent(Type[] types, object[] args)
@@ -34,6 +35,15 @@ namespace UnityEngine.Events
             {
                 if (c.m_Target == null) continue;
                 var t = c.m_Target.GetType();
+                // Method(@object): a call with an object set in the editor as its argument.
+                if (c.m_ObjectArgument != null)
+                {
+                    var mo = Array.Find(t.GetMethods(BindingFlags.Instance | BindingFlags.Public), x => x.Name == c.m_MethodName && x.GetParameters().Length == 1 && x.GetParameters()[0].ParameterType.IsInstanceOfType(c.m_ObjectArgument));
+                    if (mo == null) { Debug.LogError("UnityEvent: no method " + t.Name + "." + c.m_MethodName); continue; }
+                    try { mo.Invoke(c.m_Target, new object[] { c.m_ObjectArgument }); }
+                    catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException ?? e).Throw(); }
+                    continue;
+                }
                 // Method(value): a call with the argument set in the editor (a number or a text).
                 int open = c.m_MethodName.IndexOf('(');
                 if (open > 0)
