@@ -2,7 +2,7 @@
 // shop price and places the building where asked if the cells are free; move (213 -> 214) likewise; upgrade (201 -> 202) pays
 // the next level's cost and starts the timer; cancel (203 -> 204) refunds it; instant (205 -> 206)
 // pays diamonds for the time left; complete (207 -> 208) raises the level once the time is up.
-// Paid and refunded currencies are pushed as bag updates (170).
+// Paid and refunded currencies are pushed as bag updates (170); a build that moves a task pushes the tasks (22).
 using System.Collections.Generic;
 using SkyWarProto;
 using zenrelin;
@@ -36,6 +36,7 @@ public partial class GameServer
         Log("built " + shop.name + " " + building.iUidBuilding + " at " + body.iX + "," + body.iY + " for " + shop.price + "; left " + ItemCount(role, shop.pricetype));
         session.Send(rsp);
         PushGoods(session, role, new List<int> { shop.pricetype });
+        PushTaskProgress(session, role);
     }
 
     /// <summary>Move (213 -> 214): to a free place, else the reply keeps the building where it is.</summary>

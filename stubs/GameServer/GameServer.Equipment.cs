@@ -1,7 +1,10 @@
 // Stand-in for the game server (not the server): the equipment factory job. Make (251 -> 252) takes
 // the equipment's materials from the bag into the building's queue; the head of the queue is done
 // after its createTime, and a refresh (255) or an instant make (253 -> 254) moves it to the completed
-// list, pushed as the building's make info (264). Cancel (257 -> 258) gives the materials back, pick
+// list, pushed as the building's make info (264). Each finished make counts toward its series'
+// quality (EquipMakeInfo): at the row's expWhenQualityUpgrade the series goes on to the row's
+// nextequip (series * 100 + quality), told in the push's aiUpdateSign; without one the count stays
+// full. Cancel (257 -> 258) gives the materials back, pick
 // (259 -> 260) puts the equipment in the bag, unlock (261 -> 262) buys a queue slot with diamonds.
 // Bag and currency changes are pushed as object updates (170). A refused request gets the error push
 // (8) with the text id of the reason.
@@ -64,8 +67,7 @@ public partial class GameServer
         BuildingMakeInfo make = FindMakeInfo(session.Role, req.stBody.stRefreshMakeInfoReq.iUidBuilding);
         if (make != null)
         {
-            CompleteMakes(session.Role, make, Now());
-            PushMakeInfo(session, make);
+            PushMakeInfo(session, make, CompleteMakes(session.Role, make, Now()));
         }
     }
 
@@ -90,9 +92,9 @@ public partial class GameServer
         AddGood(session, role, DiamondItem, -cost);
         // The head counts as made now; the next one starts now.
         make.uiTimeMakeStart = Now() - (uint)head.createTime;
-        CompleteMakes(role, make, Now());
+        List<int> raised = CompleteMakes(role, make, Now());
         session.Send(NewReply(req));
-        PushMakeInfo(session, make);
+        PushMakeInfo(session, make, raised);
     }
 
     [MsgHandler((int)CSMsgBodyChoice._CSCANCELMAKEREQ)]
@@ -187,31 +189,63 @@ public partial class GameServer
         return info == null ? 1 : info.iQuality;
     }
 
-    /// <summary>Moves every make whose createTime has passed by the time now to the completed list; the next starts where it ended.</summary>
-    private static void CompleteMakes(RoleState role, BuildingMakeInfo make, uint now)
+    /// <summary>Moves every make whose createTime has passed by the time now to the completed list; the next starts where it ended.
+    /// Returns the series whose quality these makes raised.</summary>
+    private static List<int> CompleteMakes(RoleState role, BuildingMakeInfo make, uint now)
     {
+        List<int> raised = new List<int>();
         while (make.astMakeQueue.Count > 0)
         {
             int id = make.astMakeQueue[0].iCfgIDEquip * 100 + EquipQuality(role, make.astMakeQueue[0].iCfgIDEquip);
             ResEquipment equip = TableLoader.Instance.GetEntry<ResEquipmentList>(id) as ResEquipment;
             if (make.uiTimeMakeStart + equip.createTime > now)
             {
-                return;
+                break;
             }
             make.uiTimeMakeStart += (uint)equip.createTime;
             make.astMakeQueue.RemoveAt(0);
             make.astCompleteQueue.Add(new GoodMakeInfoSnapshot { iCfgID = id });
+            if (CountMake(role, equip))
+            {
+                raised.Add(equip.ID / 100);
+            }
         }
+        return raised;
     }
 
-    private void PushMakeInfo(ClientSession session, BuildingMakeInfo make)
+    /// <summary>A finished make counts one toward its series' quality (EquipMakeInfo); at the row's expWhenQualityUpgrade the series
+    /// goes on to the row's nextequip, if it has one (else the count stays full). True when the quality rose.</summary>
+    private static bool CountMake(RoleState role, ResEquipment equip)
+    {
+        EquipMakeInfo info = role.EquipMakeInfos.Find(e => e.iCfgIDEquip == equip.ID / 100);
+        if (info == null)
+        {
+            info = new EquipMakeInfo { iCfgIDEquip = equip.ID / 100, iQuality = equip.ID % 100 };
+            role.EquipMakeInfos.Add(info);
+        }
+        info.iExp = System.Math.Min(info.iExp + 1, equip.expWhenQualityUpgrade);
+        if (info.iExp < equip.expWhenQualityUpgrade || TableLoader.Instance.GetEntry<ResEquipmentList>(equip.nextequip) == null)
+        {
+            return false;
+        }
+        info.iQuality = equip.nextequip % 100;
+        info.iExp = 0;
+        return true;
+    }
+
+    /// <summary>The building's make info and the role's make counts per series, with the series whose quality rose (aiUpdateSign).</summary>
+    private void PushMakeInfo(ClientSession session, BuildingMakeInfo make, List<int> raised)
     {
         CSMsg msg = NewMsg((int)CSMsgBodyChoice._CSUPDATABUILDINGRSP, session.Role.Uid);
         CSUpDataBuildingRsp body = msg.stBody.stUpDataBuildingRsp;
         body.stBuildingMakeInfoMgr.astBuildingMakeInfoList.Add(make);
         body.stBuildingMakeInfoMgr.iBuildingMakeInfoListRef = 1;
         body.stEquipMakeInfoMgr.astEquipMakeInfoList = session.Role.EquipMakeInfos;
-        Log("make info of " + make.iUidBuilding + ": " + make.astMakeQueue.Count + " making, " + make.astCompleteQueue.Count + " done");
+        body.aiUpdateSign = raised;
+        body.iUpdateSignRef = raised.Count;
+        Log("make info of " + make.iUidBuilding + ": " + make.astMakeQueue.Count + " making, " + make.astCompleteQueue.Count + " done"
+            + string.Concat(session.Role.EquipMakeInfos.ConvertAll(e => "; series " + e.iCfgIDEquip + " quality " + e.iQuality + ", " + e.iExp + " made"))
+            + (raised.Count > 0 ? "; quality raised: " + string.Join(",", raised) : ""));
         session.Send(msg);
     }
 

@@ -38,8 +38,7 @@ public partial class GameServer
                 PushGoods(session, role, new List<int> { a });
                 return "item " + a + " set to " + ItemCount(role, a);
             case "addroleexp":
-                AddRoleExp(role, a);
-                PushRoleLevel(session, role);
+                GiveRoleExp(session, role, a);
                 return "level " + role.Level + ", exp " + role.Exp;
             case "addheros":
                 List<string> added = new List<string>();
@@ -60,15 +59,19 @@ public partial class GameServer
 
     /// <summary>
     /// The role's level and exp as they stand (RoleSys.OnUpdateRoleInfoNotif): under the ids RoleSys
-    /// reads them by (GameEnums), then under the ids its level-up reaction switches on (ENUMPROPERTY).
+    /// reads them by (GameEnums), then under the ids its reactions switch on (ENUMPROPERTY); the level
+    /// there only when it rose, as that one opens the level-up window.
     /// </summary>
-    private void PushRoleLevel(ClientSession session, RoleState role)
+    private void PushRoleLevel(ClientSession session, RoleState role, bool levelUp)
     {
         CSMsg msg = NewMsg((int)CSMsgID.CSMsgID_UpdateObjRoleNotif, role.Uid);
         ProRole pro = new ProRole { iUidRole = (int)role.Uid };
         AddPro(pro.stProList, GameEnums.PublicIntProperty.EPRO_PUBLICINT_LEVEL, role.Level);
         AddPro(pro.stProList, GameEnums.PublicIntProperty.EPRO_PUBLICINT_EXP, role.Exp);
-        AddPro(pro.stProList, (int)ENUMPROPERTY.EPRO_ROLE_LEVEL, role.Level);
+        if (levelUp)
+        {
+            AddPro(pro.stProList, (int)ENUMPROPERTY.EPRO_ROLE_LEVEL, role.Level);
+        }
         AddPro(pro.stProList, (int)ENUMPROPERTY.EPRO_ROLE_EXP, role.Exp);
         msg.stBody.stUpdateObjRoleRsp.astRoles.Add(pro);
         msg.stBody.stUpdateObjRoleRsp.iRolesRef = 1;

@@ -180,6 +180,7 @@ public partial class GameServer
         session.Send(msg);
 
         PushTaskList(session, role);
+        session.Send(CityInfo(role));
 
         PushAnnouncement(session, role);
         session.Send(NewMsg((int)MSG.MSG_LOGIN_ENTER_GAME_RSP, uid));

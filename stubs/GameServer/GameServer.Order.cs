@@ -1,12 +1,13 @@
 // Stand-in for the game server (not the server): the order job. An order asks for one equipment of
 // ResEquipmentList (the n-th order made for the role takes row n, 1 or 2 of it; its name is text
-// 201708 + 1..3) and pays coins (its basePrice a piece) and role exp (its score a piece). The login
-// push and get new (407 -> 408) fill the list up to ConstantData 10404; refresh (403 -> 404)
+// 201708 + 1..3) and pays coins (its basePrice a piece) and role exp (its score a piece; the role's
+// level and exp pushed, as the GM's exp is). The login push and get new (407 -> 408) fill the list
+// up to ConstantData 10404; refresh (403 -> 404)
 // remakes one order; submit (405 -> 406) takes the goods from the bag (or, paying diamonds, the
 // missing ones at their value a piece), pays the rewards (push 170) and is refused (status 1) when
 // the role lacks them; the order list push (410) follows.
 // Hero demands: each hero of the role (named by its config id, which the client looks up) asks for one equipment (the role's n-th demand takes row n,
-// sent as its series, cfg / 100) and pays twice its basePrice in coins and its score in exp. The new
+// sent as its series, cfg / 100, and met with the series at the role's quality) and pays twice its basePrice in coins and its score in exp. The new
 // list (441 -> 442) gives the heroes without a demand one (a hero just met or refused is back
 // after DemandHeroAwaySeconds, the next update time); submit (443 -> 444) takes the goods and
 // pays (push 170 first, then the reply) (nothing when the role lacks them), refuse drops the demand; then the server tells the client
@@ -131,7 +132,7 @@ public partial class GameServer
         {
             if (reward.iCfgID == (int)Goods.ResourceType.RoleExp)
             {
-                role.Exp += reward.iCount;
+                GiveRoleExp(session, role, reward.iCount);
                 continue;
             }
             AddItem(role, reward.iCfgID, reward.iCount);
@@ -205,7 +206,9 @@ public partial class GameServer
         CSMsg rsp = NewReply(req);
         CSDemandSubmitRsp body = rsp.stBody.stDemandSubmitRsp;
         GoodInfo want = demand == null ? null : demand.stDemandGood;
-        if (demand == null || (ask.iSubmitType == (int)DemandSubmitType.Submit && ItemCount(role, want.iCfgID) < want.iCount))
+        // The client asks for the series at the role's quality of it (Demand.InitWithData), as the role makes it now.
+        int wanted = want == null ? 0 : want.iUidGood * 100 + EquipQuality(role, want.iUidGood);
+        if (demand == null || (ask.iSubmitType == (int)DemandSubmitType.Submit && ItemCount(role, wanted) < want.iCount))
         {
             Log("demand of hero " + ask.iUidHero + ": " + (demand == null ? "none" : "goods missing") + ", refused");
             session.Send(rsp);
@@ -216,13 +219,13 @@ public partial class GameServer
         List<int> changed = new List<int>();
         if (ask.iSubmitType == (int)DemandSubmitType.Submit)
         {
-            AddItem(role, want.iCfgID, -want.iCount);
-            changed.Add(want.iCfgID);
+            AddItem(role, wanted, -want.iCount);
+            changed.Add(wanted);
             foreach (GoodInfo reward in demand.astDemandRewards)
             {
                 if (reward.iCfgID == (int)Goods.ResourceType.RoleExp)
                 {
-                    role.Exp += reward.iCount;
+                    GiveRoleExp(session, role, reward.iCount);
                     continue;
                 }
                 AddItem(role, reward.iCfgID, reward.iCount);

@@ -1,8 +1,9 @@
 // Stand-in for the game server (not the server): the task job. The role's task chains, one per
 // ResTaskList series, start at the series' first row; a task's progress is read off the role's
 // state (Type 1: role level, Type 2: buildings owned). The task list (22, CSLoginTaskListRsp) is
-// pushed at login and after each claim; a claim (501 -> 502) is refused unless that task of that
-// chain is complete, and pays the task's rewards (items pushed; role exp levels the role up, pushed).
+// pushed at login, after each claim and after a request that moves a task (a build, role exp); a
+// claim (501 -> 502) is refused unless that task of that chain is complete, and pays the task's
+// rewards (items pushed; role exp levels the role up, pushed).
 using System.Collections.Generic;
 using SkyWarProto;
 using zenrelin;
@@ -37,6 +38,14 @@ public partial class GameServer
             }
             m_tasks.Add(role.Uid, links);
         }
+        CountTasks(role, links);
+        return links;
+    }
+
+    /// <summary>Reads each task's progress off the role's state; true when a progress or state moved.</summary>
+    private static bool CountTasks(RoleState role, List<TaskLink> links)
+    {
+        bool changed = false;
         foreach (TaskLink link in links)
         {
             Task task = link.sttaskObj;
@@ -46,10 +55,23 @@ public partial class GameServer
                 continue;
             }
             int value = row.Type == 1 ? role.Level : role.Buildings.Count;
-            task.iprogressCount = value < row.count ? value : row.count;
-            task.ieState = (int)(value >= row.count ? GameTask.GameTaskState.Completed : GameTask.GameTaskState.Activated);
+            int progress = value < row.count ? value : row.count;
+            int state = (int)(value >= row.count ? GameTask.GameTaskState.Completed : GameTask.GameTaskState.Activated);
+            changed |= progress != task.iprogressCount || state != task.ieState;
+            task.iprogressCount = progress;
+            task.ieState = state;
         }
-        return links;
+        return changed;
+    }
+
+    /// <summary>After a request that changed what the tasks count (buildings, role level): the task list, when a task moved.</summary>
+    private void PushTaskProgress(ClientSession session, RoleState role)
+    {
+        List<TaskLink> links;
+        if (m_tasks.TryGetValue(role.Uid, out links) && CountTasks(role, links))
+        {
+            PushTaskList(session, role);
+        }
     }
 
     private void PushTaskList(ClientSession session, RoleState role)
@@ -66,9 +88,17 @@ public partial class GameServer
         session.Send(msg);
     }
 
-    /// <summary>The exp is counted within the level (RoleSys.GetExpOfLevel); the last row's level is the top.</summary>
-    private static void AddRoleExp(RoleState role, int exp)
+    /// <summary>Role exp a request earned: the role's level and exp pushed, then the tasks if that moved them.</summary>
+    private void GiveRoleExp(ClientSession session, RoleState role, int exp)
     {
+        PushRoleLevel(session, role, AddRoleExp(role, exp));
+        PushTaskProgress(session, role);
+    }
+
+    /// <summary>The exp is counted within the level (RoleSys.GetExpOfLevel); the last row's level is the top. True when the level rose.</summary>
+    private static bool AddRoleExp(RoleState role, int exp)
+    {
+        int level = role.Level;
         role.Exp += exp;
         ResLevel row;
         while ((row = TableLoader.Instance.GetEntry<ResLevelList>(role.Level) as ResLevel) != null
@@ -77,6 +107,7 @@ public partial class GameServer
             role.Exp -= row.Experience;
             role.Level++;
         }
+        return role.Level > level;
     }
 
     [MsgHandler(GameTaskSys.MSG_TASK_GET_REWARD_REQ)]
@@ -105,8 +136,7 @@ public partial class GameServer
         {
             if (reward.ID == (int)Goods.ResourceType.RoleExp)
             {
-                AddRoleExp(role, reward.Num);
-                PushRoleLevel(session, role);
+                PushRoleLevel(session, role, AddRoleExp(role, reward.Num));
             }
             else
             {

@@ -1,6 +1,7 @@
 // Stand-in for the game server (not the server): the world map job. The map (100 x 100 tiles,
 // ResConstant 10701) holds a few cities of other lords, the mines and each role's own city, which
-// gets the first free tile on its first city-info request (451 -> 452, game port). On the
+// gets the first free tile at the role's first login (its city info 452 is pushed at each login on
+// the game port and answers 451) and shows the role's power (GameServer.Ranking). On the
 // world-map port: entering or looking at a point (465) pushes the cities and mines around it as
 // objects (170: type 14 city, 18 mine); moving the city (453) onto a free tile pays its cost and is
 // told with 454, onto a taken or outside tile it is refused (8); spying (457 -> 458) answers the
@@ -93,11 +94,17 @@ public partial class GameServer
         {
             return;
         }
-        BMCityBase city = CityOf(session.Role).Base;
-        CSMsg rsp = NewReply(req);
-        rsp.stBody.stBMGetCityInfoRsp.stCityBase = city;
-        Log("city of " + session.Role.Uid + " at (" + city.stPos.ix + "," + city.stPos.iy + ")");
-        session.Send(rsp);
+        session.Send(CityInfo(session.Role));
+    }
+
+    /// <summary>The role's city (452): the reply to 451, and pushed at login, where WorldSys keeps it and logs in to the world map.</summary>
+    private CSMsg CityInfo(RoleState role)
+    {
+        BMCityBase city = CityOf(role).Base;
+        CSMsg msg = NewMsg(452, role.Uid);
+        msg.stBody.stBMGetCityInfoRsp.stCityBase = city;
+        Log("city of " + role.Uid + " at (" + city.stPos.ix + "," + city.stPos.iy + ")");
+        return msg;
     }
 
     [MsgHandler(465)]
@@ -495,6 +502,11 @@ public partial class GameServer
     private static GameObjInfo CityObject(MapCity city)
     {
         BMCityBase b = city.Base;
+        if (city.Role != null)
+        {
+            // A role's city shows the role's power, as the leaderboard ranks it.
+            b.iTotalPower = Power(city.Role);
+        }
         GameObjInfo obj = MapObject(ObjCity, b.iUidCity, new[] { 15014, b.stPos.ix, 15015, b.stPos.iy, 14012, b.iTotalPower,
             14006, (int)b.uiABStartTime, 14007, (int)b.uiABTime });
         obj.stProList.astProString.Add(new ProString { iIDPro = 15005, szValStr = city.Role != null ? city.Role.Name : city.Name });

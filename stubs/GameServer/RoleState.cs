@@ -38,7 +38,7 @@ public class RoleState
     /// <summary>The trade job: the role's stalls at the auction and how many stalls it bought.</summary>
     public readonly List<AuctionInfo> Stalls = new List<AuctionInfo>();
     public int BoughtStalls;
-    /// <summary>The role's city on the world map; placed on its first city-info request.</summary>
+    /// <summary>The role's city on the world map; placed at its first login (GameServer.CityInfo).</summary>
     public BMCityBase City;
     /// <summary>The role's latest link on the game port (set at login): the world map's news (a battle report) is pushed there.</summary>
     public ClientSession GameLink;
@@ -60,13 +60,14 @@ public class RoleState
         Name = name;
         AddBuilding((int)BuildingID.HomeBase, 0, 0);
         // The troop jobs: a level 2 command centre (two troops, ResBuildingCAOCList), four heroes
-        // outside the recruit pools (ResHeroList 104-107), two of them in the first troop.
+        // outside the recruit pools (ResHeroList 104-107), two of them in the first troop; a hero's uid is
+        // its config id (GameServer.AddHero).
         AddBuilding((int)BuildingID.CommandCenter, 12, 0).iLevel = 2;
         for (int i = 0; i < 4; i++)
         {
-            Heroes.Add(new HeroInfo { iUidHero = i + 1, iCfgID = 104 + i, iLevel = 1, iStarLevel = 1, iHP = 1000, iHPMax = 1000, iVIT = 100 });
+            Heroes.Add(new HeroInfo { iUidHero = 104 + i, iCfgID = 104 + i, iLevel = 1, iStarLevel = 1, iHP = 1000, iHPMax = 1000, iVIT = 100 });
         }
-        Troops.Add(new TroopsInfo { iUidTroops = 0, aiUidHero = new List<int> { 1, 2, 0, 0, 0, 0 }, iUidHeroRef = 6 });
+        Troops.Add(new TroopsInfo { iUidTroops = 0, aiUidHero = new List<int> { 104, 105, 0, 0, 0, 0 }, iUidHeroRef = 6 });
         Troops.Add(new TroopsInfo { iUidTroops = 1, aiUidHero = new List<int> { 0, 0, 0, 0, 0, 0 }, iUidHeroRef = 6 });
         // The equipment jobs: a weapon factory, an equipment store, a warehouse, steel plates for two makes and a rifle.
         BuildingMakeInfos.Add(new BuildingMakeInfo { iUidBuilding = AddBuilding(2, 4, 0).iUidBuilding });
