@@ -1,8 +1,8 @@
 // Stand-in for the game server (not the server): the world map job. The map (100 x 100 tiles,
 // ResConstant 10701) holds a few cities of other lords, the mines and each role's own city, which
-// gets the first free tile at the role's first login (its city info 452 is pushed at each login on
-// the game port and answers 451) and shows the role's power (GameServer.Ranking). On the
-// world-map port: entering or looking at a point (465) pushes the cities and mines around it as
+// gets the free tile nearest the middle, with free neighbours, at the role's first login (its city
+// info 452 is pushed at each login on the game port and answers 451) and shows the role's power
+// (GameServer.Ranking). On the world-map port: entering or looking at a point (465) pushes the cities and mines around it as
 // objects (170: type 14 city, 18 mine); moving the city (453) onto a free tile pays its cost and is
 // told with 454, onto a taken or outside tile it is refused (8); spying (457 -> 458) answers the
 // city's snapshot (a mine query: the mine's stock); the army info (469 -> 470) lists the role's
@@ -64,24 +64,34 @@ public partial class GameServer
         return ConstantData.GetValue(10701);
     }
 
-    private static bool IsTaken(int x, int y)
+    /// <summary>Whether a city or mine stands in the square of that side from (x, y).</summary>
+    private static bool IsTaken(int x, int y, int side)
     {
-        return s_cities.Exists(c => c.Base.stPos.ix == x && c.Base.stPos.iy == y) || s_mines.Exists(m => m.X == x && m.Y == y);
+        return s_cities.Exists(c => c.Base.stPos.ix >= x && c.Base.stPos.ix < x + side && c.Base.stPos.iy >= y && c.Base.stPos.iy < y + side)
+            || s_mines.Exists(m => m.X >= x && m.X < x + side && m.Y >= y && m.Y < y + side);
     }
 
+    /// <summary>The role's city; a new one takes the tile nearest the map's middle whose neighbours are free too (cities do not touch).</summary>
     private static MapCity CityOf(RoleState role)
     {
         if (role.City == null)
         {
             role.City = new BMCityBase();
             role.City.iUidCity = (int)role.Uid;
-            int x = WorldSize() / 2, y = WorldSize() / 2;
-            while (IsTaken(x, y))
+            int size = WorldSize(), middle = size / 2, best = int.MaxValue;
+            for (int x = 1; x < size; x++)
             {
-                x++;
+                for (int y = 1; y < size; y++)
+                {
+                    int distance = (x - middle) * (x - middle) + (y - middle) * (y - middle);
+                    if (distance < best && !IsTaken(x - 1, y - 1, 3))
+                    {
+                        best = distance;
+                        role.City.stPos.ix = x;
+                        role.City.stPos.iy = y;
+                    }
+                }
             }
-            role.City.stPos.ix = x;
-            role.City.stPos.iy = y;
             s_cities.Add(new MapCity { Base = role.City, Role = role });
         }
         return s_cities.Find(c => c.Role == role);
@@ -151,7 +161,7 @@ public partial class GameServer
         BMCityBase city = CityOf(role).Base;
         int costItem = ConstantData.GetValue(10705);
         int cost = System.Math.Min(ConstantData.GetValue(10706) + ConstantData.GetValue(10707) * city.iMoveCityCount, ConstantData.GetValue(10720));
-        if (to.ix < 0 || to.iy < 0 || to.ix > WorldSize() || to.iy > WorldSize() || IsTaken(to.ix, to.iy))
+        if (to.ix < 0 || to.iy < 0 || to.ix > WorldSize() || to.iy > WorldSize() || IsTaken(to.ix, to.iy, 1))
         {
             Refuse(session, role, TextInvalidCoordinate, "move city of " + role.Uid + " to (" + to.ix + "," + to.iy + "): tile taken or off the map");
             return;

@@ -5,7 +5,7 @@ using Xunit;
 
 // The equipment jobs through their windows and TradeSys against the in-process server: the factory
 // makes two equipments from the bag's steel plates, refuses a full queue and a make without material,
-// finishes and hands over a make; the store lists the bag by tab and race and puts equipment on
+// finishes and hands over a make, which raises the rifle's quality (not the vest's, which has no next); the store lists the bag by tab and race and puts equipment on
 // sale at a price the sell window keeps in range; the market sells and refuses a price out of range.
 public class EquipmentTests
 {
@@ -42,11 +42,22 @@ public class EquipmentTests
         GameSession.Run("click zhizao_window(Clone)/queueParentTr/QueueItem_0/box/build_frame/icon");
         GameSession.Run("click zhizao_tip_window(Clone)/panel/consume");
         Assert.True(EngineLoop.RunUntil(() => info.ProducedEquips.Count == 1 && info.BuildQueue.Count == 1, 5));
+        // One rifle made fills its series' count (ResEquipmentList 100101): the rifle goes on to its next quality, shown in the upgrade window.
+        GameSession.Shows("Good \"Good\"", "zhizao_Promote_window(Clone)/nameParent");
+        Assert.Equal(2, EquipmentUpgradeMgr.Instance.GetCurrentQuality(1001));
+        GameSession.Run("click zhizao_Promote_window(Clone)/WindowMask(Clone)");
         GameSession.Run("click zhizao_window(Clone)/queueParentTr/QueueItem_0/box/complete_frame/model");
         Assert.True(EngineLoop.RunUntil(() => EquipmentSys.Instance.m_equip2UserEquipMap[100101].Count == 2 && info.ProducedEquips.Count == 0, 5));
         Make();
         GameSession.Shows("Not enough materials.", "general_tip_window(Clone)");
         Assert.Single(info.BuildQueue);
+
+        // The vest has no next quality: its count stays full and no upgrade is offered.
+        GameSession.Run("click zhizao_window(Clone)/queueParentTr/QueueItem_0/box/build_frame/icon");
+        GameSession.Run("click zhizao_tip_window(Clone)/panel/consume");
+        GameSession.Shows("label \"1/1\"", "zhizao_window(Clone)/panelRight/right/Scroll View");
+        Assert.Equal(1, EquipmentUpgradeMgr.Instance.GetCurrentQuality(1002));
+        Assert.False(UISys.Instance.GetWindow("zhizao/zhizao_Promote_window").m_open);
     }
 
     [Fact]

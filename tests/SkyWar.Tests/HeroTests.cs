@@ -50,6 +50,8 @@ public class HeroTests
         GameSession.Run("click confirm_ui_window(Clone)/panel/confirm");
         Assert.True(EngineLoop.RunUntil(() => hero.m_star_level == 2, 5));
         Assert.True(EngineLoop.RunUntil(() => TCoreSystem<BagSys>.Instance.GetItemNumByID(20003) == 10, 5));
+        // The wake-up window takes the hero's uid as its config id: it shows that hero.
+        GameSession.Shows(">" + hero.m_id_cfg.Name + "<", "hero_wake_up_window(Clone)/Panel/hero/quality/name");
 
         // The second slot opens at hero level 2 (ResEquipSlotList); the level 1 hero gets the tip.
         GameSession.Run("wait 1");

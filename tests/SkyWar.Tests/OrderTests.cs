@@ -35,6 +35,7 @@ public class OrderTests
         Assert.True(ok);
         Assert.Equal(rifle.RewardCoin, got.Find(g => g.IsCoin).Count);
         Assert.True(EngineLoop.RunUntil(() => bag.GetItemNumByID(10000) == coins + rifle.RewardCoin, 5));
+        GameSession.Shows("number \"" + rifle.RewardExp + "/100\"", "major_interface_window(Clone)/information/panel");
         Assert.Equal(0, TCoreSystem<EquipmentSys>.Instance.GetNumberOfEquip(rifle.DemandsList[0].Equip.Equip));
         // The freed place is filled again (407).
         Assert.True(EngineLoop.RunUntil(() => orders.GetAllOrders().Count == 5 && orders.GetOrder(1) == null, 5));
@@ -49,7 +50,7 @@ public class OrderTests
         Assert.True(EngineLoop.RunUntil(() => demands.GetAllDemands().Count == 4, 5));
         // Demands alternate rifle and vest; the role has one rifle.
         Demand demand = demands.GetAllDemands().Find(d => equips.GetNumberOfEquip(d.DemandGoods.Equip.Equip) > 0);
-        int hero = demand.Id, coins = TCoreSystem<BagSys>.Instance.GetItemNumByID(10000);
+        int hero = demand.Id, exp = demand.RewardExp, coins = TCoreSystem<BagSys>.Instance.GetItemNumByID(10000);
         zenrelin.ResEquipment wanted = demand.DemandGoods.Equip.Equip;
 
         List<Goods> got = null;
@@ -57,8 +58,9 @@ public class OrderTests
         Assert.True(EngineLoop.RunUntil(() => got != null, 5));
         Assert.Equal(wanted.basePrice * 2, got.Find(g => g.IsCoin).Count);
         Assert.True(EngineLoop.RunUntil(() => TCoreSystem<BagSys>.Instance.GetItemNumByID(10000) == coins + wanted.basePrice * 2, 5));
+        Assert.True(EngineLoop.RunUntil(() => TCoreSystem<RoleSys>.Instance.RoleExp == exp, 5));
         Assert.Equal(0, equips.GetNumberOfEquip(wanted));
-        // The freed hero is away for the server's time, then gets its next demand (the fifth made: a rifle again).
+        // The freed hero is away for the server's time, then gets its next demand (the fifth made).
         EngineLoop.RunFor(3);
         Assert.Null(demands.GetDemand(hero));
         Assert.True(EngineLoop.RunUntil(() => demands.GetDemand(hero) != null, 25));

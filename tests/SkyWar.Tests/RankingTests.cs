@@ -3,7 +3,7 @@ using SkyWarProto;
 using UnityEngine;
 using Xunit;
 
-// Ranking: on the world map (its link carries 851/853) the leaderboard, shown from role level 5,
+// Ranking: on the main land (the map link, up from login, carries 851/853) the leaderboard, shown from role level 5,
 // ranks every role the server knows by prosperity or power; a row opens that player's info.
 public class RankingTests
 {
@@ -20,10 +20,10 @@ public class RankingTests
             }
         }
         GameSession.Login(100903);
-        GameSession.Run("click major_interface_window(Clone)/enterWorldBtn");
-        // The world map's main interface shows the leaderboard once the map link is logged in.
+        // The city info pushed at login logs the map link in: the leaderboard works on the main land.
+        Assert.NotNull(TCoreSystem<WorldSys>.Instance.MyCityInfo);
         System.Func<bool> board = () => { var b = GameObject.Find("UIRoot").transform.Find("major_interface_window(Clone)/information/Leaderboard"); return b != null && b.gameObject.activeInHierarchy; };
-        Assert.True(EngineLoop.RunUntil(() => TCoreSystem<WorldMapLoginMgr>.Instance.IsLogin && UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "World" && board(), 15), "no world map");
+        Assert.True(EngineLoop.RunUntil(() => TCoreSystem<WorldMapLoginMgr>.Instance.IsLogin && board(), 15), "no map link");
         GameSession.Run("wait 1");
         GameSession.Run("click major_interface_window(Clone)/information/Leaderboard");
         GameSession.Run("wait 1");

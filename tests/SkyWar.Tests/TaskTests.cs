@@ -36,6 +36,14 @@ public class TaskTests
         EngineLoop.RunFor(0.5f);
         Assert.Equal(coins + 1300, role.Money[0]);
         GameSession.Run("click Task_ui_window(Clone)/panel/btn_close");
+
+        // A building from the shop counts at once: the server pushes the task's progress.
+        int owned = role.Buildings.Count + 1;
+        GameSession.Run("click major_interface_window(Clone)/panelButtom/game_sys/container/panel/shop");
+        GameSession.Run("click shopping_ui_window(Clone)/menu/menu_2");
+        GameSession.Run("click shopping_ui_window(Clone)/m_scroller/BuildingShopItem(Clone)");
+        GameSession.Run("click build_window(Clone)/confirm");
+        GameSession.Shows(owned < 8 ? "Own 8 buildings " + owned + "/8" : "finish", "Task_guide_window(Clone)/guide");
     }
 
     [Fact]

@@ -17,17 +17,17 @@ public class TroopTests
         Run("click fight_ui_window(Clone)/m_troopScrollView/content/CCTroopView(Clone)");
         const string hero = "click troops_compile_window(Clone)/m_heroesScrollView/SelectableHeroReuseCell(Clone)";
 
-        // The first free hero (Gale, uid 4) fills the third slot of the first troop, on the server too.
+        // The first free hero (Gale, uid 107) fills the third slot of the first troop, on the server too.
         Run(hero);
-        Assert.True(EngineLoop.RunUntil(() => role.Troops[0].aiUidHero[2] == 4, 5));
-        Assert.Equal(new[] { 1, 2, 4, 0, 0, 0 }, role.Troops[0].aiUidHero);
+        Assert.True(EngineLoop.RunUntil(() => role.Troops[0].aiUidHero[2] == 107, 5));
+        Assert.Equal(new[] { 104, 105, 107, 0, 0, 0 }, role.Troops[0].aiUidHero);
         GameSession.Shows("\"666\"", "troops_compile_window(Clone)/panel/property/zdl");
 
         // A fourth hero is beyond ResConstant 10204 (3): refused, nothing sent.
         Run(hero);
         GameSession.Shows("Troop is full", "general_tip_window(Clone)");
         Run("wait 1");
-        Assert.Equal(new[] { 1, 2, 4, 0, 0, 0 }, role.Troops[0].aiUidHero);
+        Assert.Equal(new[] { 104, 105, 107, 0, 0, 0 }, role.Troops[0].aiUidHero);
 
         Run("click troops_compile_window(Clone)/panel/edit_btn");
         Run("type team_name_window(Clone)/nameInputField");

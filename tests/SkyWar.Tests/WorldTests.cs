@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Net.Sockets;
 using Assets.UltimateIsometricToolkit.Scripts.Utils;
 using HedgehogTeam.EasyTouch;
@@ -68,6 +69,11 @@ public class WorldTests
         var world = EnterWorld();
         var home = world.MyCityInfo.WorldPosition;
 
+        // The own city shows the role's power (as the leaderboard ranks it: score x level of each hero).
+        Tap(home.x, home.y);
+        int power = GameSession.Roles.Find(Uid).Heroes.Sum(h => 1000 * h.iLevel);
+        Assert.Contains("powerTxt \"" + power + "\"", GameSession.Run("tree city_ui_window(Clone)"));
+
         Tap(50, 50);
         string city = GameSession.Run("tree city_ui_window(Clone)");
         Assert.Contains("nameTxt \"Iron Lord\"", city);
@@ -112,10 +118,11 @@ public class WorldTests
         var mine = TCoreSystem<ActorManager>.Instance.GetActorByID<WorldMine>(800001);
         System.Func<MapTroopState> troop = () => TCoreSystem<TroopSys>.Instance.GetNotEmptyTroops()[0].MapState;
 
+        // Troops march a tile a second from the role's city, which every login before this one has pushed further from the middle.
         Tap(53, 52);
         GameSession.Run("click mine_ui_window(Clone)/panel/Collect");
         GameSession.Run("click world_troops_window(Clone)/attackBtn");
-        Assert.True(EngineLoop.RunUntil(() => mine.IsOwnToMe(), 8), "the mine was not taken");
+        Assert.True(EngineLoop.RunUntil(() => mine.IsOwnToMe(), 20), "the mine was not taken");
         Assert.Equal(MapTroopState.Mineing, troop());
 
         // The digging troop cannot also attack a city.
@@ -127,7 +134,7 @@ public class WorldTests
         Tap(53, 52);
         EngineLoop.RunFor(0.5f);
         GameSession.Run("click mine_collect_ui_window(Clone)/panel/Stop");
-        Assert.True(EngineLoop.RunUntil(() => troop() == MapTroopState.Free, 8), "the troop did not come back");
+        Assert.True(EngineLoop.RunUntil(() => troop() == MapTroopState.Free, 20), "the troop did not come back");
         Assert.False(mine.HasOwner());
 
         // Free again, it marches on the city and comes back.
@@ -135,7 +142,7 @@ public class WorldTests
         GameSession.Run("click city_ui_window(Clone)/othersInfoObj/attackBtn");
         GameSession.Run("click world_troops_window(Clone)/attackBtn");
         Assert.True(EngineLoop.RunUntil(() => troop() == MapTroopState.Attack, 3), "the troop did not march");
-        Assert.True(EngineLoop.RunUntil(() => troop() == MapTroopState.Free, 8), "the troop did not come back from the city");
+        Assert.True(EngineLoop.RunUntil(() => troop() == MapTroopState.Free, 20), "the troop did not come back from the city");
         LeaveWorld();
     }
 }
