@@ -11,6 +11,10 @@
 // 7008) and a track entry (20); at a city it fights the guards (GameServer.Pve's battle; the report
 // mailed, GameServer.Mail) and turns back, at a free mine it digs (the mine becomes
 // the city's) until recalled (461 -> 462), and back home the dug amount is added to the role.
+// Protection (the stand-in's own rule): a new city is protected for ProtectionTime from its making
+// (452's uiABStartTime/uiABTime, the city object's 14006/14007); a protected city is not spied on
+// or attacked (the client shows it "Protected"), and a protected role that spies on a city or
+// attacks a city or another's mine ends its own protection, told by the own city object (170).
 using System.Collections.Generic;
 using System.Threading;
 using SkyWarProto;
@@ -18,7 +22,9 @@ using SkyWarProto;
 public partial class GameServer
 {
     private const int ObjCity = 14, ObjMine = 18;
-    private const int TextInvalidCoordinate = 202032;
+    private const int TextInvalidCoordinate = 202032, TextProtected = 202005;
+    /// <summary>How long a new city is protected, in seconds.</summary>
+    private const uint ProtectionTime = 24 * 3600;
 
     /// <summary>A city on the map: another lord's (Role null, with its own name and stock) or a role's.</summary>
     private class MapCity
@@ -78,6 +84,8 @@ public partial class GameServer
         {
             role.City = new BMCityBase();
             role.City.iUidCity = (int)role.Uid;
+            role.City.uiABStartTime = Now();
+            role.City.uiABTime = ProtectionTime;
             int size = WorldSize(), middle = size / 2, best = int.MaxValue;
             for (int x = 1; x < size; x++)
             {
@@ -95,6 +103,26 @@ public partial class GameServer
             s_cities.Add(new MapCity { Base = role.City, Role = role });
         }
         return s_cities.Find(c => c.Role == role);
+    }
+
+    private static bool IsProtected(MapCity city)
+    {
+        return Now() < city.Base.uiABStartTime + city.Base.uiABTime;
+    }
+
+    /// <summary>A protected role that spies or attacks loses its protection; its own city object tells the client.</summary>
+    private void EndProtection(ClientSession session, RoleState role)
+    {
+        MapCity city = CityOf(role);
+        if (!IsProtected(city))
+        {
+            return;
+        }
+        city.Base.uiABStartTime = city.Base.uiABTime = 0;
+        CSMsg msg = NewMsg(170, role.Uid);
+        msg.stBody.stUpdateGameObjeRsp.astobjUpdate.Add(CityObject(city));
+        Log("protection of " + role.Uid + " ended");
+        session.Send(msg);
     }
 
     [MsgHandler(451)]
@@ -215,6 +243,12 @@ public partial class GameServer
             Refuse(session, session.Role, TextInvalidCoordinate, "spy on " + body.iUidCity + ": no such city");
             return;
         }
+        if (IsProtected(city))
+        {
+            Refuse(session, session.Role, TextProtected, "spy on " + body.iUidCity + ": protected");
+            return;
+        }
+        EndProtection(session, session.Role);
         rspBody.ieUnitType = (int)CommandParamType.CPTCity;
         BMCitySnapshoot snapshot = rspBody.stCitySnapshoot;
         snapshot.szName = city.Role != null ? city.Role.Name : city.Name;
@@ -285,6 +319,15 @@ public partial class GameServer
         {
             Refuse(session, role, TextInvalidCoordinate, "march to " + body.uiUidCity + ": no such target");
             return;
+        }
+        if (!toMine && IsProtected(city))
+        {
+            Refuse(session, role, TextProtected, "march to " + body.uiUidCity + ": protected");
+            return;
+        }
+        if (!toMine || mine.OwnerCity != 0 && mine.OwnerCity != (int)role.Uid)
+        {
+            EndProtection(session, role);
         }
         BMPoint home = CityOf(role).Base.stPos;
         Army army = new Army { Id = ++s_lastArmyId, Role = role, Link = session, Troop = troop, Mine = toMine ? mine : null, City = toMine ? null : city };

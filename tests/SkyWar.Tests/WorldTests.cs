@@ -79,6 +79,8 @@ public class WorldTests
         Assert.Contains("nameTxt \"Iron Lord\"", city);
         Assert.Contains("powerTxt \"3200\"", city);
         GameSession.Run("click city_ui_window(Clone)/othersInfoObj/spyBtn");
+        GameSession.Shows("You are under protection. Scout anyway?", "confirm_ui_window(Clone)");
+        GameSession.Run("click confirm_ui_window(Clone)/panel/confirm");
         Assert.True(EngineLoop.RunUntil(() => Open("world/scout_report_window"), 5), "no scout report");
         GameSession.Shows("x \"50\"", "scout_report_window(Clone)/panel/zuobiao");
         GameSession.Run("click scout_report_window(Clone)/panel/close");
@@ -125,7 +127,10 @@ public class WorldTests
     [Fact]
     public void ATroopHoldsAMineUntilRecalledCannotAttackMeanwhileThenMarchesOnACity()
     {
-        EnterWorld();
+        // A new role's city is protected from its first login: the main land shows the shield's countdown.
+        GameSession.Login(100830);
+        GameSession.Shows("shieldCountDownTxt \"23:", "major_interface_window(Clone)/shieldPanelObj");
+        EnterWorld(100830);
         var mine = TCoreSystem<ActorManager>.Instance.GetActorByID<WorldMine>(800001);
         System.Func<MapTroopState> troop = () => TCoreSystem<TroopSys>.Instance.GetNotEmptyTroops()[0].MapState;
 
@@ -148,11 +153,13 @@ public class WorldTests
         Assert.True(EngineLoop.RunUntil(() => troop() == MapTroopState.Free, 20), "the troop did not come back");
         Assert.False(mine.HasOwner());
 
-        // Free again, it marches on the city and comes back.
+        // Free again, it marches on the city (the role's new city is protected: the attack is confirmed) and comes back.
         Tap(50, 50);
         GameSession.Run("click city_ui_window(Clone)/othersInfoObj/attackBtn");
         GameSession.Run("click world_troops_window(Clone)/attackBtn");
+        GameSession.Run("click confirm_ui_window(Clone)/panel/confirm");
         Assert.True(EngineLoop.RunUntil(() => troop() == MapTroopState.Attack, 3), "the troop did not march");
+        Assert.Contains("no active object", GameSession.Run("tree major_interface_window(Clone)/shieldPanelObj"));
         Assert.True(EngineLoop.RunUntil(() => troop() == MapTroopState.Free, 20), "the troop did not come back from the city");
         LeaveWorld();
     }
