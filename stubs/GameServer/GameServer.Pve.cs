@@ -6,7 +6,7 @@
 // battle is logged in the codec's battle log form (BattleLogSnapshoot, zlib-compressed) and a win
 // clears the level (role property push) and gives its drops. Patrol (353 -> 354) sends a free troop
 // to a cleared level, patrol complete (355 -> 356) ends it once the level's time has passed, and the
-// box (357 -> 358) gives the drops and frees the troop. A refusal is the error push (8).
+// box (357 -> 358), once that time has passed, gives the drops and frees the troop. A refusal is the error push (8).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -16,7 +16,7 @@ using zenrelin;
 
 public partial class GameServer
 {
-    private const int PatrolState = 2, PatrolCompleteState = 3;
+    private const int PatrolState = 2, PatrolCompleteState = 3, TextOnPatrol = 1653;
     /// <summary>ResBuffList: the plain strike (skill display 1) every attack is logged as.</summary>
     private const int StrikeBuff = 1;
 
@@ -182,7 +182,7 @@ public partial class GameServer
         ResHeroPveLevel level = troop == null ? null : TableLoader.Instance.GetEntry<ResHeroPveLevelList>(troop.iGateID) as ResHeroPveLevel;
         if (level == null || troop.ieState != PatrolState || Now() < troop.uiTimeStart + level.Time)
         {
-            Refuse(session, session.Role, 201301, "patrol complete of troop " + req.stBody.stDungeonsPatrolCompleteRep.iUidTroops);
+            Refuse(session, session.Role, TextOnPatrol, "patrol complete of troop " + req.stBody.stDungeonsPatrolCompleteRep.iUidTroops);
             return;
         }
         troop.ieState = PatrolCompleteState;
@@ -194,13 +194,15 @@ public partial class GameServer
     private void OnDungeonBox(ClientSession session, CSMsg req)
     {
         TroopsInfo troop = session.Role.Troops.Find(t => t.iUidTroops == req.stBody.stDungeonsGetBoxReq.iUidTroops);
-        if (troop == null || troop.ieState != PatrolCompleteState)
+        ResHeroPveLevel level = troop == null ? null : TableLoader.Instance.GetEntry<ResHeroPveLevelList>(troop.iGateID) as ResHeroPveLevel;
+        // The client ends a patrol with its own countdown (nothing sends 355): one whose time has passed is complete too.
+        if (level == null || troop.ieState != PatrolCompleteState && (troop.ieState != PatrolState || Now() < troop.uiTimeStart + level.Time))
         {
-            Refuse(session, session.Role, 201301, "box of troop " + req.stBody.stDungeonsGetBoxReq.iUidTroops);
+            Refuse(session, session.Role, TextOnPatrol, "box of troop " + req.stBody.stDungeonsGetBoxReq.iUidTroops);
             return;
         }
         CSMsg rsp = NewReply(req);
-        GiveDrops(session, TableLoader.Instance.GetEntry<ResHeroPveLevelList>(troop.iGateID) as ResHeroPveLevel, rsp.stBody.stDungeonsGetBoxRsp.stRewardGoods);
+        GiveDrops(session, level, rsp.stBody.stDungeonsGetBoxRsp.stRewardGoods);
         troop.ieState = (int)TroopState.Free;
         session.Send(rsp);
     }
