@@ -3,7 +3,8 @@
 // from the folder the code's asset paths name, under 002_SkyWarProto/. Art with no file loads as a blank placeholder.
 // A space in an object name is written %20; a value of a [Serializable] class (a field or a list element) is
 // {field=value ...} (';' between elements); an event field set to @path:Type.Method (or Type.Method(value), with the
-// argument set in the editor) gets a persistent listener (as wired in the editor).
+// argument set in the editor) gets a persistent listener (as wired in the editor). The word `inactive` among an
+// object's components marks it saved inactive (a template or a panel that the code shows on demand).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -78,6 +79,7 @@ namespace UnityEngine
             var lines = File.ReadAllLines(file).Select(l => l.Trim()).Where(l => l.Length > 0 && !l.StartsWith("#") && !l.StartsWith("//")).ToList();
             var objLines = new List<(string path, List<Type> types)>();
             var fieldLines = new List<(string path, string assign, int no)>();
+            var inactive = new HashSet<string>();
             foreach (var line in lines)
             {
                 int sp = line.IndexOf(' ');
@@ -87,6 +89,7 @@ namespace UnityEngine
                 var types = new List<Type>();
                 foreach (var name in rest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
                 {
+                    if (name == "inactive") { inactive.Add(Norm(path)); continue; }
                     var t = ResolveType(name);
                     if (t == null) Debug.LogWarning($"{file}: unknown component type '{name}'");
                     else types.Add(t);
@@ -103,6 +106,7 @@ namespace UnityEngine
                 foreach (var t in types)
                     if (t != typeof(RectTransform) && t != typeof(Transform)) go.AddComponent(t);
             }
+            foreach (var path in inactive) objects[path].m_ActiveSelf = false;
             foreach (var (path, assign, _) in fieldLines)
             {
                 try { Assign(objects[Norm(path)], assign, root); }
