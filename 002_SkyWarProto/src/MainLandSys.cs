@@ -53,6 +53,7 @@ public class MainLandSys : TCoreSystem<MainLandSys>
         events.AddListener<ConfirmBuildEvent>(OnConfirmBuild);
         events.AddListener<CancelBuildEvent>(OnCancelBuild);
         events.AddListener<EditBuildingEvent>(OnEditBuilding);
+        events.AddListener<EditAnotherBuildingEvent>(OnEditAnotherBuilding);
         events.AddListener<ConfirmEditEvent>(OnConfirmEdit);
         events.AddListener<CancelEditEvent>(OnCancelEdit);
         events.AddListener<NewDemandCreatedEvent>(OnNewDemandCreated);
@@ -86,6 +87,7 @@ public class MainLandSys : TCoreSystem<MainLandSys>
         events.RemoveListener<ConfirmBuildEvent>(OnConfirmBuild);
         events.RemoveListener<CancelBuildEvent>(OnCancelBuild);
         events.RemoveListener<EditBuildingEvent>(OnEditBuilding);
+        events.RemoveListener<EditAnotherBuildingEvent>(OnEditAnotherBuilding);
         events.RemoveListener<ConfirmEditEvent>(OnConfirmEdit);
         events.RemoveListener<CancelEditEvent>(OnCancelEdit);
         events.RemoveListener<NewDemandCreatedEvent>(OnNewDemandCreated);
@@ -223,6 +225,16 @@ public class MainLandSys : TCoreSystem<MainLandSys>
         ((MainLandOpState)m_Fsm.CurrentStateObject).SelectedObject = evt.Building;
         TCoreSystem<EventSys>.Instance.Publish(GameEvents.Get<ExitNormalStateEvent>());
         TCoreSystem<UISys>.Instance.OpenWindow(MoveWindow, true, UILayer.Dynamic);
+    }
+
+    /// <summary>
+    /// A tap on another movable building in edit mode: the current building goes back to its origin,
+    /// as on cancel, and the tapped one is edited, as from its move button.
+    /// </summary>
+    private void OnEditAnotherBuilding(EditAnotherBuildingEvent evt)
+    {
+        OnCancelEdit(null);
+        OnEditBuilding(new EditBuildingEvent { Building = evt.AnotherBuilding });
     }
 
     /// <summary>

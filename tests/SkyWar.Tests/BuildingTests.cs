@@ -3,7 +3,8 @@ using Xunit;
 
 // Building on the main land: shop -> placement (MainLandSys build mode) -> build request (211) ->
 // the new building on the land, the price off the top bar; a taken place is refused by the client;
-// then moved (edit mode, 213); a second kind is built, and a kind at its headquarters limit refused.
+// then moved (edit mode, 213; a tap on another building moves that one instead); a second kind is
+// built, and a kind at its headquarters limit refused.
 public class BuildingTests
 {
     [Fact]
@@ -35,11 +36,19 @@ public class BuildingTests
         GameSession.Shows("num \"" + (gold - 1000) + "\"", "TopBarWindow(Clone)/gold");
 
         // Moved (the building window's move button) to a free cell by the road: the server keeps the new place.
+        // While the oil well moves, the headquarters tapped can't be moved (a tip); the weapon factory tapped
+        // is moved instead, the well back at its place.
         GameSession.Run("click Building/oilwell(Clone)");
         GameSession.Run("click ResBuilding_ui_window(Clone)/panelLeft/left/building_window_base/move_btn");
         GameSession.Run("click RoadPoint/Corner3");
+        GameSession.Run("click Building/homebase(Clone)");
+        GameSession.Shows("This building cannot be moved.", "general_tip_window(Clone)");
+        GameSession.Run("click Building/factory(Clone)");
+        BuildingViewComponent well = BuildingSys.Instance.GetExistingBuildingsByCfgId(10)[0].BuildingViewComponent;
+        Assert.Equal(new[] { 18, 10 }, new[] { well.m_LogicX, well.m_LogicY });
+        GameSession.Run("click RoadPoint/Corner3");
         GameSession.Run("click move_building_window(Clone)/ok");
-        Assert.True(EngineLoop.RunUntil(() => GameSession.Roles.Find(100931).Buildings.Exists(b => b.iUidBuilding % 1000 == 10 && b.iX == 4 && b.iY == -4), 5));
+        Assert.True(EngineLoop.RunUntil(() => GameSession.Roles.Find(100931).Buildings.Exists(b => b.iUidBuilding % 1000 == 2 && b.iX == 4 && b.iY == -4), 5));
 
         // A second weapon factory (production tab; two at headquarters Lv 1); a second oil well waits for Lv 2.
         GameSession.Run("click " + shop);
