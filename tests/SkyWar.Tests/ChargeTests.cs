@@ -28,8 +28,10 @@ public class ChargeTests
         Assert.Contains("bonus \"60\"", tree);
         Assert.Contains("product_name \"300 Diamonds\"", tree);
         Assert.Contains("bonus \"30\"", tree);
+        // Only the packages stand in the list: its cells come from their own view.
+        Assert.Equal(TCoreSystem<TableLoader>.Instance.GetTable<zenrelin.ResDiamondList>().Count, System.Text.RegularExpressions.Regex.Matches(tree, "ChargeCard\\(Clone\\)").Count);
 
-        Assert.Contains("call sdk pay", GameSession.Run("click charge_ui_window(Clone)/Scroller/cellViewPrefab_1(Clone)") + GameSession.Run("wait 2"));
+        Assert.Contains("call sdk pay", GameSession.Run("click charge_ui_window(Clone)/Scroller/ChargeCard(Clone)") + GameSession.Run("wait 2"));
         Assert.False(open("chongzhi/charge_result_ui_window"));
         Assert.Equal(diamonds, TCoreSystem<BagSys>.Instance.GetItemNumByID(10020));
         GameSession.Run("click charge_ui_window(Clone)/background/btn_close");
@@ -46,7 +48,7 @@ public class ChargeTests
         EngineLoop.RunFor(1);
         var codes = new System.Collections.Generic.List<eResultInfo>();
 
-        GameSession.Run("click charge_ui_window(Clone)/Scroller/cellViewPrefab_1(Clone)");
+        GameSession.Run("click charge_ui_window(Clone)/Scroller/ChargeCard(Clone)");
         // The debug channel's store cancels; the store's later success report is checked with billing.
         var game = BELNELIOMgr.Instance.m_onPay;
         BELNELIOMgr.Instance.m_onPay = d => { codes.Add(d.m_eErrorCode); game(d); };

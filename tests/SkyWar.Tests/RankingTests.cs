@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using SkyWarProto;
 using UnityEngine;
 using Xunit;
@@ -30,14 +31,23 @@ public class RankingTests
         GameSession.Run("click ranking_ui_window(Clone)/TabCtrl/tab1");
         int rivalPower = GameSession.Roles.Find(100913).Heroes.Sum(h => 1000 * h.iLevel);
         GameSession.Shows("combat \"" + rivalPower + "\"", "ranking_ui_window(Clone)");
+        GameSession.Shows("Text \"Power\"", "ranking_ui_window(Clone)/TabCtrl");
         string tree = GameSession.Run("tree ranking_ui_window(Clone)");
         Assert.True(tree.IndexOf("name \"rival\"") < tree.IndexOf("name \"ranker\"") || !tree.Contains("name \"ranker\""), tree);
         Assert.True(int.Parse(((HandleRankingWindow)TCoreSystem<UISys>.Instance.GetWindow("Ranking/ranking_ui_window")).MyRank.text) > 1);
 
-        GameSession.Run("click ranking_ui_window(Clone)/panel/scroll_view/cellViewPrefab(Clone)");
-        GameSession.Shows("Name \"rival\"", "view_other_window(Clone)");
-        GameSession.Shows("Power \"" + rivalPower + "\"", "view_other_window(Clone)");
-        GameSession.Run("click view_other_window(Clone)/close");
+        // Only the page's real rows stand in the list (its cells come from their own view), and each opens its player.
+        string[] names = Regex.Matches(tree, "\n *name \"(.*)\"").Cast<Match>().Select(m => m.Groups[1].Value).ToArray();
+        Assert.Equal(System.Math.Min(GameSession.Roles.All.Count(), 10), names.Length);
+        Assert.Equal(names.Length, Regex.Matches(tree, "RankingCell\\(Clone\\)").Count);
+        for (int row = 1; row <= names.Length; row++)
+        {
+            GameSession.Run("click ranking_ui_window(Clone)/panel/scroll_view/RankingCell(Clone)#" + row);
+            GameSession.Shows("Name \"" + names[row - 1] + "\"", "view_other_window(Clone)");
+            if (names[row - 1] == "rival")
+                GameSession.Shows("Power \"" + rivalPower + "\"", "view_other_window(Clone)");
+            GameSession.Run("click view_other_window(Clone)/close");
+        }
         GameSession.Run("click ranking_ui_window(Clone)/panel/btn_close");
     }
 }
