@@ -8,7 +8,8 @@ using UnityEngine;
 /// The start of the game, on the boot scene's object "_GameRoot". Awake creates every
 /// [RegisterSystem] system (its TCoreSystem instance), sets their execute order and initializes
 /// them; each frame it drives their Update, FixedUpdate and LateUpdate; on quit it uninitializes
-/// them in reverse order. Start loads the Login scene.
+/// them in reverse order. Start sets up the GM console's key listener (outside a release build)
+/// and loads the Login scene.
 /// </summary>
 public class GameRoot : MonoBehaviour
 {
@@ -84,6 +85,11 @@ public class GameRoot : MonoBehaviour
 
     private void Start()
     {
+        // The GM console's key listener, as the GM button, outside a release build.
+        if (!Constants.RELEASE)
+        {
+            GMWindowWakeupListener.Setup();
+        }
         TCoreSystem<SceneMgr>.Instance.LoadScene("Login");
     }
 

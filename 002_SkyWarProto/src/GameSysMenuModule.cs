@@ -47,7 +47,7 @@ public class GameSysMenuModule : BaseUIModule
         Transform shopTr = rect_trans.FindChild("shop");
         Transform taskTr = rect_trans.FindChild("task");
         Transform heroTr = rect_trans.FindChild("hero");
-        Transform exploreTr = rect_trans.FindChild("trade");
+        Transform exploreTr = Find("container/trade");
         Transform fubenTr = rect_trans.FindChild("fuben");
         Transform mailTr = rect_trans.FindChild("mail");
 
@@ -93,7 +93,8 @@ public class GameSysMenuModule : BaseUIModule
 
     /// <summary>
     /// In the world scene the hero, trade, fuben, task and shop entries are always hidden, and mail
-    /// is left as it is; other scenes show each entry only if its system is unlocked. The position
+    /// is left as it is; other scenes show trade, which opens at every level, and each other entry
+    /// only if its system is unlocked. The position
     /// is set again after this, because the hidden offset depends on how many entries are active.
     /// </summary>
     void RefreshEntriesForCurrentScene()
@@ -102,7 +103,7 @@ public class GameSysMenuModule : BaseUIModule
         if (TCoreSystem<SceneMgr>.Instance.CurrentSceneController is WorldSceneController)
         {
             Transform heroTr = rect_trans.FindChild("hero");
-            Transform tradeTr = rect_trans.FindChild("trade");
+            Transform tradeTr = Find("container/trade");
             Transform fubenTr = rect_trans.FindChild("fuben");
             Transform taskTr = rect_trans.FindChild("task");
             Transform shopTr = rect_trans.FindChild("shop");
@@ -115,6 +116,7 @@ public class GameSysMenuModule : BaseUIModule
         }
         else
         {
+            SetActive(Find("container/trade"), true);
             ReloadGameSysEntries();
         }
         SetGameSysPos();

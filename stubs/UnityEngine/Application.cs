@@ -112,12 +112,16 @@ namespace UnityEngine
         None = 0, Tab = 9, Return = 13, BackQuote = 96, S = 115, UpArrow = 273, DownArrow = 274
     }
 
-    /// <summary>Input state: no keyboard, mouse or touch screen here, so nothing is pressed and the pointer stays at the origin.</summary>
+    /// <summary>Input state: no mouse or touch screen here, so the pointer stays at the origin; the keyboard is the host's
+    /// PressKey: the key goes down in the next frame and up in the one after.</summary>
     public static class Input
     {
+        static KeyCode s_Key;
+        static int s_DownFrame = -2;
+        public static void PressKey(KeyCode key) { s_Key = key; s_DownFrame = Time.frameCount + 1; }
         public static Vector3 mousePosition => Vector3.zero;
-        public static bool GetKeyDown(KeyCode key) => false;
-        public static bool GetKeyUp(KeyCode key) => false;
+        public static bool GetKeyDown(KeyCode key) => key == s_Key && Time.frameCount == s_DownFrame;
+        public static bool GetKeyUp(KeyCode key) => key == s_Key && Time.frameCount == s_DownFrame + 1;
         public static bool GetMouseButtonDown(int button) => false;
         public static int touchCount => 0;
         public static Touch[] touches => new Touch[0];

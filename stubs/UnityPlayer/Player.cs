@@ -10,6 +10,8 @@
 //                     the device's native side (its sign-in, which this host lacks): delivers MESSAGE
 //                     to METHOD of the active object named OBJECT, as UnitySendMessage does; the
 //                     user gives the answer (e.g. "send ZendeRixRoot LoginCallBack 1;1;fb-user")
+//   key KEYCODE       presses the key (a UnityEngine.KeyCode name, e.g. BackQuote) as a keyboard does: down
+//                     for one frame, up in the next
 //   quit              quits; so does the end of the input
 // PATH is looked up under UIRoot first, then from the scene roots; "name#N" in a PATH picks the
 // N-th active sibling of that name (list cells share names). Frames keep running while
@@ -122,6 +124,18 @@ public static class Player
                 return true;
             case "send":
                 Send(rest);
+                return true;
+            case "key":
+                KeyCode key;
+                if (!Enum.TryParse(rest, out key))
+                {
+                    Console.WriteLine("[player] key needs a key name: " + command);
+                    return true;
+                }
+                Input.PressKey(key);
+                EngineLoop.Frame();
+                EngineLoop.Frame();
+                Console.WriteLine("[player] pressed " + key);
                 return true;
             default:
                 Console.WriteLine("[player] unknown command: " + command);

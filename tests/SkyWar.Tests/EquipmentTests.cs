@@ -94,6 +94,12 @@ public class EquipmentTests
         Assert.True(EngineLoop.RunUntil(() => onSale != null, 5));
         Assert.False(onSale.Value);
         Assert.Equal(1, bagVest.AvailableCount);
+
+        // The main interface's Trade button opens the market at level 1; its close shuts it.
+        GameSession.Run("click major_interface_window(Clone)/panelButtom/game_sys/container/trade");
+        GameSession.Shows("priceTxt \"100\"", "trade_ui_window(Clone)/panel/right/Scroll View");
+        GameSession.Run("click trade_ui_window(Clone)/panel/close");
+        GameSession.Shows("no active object", "trade_ui_window(Clone)");
     }
 
     [Fact]

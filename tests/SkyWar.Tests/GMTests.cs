@@ -2,7 +2,7 @@ using Xunit;
 using UnityEngine;
 
 // GM console (main interface's GM button): a server command (391 -> 392) runs on the role's state
-// and its result is printed; "cli" commands run the client handlers; unknown ones say so.
+// and its result is printed; "cli" commands run the client handlers; unknown ones say so; the back-quote key closes it.
 public class GMTests
 {
     [Fact]
@@ -31,6 +31,8 @@ public class GMTests
         Assert.Contains("level 2, exp 50", text);
         Assert.Contains("BaseVersion:", text);
         Assert.Contains("unknown command: fly", text);
-        TCoreSystem<UISys>.Instance.CloseWindow("gm_ui_window", WindowFlag.None);
+        // The console closes with its key (back-quote).
+        GameSession.Run("key BackQuote");
+        Assert.Contains("no active object", GameSession.Run("tree gm_ui_window(Clone)"));
     }
 }

@@ -44,7 +44,7 @@ public class MailTests
         WorldTests.EnterWorld(100905);
         WorldTests.Tap(46, 53);
         GameSession.Run("click city_ui_window(Clone)/othersInfoObj/attackBtn");
-        GameSession.Run("click world_troops_window(Clone)/attackBtn");
+        GameSession.Run("click world_troops_window(Clone)/panel/player/Attack_btn");
         GameSession.Run("click confirm_ui_window(Clone)/panel/confirm");
         Assert.True(EngineLoop.RunUntil(() => TCoreSystem<MailSys>.Instance.m_report_unread_num > 0, 15), "no battle report");
 

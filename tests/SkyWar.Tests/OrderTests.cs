@@ -14,6 +14,11 @@ public class OrderTests
         var orders = TCoreSystem<OrderSystem>.Instance;
         var bag = TCoreSystem<BagSys>.Instance;
         Assert.True(EngineLoop.RunUntil(() => orders.GetAllOrders().Count == 5, 5));
+        // The main interface's Orders button opens them at level 1; the window's close shuts it.
+        GameSession.Run("click major_interface_window(Clone)/panelButtom/game_sys/container/order");
+        GameSession.Shows("orderNameTxt \"Garrison supply\"", "order_ui_window(Clone)");
+        GameSession.Run("click order_ui_window(Clone)/panelRight/right/close_btn");
+        GameSession.Shows("no active object", "order_ui_window(Clone)");
         // Order 1 asks for the role's one rifle, order 2 for a vest it does not have.
         Order rifle = orders.GetOrder(1), vest = orders.GetOrder(2);
         Assert.True(rifle.IsSatisfied());

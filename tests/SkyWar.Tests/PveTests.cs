@@ -15,6 +15,11 @@ public class PveTests
 
         Run("click major_interface_window(Clone)/panelButtom/game_sys/container/panel/fuben");
         Run("click fuben_window(Clone)/scroller/PveLevelItem(Clone)");
+        // The troop window stands in for the levels window until its close brings them back.
+        Assert.Contains("no active object", Run("tree fuben_window(Clone)"));
+        Run("click fuben_troops_window(Clone)/panel/close_btn");
+        GameSession.Shows("PveLevelItem", "fuben_window(Clone)");
+        Run("click fuben_window(Clone)/scroller/PveLevelItem(Clone)");
         Run("click fuben_troops_window(Clone)/challengeButton");
         string replay = "";
         // Played fast-forward, as the fight window's speed button sets Time.timeScale; the replay's end puts 1 back.

@@ -137,15 +137,20 @@ public class WorldTests
         // Troops march a tile a second from the role's city, which every login before this one has pushed further from the middle.
         Tap(53, 52);
         GameSession.Run("click mine_ui_window(Clone)/panel/Collect");
-        GameSession.Run("click world_troops_window(Clone)/attackBtn");
+        // The picker's one button reads the mine's word.
+        Assert.Contains("Text \"Collect\"", GameSession.Run("tree world_troops_window(Clone)/panel/player/Attack_btn"));
+        GameSession.Run("click world_troops_window(Clone)/panel/player/Attack_btn");
         Assert.True(EngineLoop.RunUntil(() => mine.IsOwnToMe(), 20), "the mine was not taken");
         Assert.Equal(MapTroopState.Mineing, troop());
 
         // The digging troop cannot also attack a city.
         Tap(50, 50);
         GameSession.Run("click city_ui_window(Clone)/othersInfoObj/attackBtn");
-        GameSession.Run("click world_troops_window(Clone)/attackBtn");
+        GameSession.Run("click world_troops_window(Clone)/panel/player/Attack_btn");
         GameSession.Shows("This troop is collecting at a mine.", "general_tip_window(Clone)");
+        // The refused picker stays open until its close.
+        GameSession.Run("click world_troops_window(Clone)/panel/close_btn");
+        GameSession.Shows("no active object", "world_troops_window(Clone)");
 
         Tap(53, 52);
         EngineLoop.RunFor(0.5f);
@@ -156,7 +161,7 @@ public class WorldTests
         // Free again, it marches on the city (the role's new city is protected: the attack is confirmed) and comes back.
         Tap(50, 50);
         GameSession.Run("click city_ui_window(Clone)/othersInfoObj/attackBtn");
-        GameSession.Run("click world_troops_window(Clone)/attackBtn");
+        GameSession.Run("click world_troops_window(Clone)/panel/player/Attack_btn");
         GameSession.Run("click confirm_ui_window(Clone)/panel/confirm");
         Assert.True(EngineLoop.RunUntil(() => troop() == MapTroopState.Attack, 3), "the troop did not march");
         Assert.Contains("no active object", GameSession.Run("tree major_interface_window(Clone)/shieldPanelObj"));
