@@ -73,6 +73,8 @@ public class WorldTests
         Tap(home.x, home.y);
         int power = GameSession.Roles.Find(Uid).Heroes.Sum(h => 1000 * h.iLevel);
         Assert.Contains("powerTxt \"" + power + "\"", GameSession.Run("tree city_ui_window(Clone)"));
+        GameSession.Run("click city_ui_window(Clone)/panel/close_btn");
+        GameSession.Shows("no active object", "city_ui_window(Clone)");
 
         Tap(50, 50);
         string city = GameSession.Run("tree city_ui_window(Clone)");
