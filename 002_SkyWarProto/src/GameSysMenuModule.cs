@@ -94,8 +94,8 @@ public class GameSysMenuModule : BaseUIModule
     /// <summary>
     /// In the world scene the hero, trade, fuben, task and shop entries are always hidden, and mail
     /// is left as it is; other scenes show trade, which opens at every level, and each other entry
-    /// only if its system is unlocked. The position
-    /// is set again after this, because the hidden offset depends on how many entries are active.
+    /// only if its system is unlocked. The position is set again after this, because the hidden
+    /// offset depends on how many entries are active.
     /// </summary>
     void RefreshEntriesForCurrentScene()
     {
