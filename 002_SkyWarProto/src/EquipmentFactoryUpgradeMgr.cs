@@ -155,6 +155,9 @@ public class EquipmentFactoryUpgradeMgr : TCoreSystem<EquipmentFactoryUpgradeMgr
     {
         List<ResEquipment> equipList = new List<ResEquipment> ();
         ResEquipmentFactoryUpgradeCfg upgradeCfg = GetEquipmentFactoryUpgradeCfg (buildingId, level);
+        if (upgradeCfg == null) {
+            return equipList; // the top level has no next level to unlock
+        }
         ResEquipment equip = null;
         List<int> serieList = upgradeCfg.unlockEquipID;//这个工厂现在比较解锁的装备
         for (int j = 0; j < serieList.Count; j++) {

@@ -66,6 +66,8 @@ public class BuildingTests
         const string info = "HomeBaseInfo_ui_window(Clone)/panelLeft/left/building_window_base/";
         GameSession.Run("click Building/homebase(Clone)");
         GameSession.Run("click " + info + "upgrade_btn");
+        // The limits are the shop's: one oil well at Lv1, one more at Lv2.
+        GameSession.Shows("Resource buildings: 1 (+1)", "HomeBaseUpgrade_ui_window(Clone)/panel/res_limit");
         GameSession.Run("click HomeBaseUpgrade_ui_window(Clone)/panel/upgrade_btn");
         Assert.True(EngineLoop.RunUntil(() => homebase.IsUpgrading && bag.GetItemNumByID(10000) == 100, 5));
         GameSession.Run("click Building/homebase(Clone)");

@@ -27,6 +27,8 @@ public class EquipmentTests
     [Fact]
     public void TheFactoryMakesFromMaterialsAndRefusesAFullQueueAndMissingMaterial()
     {
+        // At headquarters Lv3, which lets the factory reach its top level, Lv4.
+        GameSession.Roles.Create(100505, "maker", null).Buildings[0].iLevel = 3;
         GameSession.Login(100505);
         Building factory = Open(2, "zhizao/zhizao_window");
         // An item's help button opens its make details: attributes and materials (bag/needed).
@@ -64,10 +66,33 @@ public class EquipmentTests
         Assert.Equal(1, EquipmentUpgradeMgr.Instance.GetCurrentQuality(1002));
         Assert.False(UISys.Instance.GetWindow("zhizao/zhizao_Promote_window").m_open);
 
-        // The upgrade window's confirm starts the factory's upgrade.
-        GameSession.Run("click zhizao_window(Clone)/panelLeft/left/building_window_base/upgrade_btn");
-        GameSession.Run("click zhizao_upgrade_window(Clone)/panel/determine");
-        Assert.True(EngineLoop.RunUntil(() => factory.Info.IsUpgrading, 5));
+        // The upgrade window shows each level's upgrade and its confirm starts it: Lv1 within the free
+        // time, then for diamonds (GM console) up to Lv4, where the confirm says it is the top.
+        const string left = "zhizao_window(Clone)/panelLeft/left/building_window_base/";
+        GameSession.Run("click major_interface_window(Clone)/gm_btn");
+        GameSession.Run("type gm_ui_window(Clone)/inputField setmoney 10020 100");
+        GameSession.Run("click gm_ui_window(Clone)/submit");
+        UISys.Instance.CloseWindow("gm_ui_window", WindowFlag.None);
+        string[] prices = { "200", "400", "800", "1600" }, times = { "00:01:00", "00:10:00", "00:30:00", "01:00:00" };
+        for (int level = 1; level <= 4; level++)
+        {
+            Open(2, "zhizao/zhizao_window");
+            GameSession.Run("click " + left + "upgrade_btn");
+            GameSession.Shows("Text2 \"Lv" + (level + 1) + "\"", "zhizao_upgrade_window(Clone)/panel/title");
+            GameSession.Shows("Text \"" + prices[level - 1] + "\"", "zhizao_upgrade_window(Clone)/panel/determine");
+            GameSession.Shows("Text \"" + times[level - 1] + "\"", "zhizao_upgrade_window(Clone)/panel/time");
+            GameSession.Run("click zhizao_upgrade_window(Clone)/panel/determine");
+            if (level == 4)
+                break;
+            Assert.True(EngineLoop.RunUntil(() => factory.Info.IsUpgrading, 5));
+            Open(2, "zhizao/zhizao_window");
+            GameSession.Run("click " + left + (level == 1 ? "free_btn" : "finish_btn"));
+            if (level > 1)
+                GameSession.Run("click confirm_ui_window(Clone)/panel/confirm");
+            Assert.True(EngineLoop.RunUntil(() => factory.Info.Level == level + 1, 5));
+        }
+        GameSession.Shows("This building cannot be upgraded further.", "general_tip_window(Clone)");
+        Assert.False(factory.Info.IsUpgrading);
     }
 
     [Fact]

@@ -10,8 +10,11 @@ public class TroopTests
     [Fact]
     public void CompileAndRenameTroop()
     {
+        // Three more heroes (ResHeroList 101-103): seven, one more than a troop's six slots.
+        RoleState role = GameSession.Roles.Create(100171, "captain", null);
+        for (int id = 101; id <= 103; id++)
+            role.Heroes.Add(new SkyWarProto.HeroInfo { iUidHero = id, iCfgID = id, iLevel = 1, iStarLevel = 1, iHP = 1000, iHPMax = 1000, iVIT = 100 });
         GameSession.Login(100171);
-        RoleState role = GameSession.Roles.Find(100171);
         Run("click major_interface_window(Clone)/panelButtom/game_sys/container/panel/hero");
         Run("click hero_ui_window(Clone)/adjust_troop");
         Run("click fight_ui_window(Clone)/m_troopScrollView/content/CCTroopView(Clone)");
@@ -28,11 +31,16 @@ public class TroopTests
         GameSession.Shows("Same race: attack +5%", "troops_compile_window(Clone)/troopBuffPanel");
         Run("click troops_compile_window(Clone)/troopBuffPanel/close_btn");
 
-        // A fourth hero is beyond ResConstant 10204 (3): refused, nothing sent.
+        // The troop takes heroes up to the six it shows (ResConstant 10204); a seventh is refused, nothing sent.
+        foreach (int uid in new[] { 106, 103, 102 })
+        {
+            Run(hero);
+            Assert.True(EngineLoop.RunUntil(() => role.Troops[0].aiUidHero.Contains(uid), 5));
+        }
         Run(hero);
         GameSession.Shows("Troop is full", "general_tip_window(Clone)");
         Run("wait 1");
-        Assert.Equal(new[] { 104, 105, 107, 0, 0, 0 }, role.Troops[0].aiUidHero);
+        Assert.Equal(new[] { 104, 105, 107, 106, 103, 102 }, role.Troops[0].aiUidHero);
 
         Run("click troops_compile_window(Clone)/panel/edit_btn");
         Run("type team_name_window(Clone)/nameInputField");
@@ -42,5 +50,8 @@ public class TroopTests
         Run("click team_name_window(Clone)/panel/confirm_btn");
         Assert.True(EngineLoop.RunUntil(() => role.Troops[0].szName == "Vanguard", 5));
         GameSession.Shows("Vanguard", "troops_compile_window(Clone)/panel/edit_btn");
+        // Back in the command centre the troop shows its six of six.
+        Run("click troops_compile_window(Clone)/panel/close_btn");
+        GameSession.Shows("\"6/6\"", "fight_ui_window(Clone)/m_troopScrollView/content/CCTroopView(Clone)");
     }
 }
