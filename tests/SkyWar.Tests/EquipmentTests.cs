@@ -5,7 +5,7 @@ using Xunit;
 
 // The equipment jobs through their windows and TradeSys against the in-process server: the factory
 // makes two equipments from the bag's steel plates, refuses a full queue and a make without material,
-// finishes and hands over a make, which raises the rifle's quality (not the vest's, which has no next); the store lists the bag by tab and race and puts equipment on
+// finishes and hands over a make, which raises the rifle's quality (not the vest's, which has no next), and is upgraded level by level to its top; the store lists the bag by tab and race and puts equipment on
 // sale at a price the sell window keeps in range; the market sells and refuses a price out of range.
 public class EquipmentTests
 {
