@@ -70,8 +70,8 @@ public class HandleHomeBaseUpgradeWindow : BaseWindow {
 
         m_build_info = TCoreSystem<TableLoader>.Instance.GetEntry<zenrelin.ResBuildingShopList>(m_currentBuilding.Config.ID) as zenrelin.ResBuildingShop;
         m_curLv_info = TCoreSystem<TableLoader>.Instance.GetEntry<zenrelin.ResHomeBaseUpgradeList>(m_level) as zenrelin.ResHomeBaseUpgrade;
-        // This is null at the highest level. InitUnlockBuildingData indexes it without a check,
-        // but GetVisitLimitStr handles null.
+        // This is null at the highest level (so is m_upgrade_cfg): nothing is unlocked, no time or
+        // cost is shown, and the upgrade button's check refuses.
         m_nextLv_info = TCoreSystem<TableLoader>.Instance.GetEntry<zenrelin.ResHomeBaseUpgradeList>(m_level + 1) as zenrelin.ResHomeBaseUpgrade;
         m_upgrade_cfg = TCoreSystem<TableLoader>.Instance.GetEntry<zenrelin.ResBuildingUpgradeList>(TCoreSystem<BuildingSys>.Instance.GetUpgradeCfgID(m_currentBuilding.Config.ID, m_level)) as zenrelin.ResBuildingUpgrade;
 
@@ -107,6 +107,10 @@ public class HandleHomeBaseUpgradeWindow : BaseWindow {
 
     private void InitCost() {
         zenrelin.ResItem res_item;
+        if (m_upgrade_cfg == null) {
+            SetLabel(Find("panel/upgrade_btn/Text"), "");
+            return;
+        }
         // Only the first cost entry is shown. An empty cost list would throw here.
         res_item = TCoreSystem<TableLoader>.Instance.GetEntry<zenrelin.ResItemList>(m_upgrade_cfg.cost[0].id) as zenrelin.ResItem;
 
@@ -147,7 +151,7 @@ public class HandleHomeBaseUpgradeWindow : BaseWindow {
 
         // Time is shortened by decoration buff 33 and rounded up. For example, 3600 s with a 0.25
         // buff gives ceil(2700) = 2700 s.
-        float left_time = Mathf.Ceil(m_upgrade_cfg.upgrade_time * (1 - TCoreSystem<BuildingSys>.Instance.GetDecorationBuff(33) ) );
+        float left_time = m_upgrade_cfg == null ? 0 : Mathf.Ceil(m_upgrade_cfg.upgrade_time * (1 - TCoreSystem<BuildingSys>.Instance.GetDecorationBuff(33) ) );
         SetLabel(Find("panel/time/Text"), TextData.GetText(100007, new string[] { GameUtils.FormatLeftTimeStr((int)left_time, 2) }));
     }
 
@@ -193,7 +197,7 @@ public class HandleHomeBaseUpgradeWindow : BaseWindow {
 
         // Both rows are assumed to list building_limit in the same index order, and the next row
         // must be at least as long as the current one.
-        for (int i = 0; i < m_curLv_info.building_limit.Count; i++) {
+        for (int i = 0; m_nextLv_info != null && i < m_curLv_info.building_limit.Count; i++) {
             if(m_curLv_info.building_limit[i].num < m_nextLv_info.building_limit[i].num) {
                 int id = TCoreSystem<BuildingSys>.Instance.GetBuildingIDByLimitIndex(i);
                 // The count is the number of extra copies allowed. For example, a limit of 2

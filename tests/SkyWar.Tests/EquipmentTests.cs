@@ -5,7 +5,7 @@ using Xunit;
 
 // The equipment jobs through their windows and TradeSys against the in-process server: the factory
 // makes two equipments from the bag's steel plates, refuses a full queue and a make without material,
-// finishes and hands over a make, which raises the rifle's quality (not the vest's, which has no next), and is upgraded level by level to its top; the store lists the bag by tab and race and puts equipment on
+// finishes and hands over a make, which raises the rifle's quality (not the vest's, which has no next), and is upgraded level by level to its top, where the headquarters' upgrade window opens too; the store lists the bag by tab and race and puts equipment on
 // sale at a price the sell window keeps in range; the market sells and refuses a price out of range.
 public class EquipmentTests
 {
@@ -93,6 +93,11 @@ public class EquipmentTests
         }
         GameSession.Shows("This building cannot be upgraded further.", "general_tip_window(Clone)");
         Assert.False(factory.Info.IsUpgrading);
+
+        // The headquarters at its top level, Lv3: its upgrade window shows the limits as they stay.
+        GameSession.Run("click Building/homebase(Clone)");
+        GameSession.Run("click HomeBaseInfo_ui_window(Clone)/panelLeft/left/building_window_base/upgrade_btn");
+        GameSession.Shows("Resource buildings: 2\"", "HomeBaseUpgrade_ui_window(Clone)/panel/res_limit");
     }
 
     [Fact]
