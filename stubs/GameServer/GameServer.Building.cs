@@ -2,7 +2,8 @@
 // shop price and places the building where asked if the cells are free and the headquarters level
 // allows one more of the kind; move (213 -> 214) likewise; upgrade (201 -> 202) pays
 // the next level's cost and starts the timer; cancel (203 -> 204) refunds it; instant (205 -> 206)
-// pays diamonds for the time left; complete (207 -> 208) raises the level once the time is up.
+// pays diamonds for the time left; complete (207 -> 208) raises the level once the time is up, and a
+// resource building's production is pushed after its build and the end of its upgrade (GameServer.Collect).
 // Paid and refunded currencies are pushed as bag updates (170); a build that moves a task pushes the tasks (22).
 using System.Collections.Generic;
 using SkyWarProto;
@@ -36,6 +37,7 @@ public partial class GameServer
         rsp.stBody.stBuildingBuildRsp.stInfo = building;
         Log("built " + shop.name + " " + building.iUidBuilding + " at " + body.iX + "," + body.iY + " for " + shop.price + "; left " + ItemCount(role, shop.pricetype));
         session.Send(rsp);
+        PushOutput(session, role, new List<MapBuilding> { building });
         PushGoods(session, role, new List<int> { shop.pricetype });
         PushTaskProgress(session, role);
     }
@@ -120,12 +122,13 @@ public partial class GameServer
             return;
         }
         AddItem(session.Role, DiamondItem, -diamonds);
-        FinishUpgrade(building);
+        FinishUpgrade(session.Role, building);
         CSMsg rsp = NewReply(req);
         rsp.stBody.stImUpLevelRsp.iUidBuilding = building.iUidBuilding;
         rsp.stBody.stImUpLevelRsp.iCurLevel = building.iLevel;
         Log("finished " + building.iUidBuilding + " now for " + diamonds + " diamonds: level " + building.iLevel);
         session.Send(rsp);
+        PushOutput(session, session.Role, new List<MapBuilding> { building });
         PushGoods(session, session.Role, new List<int> { DiamondItem });
     }
 
@@ -139,12 +142,13 @@ public partial class GameServer
             Log("complete " + req.stBody.stBuildingUpLevelCompleteReq.iUidBuilding + ": not due");
             return;
         }
-        FinishUpgrade(building);
+        FinishUpgrade(session.Role, building);
         CSMsg rsp = NewMsg(CSMsgID.CS_MSGID_BUILDINGUPLEVELCOMPLETE_RSP, session.Role.Uid);
         rsp.stBody.stBuildingUpLevelCompleteRsp.iUidBuilding = building.iUidBuilding;
         rsp.stBody.stBuildingUpLevelCompleteRsp.iCurLevel = building.iLevel;
         Log("upgrade " + building.iUidBuilding + " complete: level " + building.iLevel);
         session.Send(rsp);
+        PushOutput(session, session.Role, new List<MapBuilding> { building });
     }
 
     private MapBuilding UpgradingBuilding(ClientSession session, int uid)
@@ -153,8 +157,9 @@ public partial class GameServer
         return building != null && building.uiTimeUpdateStart != 0 ? building : null;
     }
 
-    private static void FinishUpgrade(MapBuilding building)
+    private static void FinishUpgrade(RoleState role, MapBuilding building)
     {
+        CountOutputToNow(role, building);
         building.iLevel++;
         building.uiTimeUpdateStart = 0;
     }

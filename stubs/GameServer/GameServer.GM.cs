@@ -1,8 +1,9 @@
 // Stand-in for the game server (not the server): the GM commands the client's console sends
-// (391 -> 392, "name uid args... "): setmoney uid itemID count (sets a currency or bag item, push
-// 170), addroleexp uid exp (the role's exp, levelling up by ResLevelList, push of the role's level
-// and exp), addheros uid fromID toID (the ResHeroList heroes in that range the role lacks, hero
-// push). The reply's text tells what was done, or why not.
+// (391 -> 392, "name uid args... ": the user types "name args...", the console puts the role's uid
+// in): setmoney itemID count (sets a currency or bag item, push 170), addroleexp exp (the role's
+// exp, levelling up by ResLevelList, push of the role's level and exp), addheros fromID toID (the
+// ResHeroList heroes in that range the role lacks, hero push). The reply's text tells what was
+// done, or why not; a command with other arguments is answered with its usage, as the user types it.
 using System.Collections.Generic;
 using SkyWarProto;
 using zenrelin;
@@ -18,18 +19,28 @@ public partial class GameServer
         session.Send(rsp);
     }
 
+    /// <summary>Each command's arguments as the user types them, after its name.</summary>
+    private static readonly Dictionary<string, string> s_gmUsages = new Dictionary<string, string>
+    {
+        { "setmoney", "itemID count" }, { "addroleexp", "exp" }, { "addheros", "fromID toID" },
+    };
+
     private string RunGMCommand(ClientSession session, string[] args)
     {
         uint uid;
         int a = 0, b = 0;
-        if (args.Length < 3 || !uint.TryParse(args[1], out uid) || !int.TryParse(args[2], out a) || (args.Length > 3 && !int.TryParse(args[3], out b)))
+        string usage;
+        bool known = s_gmUsages.TryGetValue(args[0], out usage);
+        if (known && (args.Length != 2 + usage.Split(' ').Length || !int.TryParse(args[2], out a) || (args.Length > 3 && !int.TryParse(args[3], out b))))
         {
-            return "usage: " + args[0] + " uid number [number]";
+            return "usage: " + args[0] + " " + usage;
         }
+        // The console puts the uid in; an unknown one is no role.
+        uint.TryParse(args.Length > 1 ? args[1] : "", out uid);
         RoleState role = Roles.Find(uid);
         if (role == null || session.Role != role)
         {
-            return "no role " + args[1] + " on this link";
+            return "no role " + uid + " on this link";
         }
         switch (args[0])
         {

@@ -2,7 +2,8 @@
 // heroes a recruit type can give (333 -> 334) and a recruit (335 -> 336): the cost is read from
 // ResBuildingRecruitList at the level of the role's recruit office and taken from the bag (push
 // 170); the hero is the most likely one of the type's ResRatedropList pool that the role lacks (a
-// hero it already has gives its soul stones instead) and joins the role (push 171). A recruit the
+// hero it already has gives its soul stones instead) and joins the role with full health and stamina
+// (RoleState.AddHero; push 171 with its HP and stamina). A recruit the
 // role cannot pay, or a type with no draws left, is answered with hero 0 (refused).
 // Star up (321 -> 322) pays the ResHeroWakeUpList cost of the hero's star; equip on (323), off (325)
 // and switch all (327) change the hero's grooves. A refused request is answered with the hero as it
@@ -246,17 +247,10 @@ public partial class GameServer
         return true;
     }
 
-    /// <summary>The new hero joins the role, and the client's HeroSys through the hero update push.</summary>
+    /// <summary>The new hero joins the role (RoleState.AddHero), and the client's HeroSys through the hero update push.</summary>
     private void AddHero(ClientSession session, RoleState role, ResHero cfg)
     {
-        HeroInfo hero = new HeroInfo();
-        // One hero per config (HeroSys indexes both), so the uid is the config id, as the wake-up window reads it.
-        hero.iUidHero = cfg.ID;
-        hero.iCfgID = cfg.ID;
-        hero.iLevel = 1;
-        hero.iStarLevel = cfg.Star;
-        role.Heroes.Add(hero);
-        PushHero(session, role, hero);
+        PushHero(session, role, role.AddHero(cfg.ID));
     }
 
     private void PushHero(ClientSession session, RoleState role, HeroInfo hero)
@@ -270,6 +264,8 @@ public partial class GameServer
         AddPro(pro.stProList, (int)enPROPERTY_TYPE.PRO_HERO_LEVEL, hero.iLevel);
         AddPro(pro.stProList, (int)enPROPERTY_TYPE.PRO_HERO_STAR_LEVEL, hero.iStarLevel);
         AddPro(pro.stProList, (int)enPROPERTY_TYPE.PRO_HERO_EXP, hero.iExp);
+        AddPro(pro.stProList, (int)enPROPERTY_TYPE.PRO_HERO_HP, hero.iHP);
+        AddPro(pro.stProList, (int)enPROPERTY_TYPE.PRO_HERO_VIT, hero.iVIT);
         body.astHeroList.Add(pro);
         body.iHeroListRef = 1;
         session.Send(msg);

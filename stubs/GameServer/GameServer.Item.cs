@@ -1,6 +1,7 @@
 // Stand-in for the game server (not the server): using an item (129 -> 130). A potion (ResItemList
 // attr0 = the HP one restores) used on a hero (target type 1, the hero's uid) takes the count from
-// the bag (push 170) and heals the hero up to its max HP (push CS_UPDATEOBJ_HEROINFO_RSP). Using more
+// the bag (push 170) and heals the hero up to its max HP, the Health the client computes and shows
+// for it now (RoleState.ClientHero, with what it wears; push CS_UPDATEOBJ_HEROINFO_RSP). Using more
 // than the bag holds, an item with no effect or an unknown hero is refused: the reply comes alone and
 // nothing changes.
 using System;
@@ -34,6 +35,7 @@ public partial class GameServer
 
         AddGood(session, role, good.iCfgID, -body.iUseCount);
 
+        hero.iHPMax = role.ClientHero(hero).m_hero_attr.m_total_value.Health;
         hero.iHP = Math.Min(hero.iHPMax, hero.iHP + item.attr0 * body.iUseCount);
         CSMsg heroMsg = NewMsg((int)CSMsgCmd.CS_UPDATEOBJ_HEROINFO_RSP, role.Uid);
         CSUpdateObjHeroInfoRsp heroBody = heroMsg.stBody.stUpdateObjHeroInfoRsp;

@@ -137,6 +137,7 @@ public partial class GameServer
         makeInfos.astBuildingMakeInfoList = role.BuildingMakeInfos;
         makeInfos.iBuildingMakeInfoListRef = role.BuildingMakeInfos.Count;
         session.Send(msg);
+        PushOutput(session, role, role.Buildings);
 
         msg = NewMsg((int)MSG.MSG_LOGIN_BACKPACKET_MGR_RSP, uid);
         BackPacketMgr bag = msg.stBody.stLoginBackpacketMgrRsp.stBackPacketMgr;

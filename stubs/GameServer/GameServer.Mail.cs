@@ -1,7 +1,8 @@
 // Stand-in for the game server (not the server): the mail job. Each role keeps its mails
 // (RoleState.Mails, CSMailContent: brief + attachments/battle log); list (422 -> 423), extract the
 // attachments (424 -> 425), unread count (426 -> 427), detail (428 -> 429) and read all (430 -> 431).
-// A new role gets two system mails; an attack on a city (GameServer.World) its battle report, pushed (421). An extract of a mail with nothing (left) attached is refused
+// A new role gets two system mails; an attack on a city (GameServer.World) a battle report to the
+// attacker and to the defending role, each pushed (421) if the role is logged in. An extract of a mail with nothing (left) attached is refused
 // with the error push (8) and left unanswered.
 using System.Collections.Generic;
 using SkyWarProto;
@@ -50,25 +51,33 @@ public partial class GameServer
         return mail;
     }
 
-    /// <summary>A battle report of the role's attack, its fight record packed in: kept and told to the role's game link (421).</summary>
-    private static void AddBattleReport(RoleState role, BattleLogSnapshoot log, string enemy, int enemyHead)
+    /// <summary>A battle report to the role that fought on that camp (0 attacked, 1 defended), its fight record packed in:
+    /// kept, and told to the role's game link (421) if the role is logged in there.</summary>
+    private static void AddBattleReport(RoleState role, int camp, BattleLogSnapshoot log, string enemy, int enemyHead)
     {
         CSMailContent mail = NewMail(role, MailReport);
         mail.stextra.acdata = Compress(log);
         CSMailBriefInfo brief = mail.stbrief;
-        brief.ibattype = 1;
+        // MailCardCellView: battle type 1 reads "Attack", another "Defence".
+        brief.ibattype = camp + 1;
         brief.szenemy = enemy;
         brief.ienmyHeadID = enemyHead;
-        brief.iresult = log.stbattleData.cwinCampUid == 0 ? 1 : 0;
+        brief.iresult = log.stbattleData.cwinCampUid == camp ? 1 : 0;
         CSMsg msg = NewMsg(421, role.Uid);
         msg.stBody.stMailNewRsp.stbrief = brief;
+        ClientSession link = role.GameLink;
+        if (link == null || link.Role != role)
+        {
+            // Not logged in: the report is listed at the next login.
+            return;
+        }
         try
         {
-            role.GameLink.Send(msg);
+            link.Send(msg);
         }
         catch (System.Exception)
         {
-            // Not online: the report is listed at the next login.
+            // The link closed meanwhile.
         }
     }
 

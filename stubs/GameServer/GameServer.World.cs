@@ -6,11 +6,15 @@
 // objects (170: type 14 city, 18 mine); moving the city (453) onto a free tile pays its cost and is
 // told with 454, onto a taken or outside tile it is refused (8); spying (457 -> 458) answers the
 // city's snapshot (a mine query: the mine's stock); the army info (469 -> 470) lists the role's
-// troops on the map. A troop sent out (459 -> 460: to a city or a mine) marches over time at
-// MarchSpeed from the role's city, shown as a troop object (15) with its troop's map state (7, attr
-// 7008) and a track entry (20); at a city it fights the guards (GameServer.Pve's battle; the report
-// mailed, GameServer.Mail) and turns back, at a free mine it digs (the mine becomes
-// the city's) until recalled (461 -> 462), and back home the dug amount is added to the role.
+// troops on the map. A troop sent out (459 -> 460: to a city or a mine) marches from the role's city
+// at the troop's speed as the client computes it (the game's Troop of its heroes: the slowest hero's
+// Speed), taking the time the troop picker shows (the distance in metres over the speed, rounded),
+// shown as a troop object (15) with its troop's map state (7, attr 7008) and a track entry (20); at
+// a city it fights the guards (GameServer.Pve's battle; the report mailed to the attacker and, for a
+// role's city, to the defender, GameServer.Mail) and turns back, at a free mine it digs (the mine
+// becomes the city's) until recalled (461 -> 462), and back home the dug amount is added to the role:
+// what the mine's collect window shows, the mine's speed (per hour) times the time dug, rounded, up
+// to the troop's load and the mine's stock.
 // Protection (the stand-in's own rule): a new city is protected for ProtectionTime from its making
 // (452's uiABStartTime/uiABTime, the city object's 14006/14007); a protected city is not spied on
 // or attacked (the client shows it "Protected"), and a protected role that spies on a city or
@@ -18,6 +22,7 @@
 using System.Collections.Generic;
 using System.Threading;
 using SkyWarProto;
+using UnityEngine;
 
 public partial class GameServer
 {
@@ -259,15 +264,13 @@ public partial class GameServer
         session.Send(rsp);
     }
 
-    /// <summary>Map tiles a marching troop covers per second, times 10 (ResConstant 10702, GameUtils.GetTroopSpeedInIsoCoordinate).</summary>
-    private const int MarchSpeed = 10;
     private const int ObjTroop = 15, ObjTroopData = 7, ObjTrack = 20, TroopMapStateAttr = 7008;
     private const int TextTroopBusy = 202033;
 
     /// <summary>A troop out on the map. State is its ExpeditionState (1 to a mine, 2 to a city, 4/6 back) or 7 while digging.</summary>
     private class Army
     {
-        public int Id, State;
+        public int Id, State, Speed;
         public RoleState Role;
         public ClientSession Link;
         public TroopsInfo Troop;
@@ -288,7 +291,7 @@ public partial class GameServer
         List<BMArmy> list = rsp.stBody.stBMGetArmyInfoRsp.astBMArmyList;
         foreach (Army army in s_armies.FindAll(a => a.Role == session.Role))
         {
-            BMArmy info = new BMArmy { uiUidArmy = (uint)army.Id, uiUidRole = army.Role.Uid, iUidTroop = army.Troop.iUidTroops, iEArmyObjective = Objective(army), iSpeed = MarchSpeed };
+            BMArmy info = new BMArmy { uiUidArmy = (uint)army.Id, uiUidRole = army.Role.Uid, iUidTroop = army.Troop.iUidTroops, iEArmyObjective = Objective(army), iSpeed = army.Speed };
             info.stPointTarget.ix = army.ToX;
             info.stPointTarget.iy = army.ToY;
             list.Add(info);
@@ -330,7 +333,8 @@ public partial class GameServer
             EndProtection(session, role);
         }
         BMPoint home = CityOf(role).Base.stPos;
-        Army army = new Army { Id = ++s_lastArmyId, Role = role, Link = session, Troop = troop, Mine = toMine ? mine : null, City = toMine ? null : city };
+        Army army = new Army { Id = ++s_lastArmyId, Role = role, Link = session, Troop = troop, Mine = toMine ? mine : null, City = toMine ? null : city,
+            Speed = ClientTroop(role, troop).GetSpeed() };
         session.Send(NewReply(req));
         March(army, toMine ? 1 : 2, home.ix, home.iy, toMine ? mine.X : city.Base.stPos.ix, toMine ? mine.Y : city.Base.stPos.iy, null);
         s_armies.Add(army);
@@ -422,7 +426,7 @@ public partial class GameServer
     }
 
     /// <summary>The troop against the city's guards (a role's city: its first troop at home) in the PVE's plain battle;
-    /// the attacker gets the battle report, with both sides' lords, heroes and hp left for the fight record's head.</summary>
+    /// the attacker gets the battle report, and the defending role its own, with both sides' lords, heroes and hp left for the fight record's head.</summary>
     private void Fight(Army army)
     {
         MapCity city = army.City;
@@ -460,7 +464,11 @@ public partial class GameServer
         data.itroopsRef = data.iBatEndTroopsRef = 2;
         data.iBatEndHerosRef = data.astBatEndHeros.Count;
         Fighter head = fighters.Find(f => f.Snap.ccampUid == 1);
-        AddBattleReport(army.Role, log, name, head != null ? head.Snap.icfgID : 0);
+        AddBattleReport(army.Role, 0, log, name, head != null ? head.Snap.icfgID : 0);
+        if (city.Role != null)
+        {
+            AddBattleReport(city.Role, 1, log, army.Role.Name, fighters[0].Snap.icfgID);
+        }
         Log("troop " + army.Troop.iUidTroops + " of " + army.Role.Uid + " fought " + name + ": " + (data.cwinCampUid == 0 ? "won" : "lost") + " in " + log.astround.Count + " rounds");
     }
 
@@ -478,9 +486,10 @@ public partial class GameServer
         }
         if (army.State == 7)
         {
-            // Dug at the mine's speed (per hour) since the troop got there, up to the mine's stock.
+            // Dug at the mine's speed (per hour) since the troop got there, as HandleMineCollectInfoWindow counts it.
             zenrelin.ResMapMine row = MineRow(army.Mine);
-            int dug = (int)System.Math.Min(row.Number, (long)row.Speed * (Now() - army.Start) / 3600);
+            int load = System.Math.Min(ClientTroop(army.Role, army.Troop).GetLoads(row.Item == (int)Goods.ResourceType.Coin), row.Number);
+            int dug = System.Math.Min(load, Mathf.RoundToInt((Now() - army.Start) * (row.Speed / 3600f)));
             army.Mine.OwnerCity = 0;
             mineObj = MineObject(army.Mine);
             AddGood(army.Link, army.Role, row.Item, dug);
@@ -489,10 +498,26 @@ public partial class GameServer
         March(army, army.Mine != null ? 6 : 4, x, y, home.ix, home.iy, mineObj);
     }
 
+    /// <summary>As the troop picker times a march (HandleWorldTroopSelectWindow.OnSelectTroop), at least a second.</summary>
     private static uint ArriveTime(Army army)
     {
-        double distance = System.Math.Sqrt((army.ToX - army.FromX) * (army.ToX - army.FromX) + (army.ToY - army.FromY) * (army.ToY - army.FromY));
-        return army.Start + (uint)System.Math.Max(1, (int)(distance / (MarchSpeed / (float)ConstantData.GetValue(10702))));
+        float distance = GameUtils.GetMapDistance(new Vector2(army.FromX, army.FromY), new Vector2(army.ToX, army.ToY));
+        return army.Start + (uint)System.Math.Max(1, Mathf.RoundToInt(distance / army.Speed));
+    }
+
+    /// <summary>The troop as the client models it: the game's Troop of its heroes (RoleState.ClientHero), for its speed and load.</summary>
+    private static Troop ClientTroop(RoleState role, TroopsInfo info)
+    {
+        Troop troop = new Troop();
+        for (int slot = 0; slot < info.aiUidHero.Count; slot++)
+        {
+            HeroInfo hero = role.Heroes.Find(h => h.iUidHero == info.aiUidHero[slot]);
+            if (hero != null)
+            {
+                troop.AddHero(role.ClientHero(hero), slot);
+            }
+        }
+        return troop;
     }
 
     private static int Objective(Army army)
@@ -513,7 +538,7 @@ public partial class GameServer
         CSMsg msg = NewMsg(170, army.Role.Uid);
         CSUpdateGameObjeRsp body = msg.stBody.stUpdateGameObjeRsp;
         bool home = army.State == 5;
-        GameObjInfo troop = MapObject(ObjTroop, army.Id, new[] { 15003, (int)army.Role.Uid, 15007, army.State, 15008, MarchSpeed,
+        GameObjInfo troop = MapObject(ObjTroop, army.Id, new[] { 15003, (int)army.Role.Uid, 15007, army.State, 15008, army.Speed,
             15010, army.FromX, 15011, army.FromY, 15012, army.ToX, 15013, army.ToY, 15016, (int)army.Start });
         troop.stProList.astProString.Add(new ProString { iIDPro = 15005, szValStr = army.Role.Name });
         troop.stProList.iProStringRef = 1;

@@ -1,9 +1,11 @@
 // Stand-in for the game server (not the server): one role's state, kept in memory and changed only
 // by the requests the server answers. The lists hold the game's own message types, so what the
-// client is sent is this state as it stands.
+// client is sent is this state as it stands. A hero's attributes are the ones the client shows: the
+// game's own Hero model computes them (ClientHero), and a hero joins with full health and stamina.
 using System;
 using System.Collections.Generic;
 using SkyWarProto;
+using zenrelin;
 
 public class RoleState
 {
@@ -65,7 +67,7 @@ public class RoleState
         AddBuilding((int)BuildingID.CommandCenter, 12, 0).iLevel = 2;
         for (int i = 0; i < 4; i++)
         {
-            Heroes.Add(new HeroInfo { iUidHero = 104 + i, iCfgID = 104 + i, iLevel = 1, iStarLevel = 1, iHP = 1000, iHPMax = 1000, iVIT = 100 });
+            AddHero(104 + i);
         }
         Troops.Add(new TroopsInfo { iUidTroops = 0, aiUidHero = new List<int> { 104, 105, 0, 0, 0, 0 }, iUidHeroRef = 6 });
         Troops.Add(new TroopsInfo { iUidTroops = 1, aiUidHero = new List<int> { 0, 0, 0, 0, 0, 0 }, iUidHeroRef = 6 });
@@ -83,6 +85,54 @@ public class RoleState
         Heroes[3].iHP = 40;
         Goods.Add(new GoodInfo { iUidGood = 10030, iCfgID = 10030, iCount = 2 });
         Goods.Add(new GoodInfo { iUidGood = 10031, iCfgID = 10031, iCount = 1 });
+    }
+
+    /// <summary>A hero joins at level 1 and its config's star, with full health (its Health, the HP max) and full stamina.
+    /// One hero per config (HeroSys indexes both), so the uid is the config id, as the wake-up window reads it.</summary>
+    public HeroInfo AddHero(int cfgID)
+    {
+        HeroInfo hero = new HeroInfo { iUidHero = cfgID, iCfgID = cfgID, iLevel = 1 };
+        hero.iStarLevel = ((ResHero)TableLoader.Instance.GetEntry<ResHeroList>(cfgID)).Star;
+        hero.iHP = hero.iHPMax = ClientHero(hero).m_hero_attr.m_total_value.Health;
+        hero.iVIT = ConstantData.GetValue(ConstantSystem.TYPE.HERO_VIT_MAX);
+        Heroes.Add(hero);
+        return hero;
+    }
+
+    /// <summary>The hero as the client models it: the game's Hero from its config, level and star, with the equipment
+    /// of its chosen set added as Hero.UpdateEquipsAttr adds it (health, speed and load; the suit ratio from
+    /// ResEquipSuitList at the lowest quality once enough are worn). Its HP is the stored one, without regeneration.</summary>
+    public Hero ClientHero(HeroInfo info)
+    {
+        Hero hero = new Hero(info);
+        HeroEquipInfo equips = HeroEquips.Find(e => e.iUidHero == info.iUidHero);
+        if (equips == null)
+        {
+            return hero;
+        }
+        HeroAttribute worn = new HeroAttribute();
+        int count = 0, lowest = int.MaxValue;
+        foreach (EquipGrooveInfo groove in equips.iSelContainerID == 0 ? equips.astGrooveList : equips.astGrooveList2)
+        {
+            // An equipment's uid is its config id (GameServer.AddItem).
+            ResEquipment equip = TableLoader.Instance.GetEntry<ResEquipmentList>(groove.iUidEquip) as ResEquipment;
+            if (equip != null)
+            {
+                worn.Health += equip.health;
+                worn.Speed += equip.speed;
+                worn.Load += equip.load;
+                lowest = Math.Min(lowest, equip.qualityID);
+                count++;
+            }
+        }
+        hero.m_hero_attr.m_equip_base_attr = worn;
+        ResEquipSuit suit = count < ConstantData.GetValue(ConstantSystem.TYPE.HERO_SUIT_MATCH) ? null
+            : TableLoader.Instance.GetEntry<ResEquipSuitList>(lowest) as ResEquipSuit;
+        if (suit != null)
+        {
+            hero.m_hero_attr.m_equip_suit_ratio = suit.Properties * 0.001f;
+        }
+        return hero;
     }
 
     /// <summary>A building uid ends in its config id (MapBuilding_Ext.GetBuildingCfgID): serial * 1000 + cfgID.</summary>
