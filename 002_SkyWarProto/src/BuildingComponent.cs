@@ -391,7 +391,8 @@ public abstract class BuildingComponent : ActorComponent
 
     private void _HideBubbleView(BuildingBubbleView v)
     {
-        TCoreSystem<HudDisplaySys>.Instance.UnBind(BuildingOutputIconAnchorTr);
+        // Kept (not destroyed with its binding): a bubble under another one shows again when that one goes.
+        TCoreSystem<HudDisplaySys>.Instance.UnBind(BuildingOutputIconAnchorTr, false);
         v.gameObject.SetActive(false);
         v.OnHide();
     }

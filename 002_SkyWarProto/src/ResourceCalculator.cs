@@ -39,8 +39,9 @@ public class ResourceCalculator
         get
         {
             uint time_now = TCoreSystem<CountdownSys>.Instance.GetCurrentTime();
-            // Time is unsigned, so a base time later than now would wrap to a huge elapsed value.
-            int num = m_baseNum + Mathf.FloorToInt((time_now - m_baseTime) * m_speed);
+            // A base time from the server can be ahead of this clock (whole seconds since the login's
+            // server time): nothing is made before it.
+            int num = m_baseNum + (time_now > m_baseTime ? Mathf.FloorToInt((time_now - m_baseTime) * m_speed) : 0);
 
             if(num > m_capacity) {
                 num = m_capacity;

@@ -107,19 +107,38 @@ public class BuildingTests
         Assert.True(EngineLoop.RunUntil(() => homebase.Level == 3 && bag.GetItemNumByID(10020) == 83, 5));
     }
 
-    // An oil well that has produced for three hours (6000 an hour) is collected through its bubble:
-    // the server's amount, capped at the capacity, goes to the bag; right after, below the minimum, the bubble is gone.
+    // An oil well that has produced for three hours (6000 an hour, full at 1000) is upgraded (free
+    // within the free time): from then it makes 12000 an hour up to 2000, and the count its window
+    // shows is what a collect through its bubble gives (the server's amount, within a second's
+    // output: the client's clock may be a second behind); right after, below the minimum, the bubble is gone.
     [Fact]
-    public void CollectingAnOilWellAddsWhatItProducedAndNotBelowTheMinimum()
+    public void AnUpgradedOilWellsCollectAddsTheCountItShowsAndNotBelowTheMinimum()
     {
         RoleState role = GameSession.Roles.Create(100934, "miner", null);
         int well = role.AddBuilding(10, 18, 10).iUidBuilding;
         role.BuildingMakeInfos.Add(new SkyWarProto.BuildingMakeInfo { iUidBuilding = well, uiTimeMakeStart = (uint)System.DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 3 * 3600 });
         GameSession.Login(100934);
         var bag = TCoreSystem<BagSys>.Instance;
+        BuildingInfo info = TCoreSystem<BuildingSys>.Instance.GetBuildingInfo(well);
+        const string window = "ResBuilding_ui_window(Clone)/panelLeft/left/building_window_base/";
+        GameSession.Run("click Building/oilwell(Clone)");
+        GameSession.Run("click " + window + "upgrade_btn");
+        GameSession.Run("click ResBuilding_upgrade_window(Clone)/panel/upgrade_btn");
+        Assert.True(EngineLoop.RunUntil(() => info.IsUpgrading, 5));
+        GameSession.Run("click Building/oilwell(Clone)");
+        GameSession.Run("click " + window + "free_btn");
+        Assert.True(EngineLoop.RunUntil(() => info.Level == 2, 5));
+
+        GameSession.Run("wait 3");
+        GameSession.Run("click Building/oilwell(Clone)");
+        string shown = GameSession.Run("tree ResBuilding_ui_window(Clone)/panelRight/right/capacity/number");
+        int count = int.Parse(System.Text.RegularExpressions.Regex.Match(shown, "\"(\\d+)/2000\"").Groups[1].Value);
+        Assert.True(count > 1000, shown);
         int oil = bag.GetItemNumByID(10001);
         Assert.Contains("clicked", GameSession.Run("click HudPanel/buildingOutput/building_output(Clone)/icon"));
-        Assert.True(EngineLoop.RunUntil(() => bag.GetItemNumByID(10001) == oil + 1000, 5));
+        Assert.True(EngineLoop.RunUntil(() => bag.GetItemNumByID(10001) > oil, 5));
+        Assert.InRange(bag.GetItemNumByID(10001) - oil - count, -4, 4);
+        GameSession.Run("click ResBuilding_ui_window(Clone)/panelRight/right/close_btn");
         Assert.Null(GameObject.Find("HudPanel/buildingOutput/building_output(Clone)"));
     }
 }

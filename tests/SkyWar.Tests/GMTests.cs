@@ -23,6 +23,10 @@ public class GMTests
         GameSession.Run("click gm_ui_window(Clone)/submit");
         GameSession.Run("type gm_ui_window(Clone)/inputField cli fly");
         Assert.Contains("cmd not registered:fly", GameSession.Run("click gm_ui_window(Clone)/submit"));
+        // The usage line says what the user types (the console puts the uid in).
+        GameSession.Run("type gm_ui_window(Clone)/inputField setmoney 10000");
+        GameSession.Run("click gm_ui_window(Clone)/submit");
+        GameSession.Shows("usage: setmoney itemID count", "gm_ui_window(Clone)/resultText");
         GameSession.Run("type gm_ui_window(Clone)/inputField fly 1");
         GameSession.Run("click gm_ui_window(Clone)/submit");
         GameSession.Shows("unknown command: fly", "gm_ui_window(Clone)/resultText");

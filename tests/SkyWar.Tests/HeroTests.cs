@@ -27,6 +27,10 @@ public class HeroTests
         // The pool (ResRatedropList 1) gives Ada (101), then Brutus (102), then Ada's souls.
         Assert.NotNull(TCoreSystem<HeroSys>.Instance.GetHeroWithCfgID(101));
         Assert.NotNull(TCoreSystem<HeroSys>.Instance.GetHeroWithCfgID(102));
+        // A recruit joins with full health (the Health the client computes for it), so it carries its load.
+        Hero ada = TCoreSystem<HeroSys>.Instance.GetHeroWithCfgID(101).data;
+        Assert.Equal(ada.m_hero_attr.m_total_value.Health, ada.HP);
+        Assert.True(ada.GetLoads() > 0);
         Assert.Equal(souls + 30, bag.GetItemNumByID(20003));
 
         // A sixth draw is refused by the client: no request, no cost.

@@ -19,10 +19,11 @@ public class SettingsTests
     }
 
     [Fact]
-    public void APotionHealsTheHeroAndOneTheBagLacksCannotBeUsed()
+    public void APotionHealsTheHeroUpToItsHealthAndOneTheBagLacksCannotBeUsed()
     {
+        var role = GameSession.Roles.Create(101121, "healer", null);
+        role.Goods.Add(new SkyWarProto.GoodInfo { iUidGood = 10033, iCfgID = 10033, iCount = 1 });
         GameSession.Login(101121);
-        var role = GameSession.Roles.Find(101121);
         // The menu shows the entries unlocked at the role's level (ResOpenFunctionList): tasks open at 3.
         var menu = GameSession.Run("tree major_interface_window(Clone)/panelButtom/game_sys/container/panel");
         Assert.Contains("Heroes", menu);
@@ -45,5 +46,10 @@ public class SettingsTests
         GameSession.Run("wait 0.5");
         Assert.Equal(90, role.Heroes[3].iHP);
         Assert.Contains("label_hpnumber \"38%\"", GameSession.Run(left));
+
+        // A Grand Potion (200 HP) heals up to the Health the screen shows the hero's HP against, and no further.
+        GameSession.Run("click hero_info_ui_window(Clone)/panel/left/drug_tips/drug3");
+        Assert.True(EngineLoop.RunUntil(() => GameSession.Run(left, false).Contains("label_hpnumber \"100%\""), 3));
+        Assert.Equal(TCoreSystem<HeroSys>.Instance.GetHeroWithCfgID(107).data.m_hero_attr.m_total_value.Health, role.Heroes[3].iHP);
     }
 }
