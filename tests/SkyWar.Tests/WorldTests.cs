@@ -134,12 +134,18 @@ public class WorldTests
         var mine = TCoreSystem<ActorManager>.Instance.GetActorByID<WorldMine>(800001);
         System.Func<MapTroopState> troop = () => TCoreSystem<TroopSys>.Instance.GetNotEmptyTroops()[0].MapState;
 
-        // Troops march a tile a second from the role's city, which every login before this one has pushed further from the middle.
+        // The troop picker times the march from the role's city (which every login before this one has pushed
+        // further from the middle) at the troop's speed: the march takes that long.
         Tap(53, 52);
         GameSession.Run("click mine_ui_window(Clone)/panel/Collect");
+        string picked = GameSession.Run("tree world_troops_window(Clone)/marchTimeTxt");
+        int marchTime = (int)System.TimeSpan.Parse(System.Text.RegularExpressions.Regex.Match(picked, "\"(\\d\\d:\\d\\d:\\d\\d)\"").Groups[1].Value).TotalSeconds;
+        var clock = System.Diagnostics.Stopwatch.StartNew();
         GameSession.Run("click world_troops_window(Clone)/attackBtn");
         Assert.True(EngineLoop.RunUntil(() => mine.IsOwnToMe(), 20), "the mine was not taken");
+        Assert.InRange(clock.Elapsed.TotalSeconds, marchTime - 1, marchTime + 1.5);
         Assert.Equal(MapTroopState.Mineing, troop());
+        clock.Restart();
 
         // The digging troop cannot also attack a city.
         Tap(50, 50);
@@ -147,11 +153,16 @@ public class WorldTests
         GameSession.Run("click world_troops_window(Clone)/attackBtn");
         GameSession.Shows("This troop is collecting at a mine.", "general_tip_window(Clone)");
 
+        // The mine's collect window shows the take (60 an hour: 1 after half a minute, rounded) up to the
+        // troop's load; the bag gets what it shows.
+        EngineLoop.RunFor((float)System.Math.Max(0, 32 - clock.Elapsed.TotalSeconds));
         Tap(53, 52);
-        EngineLoop.RunFor(0.5f);
+        GameSession.Shows("num \"1/", "mine_collect_ui_window(Clone)/panel/collect");
+        int oil = TCoreSystem<BagSys>.Instance.GetItemNumByID(10001);
         GameSession.Run("click mine_collect_ui_window(Clone)/panel/Stop");
         Assert.True(EngineLoop.RunUntil(() => troop() == MapTroopState.Free, 20), "the troop did not come back");
         Assert.False(mine.HasOwner());
+        Assert.Equal(oil + 1, TCoreSystem<BagSys>.Instance.GetItemNumByID(10001));
 
         // Free again, it marches on the city (the role's new city is protected: the attack is confirmed) and comes back.
         Tap(50, 50);
