@@ -95,6 +95,7 @@ public class ResourceCalculator
 
         m_speed = increaseSpeed;
         m_capacity = capacity;
+        MinToPick = Mathf.FloorToInt(m_capacity * ConstantData.GetValue(ConstantEnum.CollectMinAmount) * 0.001f);
 
         ResetCountDowns(); // Reset count down
     }
@@ -139,8 +140,9 @@ public class ResourceCalculator
         // When already pickable, no countdown is made and no pick signal will come from it.
         if (num < MinToPick)
         {
-            // Seconds to reach the minimum. Example: 100 needed, 40 held, 0.5/s gives 120 s.
-            int seconds = Mathf.RoundToInt((MinToPick - num) / m_speed);
+            // Whole seconds to reach the minimum, rounded up so that it is there when the countdown
+            // ends. Example: 100 needed, 40 held, 0.5/s gives 120 s.
+            int seconds = Mathf.CeilToInt((MinToPick - num) / m_speed);
             m_canPickCountDown = countDowns.Register(seconds);
             m_canPickCountDown.onComplete += OnCanPickCdCompleted;
         }
