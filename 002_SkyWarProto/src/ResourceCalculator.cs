@@ -39,8 +39,9 @@ public class ResourceCalculator
         get
         {
             uint time_now = TCoreSystem<CountdownSys>.Instance.GetCurrentTime();
-            // Time is unsigned, so a base time later than now would wrap to a huge elapsed value.
-            int num = m_baseNum + Mathf.FloorToInt((time_now - m_baseTime) * m_speed);
+            // A base time from the server can be ahead of this clock (whole seconds since the login's
+            // server time): nothing is made before it.
+            int num = m_baseNum + (time_now > m_baseTime ? Mathf.FloorToInt((time_now - m_baseTime) * m_speed) : 0);
 
             if(num > m_capacity) {
                 num = m_capacity;
@@ -94,6 +95,7 @@ public class ResourceCalculator
 
         m_speed = increaseSpeed;
         m_capacity = capacity;
+        MinToPick = Mathf.FloorToInt(m_capacity * ConstantData.GetValue(ConstantEnum.CollectMinAmount) * 0.001f);
 
         ResetCountDowns(); // Reset count down
     }
@@ -138,8 +140,9 @@ public class ResourceCalculator
         // When already pickable, no countdown is made and no pick signal will come from it.
         if (num < MinToPick)
         {
-            // Seconds to reach the minimum. Example: 100 needed, 40 held, 0.5/s gives 120 s.
-            int seconds = Mathf.RoundToInt((MinToPick - num) / m_speed);
+            // Whole seconds to reach the minimum, rounded up so that it is there when the countdown
+            // ends. Example: 100 needed, 40 held, 0.5/s gives 120 s.
+            int seconds = Mathf.CeilToInt((MinToPick - num) / m_speed);
             m_canPickCountDown = countDowns.Register(seconds);
             m_canPickCountDown.onComplete += OnCanPickCdCompleted;
         }
