@@ -47,7 +47,7 @@ public class GameSysMenuModule : BaseUIModule
         Transform shopTr = rect_trans.FindChild("shop");
         Transform taskTr = rect_trans.FindChild("task");
         Transform heroTr = rect_trans.FindChild("hero");
-        Transform exploreTr = Find("container/trade");
+        Transform exploreTr = rect_trans.FindChild("trade");
         Transform fubenTr = rect_trans.FindChild("fuben");
         Transform mailTr = rect_trans.FindChild("mail");
 
@@ -93,9 +93,8 @@ public class GameSysMenuModule : BaseUIModule
 
     /// <summary>
     /// In the world scene the hero, trade, fuben, task and shop entries are always hidden, and mail
-    /// is left as it is; other scenes show trade, which opens at every level, and each other entry
-    /// only if its system is unlocked. The position is set again after this, because the hidden
-    /// offset depends on how many entries are active.
+    /// is left as it is; other scenes show each entry only if its system is unlocked. The position
+    /// is set again after this, because the hidden offset depends on how many entries are active.
     /// </summary>
     void RefreshEntriesForCurrentScene()
     {
@@ -103,7 +102,7 @@ public class GameSysMenuModule : BaseUIModule
         if (TCoreSystem<SceneMgr>.Instance.CurrentSceneController is WorldSceneController)
         {
             Transform heroTr = rect_trans.FindChild("hero");
-            Transform tradeTr = Find("container/trade");
+            Transform tradeTr = rect_trans.FindChild("trade");
             Transform fubenTr = rect_trans.FindChild("fuben");
             Transform taskTr = rect_trans.FindChild("task");
             Transform shopTr = rect_trans.FindChild("shop");
@@ -116,7 +115,6 @@ public class GameSysMenuModule : BaseUIModule
         }
         else
         {
-            SetActive(Find("container/trade"), true);
             ReloadGameSysEntries();
         }
         SetGameSysPos();

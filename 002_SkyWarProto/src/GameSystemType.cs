@@ -8,4 +8,6 @@ public enum GameSystemType
     Hero = 3,
     Explore = 4,
     Task = 5,
+    Trade = 6,
+    Order = 7,
 }

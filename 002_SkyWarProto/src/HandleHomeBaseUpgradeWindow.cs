@@ -70,8 +70,8 @@ public class HandleHomeBaseUpgradeWindow : BaseWindow {
 
         m_build_info = TCoreSystem<TableLoader>.Instance.GetEntry<zenrelin.ResBuildingShopList>(m_currentBuilding.Config.ID) as zenrelin.ResBuildingShop;
         m_curLv_info = TCoreSystem<TableLoader>.Instance.GetEntry<zenrelin.ResHomeBaseUpgradeList>(m_level) as zenrelin.ResHomeBaseUpgrade;
-        // This is null at the highest level (so is m_upgrade_cfg): nothing is unlocked, no time or
-        // cost is shown, and the upgrade button's check refuses.
+        // This is null at the highest level (so is m_upgrade_cfg): nothing is unlocked, no cost is
+        // shown, the time reads zero, and the upgrade button's check refuses.
         m_nextLv_info = TCoreSystem<TableLoader>.Instance.GetEntry<zenrelin.ResHomeBaseUpgradeList>(m_level + 1) as zenrelin.ResHomeBaseUpgrade;
         m_upgrade_cfg = TCoreSystem<TableLoader>.Instance.GetEntry<zenrelin.ResBuildingUpgradeList>(TCoreSystem<BuildingSys>.Instance.GetUpgradeCfgID(m_currentBuilding.Config.ID, m_level)) as zenrelin.ResBuildingUpgrade;
 

@@ -234,7 +234,9 @@ public class MainLandSys : TCoreSystem<MainLandSys>
     private void OnEditAnotherBuilding(EditAnotherBuildingEvent evt)
     {
         OnCancelEdit(null);
-        OnEditBuilding(new EditBuildingEvent { Building = evt.AnotherBuilding });
+        EditBuildingEvent edit = GameEvents.Get<EditBuildingEvent>();
+        edit.Building = evt.AnotherBuilding;
+        OnEditBuilding(edit);
     }
 
     /// <summary>

@@ -126,7 +126,7 @@ public class EquipmentTests
         Assert.Equal(1, bagVest.AvailableCount);
 
         // The main interface's Trade button opens the market at level 1; its close shuts it.
-        GameSession.Run("click major_interface_window(Clone)/panelButtom/game_sys/container/trade");
+        GameSession.Run("click major_interface_window(Clone)/panelButtom/game_sys/container/panel/trade");
         GameSession.Shows("priceTxt \"100\"", "trade_ui_window(Clone)/panel/right/Scroll View");
         GameSession.Run("click trade_ui_window(Clone)/panel/close");
         GameSession.Shows("no active object", "trade_ui_window(Clone)");

@@ -15,7 +15,7 @@ public class OrderTests
         var bag = TCoreSystem<BagSys>.Instance;
         Assert.True(EngineLoop.RunUntil(() => orders.GetAllOrders().Count == 5, 5));
         // The main interface's Orders button opens them at level 1; the window's close shuts it.
-        GameSession.Run("click major_interface_window(Clone)/panelButtom/game_sys/container/order");
+        GameSession.Run("click major_interface_window(Clone)/panelButtom/game_sys/container/panel/order");
         GameSession.Shows("orderNameTxt \"Garrison supply\"", "order_ui_window(Clone)");
         GameSession.Run("click order_ui_window(Clone)/panelRight/right/close_btn");
         GameSession.Shows("no active object", "order_ui_window(Clone)");

@@ -24,10 +24,12 @@ public class SettingsTests
         var role = GameSession.Roles.Create(101121, "healer", null);
         role.Goods.Add(new SkyWarProto.GoodInfo { iUidGood = 10033, iCfgID = 10033, iCount = 1 });
         GameSession.Login(101121);
-        // The menu shows the entries unlocked at the role's level (ResOpenFunctionList): tasks open at 3.
+        // The menu shows the entries unlocked at the role's level (ResOpenFunctionList): tasks open at 3, trade and orders at 1.
         var menu = GameSession.Run("tree major_interface_window(Clone)/panelButtom/game_sys/container/panel");
         Assert.Contains("Heroes", menu);
         Assert.DoesNotContain("Tasks", menu);
+        Assert.Contains("Text \"Trade\"", menu);
+        Assert.Contains("Text \"Orders\"", menu);
         GameSession.Run("click major_interface_window(Clone)/panelButtom/game_sys/container/panel/hero");
         GameSession.Run("wait 1");
         GameSession.Run("click hero_ui_window(Clone)/scroll_view/hero_3");

@@ -13,7 +13,7 @@ public class TroopTests
         // Three more heroes (ResHeroList 101-103): seven, one more than a troop's six slots.
         RoleState role = GameSession.Roles.Create(100171, "captain", null);
         for (int id = 101; id <= 103; id++)
-            role.Heroes.Add(new SkyWarProto.HeroInfo { iUidHero = id, iCfgID = id, iLevel = 1, iStarLevel = 1, iHP = 1000, iHPMax = 1000, iVIT = 100 });
+            role.AddHero(id);
         GameSession.Login(100171);
         Run("click major_interface_window(Clone)/panelButtom/game_sys/container/panel/hero");
         Run("click hero_ui_window(Clone)/adjust_troop");
