@@ -82,12 +82,16 @@ public static class GameSession
     {
         var old = Console.Out;
         var log = new StringWriter();
-        Console.SetOut(log);
+        // The in-process servers log from their own threads: the synchronized writer's lock guards the read too.
+        var sync = TextWriter.Synchronized(log);
+        Console.SetOut(sync);
         try { Player.Run(command); }
         finally { Console.SetOut(old); }
+        string text;
+        lock (sync) text = log.ToString();
         if (echo)
-            old.Write(log.ToString());
-        return log.ToString();
+            old.Write(text);
+        return text;
     }
 
     /// <summary>Asserts that the tree at the path shows the text within 5 s, as a server's answer takes some frames to arrive.</summary>

@@ -80,7 +80,10 @@ public class MiscTests
         server.Start();
         var console = System.Console.Out;
         var log = new StringWriter();
-        System.Console.SetOut(log);
+        // The server logs from its own threads: the synchronized writer's lock guards the reads too.
+        var sync = TextWriter.Synchronized(log);
+        System.Console.SetOut(sync);
+        System.Func<string> logged = () => { lock (sync) return log.ToString(); };
         try
         {
             var net = TCoreSystem<NetworkSys>.Instance;
@@ -94,7 +97,7 @@ public class MiscTests
                 go.SetActive(false);
                 go.AddComponent<LoginTest>();
                 // As in a test scene: the object starts once the link is up.
-                for (int i = 0; i < 300 && !log.ToString().Contains(expected); i++)
+                for (int i = 0; i < 300 && !logged().Contains(expected); i++)
                 {
                     net.Update();
                     go.SetActive(connected);
@@ -102,7 +105,7 @@ public class MiscTests
                     Thread.Sleep(10);
                 }
                 Object.Destroy(go);
-                Assert.Contains(expected, log.ToString());
+                Assert.Contains(expected, logged());
             }
             Run("IntegrationTest failed: login: errcode:10");
             roles.Create(963963, "tester", null);
