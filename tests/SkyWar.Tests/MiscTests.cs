@@ -75,6 +75,8 @@ public class MiscTests
     [Fact]
     public void LoginTestFailsWithTheServerCodeWithoutARoleAndPassesWithIt()
     {
+        // From the login screen, as a test scene starts: no role's land is left from an earlier test.
+        GameSession.OpenLogin();
         var roles = new RoleStore();
         var server = new GameServer(0, false, roles);
         server.Start();
