@@ -37,7 +37,7 @@ public class HandleTroopInfoWindow : BaseWindow, IUniqueWindow
 
         titleTxt.text = m_currTroop.Name;
         destTitleTxt.text = TextData.GetText(202020);
-        destCoordTxt.text = GameUtils.FormatCoordinate(m_currTroop.Position);
+        destCoordTxt.text = GameUtils.FormatCoordinate(m_currTroop.TargetPoint);
         timeTitleTxt.text = TextData.GetText(202021);
 
         // A troop counts as mine when its role id equals the player's city id.

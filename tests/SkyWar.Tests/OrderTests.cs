@@ -17,6 +17,11 @@ public class OrderTests
         // The main interface's Orders button opens them at level 1; the window's close shuts it.
         GameSession.Run("click major_interface_window(Clone)/panelButtom/game_sys/container/panel/order");
         GameSession.Shows("orderNameTxt \"Garrison supply\"", "order_ui_window(Clone)");
+        // A met order offers no diamonds; the vest's order offers them at its price.
+        Assert.DoesNotContain("useDiamondsToggle", GameSession.Run("tree order_ui_window(Clone)"));
+        GameSession.Run("click order_ui_window(Clone)/m_orderScrollView/Viewport/Content/OrderItemView(Clone)#2");
+        int price = orders.GetOrder(2).GetDiamondsPriceToSatisfyLeftDemands();
+        GameSession.Shows("useDiamondsToggle\n  useDiamondSubmitTipTxt \"Submit now for " + price + " diamonds\"", "order_ui_window(Clone)/useDiamondSubmitTipObj");
         GameSession.Run("click order_ui_window(Clone)/panelRight/right/close_btn");
         GameSession.Shows("no active object", "order_ui_window(Clone)");
         // Order 1 asks for the role's one rifle, order 2 for a vest it does not have.

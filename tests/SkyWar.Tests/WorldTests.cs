@@ -146,6 +146,12 @@ public class WorldTests
         int marchTime = (int)System.TimeSpan.Parse(System.Text.RegularExpressions.Regex.Match(picked, "\"(\\d\\d:\\d\\d:\\d\\d)\"").Groups[1].Value).TotalSeconds;
         var clock = System.Diagnostics.Stopwatch.StartNew();
         GameSession.Run("click world_troops_window(Clone)/panel/player/Attack_btn");
+        // On its way the troop has the track list's one row, and its info shows the mine as its destination.
+        GameSession.Shows("trackTroopItem(Clone)", "trackTroop_window(Clone)");
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(GameSession.Run("tree trackTroop_window(Clone)"), "trackTroopItem"));
+        GameSession.Run("click WorldTroop/Troop(Clone)");
+        GameSession.Shows("destCoordTxt \"X:53 Y:52\"", "team_ui_window(Clone)");
+        GameSession.Run("click team_ui_window(Clone)/close_btn");
         Assert.True(EngineLoop.RunUntil(() => mine.IsOwnToMe(), 20), "the mine was not taken");
         Assert.InRange(clock.Elapsed.TotalSeconds, marchTime - 1, marchTime + 1.5);
         Assert.Equal(MapTroopState.Mineing, troop());
@@ -167,6 +173,12 @@ public class WorldTests
         GameSession.Shows("num \"1/", "mine_collect_ui_window(Clone)/panel/collect");
         int oil = TCoreSystem<BagSys>.Instance.GetItemNumByID(10001);
         GameSession.Run("click mine_collect_ui_window(Clone)/panel/Stop");
+        // On the way back its destination is home.
+        EngineLoop.RunFor(0.5f);
+        GameSession.Run("click WorldTroop/Troop(Clone)");
+        var home = TCoreSystem<WorldSys>.Instance.MyCityInfo.WorldPosition;
+        GameSession.Shows("destCoordTxt \"X:" + home.x + " Y:" + home.y + "\"", "team_ui_window(Clone)");
+        GameSession.Run("click team_ui_window(Clone)/close_btn");
         Assert.True(EngineLoop.RunUntil(() => troop() == MapTroopState.Free, 20), "the troop did not come back");
         Assert.False(mine.HasOwner());
         Assert.Equal(oil + 1, TCoreSystem<BagSys>.Instance.GetItemNumByID(10001));
