@@ -54,7 +54,7 @@ public class ResOutputSys : TCoreSystem<ResOutputSys>
             tmp.Calculator.Init(info.InitialCount, info.StartTime);
             // The building's level now (an upgrade's end is pushed this way): its output row.
             BuildingInfo building = TCoreSystem<BuildingSys>.Instance.GetBuildingInfo(info.Id);
-                var config = tmp.ResourceConfig = GetCurrentConfig(building.Config.ID, building.Level);
+            var config = tmp.ResourceConfig = GetCurrentConfig(building.Config.ID, building.Level);
             // Hourly speed is turned into per-second, boosted by the decoration buff. Example:
             // speed 3600, buff 0.5 gives 1.5 per second.
             tmp.Calculator.Upgrade(config.speed * (1f + TCoreSystem<BuildingSys>.Instance.GetDecorationBuff(GetDecorationPropertyType(info.Id))) / 3600, config.capacity);    //每秒速度   
