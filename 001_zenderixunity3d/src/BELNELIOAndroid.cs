@@ -82,7 +82,7 @@ namespace zenderix.unity3d
 
         public override void GetGuestUUIDByGuid(string Guid)
         {
-            m_ajc.CallStatic("GetDeviceID");
+            m_ajc.CallStatic("GetGuestUUIDByGuid", Guid);
         }
     }
 }
