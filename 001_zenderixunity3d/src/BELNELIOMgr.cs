@@ -926,9 +926,9 @@ namespace zenderix.unity3d
             
             ZendeRixTools.Instance.StartWWWW(strCreatOrderHttpUrl, delegate (string PayOrder)
             {
-                // On timeout or the failure paths below, cb is never called. The caller's
-                // continuation is skipped, and only m_onPay, or for a restore nothing at all,
-                // reports the error.
+                // On timeout or the "product_id error"/"order is used" path below, cb is never
+                // called. The caller's continuation is skipped, and only m_onPay, or for a
+                // restore nothing at all, reports the error.
                 if (PayOrder == "-1")
                 {
                     if (m_onPay != null)
@@ -963,6 +963,7 @@ namespace zenderix.unity3d
                     else
                      {
                         BELNELIOEncrypte.DebugLog("ZendeRix:服务器创建订单失败:" + PayOrder);
+                        cb("", strSevParam);
                     }
                 }
             });
@@ -1093,14 +1094,21 @@ namespace zenderix.unity3d
             else
             {
                 // Setting strInfo here has no effect because the method returns before it is used.
-                // A GameCenter failure is only reported to the bind callback, so during a normal
-                // login m_onLogin never fires.
+                // A GameCenter failure is reported to the login callback during a normal login,
+                // and to the bind callback otherwise.
                 strInfo = "0";
                 BELNELIOBindAccount UnbindInfo = new BELNELIOBindAccount();
                 UnbindInfo.m_eErrorCode = eResultInfo.Result_GameCenter_Fail;
                 UnbindInfo.m_strErrorInfo = "GameCenter登录失败，请在设置里面登录GameCenter账号";
                 BELNELIOEncrypte.DebugLog("GameCenter登录失败，请在设置里面登录GameCenter账号");
-                if (m_onSetAccountBind != null)
+                if (m_onLogin != null && HttpType.m_nLogin == m_eHttpCallBack)
+                {
+                    TortaDorTokenData info = new TortaDorTokenData();
+                    info.m_eErrorCode = eResultInfo.Result_GameCenter_Fail;
+                    info.m_strErrorInfo = UnbindInfo.m_strErrorInfo;
+                    m_onLogin(info);
+                }
+                else if (m_onSetAccountBind != null)
                 {
                     m_onSetAccountBind(UnbindInfo);
                 }
