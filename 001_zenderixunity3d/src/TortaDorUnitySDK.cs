@@ -654,9 +654,9 @@ namespace zenderix.unity3d
                 return;
             }
 
-            // This check runs after the lookup, so repeating the same type is a no-op, and a null
-            // strType throws in Equals if it gets this far.
-            if (strType == m_strGameDataConfig || strType.Equals(m_strGameDataConfig))
+            // This check runs after the lookup, so once the dictionary is filled, repeating the same
+            // type is a no-op, and a null strType throws in Equals if it gets this far.
+            if (m_DictGameData.Count > 0 && (strType == m_strGameDataConfig || strType.Equals(m_strGameDataConfig)))
             {
                 return;
             }
