@@ -47,9 +47,11 @@ public class ActorAttribute
 
     public bool GetStringAttribute(int iAttrType, ref string strValue)
     {
+        string strFound;
         if (null != m_dicStringAttribute &&
-            m_dicStringAttribute.TryGetValue(iAttrType, out strValue))
+            m_dicStringAttribute.TryGetValue(iAttrType, out strFound))
         {
+            strValue = strFound;
             return true;
         }
 
