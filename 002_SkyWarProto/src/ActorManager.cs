@@ -73,6 +73,7 @@ public class ActorManager: TCoreSystem<ActorManager>, IInitializeable, IUpdateab
 	public void UnInitialize()
 	{
 		OnUnInitialize();
+        m_DictFactories.Clear();
         m_IsInited = false;
 	}
 
