@@ -158,12 +158,6 @@ public class ArrowLine : MonoBehaviour
         vertices[2] = ConvertWorldPosToModelPos(targetPos - dir);
         vertices[1] = ConvertWorldPosToModelPos(targetPos + dir);
 
-        vertices = mesh.vertices;
-        vertices[0] = new Vector3(-0.5f, -0.5f);
-        vertices[1] = new Vector3(0.5f, 2.5f);
-        vertices[2] = new Vector3(0.5f, -0.5f);
-        vertices[3] = new Vector3(-0.5f, 0.5f);
-
         for (int i = 0; i < 4; i++)
         {
             Debug.Log("v" + i + ":" + vertices[i]);
