@@ -116,12 +116,12 @@ internal class SameRaceCombinationTrigger : MemberCountCominationTrigger
 
     /// <summary>
     /// Matches exact counts only. For example, if rows exist for counts 2 and 3 and there are 4
-    /// heroes of that race, nothing triggers. This also requires that at least one race row was
-    /// loaded.
+    /// heroes of that race, nothing triggers. If no race row was loaded, nothing triggers
+    /// either.
     /// </summary>
     public override List<ResHeroCombine> GetHeroCombines()
     {
-        if (m_type2countMap == null)
+        if (m_type2countMap == null || m_race2countCombineMap == null)
             return null;
         List<ResHeroCombine> list = new List<ResHeroCombine>();
         foreach (var pair in m_type2countMap)
@@ -191,12 +191,12 @@ internal class SameHomeCombinationTrigger : MemberCountCominationTrigger
     }
 
     /// <summary>
-    /// As with race, only an exact count match triggers, and it needs home rows to have been
-    /// loaded.
+    /// As with race, only an exact count match triggers, and nothing triggers if no home rows
+    /// were loaded.
     /// </summary>
     public override List<ResHeroCombine> GetHeroCombines()
     {
-        if (m_type2countMap == null)
+        if (m_type2countMap == null || m_home2countCombineMap == null)
             return null;
         List<ResHeroCombine> list = new List<ResHeroCombine>();
         foreach (var pair in m_type2countMap)

@@ -23,7 +23,7 @@ class RelationCombinationTrigger : BaseCombinationTrigger
     public override List<ResHeroCombine> GetHeroCombines()
     {
         List<Hero> heros = Calculator.AddedHeroes;
-        if(heros == null || heros.Count<2){
+        if(heros == null || heros.Count<2 || m_treeRoot == null){
             return null;
         }
         List<int> list = new List<int>();
