@@ -60,17 +60,17 @@ public abstract class BuildingComponent : ActorComponent
     {
         if (m_outputBubbleView != null)
         {
-            GameObject.Destroy(m_outputBubbleView);
+            GameObject.Destroy(m_outputBubbleView.gameObject);
         }
 
         if (m_freeUpgradeBubbleView != null)
         {
-            GameObject.Destroy(m_freeUpgradeBubbleView);
+            GameObject.Destroy(m_freeUpgradeBubbleView.gameObject);
         }
 
         if (m_freeMakeSpeedUpBubbleView != null)
         {
-            GameObject.Destroy(m_freeMakeSpeedUpBubbleView);
+            GameObject.Destroy(m_freeMakeSpeedUpBubbleView.gameObject);
         }
     }
 
