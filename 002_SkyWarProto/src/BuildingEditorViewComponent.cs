@@ -92,8 +92,8 @@ public class BuildingEditorViewComponent:MonoBehaviour
             blockTrs[i] = isoTr;
             // The block index walks the footprint one row at a time. With width 3, i = 4 gives x =
             // 1 and y = 1.
-            int x = i / width;
-            int y = i % width;
+            int x = i % width;
+            int y = i / width;
             go.transform.SetParent(this.transform,true) ;
 
             //注意因为是建筑 所以不使用y来定位
