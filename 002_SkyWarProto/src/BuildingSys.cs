@@ -142,14 +142,12 @@ public class BuildingSys : TCoreSystem<BuildingSys>, IInitializeable
         else {
             Debug.LogError("bid not in upgrading dict");
         }
-        // Does nothing unless building_id is 1, so this compares a serial id with the value that
-        // UpdateBuildingTipInfo treats as the base.
-        UpdateBuildingTipInfo(building_id);
+        UpdateBuildingTipInfo(evt.Building.Config.ID);
         SetExistingBuildingUpgradeMark();
         TCoreSystem<AudioSystem>.Instance.PlaySoundEffect(AudioConstant.BUILD_SUCCESS, 1);
 
 		// 通知引导系统 建造成功
-		if (building_id == 1) //建筑ID为1 对应需求中的基地
+		if (evt.Building.Config.ID == (int)BuildingID.HomeBase) //建筑ID为1 对应需求中的基地
 		{
 			// 通知引导进入下个 流程
 			TCoreSystem<DemandSystem>.Instance.TriggerGenerateNextDemandCompleted();
@@ -433,12 +431,13 @@ public class BuildingSys : TCoreSystem<BuildingSys>, IInitializeable
 
 	/// <summary>
 	/// Clears the info manager before rebuilding it from server data. On null data the manager
-	/// stays empty. Decoration buffs and warehouse capacity are added again here and never cleared,
-	/// so calling this twice stacks them.
+	/// stays empty. Decoration buffs from earlier calls are cleared before they are added again;
+	/// warehouse capacity is added again, as LoginMgr.Logout clears it before each later login.
 	/// </summary>
 	public void InitSys(List<MapBuilding> net_data)
 	{
 		m_infoMgr.Clear();
+		m_decorationBuff.Clear();
 
 		if (net_data == null)
 		{

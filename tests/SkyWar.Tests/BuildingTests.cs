@@ -90,6 +90,8 @@ public class BuildingTests
         GameSession.Run("click Building/homebase(Clone)");
         GameSession.Run("click " + info + "free_btn");
         Assert.True(EngineLoop.RunUntil(() => homebase.Level == 2, 5));
+        // Lv2 allows a second oil well: the shop button shows its mark.
+        Assert.True(EngineLoop.RunUntil(() => GameObject.Find("major_interface_window(Clone)/panelButtom/game_sys/container/panel/shop/tip") != null, 5));
         GameSession.Run("click Building/homebase(Clone)");
         GameSession.Shows("level \"Lv2\"", info + "building_name");
 
