@@ -29,6 +29,9 @@ public class BuildingUpgradeState : BaseActorState
         int cfg_id = TCoreSystem<BuildingSys> .Instance.GetUpgradeCfgID(building.Config.ID, building.Info.Level);
         var up_cfg = TCoreSystem<TableLoader> .Instance.GetEntry<ResBuildingUpgradeList>(cfg_id) as ResBuildingUpgrade;
 
+        // The decoration buff scales the full upgrade time before elapsed time is taken off.
+        double buff_factor = 1 - TCoreSystem<BuildingSys>.Instance.GetDecorationBuff(33);
+
         // Calculate left time
         uint upgrade_start_time = building.Info.UpgradeStartTime;
         // A nonzero start time means the upgrade was already running, so the elapsed time is taken
@@ -37,7 +40,7 @@ public class BuildingUpgradeState : BaseActorState
         {
             uint time_now = TCoreSystem<TimerSys> .Instance.GetCurrentDateTime();
             
-            leftTime = up_cfg.upgrade_time - (int)(time_now - upgrade_start_time);
+            leftTime = up_cfg.upgrade_time * buff_factor - (int)(time_now - upgrade_start_time);
 
             // Time already ran out, so completion is raised at once and no countdown, bar or start
             // event is made.
@@ -47,12 +50,8 @@ public class BuildingUpgradeState : BaseActorState
                 return;
             }
         } else {
-            leftTime = up_cfg.upgrade_time;
+            leftTime = up_cfg.upgrade_time * buff_factor;
         }
-
-        // The decoration buff scales only the remaining time. Example: 400 s with a 0.25 buff
-        // becomes 300 s.
-        leftTime *= 1 - TCoreSystem<BuildingSys>.Instance.GetDecorationBuff(33);
 
         // Total stays the unbuffed config time, so the bar starts part way when time was resumed
         // or buffed.
