@@ -353,6 +353,7 @@ public class BuildingWindowBase : BaseWindow, IExecuteLastWindowFunc
 
     private void RegistUpgradeCountDown ()
 	{
+		UnRegistUpgradeCountDown ();
 		BuildingFsmComponent comp = m_currentBuilding.GetActorComponent<BuildingFsmComponent>();
 		m_upgradeCountDown = comp.GetUpgradeCountDown ();
 		if (m_upgradeCountDown != null)
