@@ -17,6 +17,10 @@ public class CityInfo
 		}
 		set
 		{
+			if(m_moveCityCD != null)
+			{
+				m_moveCityCD.onComplete -= OnCDCOmpleted;
+			}
 			m_moveCityCD = value;
 			if(m_moveCityCD != null)
 			{
