@@ -45,7 +45,15 @@ public class DamagePopupSys : TCoreSystem<DamagePopupSys>, IInitializeable
 
 	private Transform GetItem()
 	{
-		// A new popup object is instantiated for every event; nothing here pools or destroys them.
+		// An inactive popup under the panel is reused; a new one is instantiated only when none is free.
+		foreach (Transform child in m_root)
+		{
+			if (!child.gameObject.activeSelf && child.GetComponent<DamagePopupComponent>() != null)
+			{
+				child.gameObject.SetActive(true);
+				return child;
+			}
+		}
 		var obj = GameUtils.InstantiateGameObject("UI/Item/hero/battle/battle_text.prefab", null);
 
 		UIUtility.SetParent(m_root, obj.transform);
