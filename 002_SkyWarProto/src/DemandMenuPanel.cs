@@ -48,6 +48,11 @@ public class DemandMenuPanel : MonoBehaviour
 
         TCoreSystem<TradeSys>.Instance.RequestTradeInfoForEquip(equip, delegate(bool succ, string errmsg, TradeInfo tradeInfo)
         {
+            if (!succ)
+            {
+                Debug.LogError(errmsg);
+                return;
+            }
             TCoreSystem<UISys>.Instance.OpenWindow("trade/trade_buy_window", true, UILayer.Dynamic, new object[] { tradeInfo });
         });
     }

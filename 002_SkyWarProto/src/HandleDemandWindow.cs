@@ -298,10 +298,13 @@ public class HandleDemandWindow : BaseWindow, IExecuteLastWindowFunc
     {
         TCoreSystem<AudioSystem>.Instance.PlayClickSoundExceptWindowClose();
         UserEquipment userEquip = this.m_demand.DemandGoods.Equip;
-        // The market window opens whatever succ is, so tradeInfo is passed on even when the
-        // request fails.
         TCoreSystem<TradeSys>.Instance.RequestTradeInfoForEquip(userEquip, delegate (bool succ, string errmsg, TradeInfo tradeInfo)
         {
+            if (!succ)
+            {
+                Debug.LogError(errmsg);
+                return;
+            }
             TCoreSystem<UISys>.Instance.OpenWindow("trade/trade_buy_window", true, UILayer.Dynamic, tradeInfo);
         });
     }
