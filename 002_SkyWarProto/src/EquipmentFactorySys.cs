@@ -347,7 +347,6 @@ public class EquipmentFactorySys : TCoreSystem<EquipmentFactorySys>, IInitialize
                     var equipmentMakeCompletedEvent = GameEvents.Get<EquipmentMakeCompletedEvent>();
                     equipmentMakeCompletedEvent.BuildingID = buildingUid;
                     TCoreSystem<EventSys>.Instance.Publish(equipmentMakeCompletedEvent);
-                    break;
                 }
             }
         }
