@@ -144,7 +144,7 @@ public class EquipmentItemViewComponent : EnhancedScrollerCellView {
 				icon.gameObject.SetActive(true);
 				icon.sprite = childImage.sprite;
 
-				iconGlow.gameObject.SetActive(true);
+				iconGlow.gameObject.SetActive(equip.IsUnlocked);
 				iconGlow.sprite = childImage.sprite;
 			}
 		});
