@@ -33,7 +33,8 @@ public class FastLoader : TCoreSystem<FastLoader>
             return;
         }
 
-        m_Dict.Add(responer, callback);
+        FastLoaderDelegate entry = delegate (bool succ, UnityEngine.Object resObj) { callback(succ, resObj); };
+        m_Dict.Add(responer, entry);
 
         // Loaded resources are cached even if the request was cancelled. A cancelled request just
         // skips its callback.
@@ -45,10 +46,11 @@ public class FastLoader : TCoreSystem<FastLoader>
             }
 
             FastLoaderDelegate deleg = null;
-            // The entry is never removed after it completes, so the same responder cannot load
-            // again until CancelLoad is called.
-            if(m_Dict.TryGetValue(responer,out deleg))
+            // The entry is removed when it completes, so the same responder can load again
+            // afterwards.
+            if(m_Dict.TryGetValue(responer,out deleg) && object.ReferenceEquals(deleg, entry))
             {
+                m_Dict.Remove(responer);
                 if(resource != null)
                 {
                     deleg(true, resource);
