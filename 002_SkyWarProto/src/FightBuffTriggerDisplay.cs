@@ -63,9 +63,15 @@ public class FightBuffTriggerDisplay:FightBaseDisplay
                     }
                     return;
                 });
-                // If skill_res is null, nothing calls next_step, so playback stops at this
-                // trigger.
+                // If skill_res is null, the else branch below continues the chain instead.
                 hero_skill.Play();
+            }
+            else
+            {
+                if (next_step != null)
+                {
+                    next_step.Value.Display(next_step.Next);
+                }
             }
         }
         else
