@@ -57,6 +57,7 @@ public class FightDisplayMgr
         for (int i = 0; i < size; i++)
         {
             data = m_data.astbatOrder[i];
+            fd = null;
             // Each order entry indexes into the typed list named by its log type via unindex.
             if (data.ceLogType == (sbyte)ENUMBATLOGTYPE.EBATLOGTYPE_ROUND)
             {
@@ -93,8 +94,7 @@ public class FightDisplayMgr
                 buff_remove.m_buff_remove = m_data.astbuffRemove[data.unindex];
                 fd = buff_remove;
             }
-            // An unknown log type leaves fd as the previous step, which is then appended again;
-            // null only occurs when the first entry is unknown.
+            // An unknown log type leaves fd null, so the entry is logged and skipped.
             if (fd != null)
             {
                 m_bat_play_list.AddLast(fd);
