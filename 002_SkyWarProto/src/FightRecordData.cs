@@ -55,9 +55,9 @@ public class FightRecordData
 
     private void GenString()
     {
-        // An index out of range leaves an empty cell of size 0. Round cells are checked against
-        // the trigger list here too, not the round list.
-        if (m_total_data == null || m_total_data.astbuffTigger.Count <= m_log_index)
+        // An index out of range leaves an empty cell of size 0. Attack cells are checked against
+        // the trigger list, round cells against the round list.
+        if (m_total_data == null || (m_cell_type == FightRecordScrollCellType.Attack ? m_total_data.astbuffTigger.Count : m_total_data.astround.Count) <= m_log_index)
         {
             return;
         }
