@@ -127,11 +127,11 @@ public class Goods : IDisplayableItem {
     {
         if(Item != null) {
             return Item.name;
-        } else if(Equip != null) {
-            // Unlike GetQuality, this does not null-check Equip.Equip or Hero.m_id_cfg, so a
-            // failed lookup throws here.
+        } else if(Equip != null && Equip.Equip != null) {
+            // Like GetQuality, this null-checks Equip.Equip and Hero.m_id_cfg, so a
+            // failed lookup falls through to null.
             return Equip.Equip.name;
-        } else if(Hero != null) {
+        } else if(Hero != null && Hero.m_id_cfg != null) {
             return Hero.m_id_cfg.Name;
         }
         return null;
@@ -143,7 +143,7 @@ public class Goods : IDisplayableItem {
             return Item.describe;
         } else if(Equip != null) {
             return string.Empty;
-        } else if(Hero != null) {
+        } else if(Hero != null && Hero.m_id_cfg != null) {
             return Hero.m_id_cfg.History;
         }
         return null;
