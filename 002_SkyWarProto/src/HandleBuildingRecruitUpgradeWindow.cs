@@ -134,6 +134,8 @@ public class HandleBuildingRecruitUpgradeWindow : BaseWindow, IEnhancedScrollerD
             {
                 return;
             }
+            m_scroll_data.Clear();
+            m_last_rate_drop_id = -1;
             ResRatedrop drop = TCoreSystem<TableLoader>.Instance.GetEntry<ResRatedropList>(m_nextLv_info.Goldunlockhero) as ResRatedrop;
             if (drop != null)
             {
@@ -143,6 +145,11 @@ public class HandleBuildingRecruitUpgradeWindow : BaseWindow, IEnhancedScrollerD
                     m_scroll_data.Add(drop.items[i].id);
                 }
             }
+        }
+        else
+        {
+            m_scroll_data.Clear();
+            m_last_rate_drop_id = -1;
         }
     }
 
