@@ -165,6 +165,7 @@ public class HandleConfirmWithGoodsWindow : BaseWindow
                     TCoreSystem<EventSys>.Instance.Publish(evt);
                     input.text = string.Empty;
                     TCoreSystem<UISys>.Instance.ShowTip(TextData.GetText(203201));
+                    m_cancelCallback = null;
                     TCoreSystem<UISys>.Instance.CloseWindow(this);
                 }
                 else
@@ -205,6 +206,7 @@ public class HandleConfirmWithGoodsWindow : BaseWindow
 		if(null != m_cancelCallback)
 		{
 			m_cancelCallback.Invoke();
+			m_cancelCallback = null;
 		}
 		input.text = string.Empty;
 		TCoreSystem<UISys>.Instance.CloseWindow(this);
@@ -214,8 +216,8 @@ public class HandleConfirmWithGoodsWindow : BaseWindow
 	{
 		base.OnCloseWindow();
 		TCoreSystem<AudioSystem>.Instance.PlayClickSoundOnWindowClose();
-		// The cancel callback also runs on any close, so after OnClickCancel it runs once here as
-		// well.
+		// The cancel callback also runs on any other close; OnClickCancel and a confirmed rename
+		// clear it first, so it runs at most once.
 		if (null != m_cancelCallback)
 		{
 			m_cancelCallback.Invoke();
