@@ -208,7 +208,7 @@ public class HandleDemandWindow : BaseWindow, IExecuteLastWindowFunc
             }
             else
             {
-                if (this.gameObject == null)
+                if (this == null)
                 {
                     return;
                 }

@@ -57,7 +57,7 @@ public class HandleEditTroopNameWindow : BaseWindow
         // 执行重命名
         TCoreSystem<TroopSys>.Instance.RenameTroop(this.m_troop, newName, (bool succ, string errmsg) => {
             // The callback may arrive after the window is destroyed.
-            if (this.gameObject == null)
+            if (this == null)
             {
                 return;
             }

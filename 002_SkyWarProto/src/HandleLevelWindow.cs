@@ -147,7 +147,7 @@ public class HandleLevelWindow : BaseWindow, IEnhancedScrollerDelegate, IExecute
         TCoreSystem<PveLevelSys>.Instance.RequestGetPatrolReward(tp, (bool succ, string errmsg, List<Goods> rewardList) => {
             // The reply may arrive after the window has been destroyed. Unity's overloaded ==
             // makes a destroyed object compare as null.
-            if (this.gameObject == null) {
+            if (this == null) {
                 return;
             }
 

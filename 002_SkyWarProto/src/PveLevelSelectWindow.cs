@@ -299,7 +299,7 @@ public class HandlePveLevelSelectTroopWindow : BaseWindow,IStackableWindow
         TCoreSystem<PveLevelSys>.Instance.RequestPatrol(m_level, m_selectedTroop, (bool succ,string errmsg) => {
             // The reply may arrive after the window closed, so the result is dropped when the
             // object is gone.
-            if (this.gameObject == null)
+            if (this == null)
             {
                 //用户手动关闭窗口
                 return;
@@ -366,7 +366,7 @@ public class HandlePveLevelSelectTroopWindow : BaseWindow,IStackableWindow
 
         TCoreSystem<PveLevelSys>.Instance.RequestChallenge(m_level, m_selectedTroop, (bool succ,string errmsg,LevelResult challengeResult,List<Goods> rewardList)=>
         {
-            if (this.gameObject == null)
+            if (this == null)
             {
                 //用户手动关闭窗口
                 return;
