@@ -415,6 +415,7 @@ public class HandleEquipmentFactoryWindow : BuildingWindowBase,IEnhancedScroller
 		List<ResEquipTypeItem> others = resEquiptype.equiptype;
 
 		//因为代表“全部”的那一个虚拟Type在这个配置里不存在
+		ret.Add(EquipmentType.Default);
 		for(int i=0; i<others.Count; i++){
 			ResEquipTypeItem r = others[i];
 
@@ -439,7 +440,7 @@ public class HandleEquipmentFactoryWindow : BuildingWindowBase,IEnhancedScroller
 		itemsScroller.ReloadData();
 
 		//发现要滚动
-		int exceptJumpIndex = 0;
+		int exceptJumpIndex = -1;
 		for(int i=0; i<equipList.Count; i++){
 			EquipmentInfo info = equipList[i];
 			if(jumpToEquipId == info.Equip.ID){

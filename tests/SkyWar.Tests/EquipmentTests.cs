@@ -31,14 +31,16 @@ public class EquipmentTests
         GameSession.Roles.Create(100505, "maker", null).Buildings[0].iLevel = 3;
         GameSession.Login(100505);
         Building factory = Open(2, "zhizao/zhizao_window");
+        // The first tab lists all that the factory makes, the vest with the rifle.
+        Assert.Contains("Vest", GameSession.Run("tree zhizao_window(Clone)/panelRight/right/Scroll View"));
         // An item's help button opens its make details: attributes and materials (bag/needed).
         GameSession.Run("click zhizao_window(Clone)/panelRight/right/Scroll View/EquipmentItem(Clone)/detail/help");
         GameSession.Shows("number \"Attack 10\"", "zhizao_resources_window(Clone)/panel/attribute");
         GameSession.Shows("number \"4/2\"", "zhizao_resources_window(Clone)/panel/demand");
         GameSession.Run("click zhizao_resources_window(Clone)/panel/close");
         Make();
-        // The second tab (Armour) holds the vest.
-        GameObject.Find("UIRoot").transform.Find("zhizao_window(Clone)/tabsParentTr").GetChild(1).GetComponent<EquipmentFactoryTabViewComponent>().OnClick();
+        // The third tab (Armour) holds the vest.
+        GameObject.Find("UIRoot").transform.Find("zhizao_window(Clone)/tabsParentTr").GetChild(2).GetComponent<EquipmentFactoryTabViewComponent>().OnClick();
         Make();
         EquipmentFactoryInfo info = EquipmentFactorySys.Instance.GetFactoryInfo(factory.m_SerialID, false);
         Assert.True(EngineLoop.RunUntil(() => info.BuildQueue.Count == 2, 5));
