@@ -82,7 +82,7 @@ public class HandleGuideTalkWindow : BaseWindow
     {
         // Indexes at or past the end of the talk list are ignored, so no line is typed and nothing
         // throws.
-        if (m_talk_index < m_talk_cfg.talk.Count)
+        if (m_talk_cfg != null && m_talk_index < m_talk_cfg.talk.Count)
             UsedUI.TypeWrite.OnStart(m_talk_cfg.talk[m_talk_index]);
     }
 
@@ -95,7 +95,7 @@ public class HandleGuideTalkWindow : BaseWindow
 
         // On the last line the window closes instead of advancing, so the index never passes Count
         // - 1 here.
-        if (m_talk_index + 1 >= m_talk_cfg.talk.Count)
+        if (m_talk_cfg == null || m_talk_index + 1 >= m_talk_cfg.talk.Count)
         {
             TCoreSystem<UISys>.Instance.CloseWindow(this);
             return;
