@@ -39,6 +39,7 @@ public class HandleMajorInterfaceWindow : BaseWindow, IResourceCollectTarget
 
     public GameObject shieldPanelObj;
     public Text shieldCountDownTxt;
+    private CountDown m_shieldCountDown;
     public GameObject enterWorldBtn;
     public GameObject enterMainLandBtn;
     private GameObject mapBtn;
@@ -456,7 +457,7 @@ public class HandleMajorInterfaceWindow : BaseWindow, IResourceCollectTarget
         CityInfo ci = TCoreSystem<WorldSys>.Instance.MyCityInfo;
         if (ci != null)
         {
-            CountDown countDown = ci.ProtectionCoverCountDown;
+            CountDown countDown = m_shieldCountDown;
             if (countDown != null)
             {
                 countDown.onCountDown -= OnProtectionCoverCountDown;
@@ -485,8 +486,15 @@ public class HandleMajorInterfaceWindow : BaseWindow, IResourceCollectTarget
         if (ci.ProtectionCoverCountDown != null)
         {
             shieldPanelObj.SetActive(true);
-            // The handlers are added with += on each refresh and removed only in OnWindowClosed.
-            // Each shield refresh event while open adds another subscription.
+            // A shield refresh event brings a new countdown: the handlers leave the countdown they
+            // were added to before, so only the current one drives the panel. OnWindowClosed
+            // removes them.
+            if (m_shieldCountDown != null)
+            {
+                m_shieldCountDown.onCountDown -= OnProtectionCoverCountDown;
+                m_shieldCountDown.onComplete -= OnProtectionCoverCountDownCompleted;
+            }
+            m_shieldCountDown = ci.ProtectionCoverCountDown;
             ci.ProtectionCoverCountDown.onCountDown += OnProtectionCoverCountDown;
             ci.ProtectionCoverCountDown.onComplete += OnProtectionCoverCountDownCompleted;
             // This pushes the remaining time at once, so the label is filled before the first
