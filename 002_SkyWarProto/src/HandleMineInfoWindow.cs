@@ -119,7 +119,7 @@ public class HandleMineInfoWindow : BaseWindow, IUniqueWindow, IHandleWorldTroop
 
 
     /// <summary>
-    /// OwnToMe falls through with no case, leaving button and owner-panel visibility as they were.
+    /// OwnToMe hides both buttons and the owner panel.
     /// </summary>
     void SetDetail(OccupyState s)
     {
@@ -145,6 +145,11 @@ public class HandleMineInfoWindow : BaseWindow, IUniqueWindow, IHandleWorldTroop
                 {
                     ownerNameTxt.text = m_detailInfo.Data.stArmySnapshoot.szName;
                 }
+                break;
+            case OccupyState.OwnToMe:
+                collectBtn.SetActive(false);
+                attackBtn.SetActive(false);
+                ownerInfoObj.SetActive(false);
                 break;
 
         }
