@@ -390,7 +390,7 @@ public class HandleOrderWindow : BuildingWindowBase
     void _DoSubmit()
     {
         // The callback may run after the window has closed, so the code checks whether the
-        // GameObject still exists before touching the UI.
+        // window still exists before touching the UI.
         TCoreSystem<OrderSystem>.Instance.RequestSubmitOrder(m_selectedOrder, m_useDiamonds, delegate (bool succ, string errmsg, List<Goods> rewards)
         {
             if (!succ)
@@ -398,7 +398,7 @@ public class HandleOrderWindow : BuildingWindowBase
                 TCoreSystem<UISys>.Instance.ShowTip("ERROR:" + errmsg);
                 return;
             }
-            if (this.gameObject == null)
+            if (this == null)
             {
                 return;
             }
@@ -443,9 +443,9 @@ public class HandleOrderWindow : BuildingWindowBase
     public void OnClickSubmit()
     {
         TCoreSystem<AudioSystem>.Instance.PlayClickSoundExceptWindowClose();
-        // Paying with diamonds always asks for confirmation with the price; a satisfied order
-        // submits directly.
-        if (m_useDiamonds)
+        // Paying with diamonds for a selected order always asks for confirmation with the price; a
+        // satisfied order submits directly.
+        if (m_useDiamonds && m_selectedOrder != null)
         {
             string msg = TextData.GetText(201707, m_selectedOrder.GetDiamondsPriceToSatisfyLeftDemands().ToString());
             TCoreSystem<UISys>.Instance.ShowConfirm(msg, delegate
