@@ -217,9 +217,12 @@ public class HandleTaskSuggestWindow : BaseWindow {
 		var guide_id = m_suggestTask.Data.GuideID;
 		var task = m_suggestTask;
 
-		// The callback ignores succ, so effects, the talk window and the sound run even when the
-		// request fails.
+		// The callback returns early when the request fails, so effects, the talk window and the
+		// sound run only when the reward was granted.
 		GameTaskSys.Instance.RequestGetTaskReward( task, delegate(bool succ, string errmsg, List<Goods> goodsList) {
+					if (!succ) {
+						return;
+					}
 					
 
 					var container = m_iconTr;
