@@ -235,10 +235,14 @@ public class HandleEquipmentStoreWindow : BuildingWindowBase , EnhancedUI.Enhanc
     }
 
     /// <summary>
-    /// Picking mode shows exactly one race and one slot, ignoring the race toggles.
+    /// Picking mode shows exactly one race and one slot, ignoring the race toggles; the other tabs
+    /// keep all their slots.
     /// </summary>
     void InitFilter(OpenParams openParams)
     {
+        InitFilter();
+        _currentFilter = openParams.MajorType == EquipMajorType.Equip ? _equipTypeFilter
+            : openParams.MajorType == EquipMajorType.Decoration ? _decorationTypeFilter : _weaponTypeFilter;
         _currentFilter.Reset();
         _currentFilter.RaceTyps.Add((int)openParams.RaceType);
         _currentFilter.FilterTypes.Add(openParams.FilterType);

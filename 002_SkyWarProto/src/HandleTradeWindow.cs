@@ -174,12 +174,15 @@ public class HandleTradeWindow : BaseWindow, IEnhancedScrollerDelegate, IExecute
     }
 
     /// <summary>
-    /// Resets the current filter to the single race and slot of the item that was clicked. Any race
-    /// toggles left on are dropped from this filter.
+    /// Fills every tab's slots, then makes the clicked item's tab filter current and resets it to
+    /// that item's single race and slot. Any race toggles left on are dropped from this filter.
     /// </summary>
     void InitFilter(HandleEquipmentStoreWindow.OpenParams openParams)
     {
+        InitFilter();
         // 固定只显示所点击装备的分类
+        m_currentFilter = openParams.MajorType == EquipMajorType.Equip ? m_equipTypeFilter
+            : openParams.MajorType == EquipMajorType.Decoration ? m_decorationTypeFilter : m_weaponTypeFilter;
         m_currentFilter.Reset();
         m_currentFilter.RaceTyps.Add((int) openParams.RaceType);
         m_currentFilter.FilterTypes.Add(openParams.FilterType);
@@ -260,7 +263,7 @@ public class HandleTradeWindow : BaseWindow, IEnhancedScrollerDelegate, IExecute
 
     /// <summary>
     /// Keeps one list and one ID list per type in step. A listing whose equip ID is already cached
-    /// is skipped, so repeated pages or refreshes never duplicate rows.
+    /// replaces the cached entry, so repeated pages or refreshes never duplicate rows.
     /// </summary>
     void FiltDataList(EquipMajorType type, List<TradeInfo> list)
     {
@@ -275,8 +278,10 @@ public class HandleTradeWindow : BaseWindow, IEnhancedScrollerDelegate, IExecute
 
         for (int i = 0; i < list.Count; i++)
         {
-            if (m_tradeInfoIndexDic[type].Contains(list[i].GoodsInfo.Equip.Equip.ID))
+            int index = m_tradeInfoIndexDic[type].IndexOf(list[i].GoodsInfo.Equip.Equip.ID);
+            if (index >= 0)
             {
+                m_tradeInfoDic[type][index] = list[i];
                 continue;
             }
             m_tradeInfoIndexDic[type].Add(list[i].GoodsInfo.Equip.Equip.ID);
