@@ -205,12 +205,11 @@ public class HandleTroopCompileWindow : BaseWindow, EnhancedUI.EnhancedScroller.
     /// <param name="t">T.</param>
     private void LoadTroopData(Troop t) {
         m_curTroop = t;
+        // The index is recomputed before the selectable heroes are laid out, so that
+        // LayoutSelectableHeroes reads m_troopList at the troop just loaded.
+        m_curTroopIndex = m_troopList.IndexOf(m_curTroop);
         LayoutTroopPositionAndMembers();
         LayoutSelectableHeroes();
-        // Selectable heroes are laid out before the index is recomputed. So after switching troops
-        // in any way other than the next and previous buttons, LayoutSelectableHeroes reads
-        // m_troopList with the old index.
-        m_curTroopIndex = m_troopList.IndexOf(m_curTroop);
         RefreshTroopInfos();
     }
 
@@ -282,9 +281,9 @@ public class HandleTroopCompileWindow : BaseWindow, EnhancedUI.EnhancedScroller.
     private void LayoutSelectableHeroes() {
         Debug.Log("m_curTroopIndex:" + m_curTroopIndex);
         Debug.Log("troop list count:" + m_troopList.Count);
-        // Guards against an index past the end of the list. IndexOf returns -1 when the troop is
-        // absent, and this check does not catch that.
-        if(m_curTroopIndex >= m_troopList.Count) {
+        // Guards against an index outside the list. IndexOf returns -1 when the troop is
+        // absent, and this check catches that as well.
+        if(m_curTroopIndex < 0 || m_curTroopIndex >= m_troopList.Count) {
             Debug.LogError("invalid troop index:" + m_curTroopIndex + ", troop list count:" + m_troopList.Count);
             return;
         }
