@@ -400,15 +400,16 @@ public class Hero
             }
             else
             {
-                // This branch resets only the attribute ratio; the combat ratio keeps whatever
-                // value it had before.
+                // This branch resets both the attribute ratio and the combat ratio.
                 m_hero_attr.m_equip_suit_ratio = 1.0f;
+                m_combat.m_equip_suit_ratio = 1.0f;
             }
             m_min_equip_quality = (min_quality != 9999) ? min_quality : 0;
         }
         else
         {
             m_hero_attr.m_equip_suit_ratio = 1.0f;
+            m_combat.m_equip_suit_ratio = 1.0f;
             m_min_equip_quality = 0;
         }
         // The tip event is published on every recalculation, including when nothing changed and
