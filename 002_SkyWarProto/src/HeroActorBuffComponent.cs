@@ -15,10 +15,11 @@ public class HeroActorBuffComponent : ActorComponent
     }
 
     /// <summary>
-    /// Unlike the hp component, the buff view is not unbound here.
+    /// Like the hp component, the buff view is unbound here.
     /// </summary>
     public override void OnActorUnInst(SceneActor actor)
     {
+        UnInitBuffComponent();
         base.OnActorUnInst(actor);
     }
 
@@ -31,6 +32,7 @@ public class HeroActorBuffComponent : ActorComponent
     {
         TCoreSystem<HudDisplaySys>.Instance.UnBind(m_buff_root, true);
         m_buff_root = null;
+        m_buff_view = null;
     }
 
     private void AddGameobject()

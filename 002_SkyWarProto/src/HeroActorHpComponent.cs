@@ -17,7 +17,7 @@ public class HeroActorHpComponent : ActorComponent
     public override void OnActorUnInst(SceneActor actor)
     {
         base.OnActorUnInst(actor);
-        // Unlike the buff component this unbinds its view, but m_hp_view keeps its reference.
+        // Like the buff component this unbinds its view, but m_hp_view keeps its reference.
         TCoreSystem<HudDisplaySys>.Instance.UnBind(m_hp_root, true);
     }
 
