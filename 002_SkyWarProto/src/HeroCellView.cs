@@ -73,6 +73,11 @@ public class HeroCellView : EnhancedScrollerCellView,IHideEnhanceCell {
 		base.OnRecycled ();
 	}
 
+	private void OnDestroy ()
+	{
+		TCoreSystem<EventSys>.Instance.RemoveListener<RefreshHeroTipEvent> (OnRefreshMenu);
+	}
+
 	#region IHideEnhanceCell implementation
 	/// <summary>
 	/// When the cell is hidden, the model mask is turned off so the 3D model does not stay visible.
