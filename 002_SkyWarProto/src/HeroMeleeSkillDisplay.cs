@@ -134,7 +134,8 @@ public class HeroMeleeSkillDisplay : HeroSkillDisplay
 
         // The first entry holds the uid for the whole group, because ForEachBatLogAffected groups
         // entries by hero uid.
-        Splash(affected_heros[0].cuidHero);
+        if (0 < affected_heros.Count)
+            Splash(affected_heros[0].cuidHero);
 
         if (m_skill_display.Hit != null)
             yield return new WaitForSeconds(m_skill_display.Hit.Delay * 0.001f);
@@ -144,8 +145,8 @@ public class HeroMeleeSkillDisplay : HeroSkillDisplay
 
     void Chop(List<Vector3> target_pos_list, System.Action next_move, List<List<SkyWarProto.BatLogAffected>> affected_group)
     {
-        // target_pos_list and affected_group must stay the same length. In the no-target branch
-        // only a position is added, so this indexing would fail there.
+        // target_pos_list and affected_group must stay the same length. The no-target branch
+        // adds an empty group next to its position, so this indexing holds there too.
         Vector3 target_pos = target_pos_list[current_target_index];
         List<SkyWarProto.BatLogAffected> affected_heros = affected_group[current_target_index];
 
@@ -224,6 +225,7 @@ public class HeroMeleeSkillDisplay : HeroSkillDisplay
         {
             Debug.LogError("buff " + m_buff_trigger.icfgID + " doesn't have targets!!!");
             target_pos_list.Add(MiddlePos);
+            affected_group.Add(m_buff_trigger.astaffectedList);
         }
         // Reset here, because the instance keeps the index from any earlier run.
         current_target_index = 0;
