@@ -241,9 +241,13 @@ public class HeroRecruitSys : TCoreSystem< HeroRecruitSys >, IInitializeable
         msg.stBody.stHeroRecruitReq.iType = (int)type;
         NetworkSys.Instance.SendCSMsgWithCallback(msg, delegate (CSMsgResult result, SkyWarProto.CSMsg recv_msg)
         {
+            if (result != CSMsgResult.ECR_OK || recv_msg == null || recv_msg.stBody == null || recv_msg.stBody.stHeroRecruitRsp == null)
+            {
+                UnityEngine.Debug.LogError("CS_HERO_RECRUIT_RSP get null data");
+                return;
+            }
             UnityEngine.Debug.Log("CS_HERO_RECRUIT_REQ success");
-            // The result code is not checked, so the local counters change even on a failed
-            // response.
+            // The local counters change only on a successful response.
             OnRecruitSuc(type);
 			UISys.Instance.OpenWindow("hero/hero_recruited_window", UILayer.Dynamic, recv_msg.stBody.stHeroRecruitRsp);
             if (call_back != null)
