@@ -60,7 +60,7 @@ public class HeroRemoteSkillDisplay : HeroSkillDisplay
     /// </summary>
     IEnumerator DelayPalyHited(List<SkyWarProto.BatLogAffected> affected_list)
     {
-        yield return new WaitForSeconds(m_skill_display.Hit.Delay * 0.001f);
+        yield return new WaitForSeconds((m_skill_display.Hit != null ? m_skill_display.Hit.Delay : 0) * 0.001f);
    		if (!FightingState.m_is_playing)
         {
             yield break; 
@@ -97,10 +97,9 @@ public class HeroRemoteSkillDisplay : HeroSkillDisplay
             Splash(-1, target_pos);
         }
 
-        // With no Hit config, DelayPalyHited never runs, so neither HP changes nor NextStep are
-        // triggered from this path.
-        if (m_skill_display.Hit != null)
-            GameRoot.Instance.StartCoroutine(DelayPalyHited(affected_list));
+        // With no Hit config, DelayPalyHited runs with no delay, so HP changes and NextStep are
+        // still triggered from this path.
+        GameRoot.Instance.StartCoroutine(DelayPalyHited(affected_list));
     }
 
     // 子弹轨迹清除方式
@@ -116,13 +115,16 @@ public class HeroRemoteSkillDisplay : HeroSkillDisplay
             Bullet bullet = TCoreSystem<FightFxMgr>.Instance.GetFx<Bullet>(TransFxName(m_skill_display.Move.Fx[0]));
             // Move.Delay (ms) is the bullet's flight time. For example, 800 gives a 0.8 s flight
             // from the carrier to target_pos.
-            bullet.ActiveBullet(m_carrier.HeroViewComponent.IsoPosition,
-                                target_pos, m_skill_display.Move.Delay * 0.001f,
-                                () =>
-                                {
-                                    BulletsHit(target_pos, affected_list);
-                                }
-                                );
+            if (bullet == null)
+                BulletsHit(target_pos, affected_list);
+            else
+                bullet.ActiveBullet(m_carrier.HeroViewComponent.IsoPosition,
+                                    target_pos, m_skill_display.Move.Delay * 0.001f,
+                                    () =>
+                                    {
+                                        BulletsHit(target_pos, affected_list);
+                                    }
+                                    );
         }
     }
 
