@@ -193,11 +193,12 @@ public class HeroSkillDisplay
         SkyWarProto.ENUMEFFECTTYPE effect_type = (SkyWarProto.ENUMEFFECTTYPE)(m_buff_cfg.target[affected.cbuffTargetIndex].effect[affected.cbuffEffectCfgID].type);
 
         // A failed hurt with fail cause 3 shows a popup with value -1 and changes no HP.
-        // hero_actor is used unchecked here.
+        // No popup is shown when hero_actor is missing.
         if (effect_type == SkyWarProto.ENUMEFFECTTYPE.EEFFECTTYPE_HURT && affected.cfailCause == 3)
         {
             HeroActor hero_actor = ActorFactory<HeroActor>.Instance.GetActorByID(affected.cuidHero);
-            PopDamage(effect_type, -1, hero_actor.GetDamagePopBindPoint());
+            if (hero_actor != null)
+                PopDamage(effect_type, -1, hero_actor.GetDamagePopBindPoint());
         }
         else if (affected.astheroProEdit != null && 0 < affected.astheroProEdit.Count)
         {
