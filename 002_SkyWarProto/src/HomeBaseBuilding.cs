@@ -111,7 +111,7 @@ public class HomeBaseBuilding : BuildingComponent
             if (building_number > limit.num) {
                 Debug.LogError("[ERROR] Data of the building with id " + building_id + " is wrong!!!");
                 return -1;
-            } else if (building_number + 1 == limit.num) {
+            } else if (building_number < limit.num) {
                 return homebase_lv;
             } else {
                 limit = GetBuildingLimit(building_id, ++homebase_lv, true);
