@@ -566,13 +566,19 @@ public class LoginMgr : TCoreSystem<LoginMgr>, IInitializeable {
                     m_tokenData.m_strTortaDorToken);
 
                 // The reply must hold data.ip and data.port. A missing field or an unparsable port
-                // throws inside the callback, and SdkReturnSucc is then never fired.
+                // fires SdkReturnFail instead of SdkReturnSucc.
                 GameRoot.StartMonoCoroutine (HttpReq (url, postDataStr, (string msg) => {
-                    JsonData result = JsonMapper.ToObject (msg);
-                    Debug.Log ("JsonData    " + result["data"]["ip"] + "   " + result["data"]["port"]);
-                    m_ip = result["data"]["ip"].ToString ();
-                    TCoreSystem<GameDataMgr>.Instance.IP = m_ip;
-                    m_port = int.Parse (result["data"]["port"].ToString ());
+                    try {
+                        JsonData result = JsonMapper.ToObject (msg);
+                        Debug.Log ("JsonData    " + result["data"]["ip"] + "   " + result["data"]["port"]);
+                        m_ip = result["data"]["ip"].ToString ();
+                        TCoreSystem<GameDataMgr>.Instance.IP = m_ip;
+                        m_port = int.Parse (result["data"]["port"].ToString ());
+                    } catch (System.Exception ex) {
+                        Debug.LogError ("directory reply error:" + ex.Message);
+                        m_fsm.Fire (LoginEvent.SdkReturnFail);
+                        return;
+                    }
                     Debug.Log ("server ip:" + m_ip + ":" + m_port);
                     m_fsm.Fire (LoginEvent.SdkReturnSucc);
                 }));
