@@ -21,6 +21,7 @@ public class Order : BaseDrivenDataModel
     {
         DemandsList = new List<Goods>();
         RewardsList = new List<Goods>();
+        RewardCoin = RewardExp = 0;
 
         Id = data.iOrderID;
         var demands = data.astOrderDemands;
