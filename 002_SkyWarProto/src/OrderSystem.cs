@@ -77,6 +77,7 @@ public class OrderSystem : TCoreSystem<OrderSystem>, IInitializeable
         {
             if (!succ)
             {
+                RefreshNextOrderGenerateCountDown(nextGenerateTime);
                 return;
             }
 
@@ -294,6 +295,7 @@ public class OrderSystem : TCoreSystem<OrderSystem>, IInitializeable
         Debug.Log("MAX_ORDER_NUM:" + MAX_ORDER_NUM);
         RefreshExistingOrderCountDown(nextTimeWhenUserCanRefreshExistingOrder);
         RefreshNextOrderGenerateCountDown(nextTimeWhenNewOrderGenerated);
+        RefreshAirshipBackCountDown(timeWhenAirShipBack);
 
         m_orderMgr.Clear();
         for (int i = 0; i < orderData.Count; i++)
