@@ -2,14 +2,15 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Writes its own world-space rect into the materials of child particle renderers, so the shader
-/// can clip particles to this area.
+/// Writes its own world-space rect into the property blocks of child particle renderers, so the
+/// shader can clip particles to this area.
 /// </summary>
 public class ParticleMask : MonoBehaviour
 {
     private RectTransform m_RectTransform;
     private List<Renderer> m_Renderers = new List<Renderer>();
     private Vector3[] m_Corners = new Vector3[4];
+    private MaterialPropertyBlock m_Block = new MaterialPropertyBlock();
     void Start()
     {
         m_RectTransform = transform as RectTransform;
@@ -42,7 +43,11 @@ public class ParticleMask : MonoBehaviour
             for(int i=0;i<m_Renderers.Count;i++)
             {
                 if(m_Renderers[i]!=null)
-                m_Renderers[i].sharedMaterial.SetVector("_ClipRect", clip);
+                {
+                    m_Renderers[i].GetPropertyBlock(m_Block);
+                    m_Block.SetVector("_ClipRect", clip);
+                    m_Renderers[i].SetPropertyBlock(m_Block);
+                }
             }
         }
     }

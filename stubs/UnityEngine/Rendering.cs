@@ -69,6 +69,16 @@ namespace UnityEngine
             get { if (m_Instance == null) { m_Instance = m_Shared != null ? new Material(m_Shared) : new Material((Shader)null); m_Shared = m_Instance; } return m_Instance; }
             set { m_Shared = m_Instance = value; }
         }
+        Dictionary<string, Vector4> m_Block = new Dictionary<string, Vector4>();
+        public void GetPropertyBlock(MaterialPropertyBlock block) { block.m_Vectors = new Dictionary<string, Vector4>(m_Block); }
+        public void SetPropertyBlock(MaterialPropertyBlock block) { m_Block = new Dictionary<string, Vector4>(block.m_Vectors); }
+    }
+
+    /// <summary>Per-renderer values that override its material's without changing the material.</summary>
+    public sealed class MaterialPropertyBlock
+    {
+        internal Dictionary<string, Vector4> m_Vectors = new Dictionary<string, Vector4>();
+        public void SetVector(string name, Vector4 value) { m_Vectors[name] = value; }
     }
 
     public sealed class SpriteRenderer : Renderer
