@@ -57,7 +57,7 @@ public class ResOutputSys : TCoreSystem<ResOutputSys>
             var config = tmp.ResourceConfig = GetCurrentConfig(building.Config.ID, building.Level);
             // Hourly speed is turned into per-second, boosted by the decoration buff. Example:
             // speed 3600, buff 0.5 gives 1.5 per second.
-            tmp.Calculator.Upgrade(config.speed * (1f + TCoreSystem<BuildingSys>.Instance.GetDecorationBuff(GetDecorationPropertyType(info.Id))) / 3600, config.capacity);    //每秒速度   
+            tmp.Calculator.Upgrade(config.speed * (1f + TCoreSystem<BuildingSys>.Instance.GetDecorationBuff(GetDecorationPropertyType(building.Config.ID))) / 3600, config.capacity);    //每秒速度   
         }      
     }
 
