@@ -60,6 +60,7 @@ public class ResourceCollectSideBar : MonoBehaviour, IResourceCollectTarget {
 	}
 
 	void OnEnter_Showing(){
+		m_containerTr.DOKill ();
 		m_containerTr.DOAnchorPos (appearPosition, animationDuration).OnComplete (()=>{
 			m_fsm.Fire(BarEvent.Finish);
 		});

@@ -36,6 +36,15 @@ namespace DG.Tweening
 
         internal static void Remove(Tween t) { s_Active.Remove(t); }
 
+        /// <summary>Kills the playing tweens of one target and tells how many.</summary>
+        internal static int Kill(object target, bool complete)
+        {
+            var tweens = s_Active.FindAll(t => t.target == target);
+            foreach (var t in tweens)
+                t.Kill(complete);
+            return tweens.Count;
+        }
+
         /// <summary>Advances every playing tween that is not inside a Sequence. A tween that throws (e.g. its target is gone) is killed, the others go on.</summary>
         internal static void Update(float deltaTime)
         {

@@ -1,4 +1,4 @@
-// Stand-in for the DOTween asset (DG.Tweening.ShortcutExtensions): Transform tweens. Not DOTween itself.
+// Stand-in for the DOTween asset (DG.Tweening.ShortcutExtensions): Transform tweens and killing a target's tweens. Not DOTween itself.
 using System;
 using DG.Tweening.Core;
 using DG.Tweening.Plugins.Core.PathCore;
@@ -9,6 +9,11 @@ namespace DG.Tweening
 {
     public static class ShortcutExtensions
     {
+        public static int DOKill(this Component target, bool complete = false)
+        {
+            return DOTween.Kill(target, complete);
+        }
+
         static Vector3 Snap(Vector3 v, bool snapping)
         {
             return snapping ? new Vector3((float)Math.Round(v.x), (float)Math.Round(v.y), (float)Math.Round(v.z)) : v;
