@@ -335,6 +335,7 @@ public class SceneMgr : TCoreSystem<SceneMgr>, IInitializeable
                 // An unregistered scene reports completion at 1.0 without any OnSceneLoaded.
                 handler("Finished", string.Empty, 1.0f, true);
             }
+            NotifyDidLoadScene(null);
             yield break;
         }
         IEnumerator setupCoroutine = controller.SetupAsync(delegate(float progress, bool isDone)
@@ -358,5 +359,6 @@ public class SceneMgr : TCoreSystem<SceneMgr>, IInitializeable
         }
         // Runs after the final progress report, so handlers already see 1.0 and isDone.
         controller.OnSceneLoaded();
+        NotifyDidLoadScene(controller.SceneName);
     }
 }
