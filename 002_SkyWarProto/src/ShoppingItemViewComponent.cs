@@ -131,6 +131,7 @@ public class ShoppingItemViewComponent : EnhancedUI.EnhancedScroller.EnhancedScr
     /// </summary>
     public void Render(ResBuildingShop info)
     {
+        buildingInfo = info;
         LoadIcon(info.initModel, icon, () =>
         {
             var skel = icon.GetComponentInChildren<SkeletonGraphic>();
