@@ -171,6 +171,12 @@ public class Troop : BaseDrivenDataModel, IDisposable
     public void AddOrReplaceHero(Hero h, int pos)
     {
         Hero heroAtPos = null;
+        if (ContainsHero(h) && GetHeroPos(h) != pos)
+        {
+            Debug.LogError("Hero existed in troop");
+            return;
+        }
+
         if(m_pos2heroMap.TryGetValue(pos, out heroAtPos))
         {
             m_heroes.Remove(heroAtPos);
@@ -217,9 +223,8 @@ public class Troop : BaseDrivenDataModel, IDisposable
         }
         
         m_heroes.Add(h);
-        // Throws if that index is already a key, for example after a hero at a lower index was
-        // removed.
-        m_pos2heroMap.Add(m_heroes.Count - 1, h);
+        // Any hero already keyed at that index is remapped by the sort below.
+        m_pos2heroMap[m_heroes.Count - 1] = h;
         
         SortHeroBySequenceId();
     }
@@ -249,7 +254,8 @@ public class Troop : BaseDrivenDataModel, IDisposable
             return xConfig.SequenceId - yConfig.SequenceId;
         });
 
-        // Position keys are rewritten as 0..n-1 in sorted order; keys above n-1 are left in place.
+        // Position keys are rewritten as 0..n-1 in sorted order; older keys are dropped.
+        m_pos2heroMap.Clear();
         for(int i = 0; i < m_heroes.Count; i++)
         {
             m_pos2heroMap[i] = m_heroes[i];
