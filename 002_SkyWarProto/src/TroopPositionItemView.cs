@@ -223,6 +223,7 @@ public class TroopPositionItemView : MonoBehaviour, IDragHandler, IEventSystemHa
 	}
 	
 	void SetNewHero(Hero targetHero){
+		Clean();
 		m_hero = targetHero;
 		// The slot re-renders at once, before the event is published, so it shows the new hero
 		// straight away.
