@@ -22,8 +22,8 @@ public class TroopSys : TCoreSystem<TroopSys>
     private TroopDataMgr m_dataMgr;
     private TrackTroopDataMgr m_trackTroopDataMgr;
     /// <summary>
-    /// Troops whose slots changed locally. Every troop in this set is sent in each edit request,
-    /// not only the troop touched by the latest call.
+    /// Troops whose slots changed locally since the last edit request. Each request sends every
+    /// troop in this set, not only the troop touched by the latest call, and then clears it.
     /// </summary>
     private HashSet<Troop> m_dirtyTroops = new HashSet<Troop>();
 
@@ -149,7 +149,7 @@ public class TroopSys : TCoreSystem<TroopSys>
             UnityEngine.Debug.LogError("config BuildingCAOC is empty, use 5 as sysMaxTroop");
             return 5;
         }
-        return list[list.Count - 1].ID;
+        return list[list.Count - 1].TroopsNum;
     }
 
     public void AdjustHeroToTroop(Hero hero, int troopId, int troopPos, System.Action<bool, string> callback = null)
@@ -219,6 +219,7 @@ public class TroopSys : TCoreSystem<TroopSys>
         var req = TCoreSystem<NetworkSys>.Instance.BuildCSMsg(301);
         var reqBody = req.stBody.stTroopsEditReq;
         var troopsPositionInfoList = this.GetDirtyTroopsNetData();
+        SetTroopClean();
         reqBody.stTroopsPositionMgr.astTroopsPositionList = troopsPositionInfoList;
         // The list length is sent alongside the list and must equal its count.
         reqBody.stTroopsPositionMgr.iTroopsPositionListRef = troopsPositionInfoList.Count;
