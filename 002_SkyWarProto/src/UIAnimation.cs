@@ -62,7 +62,13 @@ public class UIAnimation
         }
 
         if (m_openAnimators == null || m_openAnimators.Count == 0)
+        {
+            if (completedAction != null)
+            {
+                completedAction();
+            }
             return;
+        }
 
         for(int i =0;i < m_openAnimators.Count;++i)
         {
