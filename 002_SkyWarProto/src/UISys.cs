@@ -377,7 +377,7 @@ public class UISys : TCoreSystem<UISys>, IInitializeable
 	/// </summary>
 	private IEnumerator _CloseWindowAnimatedCoroutine(string resPath, WindowFlag flag = WindowFlag.None)
 	{
-		this._DoCloseWindowAfterAni(resPath, flag);
+		this._DoCloseWindowAfterAni(resPath, flag & ~WindowFlag.DestroyWhenClose);
 		bool _animCompleted = false;
 		// Real time is used, so a time scale of zero does not stall the timeout.
 		float _startCloseTime = Time.realtimeSinceStartup;
@@ -398,8 +398,14 @@ public class UISys : TCoreSystem<UISys>, IInitializeable
 			}
 			yield return new WaitForEndOfFrame();
 		}
-		// If DestroyWhenClose was passed, m_UIInstance is already null here.
+		// If DestroyWhenClose was passed, the instance is destroyed here, after the animation.
 		data.m_UIInstance.gameObject.SetActive(false);
+		if ((flag & WindowFlag.DestroyWhenClose) != WindowFlag.None)
+		{
+			data.m_UIInstance.OnDestroyWindow();
+			UnityEngine.Object.Destroy(data.m_UIInstance.gameObject);
+			data.m_UIInstance = null;
+		}
 		yield break;
 	}
 
