@@ -12,9 +12,9 @@ public class HeartBeatGMHandler : IClientGMHandler
 
     public GMCmdResult HandleGMCommand(params string[] parameters)
     {
-        // Needs at least one argument. An empty array throws at index 0, and a non-number throws
-        // from int.Parse.
-        if (parameters != null)
+        // Needs at least one argument; without one it returns null. A non-number throws from
+        // int.Parse.
+        if (parameters != null && parameters.Length > 0)
         {
             string p = parameters[0];
             int type = int.Parse(p);

@@ -15,7 +15,7 @@ public class VersionGMHandler : IClientGMHandler
     {
         // With no arguments it prints the three versions. "clean" deletes the version file, and
         // any other argument returns null.
-        if (parameters == null)
+        if (parameters == null || parameters.Length == 0)
         {
             StringBuilder sb = new StringBuilder();
             sb.AppendLine("BaseVersion:" + Version.Instance.GetVersion(VersionType.Base));
