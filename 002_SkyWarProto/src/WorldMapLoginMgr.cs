@@ -217,6 +217,7 @@ public class WorldMapLoginMgr : TCoreSystem<WorldMapLoginMgr>, IInitializeable
         if (result != CSMsgResult.Success)
         {
             Debug.LogError("Login error: " + result);
+            m_fsm.Fire(LoginEvent.LoginFail);
             if (OnLoginError != null)
             {
                 OnLoginError(result.ToString());
@@ -241,6 +242,7 @@ public class WorldMapLoginMgr : TCoreSystem<WorldMapLoginMgr>, IInitializeable
         else
         {
             Debug.LogError("Login error, serverCode:" + rsp);
+            m_fsm.Fire(LoginEvent.LoginFail);
             if (OnLoginError != null)
             {
                 OnLoginError("ServerCode:" + rsp);
