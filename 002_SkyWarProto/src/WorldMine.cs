@@ -143,6 +143,7 @@ public class WorldMine : WorldEntity
         if (m_config == null)
         {
             Debug.LogError("cannot find the config for ResMapMind:" + mineID);
+            return;
         }
 
 
