@@ -780,25 +780,28 @@ public partial class WorldSys : TCoreSystem<WorldSys>,
 
         //show effect
         WorldBuilding city = TCoreSystem<ActorManager>.Instance.GetActorByID<WorldBuilding>(m_myCityInfo.Id);
-        // The vanish effect is spawned at the city's container and then reparented to the UI root,
-        // so it keeps playing after the city object is hidden.
-        GameObject chuansongPrefab = GameUtils.InstantiateGameObject("UI/FX/pfb/fx_city_chuansong_xiaoshi.prefab",city.gameObject.transform.Find("container"));
-        chuansongPrefab.transform.SetParent(TCoreSystem<UISys>.Instance.UIRoot.transform);
-
-        // Two chained timers: after one delay the city is hidden, moved and the appear effect is
-        // spawned; after a second delay it is shown again. Both ids are kept so Exit can cancel
-        // pending steps.
-        cityDisappearSeq =  TCoreSystem<TimerSys>.Instance.AddTimerEventByLeftTime(() => {
-            city.gameObject.SetActive(false);
-            city.ViewComponent.IsoPosition = new UnityEngine.Vector2(newPos.ix, newPos.iy);
-
-            chuansongPrefab = GameUtils.InstantiateGameObject("UI/FX/pfb/fx_city_chuansong_chuxian.prefab", city.gameObject.transform.Find("container"));
+        if (city != null)
+        {
+            // The vanish effect is spawned at the city's container and then reparented to the UI root,
+            // so it keeps playing after the city object is hidden.
+            GameObject chuansongPrefab = GameUtils.InstantiateGameObject("UI/FX/pfb/fx_city_chuansong_xiaoshi.prefab",city.gameObject.transform.Find("container"));
             chuansongPrefab.transform.SetParent(TCoreSystem<UISys>.Instance.UIRoot.transform);
-            cityAppearSeq = TCoreSystem<TimerSys>.Instance.AddTimerEventByLeftTime(() =>
-            {
-                city.gameObject.SetActive(true);
+
+            // Two chained timers: after one delay the city is hidden, moved and the appear effect is
+            // spawned; after a second delay it is shown again. Both ids are kept so Exit can cancel
+            // pending steps.
+            cityDisappearSeq =  TCoreSystem<TimerSys>.Instance.AddTimerEventByLeftTime(() => {
+                city.gameObject.SetActive(false);
+                city.ViewComponent.IsoPosition = new UnityEngine.Vector2(newPos.ix, newPos.iy);
+
+                chuansongPrefab = GameUtils.InstantiateGameObject("UI/FX/pfb/fx_city_chuansong_chuxian.prefab", city.gameObject.transform.Find("container"));
+                chuansongPrefab.transform.SetParent(TCoreSystem<UISys>.Instance.UIRoot.transform);
+                cityAppearSeq = TCoreSystem<TimerSys>.Instance.AddTimerEventByLeftTime(() =>
+                {
+                    city.gameObject.SetActive(true);
+                }, 1);
             }, 1);
-        }, 1);
+        }
 
         MyCityMovedEvent evt = GameEvents.Get<MyCityMovedEvent>();
         TCoreSystem<EventSys>.Instance.Publish(evt);
@@ -1329,6 +1332,11 @@ public partial class WorldSys : TCoreSystem<WorldSys>,
 
         TCoreSystem<NetworkSys>.Instance.SendCSMsgWithCallback(msg, delegate (CSMsgResult res, CSMsg rspMsg)
         {
+            if (res != CSMsgResult.RESULT_OK)
+            {
+                callback(false, res.ToString(), null);
+                return;
+            }
             CSBMSpyOnNS2C body1 = rspMsg.stBody.stBMSpyOnNS2C;
             BMMineSnapshoot data = body1.stMineSnapshoot;
             MineDetailInfo info = new MineDetailInfo();
