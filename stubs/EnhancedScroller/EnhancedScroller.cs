@@ -46,7 +46,7 @@ namespace EnhancedUI.EnhancedScroller
             get
             {
                 ScrollRect scrollRect = GetComponent<ScrollRect>();
-                return scrollRect != null && scrollRect.content != null ? (Transform)scrollRect.content : transform;
+                return scrollRect != null && scrollRect.content != null ? scrollRect.content : transform;
             }
         }
 

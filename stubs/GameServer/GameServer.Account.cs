@@ -52,7 +52,7 @@ public partial class GameServer
             AddItem(role, costItem, -cost);
             PushGoods(session, role, new List<int> { costItem });
         }
-        CSMsg push = NewMsg((int)CSMsgID.CSMsgID_UpdateObjRoleNotif, role.Uid);
+        CSMsg push = NewMsg(CSMsgID.CSMsgID_UpdateObjRoleNotif, role.Uid);
         ProRole pro = new ProRole { iUidRole = (int)role.Uid };
         pro.stProList.astProString.Add(new ProString { iIDPro = GameEnums.PublicStringProperty.EPRO_PUBLICSTRING_NAME, szValStr = name });
         pro.stProList.iProStringRef = 1;

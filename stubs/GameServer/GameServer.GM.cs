@@ -75,7 +75,7 @@ public partial class GameServer
     /// </summary>
     private void PushRoleLevel(ClientSession session, RoleState role, bool levelUp)
     {
-        CSMsg msg = NewMsg((int)CSMsgID.CSMsgID_UpdateObjRoleNotif, role.Uid);
+        CSMsg msg = NewMsg(CSMsgID.CSMsgID_UpdateObjRoleNotif, role.Uid);
         ProRole pro = new ProRole { iUidRole = (int)role.Uid };
         AddPro(pro.stProList, GameEnums.PublicIntProperty.EPRO_PUBLICINT_LEVEL, role.Level);
         AddPro(pro.stProList, GameEnums.PublicIntProperty.EPRO_PUBLICINT_EXP, role.Exp);

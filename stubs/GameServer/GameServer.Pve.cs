@@ -219,7 +219,7 @@ public partial class GameServer
 
     private void PushCompleteGate(ClientSession session, RoleState role)
     {
-        CSMsg msg = NewMsg((int)CSMsgID.CSMsgID_UpdateObjRoleNotif, role.Uid);
+        CSMsg msg = NewMsg(CSMsgID.CSMsgID_UpdateObjRoleNotif, role.Uid);
         ProRole pro = new ProRole { iUidRole = (int)role.Uid };
         AddPro(pro.stProList, (int)ENUMPROPERTY.EPRO_ROLE_COMPLETEGATEID, role.CompleteGateID);
         msg.stBody.stUpdateObjRoleRsp.astRoles.Add(pro);

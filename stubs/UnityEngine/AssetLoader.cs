@@ -63,7 +63,7 @@ namespace UnityEngine
                 string file = File.Exists(full) ? full : File.Exists(full + ".prefab") ? full + ".prefab" : null;
                 if (file == null || !(file.EndsWith(".prefab") || file.EndsWith(".scene"))) return null;
                 var go = ReadView(file, Path.GetFileNameWithoutExtension(file));
-                return type == typeof(GameObject) || type == typeof(Object) ? go : go.GetComponent(type) as Object;
+                return type == typeof(GameObject) || type == typeof(Object) ? go : go.GetComponent(type);
             }
             if (type == typeof(TextAsset))
                 return File.Exists(full) ? new TextAsset(File.ReadAllBytes(full)) { name = Path.GetFileNameWithoutExtension(full) } : null;

@@ -22,7 +22,7 @@ namespace UnityEngine
 
         public string url { get; }
         
-        public WWW(string url) : this(url, (byte[])null, null) { }
+        public WWW(string url) : this(url, null, null) { }
         public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
         WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
