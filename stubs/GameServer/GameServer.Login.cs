@@ -13,7 +13,7 @@ public partial class GameServer
     /// <summary>CSLoginRsp.nResult: the SDK token is not the one the sign-in service gave that open id.</summary>
     private const short ResultBadToken = 2;
 
-    [MsgHandler(1)]
+    [MsgHandler((int)ECSMsgType.CS_MSG_LOGIN)]
     private void OnLogin(ClientSession session, CSMsg req)
     {
         CSLoginReq body = req.stBody.stLoginReq;
@@ -68,7 +68,7 @@ public partial class GameServer
     }
 
     /// <summary>The reply (4) has no body: an existing role is kept as it is.</summary>
-    [MsgHandler(3)]
+    [MsgHandler((int)CSMsgId.CreateRequestID)]
     private void OnCreate(ClientSession session, CSMsg req)
     {
         uint uid = req.stHead.uiUid;
@@ -87,7 +87,7 @@ public partial class GameServer
         session.Send(NewReply(req));
     }
 
-    [MsgHandler(6)]
+    [MsgHandler((int)ECSMsgType.CS_MSG_HEART_BEAT)]
     private void OnHeartBeat(ClientSession session, CSMsg req)
     {
         CSMsg rsp = NewReply(req);

@@ -150,7 +150,7 @@ public partial class GameServer
         return msg;
     }
 
-    [MsgHandler(465)]
+    [MsgHandler((int)MsgType.MSGTYPE_CS_ENTERBIGMAP_NC)]
     private void OnEnterBigMap(ClientSession session, CSMsg req)
     {
         CSEnterBigMapNC2S body = req.stBody.stEnterBigMapNC2S;
