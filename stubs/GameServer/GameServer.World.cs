@@ -336,7 +336,7 @@ public partial class GameServer
         Army army = new Army { Id = ++s_lastArmyId, Role = role, Link = session, Troop = troop, Mine = toMine ? mine : null, City = toMine ? null : city,
             Speed = ClientTroop(role, troop).GetSpeed() };
         session.Send(NewReply(req));
-        March(army, toMine ? 1 : 2, home.ix, home.iy, toMine ? mine.X : city.Base.stPos.ix, toMine ? mine.Y : city.Base.stPos.iy, null);
+        March(army, toMine ? (int)ExpeditionState.GoingMine : (int)ExpeditionState.GoHurt, home.ix, home.iy, toMine ? mine.X : city.Base.stPos.ix, toMine ? mine.Y : city.Base.stPos.iy, null);
         s_armies.Add(army);
         Log("troop " + troop.iUidTroops + " of " + role.Uid + " marches to " + (toMine ? "mine " + mine.Id : city.Name ?? city.Role.Name));
     }
@@ -349,7 +349,7 @@ public partial class GameServer
         {
             return;
         }
-        if (army == null || army.State == 4 || army.State == 6)
+        if (army == null || army.State == (int)ExpeditionState.BackFromHurt || army.State == (int)ExpeditionState.BackFromMine)
         {
             Refuse(session, session.Role, TextTroopBusy, "recall " + req.stBody.stBMRecallReq.iUidTroops + ": not out or already coming back");
             return;
@@ -396,7 +396,7 @@ public partial class GameServer
         {
             return;
         }
-        if (army.State == 1 && army.Mine.OwnerCity == 0)
+        if (army.State == (int)ExpeditionState.GoingMine && army.Mine.OwnerCity == 0)
         {
             // The mine is taken: the troop digs there until recalled.
             army.State = 7;
@@ -406,10 +406,10 @@ public partial class GameServer
             PushArmy(army, MineObject(mine));
             Log("troop " + army.Troop.iUidTroops + " of " + army.Role.Uid + " digs mine " + mine.Id);
         }
-        else if (army.State == 1 || army.State == 2)
+        else if (army.State == (int)ExpeditionState.GoingMine || army.State == (int)ExpeditionState.GoHurt)
         {
             Log("troop " + army.Troop.iUidTroops + " of " + army.Role.Uid + " reached (" + army.ToX + "," + army.ToY + "), turns back");
-            if (army.State == 2)
+            if (army.State == (int)ExpeditionState.GoHurt)
             {
                 Fight(army);
             }
@@ -478,7 +478,7 @@ public partial class GameServer
         BMPoint home = CityOf(army.Role).Base.stPos;
         int x = army.ToX, y = army.ToY;
         GameObjInfo mineObj = null;
-        if (army.State == 1 || army.State == 2)
+        if (army.State == (int)ExpeditionState.GoingMine || army.State == (int)ExpeditionState.GoHurt)
         {
             float done = System.Math.Min(1f, (Now() - army.Start) / (float)System.Math.Max(1u, ArriveTime(army) - army.Start));
             x = (int)System.Math.Round(army.FromX + (army.ToX - army.FromX) * done);
@@ -495,7 +495,7 @@ public partial class GameServer
             AddGood(army.Link, army.Role, row.Item, dug);
             Log("troop " + army.Troop.iUidTroops + " of " + army.Role.Uid + " leaves mine " + army.Mine.Id + " with " + dug + " of " + row.Item);
         }
-        March(army, army.Mine != null ? 6 : 4, x, y, home.ix, home.iy, mineObj);
+        March(army, army.Mine != null ? (int)ExpeditionState.BackFromMine : (int)ExpeditionState.BackFromHurt, x, y, home.ix, home.iy, mineObj);
     }
 
     /// <summary>As the troop picker times a march (HandleWorldTroopSelectWindow.OnSelectTroop), at least a second.</summary>
@@ -524,9 +524,9 @@ public partial class GameServer
     {
         switch (army.State)
         {
-            case 1: return (int)ENUMARMYOBJECTIVE.EARMYOBJECTIVE_ATTACKMINING;
-            case 2: return (int)ENUMARMYOBJECTIVE.EARMYOBJECTIVE_ATTACK;
-            case 6: return (int)ENUMARMYOBJECTIVE.EARMYOBJECTIVE_RECALLMINE;
+            case (int)ExpeditionState.GoingMine: return (int)ENUMARMYOBJECTIVE.EARMYOBJECTIVE_ATTACKMINING;
+            case (int)ExpeditionState.GoHurt: return (int)ENUMARMYOBJECTIVE.EARMYOBJECTIVE_ATTACK;
+            case (int)ExpeditionState.BackFromMine: return (int)ENUMARMYOBJECTIVE.EARMYOBJECTIVE_RECALLMINE;
             case 7: return (int)ENUMARMYOBJECTIVE.EARMYOBJECTIVE_MINEING;
             default: return (int)ENUMARMYOBJECTIVE.EARMYOBJECTIVE_RECALL;
         }
@@ -544,7 +544,7 @@ public partial class GameServer
         troop.stProList.iProStringRef = 1;
         body.astobjUpdate.Add(troop);
         MapTroopState mapState = home ? MapTroopState.Free : army.State == 7 ? MapTroopState.Mineing
-            : army.State == 1 ? MapTroopState.AttackMine : army.State == 2 ? MapTroopState.Attack : army.State == 6 ? MapTroopState.RecallMine : MapTroopState.Recall;
+            : army.State == (int)ExpeditionState.GoingMine ? MapTroopState.AttackMine : army.State == (int)ExpeditionState.GoHurt ? MapTroopState.Attack : army.State == (int)ExpeditionState.BackFromMine ? MapTroopState.RecallMine : MapTroopState.Recall;
         army.Troop.ieBMState = (int)mapState;
         body.astobjUpdate.Add(MapObject(ObjTroopData, army.Troop.iUidTroops, new[] { TroopMapStateAttr, (int)mapState }));
         if (home)
