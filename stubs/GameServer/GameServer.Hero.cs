@@ -14,7 +14,8 @@ using zenrelin;
 
 public partial class GameServer
 {
-    private const int RecruitGold = 1, RecruitDiamond = 2, RecruitDiamondHalf = 3, RecruitDiamondFree = 4;
+    private const int RecruitGold = (int)HeroRecruitSys.RecruitType.GoldRecruit, RecruitDiamond = (int)HeroRecruitSys.RecruitType.DiamondRecruit,
+        RecruitDiamondHalf = (int)HeroRecruitSys.RecruitType.DiamondHalf, RecruitDiamondFree = (int)HeroRecruitSys.RecruitType.DiamondFree;
     /// <summary>BagSys's driven data manager of the goods (DrivenDataManagers.Good).</summary>
     private const int GoodsDataType = (int)DrivenDataManagers.Good;
 

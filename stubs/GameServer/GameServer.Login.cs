@@ -7,7 +7,7 @@ using SkyWarProto;
 public partial class GameServer
 {
     /// <summary>CSLoginReq.iType of an SDK login (LoginMgr._RequestLogin): the open id names the account.</summary>
-    private const int LoginTypeSdk = 1;
+    private const int LoginTypeSdk = (int)ELoginType.LOGIN_TYPE_BELNELIO;
     /// <summary>CSLoginRsp.nResult: no role for this account yet, send a create request (LoginMgr.OnLoginRsp).</summary>
     private const short ResultNoRole = 10;
     /// <summary>CSLoginRsp.nResult: the SDK token is not the one the sign-in service gave that open id.</summary>
