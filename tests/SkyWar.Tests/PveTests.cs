@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The PVE job (issue 25), driven as the player does: levels window -> troop choice -> challenge,
+// The PVE job, driven as the player does: levels window -> troop choice -> challenge,
 // the replay in Arena01 and the result window, then a patrol and its reward, against the in-process server of GameSession.
 public class PveTests
 {

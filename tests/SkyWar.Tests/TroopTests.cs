@@ -1,7 +1,7 @@
 using Xunit;
 using UnityEngine;
 
-// The command centre job (issue 17), driven as the player does: hero window -> command centre ->
+// The command centre job, driven as the player does: hero window -> command centre ->
 // troop editor -> rename window, against the in-process server of GameSession.
 public class TroopTests
 {
