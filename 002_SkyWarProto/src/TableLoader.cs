@@ -40,8 +40,7 @@ public class TableLoader : TCoreSystem<TableLoader>
         Dictionary<object, IExtensible> table;
         if (!m_tables.TryGetValue(typeof(TList), out table))
         {
-            string error;
-            Load<TList>(out error);
+            Load<TList>(out _);
             m_tables.TryGetValue(typeof(TList), out table);
         }
         return table;

@@ -145,7 +145,7 @@ namespace SkyWarProto
                 case (int)ECSMsgType.CS_MSG_LOGIN: stLoginReq = new CSLoginReq(); break;
                 case (int)MSG.MSG_LOGIN_RSP: stLoginRsp = new CSLoginRsp(); break;
                 case (int)CSMsgId.CreateRequestID: stCreateReq = new CSCreateReq(); break;
-                case 7: stHeartBeatRsp = new CSHeartBeatRsp(); break;
+                case (int)ECSMsgType.CS_MSG_HEART_BEAT + 1: stHeartBeatRsp = new CSHeartBeatRsp(); break;
                 case 8: stNotifyRsp = new CSNotifyRsp(); break;
                 case (int)MSG.MSG_LOGIN_ACTOR_RSP: stLoginActorRsp = new CSLoginActorRsp(); break;
                 case (int)MSG.MSG_LOGIN_MAP_BUILD_MGR_RSP: stLoginMapBuildMgrRsp = new CSLoginMapBuildMgrRsp(); break;
@@ -263,9 +263,9 @@ namespace SkyWarProto
                 case 852: stRankListRsp = new CSRankListRsp(); break;
                 case 853: stRankRoleInfoReq = new CSRankRoleInfoReq(); break;
                 case 854: stRankRoleInfoRsp = new CSRankRoleInfoRsp(); break;
-                case 22: stLoginTaskListRsp = new CSLoginTaskListRsp(); break;
-                case 501: stTaskGetRewardReq = new CSTaskGetRewardReq(); break;
-                case 502: stTaskGetRewardRsp = new CSTaskGetRewardRsp(); break;
+                case GameTaskSys.MSG_LOGIN_TASK_LIST_RSP: stLoginTaskListRsp = new CSLoginTaskListRsp(); break;
+                case GameTaskSys.MSG_TASK_GET_REWARD_REQ: stTaskGetRewardReq = new CSTaskGetRewardReq(); break;
+                case GameTaskSys.MSG_TASK_GET_REWARD_REQ + 1: stTaskGetRewardRsp = new CSTaskGetRewardRsp(); break;
             }
             return DrError.ErrorType.DR_NO_ERROR;
         }
@@ -277,7 +277,7 @@ namespace SkyWarProto
                 case (int)ECSMsgType.CS_MSG_LOGIN: return stLoginReq.pack(dstBuf, cutVer);
                 case (int)MSG.MSG_LOGIN_RSP: return stLoginRsp.pack(dstBuf, cutVer);
                 case (int)CSMsgId.CreateRequestID: return stCreateReq.pack(dstBuf, cutVer);
-                case 7: return stHeartBeatRsp.pack(dstBuf, cutVer);
+                case (int)ECSMsgType.CS_MSG_HEART_BEAT + 1: return stHeartBeatRsp.pack(dstBuf, cutVer);
                 case 8: return stNotifyRsp.pack(dstBuf, cutVer);
                 case (int)MSG.MSG_LOGIN_ACTOR_RSP: return stLoginActorRsp.pack(dstBuf, cutVer);
                 case (int)MSG.MSG_LOGIN_MAP_BUILD_MGR_RSP: return stLoginMapBuildMgrRsp.pack(dstBuf, cutVer);
@@ -395,9 +395,9 @@ namespace SkyWarProto
                 case 852: return stRankListRsp.pack(dstBuf, cutVer);
                 case 853: return stRankRoleInfoReq.pack(dstBuf, cutVer);
                 case 854: return stRankRoleInfoRsp.pack(dstBuf, cutVer);
-                case 22: return stLoginTaskListRsp.pack(dstBuf, cutVer);
-                case 501: return stTaskGetRewardReq.pack(dstBuf, cutVer);
-                case 502: return stTaskGetRewardRsp.pack(dstBuf, cutVer);
+                case GameTaskSys.MSG_LOGIN_TASK_LIST_RSP: return stLoginTaskListRsp.pack(dstBuf, cutVer);
+                case GameTaskSys.MSG_TASK_GET_REWARD_REQ: return stTaskGetRewardReq.pack(dstBuf, cutVer);
+                case GameTaskSys.MSG_TASK_GET_REWARD_REQ + 1: return stTaskGetRewardRsp.pack(dstBuf, cutVer);
             }
             return DrError.ErrorType.DR_NO_ERROR;
         }
@@ -410,7 +410,7 @@ namespace SkyWarProto
                 case (int)ECSMsgType.CS_MSG_LOGIN: return stLoginReq.unpack(srcBuf, cutVer);
                 case (int)MSG.MSG_LOGIN_RSP: return stLoginRsp.unpack(srcBuf, cutVer);
                 case (int)CSMsgId.CreateRequestID: return stCreateReq.unpack(srcBuf, cutVer);
-                case 7: return stHeartBeatRsp.unpack(srcBuf, cutVer);
+                case (int)ECSMsgType.CS_MSG_HEART_BEAT + 1: return stHeartBeatRsp.unpack(srcBuf, cutVer);
                 case 8: return stNotifyRsp.unpack(srcBuf, cutVer);
                 case (int)MSG.MSG_LOGIN_ACTOR_RSP: return stLoginActorRsp.unpack(srcBuf, cutVer);
                 case (int)MSG.MSG_LOGIN_MAP_BUILD_MGR_RSP: return stLoginMapBuildMgrRsp.unpack(srcBuf, cutVer);
@@ -528,9 +528,9 @@ namespace SkyWarProto
                 case 852: return stRankListRsp.unpack(srcBuf, cutVer);
                 case 853: return stRankRoleInfoReq.unpack(srcBuf, cutVer);
                 case 854: return stRankRoleInfoRsp.unpack(srcBuf, cutVer);
-                case 22: return stLoginTaskListRsp.unpack(srcBuf, cutVer);
-                case 501: return stTaskGetRewardReq.unpack(srcBuf, cutVer);
-                case 502: return stTaskGetRewardRsp.unpack(srcBuf, cutVer);
+                case GameTaskSys.MSG_LOGIN_TASK_LIST_RSP: return stLoginTaskListRsp.unpack(srcBuf, cutVer);
+                case GameTaskSys.MSG_TASK_GET_REWARD_REQ: return stTaskGetRewardReq.unpack(srcBuf, cutVer);
+                case GameTaskSys.MSG_TASK_GET_REWARD_REQ + 1: return stTaskGetRewardRsp.unpack(srcBuf, cutVer);
             }
             return DrError.ErrorType.DR_NO_ERROR;
         }
