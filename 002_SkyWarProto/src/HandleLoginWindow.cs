@@ -173,11 +173,6 @@ public class HandleLoginWindow : BaseWindow, INeedCloseWhenSceneTransition, IUpd
         // Lets the update callbacks fire ErrorOccured without caring which state the machine is
         // in.
         m_fsm.AddGlobalTransition(LoadEvent.ErrorOccured, LoadState.Error);
-
-        // OnOpenWindow calls Initialize and Start again right after this. Enter_Pretend may
-        // therefore run twice, and with auto login StartCheckVersion may be fired twice.
-        m_fsm.Initialize(LoadState.Pretend);
-        m_fsm.Start();
     }
 
     private void Enter_Error()
@@ -697,13 +692,29 @@ public class HandleLoginWindow : BaseWindow, INeedCloseWhenSceneTransition, IUpd
     }
 
     /// <summary>
-    /// Shows a package update prompt first; a forced update has no cancel option. Otherwise it goes
-    /// on to the resource check, or to VersionOk when nothing changed. The published version
-    /// compare below runs whatever the prompt outcome.
+    /// Compares the installed package with the published version first, so the login that follows
+    /// uses its server whatever the prompt outcome. Then it shows a package update prompt; a forced
+    /// update has no cancel option. Otherwise it goes on to the resource check, or to VersionOk
+    /// when nothing changed.
     /// </summary>
     public void OnCheckUpdateSuccess(UpdateCheckResult result)
     {
         AppsFlyerMgr.AFEvent(AppsFlyerEvent.login_fetch_update_cfg_succ);
+        var packageVersion = Version.Instance.GetVersion(VersionType.PackageVersion);
+        // An installed package newer than the published one is treated as a build under store
+        // review. It is pointed at the pre-release server settings.
+        if(Version.GetVersionCode(packageVersion) > Version.GetVersionCode(result.PublishedVersion))
+        {
+            Debug.Log("此版本为正在提审的版本");
+            Constants.IS_RELEASE_EXP = true;
+            Constants.SVR_DOMAIN_NAME = Constants.PRE_ANDROID_SVR_DOMAIN;
+            Constants.SVR_IP = Constants.PRE_ANDROID_SVR_IP;
+        }
+        else
+        {
+            Constants.IS_RELEASE_EXP = false;
+        }
+
         if (result.NeedUpdate)
         {
             if (result.IsPackageUpdateAvailable)
@@ -737,21 +748,6 @@ public class HandleLoginWindow : BaseWindow, INeedCloseWhenSceneTransition, IUpd
         else
         {
             m_fsm.Fire(LoadEvent.VersionOk);
-        }
-
-        var packageVersion = Version.Instance.GetVersion(VersionType.PackageVersion);
-        // An installed package newer than the published one is treated as a build under store
-        // review. It is pointed at the pre-release server settings.
-        if(Version.GetVersionCode(packageVersion) > Version.GetVersionCode(result.PublishedVersion))
-        {
-            Debug.Log("此版本为正在提审的版本");
-            Constants.IS_RELEASE_EXP = true;
-            Constants.SVR_DOMAIN_NAME = Constants.PRE_ANDROID_SVR_DOMAIN;
-            Constants.SVR_IP = Constants.PRE_ANDROID_SVR_IP;
-        }
-        else
-        {
-            Constants.IS_RELEASE_EXP = false;
         }
     }
 

@@ -38,9 +38,9 @@ public class HandleShoppingUIWindow : BaseWindow
         if (buildingShopList == null)
         {
             buildingShopList = TCoreSystem<GameDataMgr>.Instance.cfg_buildingList;
-            scrollViewObj.SetActive(true);
-            loadingTipObj.SetActive(false);
         }
+        scrollViewObj.SetActive(true);
+        loadingTipObj.SetActive(false);
 
         TCoreSystem<UISys>.Instance.CopyGeneralUIAnimator(transform, UIAniType.Shop);
         

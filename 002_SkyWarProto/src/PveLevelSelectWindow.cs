@@ -386,10 +386,10 @@ public class HandlePveLevelSelectTroopWindow : BaseWindow,IStackableWindow
 
                 TCoreSystem<EventSys>.Instance.Publish(e);
 
+                m_selectedCell = null;
+
                 //重建下ui,去除出征中的队伍
                 RefreshLevelData();
-
-                m_selectedCell = null;
             }          
         });
     }

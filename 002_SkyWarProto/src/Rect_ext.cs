@@ -7,7 +7,7 @@ public static class Rect_ext
 	/// Grows a rect by extx on each side horizontally and exty vertically. For example, width 10
 	/// with extx 2 becomes width 14.
 	/// </summary>
-	public static void Extend(this Rect rect, float extx, float exty)
+	public static void Extend(this ref Rect rect, float extx, float exty)
 	{
 		rect.x -= extx;
 		rect.y -= exty;

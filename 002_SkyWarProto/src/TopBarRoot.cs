@@ -20,6 +20,10 @@ public class TopBarRoot : BaseWindow
 
         InitTopBar();
         AddBtnClickFunc();
+
+        m_goldCollectTarget = m_top_bar_root.GetComponentFromChild<CurrencyCollectTarget>("gold");
+        m_diamondCollectTarget = m_top_bar_root.GetComponentFromChild<CurrencyCollectTarget>("diamond");
+        m_resourceCollectTarget = m_top_bar_root.GetComponentFromChild<CurrencyCollectTarget>("resource");
     }
 
     public override void OnDestroyWindow()

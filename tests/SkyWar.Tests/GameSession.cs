@@ -78,14 +78,17 @@ public static class GameSession
     }
 
     /// <summary>Runs a player command (click, type, wait, tree) and returns what it printed: the tree, or the logs of the frames it ran.</summary>
-    public static string Run(string command, bool echo = true)
+    public static string Run(string command, bool echo = true) => Capture(() => Player.Run(command), echo);
+
+    /// <summary>Runs the action and returns the logs of the frames it ran.</summary>
+    public static string Capture(Action action, bool echo = true)
     {
         var old = Console.Out;
         var log = new StringWriter();
         // The in-process servers log from their own threads: the synchronized writer's lock guards the read too.
         var sync = TextWriter.Synchronized(log);
         Console.SetOut(sync);
-        try { Player.Run(command); }
+        try { action(); }
         finally { Console.SetOut(old); }
         string text;
         lock (sync) text = log.ToString();

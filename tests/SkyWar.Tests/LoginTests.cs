@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using SkyWarProto;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -15,7 +16,9 @@ public class LoginTests
     [Fact]
     public void AnUnknownUidIsRefusedUntilCreatedThenItsRoleEntersTheMainLand()
     {
-        GameSession.OpenLogin();
+        // With the last session's channel kept, the window starts its loading once: the tables load once.
+        TCoreSystem<LoginMgr>.Instance.ShouldAutoLogin = true;
+        Assert.Single(Regex.Matches(GameSession.Capture(() => GameSession.OpenLogin()), "Enter LoadResource"));
         GameSession.Run("click login_ui_window(Clone)/DebugSwitch");
         GameSession.Run("type login_ui_window(Clone)/DebugPanel/UID 101102");
         GameSession.Run("click login_ui_window(Clone)/DebugPanel/Login");
